@@ -1,0 +1,105 @@
+using System;
+using System.Text;
+
+namespace DraviRix.Dali
+{
+    /// <summary>
+    /// Converts captured DALI objects to a comma-separated log line and back.
+    /// </summary>
+    public class DaliSnifferUtils
+    {
+        /// <summary>
+        /// Output looks like "address,opcode,readResult,value,command // name(address) = value"; a
+        /// 24 bit frame adds the instance before the opcode.
+        /// </summary>
+        public static string ToString(IDaliObject obj)
+        {
+            string addressIdentifier = "";
+
+            DaliAddress devAddress = DaliAddress.BROADCAST;
+            if (DaliUtils.GetDaliAddress(obj, ref devAddress))
+            {
+                addressIdentifier = "(" + devAddress.ToString() + ")";
+            }
+
+            string response = "";
+            if (obj.Query)
+            {
+                if (obj.ReadResult == DaliResults.Success)
+                {
+                    response = " = " + obj.Value;
+                }
+                else
+                {
+                    response = " = NO_REPLY";
+                }
+            }
+
+            string commandInfo = "";
+            if (16 == obj.NumberBitForwardFrame)
+            {
+                commandInfo = obj.Opcode.ToString("d");
+            }
+            else
+            {
+                commandInfo = obj.Instance.ToString("d");
+                commandInfo = commandInfo + "," + obj.Opcode.ToString("d");
+            }
+
+            return string.Format("{0:d},{1},{2:d},{3:d},{4:d} // {5}"
+                , obj.Address
+                , commandInfo
+                , (int)obj.ReadResult
+                , obj.Value
+                , DaliUtils.CommandToString(obj)
+                  , (DaliUtils.ToString(obj) + addressIdentifier + response));
+
+        }
+
+        /// <summary>
+        /// Reads only the five leading numeric fields and ignores the comment. Group 4 holds the
+        /// stored value and is put back into Value; group 5 is a command number used only to find
+        /// the device type.
+        /// </summary>
+        public static IDaliObject FromString(string s)
+        {
+            IDaliObject result = null;
+
+            // The groups accept digits and '-' only, so a line with an instance field puts the
+            // opcode into group 3 and the parse does not match the layout written by ToString.
+            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"([0-9-]*),([0-9-]*),([0-9-]*),([0-9-]*),([0-9-]*)(.*)");
+            System.Text.RegularExpressions.Match m = regex.Match(s);
+            if (m.Success)
+            {
+                // byte.Parse throws for values outside 0..255 or for an empty group; nothing here
+                // catches it.
+                DaliResults readResult = (DaliResults) int.Parse(m.Groups[3].Value.ToString());
+                byte deviceType = byte.Parse(m.Groups[4].Value.ToString());
+                DaliCommands command = (DaliCommands)int.Parse(m.Groups[5].Value.ToString());
+
+                byte address = byte.Parse(m.Groups[1].Value.ToString());
+                byte data = byte.Parse(m.Groups[2].Value.ToString());
+
+                result = DaliUtils.Convert(address, data, DaliUtils.GetDeviceType(command), true);
+                if (null != result)
+                {
+                    result.ReadResult = (DaliResults)readResult;
+                    result.Value = deviceType;
+                }
+            }
+
+            return result;
+        }
+
+
+
+
+    }
+
+    public class DaliObjectRecord
+    {
+        public DateTime timestamp;
+        public IDaliObject obj;
+    }
+
+}

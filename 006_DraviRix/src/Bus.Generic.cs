@@ -1,0 +1,55 @@
+using DraviRix.Generic;
+
+namespace DraviRix
+{
+
+  /// <summary>
+  /// Status Codes returned by Bus methods
+  /// </summary>
+  public enum BusResults
+  {
+    /// <summary>
+    /// Failures are negative, so callers can test for a result below zero.
+    /// </summary>
+    Success = 0,
+    Fail = -1,
+    Busy = -2
+  }
+  /// <summary>
+  /// Operational Status for the Bus
+  /// </summary>
+  public enum BusStatus
+  {
+    /// <summary>
+    /// Error is the only negative status; the other values rise as the bus moves toward Running.
+    /// </summary>
+    Error = -1,
+    UnInitialized = 0,
+    Stopped = 1,
+    Initialized = 2,
+    Running = 3
+  }
+
+  /// <summary>
+  /// Enumerates the different Bus Types that have been implemented so far
+  /// </summary>
+  public enum BusTypes
+  {
+    Unknown = 0,
+    Dali = 1
+  }
+
+  /// <summary>
+  /// General Purpose Interface Definition for an DraviRix Bus.
+  /// </summary>
+  public interface IBus
+  {
+    int BusId { get; }
+    string Name { get; }
+    BusTypes BusType { get; }
+    BusStatus BusStatus { get; }
+
+    BusResults Start();
+    BusResults Stop();
+  }
+}

@@ -1,0 +1,172 @@
+namespace calibration
+{
+    using DraviRix.DaliBuster2Driver;
+    using DraviRix.Utilities;
+
+    public class Dalibuster2ADCControl
+    {
+        private int device;
+        private dalibuster2ADCControls_t channelname;
+        private dalibuster2SlowADCControls_t channelnameslow;
+        private dalibuster2OnBoardADCControls_t channelnameOnboard;
+        /// <summary>
+        /// Averages ten samples from the fast converter. It returns 0x1000 when the selected
+        /// channel is not one of the four known ones; that value is outside the 0..0xFFF range a
+        /// sample can take.
+        /// </summary>
+        public ushort ReadADC()
+        {
+            byte[] buffer = new byte[11];
+            ushort[] numArray = new ushort[10];
+            ushort num = 0;
+            ushort index = 0;
+            switch (channelname)
+            {
+                case dalibuster2ADCControls_t.ReadDaliChannel:
+                case dalibuster2ADCControls_t.ReadCurrentChannel:
+                case dalibuster2ADCControls_t.ReadCurrentOnAWGChannel:
+                case dalibuster2ADCControls_t.ReadLightSensorChannel:
+                    break;
+                default:
+                    return 0x1000;
+            }
+            // The index only advances after a successful read, so a failed read is retried rather
+            // than counted.
+            while (index < 10)
+            {
+                if (DaliBuster2CommStack.Instance(device).Read((byte)192, (byte)0, (byte)11, ref buffer))
+                {
+                    ushort num3 = buffer[0];
+                    num3 = (ushort)(num3 << 8);
+                    num3 = (ushort)(num3 | buffer[1]);
+                    // Keeps the low 12 bits of the big-endian word in the first two bytes. For
+                    // example, 0xAB, 0xCD gives 0xABCD and stores 0x0BCD.
+                    numArray[index] = (ushort)(num3 & 0xf00);
+                    numArray[index] = (ushort)(numArray[index] | (num3 & 0xff));
+                    index = (ushort)(index + 1);
+                }
+            }
+            index = 0;
+            for (index = 0; index < 10; index = (ushort)(index + 1))
+            {
+                // Ten samples of at most 0xFFF add up to at most 40950, which still fits in a
+                // ushort.
+                num = (ushort)(num + numArray[index]);
+            }
+            // Integer division drops the remainder, so sums of 40 to 49 give 4.
+            num = (ushort)(num / 10);
+            return num;
+        }
+
+        /// <summary>
+        /// The defaults are only recorded here. No channel selection is sent to the device until a
+        /// setter runs.
+        /// </summary>
+        public Dalibuster2ADCControl(int device)
+        {
+            this.device = device;
+            this.channelname = dalibuster2ADCControls_t.ReadDaliChannel;
+            this.channelnameslow = dalibuster2SlowADCControls_t.ReadCurrentChannel;
+            this.channelnameOnboard = dalibuster2OnBoardADCControls_t.temeperatureChannel;
+        }
+        public dalibuster2ADCControls_t channel
+        {
+            set
+            {
+                // The selector codes sent to the device (Dali 2, current 1, AWG 3, light 4) do not
+                // follow the enum order. Any other value leaves both the field and the device
+                // unchanged.
+                dalibuster2ADCControls_t controls = value;
+                switch (controls)
+                {
+                    case dalibuster2ADCControls_t.ReadDaliChannel:
+                        this.channelname = dalibuster2ADCControls_t.ReadDaliChannel;
+                        DaliBuster2CommStack.Instance(this.device).WriteUInt16((byte)192, (byte)0, (byte)6, (ushort)2);
+                        break;
+
+                    case dalibuster2ADCControls_t.ReadCurrentChannel:
+                        this.channelname = dalibuster2ADCControls_t.ReadCurrentChannel;
+                        DaliBuster2CommStack.Instance(this.device).WriteUInt16((byte)192, (byte)0, (byte)6, (ushort)1);
+                        break;
+
+                    case dalibuster2ADCControls_t.ReadCurrentOnAWGChannel:
+                        this.channelname = dalibuster2ADCControls_t.ReadCurrentOnAWGChannel;
+                        DaliBuster2CommStack.Instance(this.device).WriteUInt16((byte)192, (byte)0, (byte)6, (ushort)3);
+                        break;
+                    case dalibuster2ADCControls_t.ReadLightSensorChannel:
+                        this.channelname = dalibuster2ADCControls_t.ReadLightSensorChannel;
+                        DaliBuster2CommStack.Instance(this.device).WriteUInt16((byte)192, (byte)0, (byte)6, (ushort)4);
+                        break;
+                }
+            }
+        }
+        public dalibuster2SlowADCControls_t channelSlow
+        {
+
+            set
+            {
+                // Both branches select the current channel and write 1, so every value ends up on
+                // that channel.
+                if (value == dalibuster2SlowADCControls_t.ReadCurrentChannel)
+                {
+                    this.channelnameslow = dalibuster2SlowADCControls_t.ReadCurrentChannel;
+                    DaliBuster2CommStack.Instance(this.device).WriteByte((byte)208, (byte)0, (byte)0, (byte)1);
+                }
+                else
+                {
+                    this.channelnameslow = dalibuster2SlowADCControls_t.ReadCurrentChannel;
+                    DaliBuster2CommStack.Instance(this.device).WriteByte((byte)208, (byte)0, (byte)0, (byte)1);
+                }
+            }
+        }
+        public dalibuster2OnBoardADCControls_t channelOnboard
+        {
+            set
+            {
+                // Every value is stored as the temperature channel, and nothing is written to the
+                // device.
+                if (value == dalibuster2OnBoardADCControls_t.temeperatureChannel)
+                {
+                    this.channelnameOnboard = dalibuster2OnBoardADCControls_t.temeperatureChannel;
+                }
+                else
+                {
+                    this.channelnameOnboard = dalibuster2OnBoardADCControls_t.temeperatureChannel;
+                }
+            }
+        }
+        public uint ReadOnBoardADC()
+        {
+            uint pDst = 0;
+            DaliBuster2CommStack.Instance(this.device).ReadUInt32((byte)19, (byte)0, (byte)14, out pDst);
+            return pDst;
+        }
+        public ushort ReadSlowADC()
+        {
+            ushort pDst = 0;
+            DaliBuster2CommStack.Instance(this.device).ReadUInt16((byte)208, (byte)0, (byte)1, out pDst);
+            return pDst;
+        }
+        public enum dalibuster2ADCControls_t
+        {
+            ReadDaliChannel,
+            ReadCurrentChannel,
+            ReadCurrentOnAWGChannel,
+            ReadLightSensorChannel
+        }
+
+        public enum dalibuster2OnBoardADCControls_t
+        {
+            temeperatureChannel = 1,
+            ReservedNotInUse_1 = 2,
+            ReservedNotInUse_2 = 3
+        }
+
+        public enum dalibuster2SlowADCControls_t
+        {
+            ReadCurrentChannel = 1,
+            reservedNotInUSe_1 = 2,
+            reservedNotInUSe_2 = 3
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using DraviRix.Generic;
+
+namespace DraviRix.Utilities
+{
+    public class XRAYWikiToHtmlConverter
+    {
+
+       public static string ConvertToHtmlTable(string xrayText) {
+            string[] blocks = Regex.Split(WebUtility.HtmlEncode(xrayText), @"\n\s*\n");
+                
+            StringBuilder stringBuilder = new StringBuilder();
+
+            foreach (string block in blocks)
+            {         
+                if (block.IndexOf("|") != -1 )//contatins one table
+                {
+                    string[] rows = block.Split('\n');
+                    StringBuilder html = new StringBuilder("<table style=\"border-collapse: collapse;\">");
+
+                    // loop over rows
+                    foreach (string row in rows)
+                    {
+                        if (row.IndexOf("|") != -1 && row.IndexOf("[")== -1)
+                        {
+        
+                            string[] cells = row.Trim().Split('|');
+
+
+                            html.Append("<tr>");
+
+                            foreach (string cell in cells)
+
+                            {
+                                if (cell != "")
+                                {
+                                    string cellContent = cell.Trim();
+
+                            
+                                    string cellType = row.StartsWith("|")? "th" : "td";
+
+                                    html.AppendFormat("<{0} style=\"border: 1px solid black; padding: 5px; font-weight: normal;\">{1}</{0}>", cellType, cellContent);
+                                }
+                            }
+                            html.Append("</tr>");
+                        }
+                        else if (row.IndexOf("|") != -1 && row.IndexOf("[")  != -1)
+                        {
+                            string[] cells = row.Trim().Split('[');
+                            string textBeforeLink = cells[0];
+
+                            string tmp = cells[1].Trim().Split('|')[0].TrimEnd().TrimStart();
+                            string tmp1 = cells[1].Trim().Split('|')[1].TrimEnd().TrimStart().Trim().Split(']')[0];
+
+                            string linkedText = textBeforeLink + "<a href=\"" + tmp1 + "\">" + tmp + "</a>";
+                            // Regular expression block for "*" special case
+                            string convertedText = Regex.Replace(linkedText, @"\*([^\*]+)\*", @"<strong>$1</strong>");
+                            // Set up result
+                            stringBuilder.Append(convertedText);
+                            stringBuilder.Append("<br>");
+                        }
+                        else
+                        {                 
+                            // Replace text with bold
+                            string convertedText = Regex.Replace(row, @"\*([^\*]+)\*", @"<strong>$1</strong>");
+                            // Set up result
+                            stringBuilder.Append(convertedText);
+                            stringBuilder.Append("<br>");
+                        }
+                    }
+
+                    html.Append("</table>");
+                    html.Append("<br><br>");
+                    stringBuilder.Append(html.ToString());
+
+                }
+                else
+                {
+
+
+
+                    // This is a text case
+                    // Regular expression block for "#" special case
+                    string convertedText = Regex.Replace(block, @"^\s*#(.*)$", @"<ul><li>$1</li></ul>", RegexOptions.Multiline);
+
+                    // Replace "*" text with <strong>
+                    convertedText = Regex.Replace(convertedText, @"\*([^\*]+)\*", @"<strong>$1</strong>");
+
+                    // Display additional line break to separate sections
+                    // Set up result
+                    stringBuilder.Append(convertedText);
+                    stringBuilder.Append("<br><br>");
+
+
+                }
+
+
+            }
+            return stringBuilder.ToString();
+
+        }
+    }
+
+
+
+
+}

@@ -1,0 +1,29 @@
+using MultiOneWorkflowGUI.Services.Views;
+using Utility;
+using WorkflowActivities.Storage;
+
+namespace MultiOneWorkflowGUI.ViewModels
+{
+	/// <summary>
+	/// Represents a ViewModel for a generic view.
+	/// </summary>
+	class SpecificLabelDataViewModel : ViewModel
+	{
+		/// <summary>
+		/// Sets the shell control flags for this view model; the view model's defaults are not
+		/// relied on for these three.
+		/// </summary>
+		public SpecificLabelDataViewModel(WorkflowStorage storage)
+			: base(storage)
+		{
+			FileLocationVisibility = Visibilities.Collapsed;
+			CancelBatchVisibility = Visibilities.Visible;
+            FinishBatchVisibility = Visibilities.Collapsed;
+		}
+
+		public override string ViewStateName
+		{
+			get { return ViewStateNames.SpecificLabelDataView; }
+		}
+	}
+}

@@ -1,0 +1,52 @@
+namespace MultiOneWorkflowGUI.ViewModels
+{
+    using MultiOneWorkflowGUI.Services.Views;
+    using WorkflowActivities.Storage;
+
+    /// <summary>
+    /// Binds the two label values straight to workflow storage, so edits reach the workflow with no
+    /// separate save step.
+    /// </summary>
+    public class SpecificLabelDataViewModel : GenericViewModel
+    {
+        private readonly WorkflowStorage _storage;
+
+        /// <summary>
+        /// Shows no feedback and no status text, so no sound plays when this screen opens.
+        /// </summary>
+        public SpecificLabelDataViewModel(WorkflowStorage storage)
+            : base(
+                storage: storage, 
+                feedbackType: ViewFeedbackType.None, 
+                statusText: string.Empty)
+        {
+            this._storage = storage;
+        }
+
+        public string Value1
+        {
+            get
+            {
+                return this._storage.SpecificLabelDataValue1;
+            }
+
+            set
+            {
+                this._storage.SpecificLabelDataValue1 = value;
+            }
+        }
+
+        public string Value2
+        {
+            get
+            {
+                return this._storage.SpecificLabelDataValue2;
+            }
+
+            set
+            {
+                this._storage.SpecificLabelDataValue2 = value;
+            }
+        }
+    }
+}

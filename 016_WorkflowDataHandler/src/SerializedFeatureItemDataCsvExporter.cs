@@ -1,0 +1,87 @@
+namespace WorkflowDataHandler
+{
+    using FeatureGenerics.ViewModel;
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Text;
+
+    public class SerializedFeatureItemDataCsvExporter : ISerializedFeatureItemDataExporter
+    {
+        private const string FILE_EXTENSION = ".csv";
+        private const char SEPARATOR = ',';
+        private StringBuilder _nameHeader;
+        private StringBuilder _unitHeader;
+        private StringBuilder _data;
+
+        public void Export(
+            List<SerializedFeatureItemData> serializedFeatureItemDatas,
+            string exportFilePath)
+        {
+            // The extension is always appended, so a path given as "out" becomes "out.csv".
+            var file = string.Format("{0}{1}", exportFilePath, FILE_EXTENSION);
+            _nameHeader = new StringBuilder(string.Empty);
+            _unitHeader = new StringBuilder(string.Empty);
+            _data = new StringBuilder(string.Empty);
+
+            // The three builders are filled in the same order, so name, unit and value for each
+            // item sit in the same column.
+            this.PrepareOuput(string.Empty, serializedFeatureItemDatas);
+
+            // Overwrites any file already there; the output is three lines: names, units and
+            // values.
+            using (var outputFileWriter = new StreamWriter(file, false, Encoding.UTF8))
+            {
+                outputFileWriter.WriteLine(_nameHeader.ToString());
+                outputFileWriter.WriteLine(_unitHeader.ToString());
+                outputFileWriter.WriteLine(_data.ToString());
+                outputFileWriter.Close();
+            }
+        }
+
+        private void PrepareOuput(string prefix, List<SerializedFeatureItemData> serializedFeatureItemDatas)
+        {
+            foreach (var serializedFeatureItemData in serializedFeatureItemDatas)
+            {
+                // Only leaf items, those with no child values, add a column; items that have
+                // children are walked recursively instead.
+                if (serializedFeatureItemData.ItemValues.Count <= 0)
+                {
+                    var suffix = string.Empty;
+
+                    if (!string.IsNullOrEmpty(prefix))
+                    {
+                        // With a prefix, the name column takes two cells, prefix and item name,
+                        // but units and values take one. Once a prefixed item is written, later
+                        // header cells no longer line up with the unit and value columns.
+                        _nameHeader.Append(prefix + SEPARATOR + serializedFeatureItemData.ItemName + SEPARATOR);
+                    }
+                    else
+                    {
+                        _nameHeader.Append(serializedFeatureItemData.ItemName + SEPARATOR);
+                    }
+
+                    // A missing unit leaves an empty cell, so the columns stay in place.
+                    suffix = string.IsNullOrEmpty(serializedFeatureItemData.ItemUnit)
+                        ? string.Empty
+                        : serializedFeatureItemData.ItemUnit;
+
+                    _unitHeader.Append(suffix + SEPARATOR);
+                    _data.Append(serializedFeatureItemData.ItemValue + SEPARATOR);
+                }
+                else
+                {
+                    // Only the top-level item name becomes the prefix; deeper levels pass the same
+                    // prefix down.
+                    if (!string.IsNullOrEmpty(prefix))
+                    {
+                        this.PrepareOuput(prefix, serializedFeatureItemData.ItemValues);
+                    }
+                    else
+                    {
+                        this.PrepareOuput(serializedFeatureItemData.ItemName, serializedFeatureItemData.ItemValues);
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using CommLayerInterface;
+
+namespace WorkflowDataHandler
+{
+    public static class WorkflowFileValidatorStrategy
+    {
+        /// <summary>
+        /// OTC and any unlisted comm type get a validator that applies no extra checks.
+        /// </summary>
+        public static IWorkflowFileValidator GetWorkflowFileValidator(CommType commType)
+        {
+            switch (commType)
+            {
+                case CommType.DALIUSB:
+                    return new DaliWorkflowFileValidatorStrategy();
+                case CommType.NFC:
+                    return new NfcWorkflowFileValidatorStrategy();
+                case CommType.OTC:
+                    return new NullWorkflowFileValidatorStrategy();
+                default:
+                    return new NullWorkflowFileValidatorStrategy();
+            }
+        }
+    }
+}
