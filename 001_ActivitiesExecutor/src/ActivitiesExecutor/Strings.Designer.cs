@@ -180,5 +180,11 @@ namespace ActivitiesExecutor {
                 return ResourceManager.GetString("ExecutionFailedWithMessage", resourceCulture);
             }
         }
+        
+        internal static string ActivityEndedMessage {
+            get {
+                return ResourceManager.GetString("ActivityEnded", resourceCulture);
+            }
+        }
     }
 }

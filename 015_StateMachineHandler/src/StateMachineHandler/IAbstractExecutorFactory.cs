@@ -12,10 +12,10 @@ namespace StateMachineHandler
 
         /// <summary>
         /// The optional arguments let callers pass only the storage; startup defaults to false and
-        /// no completion callback is attached.
+        /// executionDone to ExecutionDone.None.
         /// </summary>
         WorkflowExecutor GetExecutor(WorkflowStorage workflowStorage, bool startup = false,
-            ExecutionDone executionDone = null);
+            ExecutionDone executionDone = default(ExecutionDone));
 
     }
 
