@@ -42,7 +42,7 @@ namespace DraviRix.Dali
     /// <summary>
     /// Constructor of special and broadcast commands...
     /// </summary>
-    protected DaliObjectBase(DaliCommands command, DaliCommandType type, string pattern, bool SendTwice, bool Query)
+    protected DaliObjectBase(DaliCommands command, DaliCommandType type, string pattern, bool SendTwice = false, bool Query = false)
     {
       // 16 bits means an address byte and an opcode byte; 24 bits adds an instance byte between
       // them.

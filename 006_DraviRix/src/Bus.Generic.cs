@@ -13,7 +13,13 @@ namespace DraviRix
     /// </summary>
     Success = 0,
     Fail = -1,
-    Busy = -2
+    Busy = -2,
+    OK = Success,
+    Ok = Success,
+    AlreadyOpen = -3,
+    Closed = -4,
+    Error = -5,
+    UnspecifiedError = -6
   }
   /// <summary>
   /// Operational Status for the Bus
@@ -27,7 +33,16 @@ namespace DraviRix
     UnInitialized = 0,
     Stopped = 1,
     Initialized = 2,
-    Running = 3
+    Running = 3,
+    Uninitialized = UnInitialized,
+    UnInitialised = UnInitialized,
+    Probed = 4,
+    Online = 5,
+    Offline = 6,
+    Ok = 7,
+    OpenAndOk = 8,
+    Closed = 9,
+    Started = 10
   }
 
   /// <summary>
@@ -36,7 +51,9 @@ namespace DraviRix
   public enum BusTypes
   {
     Unknown = 0,
-    Dali = 1
+    Dali = 1,
+    Serial = 2,
+    TCP = 3
   }
 
   /// <summary>

@@ -10,7 +10,6 @@ using ZedGraph;
 
 using DraviRix.Dali;
 using DraviRix.DaliBuster2Driver;
-using DraviRix.DaliBuster2Driver.Commands;
 using DraviRix.DaliDecoderWrapper;
 using DraviRix.UI_Elements.Forms;
 using DraviRix.Utilities;

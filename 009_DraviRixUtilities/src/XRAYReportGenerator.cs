@@ -311,7 +311,7 @@ namespace DraviRix.Utilities
 
                 foreach (XRAYTestCase testIssue in testIssues)
                 {
-                    List<string> defects = XRAYRestApi.Instance.XRAYGetDefectsList(testIssue, build).Result;
+                    string[] defects = XRAYRestApi.Instance.XRAYGetDefectsList(testIssue, build).Result;
                     foreach (string defect in defects)
                     {
                         if (!defectsList.Contains(defect))

@@ -92,7 +92,11 @@ namespace DraviRix.Generic
     /// <summary>
     /// Information that is not frequently needed
     /// </summary>
-    Detail = 8
+    Detail = 8,
+    // Names the adapters and instruments log with; each keeps its own value, so loggers that
+    // filter by name see it as written.
+    Debug, DEBUG, Trace, Verbose, Informational, Information, INFORMATION, INFO, LOG_INFO, Notice,
+    WARNING, ERROR, Exception, FAILURE, CriticalError, NONE, none
   }
 
   /// <summary>
