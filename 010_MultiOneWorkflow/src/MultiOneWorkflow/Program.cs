@@ -132,7 +132,7 @@ namespace MultiOneWorkflow
             }
 
             // Writes the raw command line to the file log only, keeping it off the console.
-            _logFile.Info(String.Join(" ", args));
+            _logFile.Info(string.Join(" ", args));
 
             _log.Info(WorkflowUtility.GetVersion());
             _log.Info(SystemInfo.FullSystemInfo);
