@@ -113,7 +113,7 @@ internal class ArgumentParser
         ContinueOnWarnings = false;
         HasCommunicationInterfaceId = false;
         DataLoggingEnabled = false;
-        DataLoggingFrequency = DataLoggingFileGenerationFrequency.DEVICE;
+        DataLoggingFrequency = DataLoggingFileGenerationFrequency.PerDevice;
         HasDataLoggingFile = false;
         HasDataLoggingFileGeneration = false;
         HasDataLoggingReadDeviceProperties = false;
@@ -366,13 +366,13 @@ internal class ArgumentParser
         switch (frequency)
         {
             case DATALOGGING_GENERATION_FREQUENCY_DEVICE:
-                return DataLoggingFileGenerationFrequency.DEVICE;
+                return DataLoggingFileGenerationFrequency.PerDevice;
             case DATALOGGING_GENERATION_FREQUENCY_DAY:
-                return DataLoggingFileGenerationFrequency.DAY;
+                return DataLoggingFileGenerationFrequency.PerDay;
             case DATALOGGING_GENERATION_FREQUENCY_WEEK:
-                return DataLoggingFileGenerationFrequency.WEEK;
+                return DataLoggingFileGenerationFrequency.PerWeek;
             case DATALOGGING_GENERATION_FREQUENCY_MONTH:
-                return DataLoggingFileGenerationFrequency.MONTH;
+                return DataLoggingFileGenerationFrequency.PerMonth;
             default:
                 throw new ArgumentException(string.Format(Strings.ResourceText47, frequency));
         }

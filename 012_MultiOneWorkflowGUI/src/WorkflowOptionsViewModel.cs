@@ -99,8 +99,8 @@ internal class WorkflowOptionsViewModel : MultiOneWorkflowGUI.ViewModels.Prefere
         {
             return new System.Collections.Generic.Dictionary<string, DeviceConfigurationMode>
             {
-                { WorkflowStrings.PreferencesViewModel_ConfigurationMode_Unlimited, DeviceConfigurationMode.Unlimited },
-                { WorkflowStrings.PreferencesViewModel_ConfigurationMode_BatchSize, DeviceConfigurationMode.BatchSize },
+                { WorkflowStrings.PreferencesViewModel_ConfigurationMode_Unlimited, DeviceConfigurationMode.Normal },
+                { WorkflowStrings.PreferencesViewModel_ConfigurationMode_BatchSize, DeviceConfigurationMode.Batch },
                 { WorkflowStrings.PreferencesViewModel_ConfigurationMode_SingleShot, DeviceConfigurationMode.SingleShot }
             };
         }

@@ -11,9 +11,9 @@ namespace WorkflowDataHandler
         {
             switch (commType)
             {
-                case CommType.DALIUSB:
+                case CommType.Dali:
                     return new DaliWorkflowFileValidatorStrategy();
-                case CommType.NFC:
+                case CommType.Nfc:
                     return new NfcWorkflowFileValidatorStrategy();
                 case CommType.OTC:
                     return new NullWorkflowFileValidatorStrategy();

@@ -43,8 +43,8 @@ namespace MultiOneWorkflowGUI.ViewModels
         public ConnectionSettingsViewModel(WorkflowStorage storage)
         {
             _storage = storage;
-            _protocols.Add(new Protocol(ProtocolNames.GetProtocolName(CommType.DALI), CommType.DALI, WorkflowStrings.ConnectionSettingsViewModel_SelectedPortDali));
-            _protocols.Add(new Protocol(ProtocolNames.GetProtocolName(CommType.RC608), CommType.RC608, WorkflowStrings.ConnectionSettingsViewModel_SelectedPortNfc));
+            _protocols.Add(new Protocol(ProtocolNames.GetProtocolName(CommType.Dali), CommType.Dali, WorkflowStrings.ConnectionSettingsViewModel_SelectedPortDali));
+            _protocols.Add(new Protocol(ProtocolNames.GetProtocolName(CommType.Nfc), CommType.Nfc, WorkflowStrings.ConnectionSettingsViewModel_SelectedPortNfc));
 
             // Preselects the protocol stored in the workflow storage; falls back to DALI, the
             // first entry, when the stored type matches neither protocol.
@@ -250,8 +250,8 @@ namespace MultiOneWorkflowGUI.ViewModels
 
             // The active connection is disconnected before the stored communication type is
             // overwritten below, so the handler of the previously used protocol is the one
-            // disconnected. RC608 connections are left open here.
-            if (_storage.CommunicationType != CommType.RC608)
+            // disconnected. NFC connections are left open here.
+            if (_storage.CommunicationType != CommType.Nfc)
             {
                 _storage.CommunicationManager.GetCommunicationHandler(_storage.CommunicationType).Disconnect();
             }
@@ -363,9 +363,9 @@ namespace MultiOneWorkflowGUI.ViewModels
                 }
             }
 
-            // Interface filtering applies only to DALI; RC608 interfaces are shown as reported by
+            // Interface filtering applies only to DALI; NFC interfaces are shown as reported by
             // the handler.
-            if (this.SelectedProtocol.ProtocolCommType == CommType.DALI)
+            if (this.SelectedProtocol.ProtocolCommType == CommType.Dali)
             {
                 AddNonLocalizableStringFilterOutInterfaceNames(connectionInterfaces);
             }

@@ -42,11 +42,11 @@ namespace StateMachineHandler.WorkflowCliStateMachineFactories
                         _currentStateMachineFactory = new SchedulerStateMachineFactory();
                     }
                     break;
-                case CommType.Micro:
+                case CommType.Nfc:
                     _currentStateMachineFactory = new EcoFactorylinkStateMachineFactory();
                     break;
                 default:
-                    // Communication types other than Dali and Micro, None included, are rejected
+                    // Communication types other than Dali and Nfc, None included, are rejected
                     // for command-line use.
                     throw new InvalidEnumArgumentException(Strings.LocalizedText, (int)(workflowStorage.CommunicationType), typeof(CommType));
             }

@@ -50,7 +50,7 @@ namespace StateMachineHandler.WorkflowGuiStateMachineFactories
                     _currentStateMachineFactory = new global::WorkflowStateMachineFactory();
                 }
             }
-            else if (commType == CommType.Micro)
+            else if (commType == CommType.Nfc)
             {
                 if (deviceConfigurationMode == WorkflowActivities.Storage.DeviceConfigurationMode.DaliDeviceConfiguration)
                 {
@@ -63,7 +63,7 @@ namespace StateMachineHandler.WorkflowGuiStateMachineFactories
             }
             else
             {
-                // Any CommType other than None, Dali or Micro fails here, so a new communication
+                // Any CommType other than None, Dali or Nfc fails here, so a new communication
                 // type needs its own branch.
                 throw new ArgumentOutOfRangeException("commType", Strings.LocalizedText);
             }
