@@ -2486,6 +2486,25 @@ namespace DraviRix.DaliBuster2
             }
 
             private ushort clampAWG;
+
+            /// <summary>
+            /// The AWG output level object the clamp also writes, here without switching the clamp
+            /// on. Returns the cached value only.
+            /// </summary>
+            public ushort VoltageAWG
+            {
+                get
+                {
+                    return voltageAWG;
+                }
+                set
+                {
+                    voltageAWG = value;
+                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_PIN_STATES, DEF, 12, (UInt16)value);
+                }
+            }
+
+            private ushort voltageAWG;
         }
      
         internal class DaliBuster2Relay : DraviRix.Measurements.IRelay

@@ -12,5 +12,9 @@ namespace DraviRix.DaliBuster2
         ushort Current { get; set; }
         bool Enable { get; set; }
         ushort ClampVoltageAWG { get; set; }
+        /// <summary>
+        /// Raw setting of the voltage the AWG circuit puts out, 0 to 4095 like the clamp.
+        /// </summary>
+        ushort VoltageAWG { get; set; }
     }
 }

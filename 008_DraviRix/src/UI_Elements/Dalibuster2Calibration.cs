@@ -50,7 +50,7 @@ namespace DraviRix.UI_Elements
         /// <summary>
         /// Static and public, so a second dialog replaces the instance the first one started.
         /// </summary>
-        public static DaliBuster2 buster = null;
+        public static DraviRix.DaliBuster2.DaliBuster2 buster = null;
         /// <summary>
         /// Register numbers inside the EEPROM module. Reading works by writing the parameter
         /// address to REG_EEPROM_Address and reading it back, then reading the value registers.
@@ -100,7 +100,7 @@ namespace DraviRix.UI_Elements
         {
             InitializeComponent();
             deviceId = (dali as IDaliBuster2Dali).DeviceId;
-            buster = new DaliBuster2(deviceId);
+            buster = new DraviRix.DaliBuster2.DaliBuster2(deviceId);
             if (buster != null)
             {
                 if (buster.Start())
