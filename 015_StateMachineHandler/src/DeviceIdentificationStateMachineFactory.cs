@@ -51,15 +51,15 @@ class DeviceIdentificationStateMachineFactory : IAbstractStateMachineFactory
                 OnFailure = STOP,
             });
 
-        // The start id is set before its transition is added; the order of AddTransition calls
+        // The start id is set once its transition is added; the order of AddTransition calls
         // does not fix the run order, the OnSuccess and OnFailure links do.
-        stateMachine.StartActivityId = PREPARE_SYSTEM;
         stateMachine.AddTransition(PREPARE_SYSTEM,
             new Transition(new PrepareSystemActivity(workflowStorage, waitForUserInput))
             {
                 OnSuccess = INITIALIZE_COMMUNICATION,
                 OnFailure = STOP,
             });
+        stateMachine.StartActivityId = PREPARE_SYSTEM;
         stateMachine.AddTransition(INITIALIZE_COMMUNICATION,
             new Transition(new InitializeCommunicationActivity(workflowStorage, waitForUserInput))
             {

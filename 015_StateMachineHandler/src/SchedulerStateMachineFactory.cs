@@ -36,13 +36,13 @@ class SchedulerStateMachineFactory : IAbstractStateMachineFactory
         StateMachine stateMachine = new StateMachine();
 
         // PrepareSystem 
-        stateMachine.StartActivityId = PREPARE_SYSTEM;
         stateMachine.AddTransition(PREPARE_SYSTEM,
             new Transition(new PrepareSystemActivity(workflowStorage, waitForUserInput))
             {
                 OnSuccess = INITIALIZE_COMMUNICATION,
                 OnFailure = STOP
             });
+        stateMachine.StartActivityId = PREPARE_SYSTEM;
 
         // InitializeCommunication
         stateMachine.AddTransition(INITIALIZE_COMMUNICATION,

@@ -7,7 +7,6 @@ using Traceability.Activity;
 using Utility;
 using WorkflowActivities;
 using WorkflowActivities.Generic;
-using WorkflowActivities.MultiOneBasic;
 using WorkflowActivities.Storage;
 using WorkflowActivities.Workflow;
 
