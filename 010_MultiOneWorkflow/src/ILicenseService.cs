@@ -7,9 +7,9 @@ internal interface ILicenseService
     /// Raised when privileges change, so listeners should re-query activation and feature rights
     /// afterwards.
     /// </summary>
-    event EventHandler<PrivilegesChangedEventArgs> StatusChanged;
+    event EventHandler<PrivilegesChangedEventArgs> PrivilegeStatusChanged;
 
-    bool IsActivated { get; }
+    bool IsActivated2 { get; }
 
     bool IsInitialized { get; set; }
 
@@ -24,9 +24,9 @@ internal interface ILicenseService
 
     bool ExecuteFeatureOperation(ao feature, an operation);
 
-    bool ExecutePluginOperation(aq plugin, ap operation);
+    bool IsPluginOperationAllowed(aq plugin, ap operation);
 
-    bool IsFeatureAvailable(ao feature);
+    bool IsFeatureShowAllowed(ao feature);
 
     bool IsPluginInstalled(aq plugin);
 
@@ -35,7 +35,7 @@ internal interface ILicenseService
     /// </summary>
     Dictionary<string, string> GetFlagValues();
 
-    Dictionary<string, string> GetFeatureValues();
+    Dictionary<string, string> GetPluginFlagValues();
 
     Dictionary<string, string> GetExtraValues();
 

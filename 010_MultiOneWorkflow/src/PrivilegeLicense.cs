@@ -137,6 +137,8 @@ internal class PrivilegeLicense : ILicenseService
         }
     }
 
+    public bool IsInitialized { get; set; }
+
     public bool IsDeactivatedByUser
     {
         // Each get or set goes straight to native state; nothing is cached here.
