@@ -58,18 +58,6 @@ namespace Tests.DraviRix
             return edges;
         }
 
-        [DllImport("libdl.so.2")]
-        private static extern IntPtr dlopen(string file, int mode);
-
-        /// <summary>
-        /// The test runner loads DraviRix from a shadow copy, where Mono does not find the native
-        /// decoder stand-in; loaded here from the output folder, it is found by its name.
-        /// </summary>
-        static DaliBuster2Tests()
-        {
-            dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libDaliDecoder.so"), 2 | 0x100);
-        }
-
         private static (List<string> frames, List<string> errors) Decode(IEnumerable<(ulong time, bool rising)> edges)
         {
             var frames = new List<string>();

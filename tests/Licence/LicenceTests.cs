@@ -11,21 +11,10 @@ namespace Tests.Licence
     /// </summary>
     public class LicenceTests
     {
-        [DllImport("libdl.so.2")]
-        private static extern IntPtr dlopen(string file, int mode);
-
-        /// <summary>
-        /// The test runner loads the assemblies from a shadow copy, where Mono does not find the
-        /// licence stand-in; loaded here from the output folder, it is found by its name.
-        /// </summary>
-        static LicenceTests()
-        {
-            dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libPrivilegesWin32.so"), 2 | 0x100);
-        }
-
         [Fact]
         public void LicenceCheckRefuses()
         {
+            MultiOneWorkflowCore.WorkflowLicenseFactory.CreateLicense();
             var privileges = new PrivilegeLicense();
 
             Assert.Empty(privileges.GetExtraValues());
