@@ -83,28 +83,32 @@ namespace DraviRix.Utilities
             return currentUserID;
         }
 
-        public bool GetIntFromQuery(string query, ref int result)
+        /// <summary>The first column of the first row as a number; without one the result is left as it was.
+        /// Values are bound to @p0, @p1, ... in the query.</summary>
+        public bool GetIntFromQuery(string query, ref int result, params object[] parameters)
         {
             string value = null;
-            if (!GetStringFromQuery(query, ref value))
+            int number;
+            if (!GetStringFromQuery(query, ref value, parameters) || !int.TryParse(value, out number))
                 return false;
-            return int.TryParse(value, out result);
+            result = number;
+            return true;
         }
 
-        public bool GetIntListFromQuery(string query, ref int[] result)
+        public bool GetIntListFromQuery(string query, ref int[] result, params object[] parameters)
         {
             string[] values = null;
-            if (!GetStringListFromQuery(query, ref values))
+            if (!GetStringListFromQuery(query, ref values, int.MaxValue, parameters))
                 return false;
             result = values.Select(int.Parse).ToArray();
             return true;
         }
 
         /// <summary>The first column of the first row; false without a row.</summary>
-        public bool GetStringFromQuery(string query, ref string result)
+        public bool GetStringFromQuery(string query, ref string result, params object[] parameters)
         {
             string[] values = null;
-            if (!GetStringListFromQuery(query, ref values, 1) || values.Length == 0)
+            if (!GetStringListFromQuery(query, ref values, 1, parameters) || values.Length == 0)
                 return false;
             result = values[0];
             return true;
@@ -113,15 +117,15 @@ namespace DraviRix.Utilities
         /// <summary>Every column of every row, row after row; NULL gives an empty string.</summary>
         public bool GetStringListFromQuery(string query, ref string[] result)
         {
-            return GetStringListFromQuery(query, ref result, int.MaxValue);
+            return GetStringListFromQuery(query, ref result, int.MaxValue, new object[0]);
         }
 
-        private bool GetStringListFromQuery(string query, ref string[] result, int maxRows)
+        private bool GetStringListFromQuery(string query, ref string[] result, int maxRows, object[] parameters)
         {
             try
             {
                 List<string> values = new List<string>();
-                using (MySqlCommand command = new MySqlCommand(query, connection))
+                using (MySqlCommand command = Command(query, parameters))
                 using (MySqlDataReader reader = command.ExecuteReader())
                 {
                     for (int row = 0; row < maxRows && reader.Read(); row++)
@@ -138,6 +142,14 @@ namespace DraviRix.Utilities
                 Logger.Instance.Log(Severity.Error, ToString(), "Query failed: " + e.Message);
                 return false;
             }
+        }
+
+        private MySqlCommand Command(string query, object[] parameters)
+        {
+            MySqlCommand command = new MySqlCommand(query, connection);
+            for (int i = 0; i < parameters.Length; i++)
+                command.Parameters.AddWithValue("@p" + i, parameters[i]);
+            return command;
         }
 
         public string StringEscapeSQL(string value)
@@ -171,7 +183,7 @@ namespace DraviRix.Utilities
         public int GetParentID(int id)
         {
             int parent = -1;
-            GetIntFromQuery("SELECT `parent_id` FROM `nodes_hierarchy` WHERE id=" + id, ref parent);
+            GetIntFromQuery("SELECT `parent_id` FROM `nodes_hierarchy` WHERE id=@p0", ref parent, id);
             return parent;
         }
 
@@ -179,7 +191,7 @@ namespace DraviRix.Utilities
         public int[] GetLatestExecutionIDs(int testPlanID, int buildID)
         {
             int[] ids = new int[0];
-            GetIntListFromQuery("SELECT MAX(`id`) FROM `executions` WHERE testplan_id=" + testPlanID + " AND build_id=" + buildID + " GROUP BY tcversion_id", ref ids);
+            GetIntListFromQuery("SELECT MAX(`id`) FROM `executions` WHERE testplan_id=@p0 AND build_id=@p1 GROUP BY tcversion_id", ref ids, testPlanID, buildID);
             return ids;
         }
 
@@ -188,7 +200,7 @@ namespace DraviRix.Utilities
         {
             int[] ids = new int[0];
             GetIntListFromQuery("SELECT testplan_tcversions.tcversion_id FROM `testplan_tcversions` JOIN `builds` ON builds.testplan_id = testplan_tcversions.testplan_id " +
-                                "WHERE builds.id=" + buildID + " AND testplan_tcversions.tcversion_id NOT IN (SELECT tcversion_id FROM `executions` WHERE build_id=" + buildID + ")", ref ids);
+                                "WHERE builds.id=@p0 AND testplan_tcversions.tcversion_id NOT IN (SELECT tcversion_id FROM `executions` WHERE build_id=@p0)", ref ids, buildID);
             return ids;
         }
 
