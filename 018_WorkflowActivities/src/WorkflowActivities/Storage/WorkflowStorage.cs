@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using ActivitiesInterface;
+using CommLayer;
 using CommLayerInterface;
 using DeviceLayer.Device;
 using WorkflowDataHandler;
@@ -15,14 +16,34 @@ namespace WorkflowActivities.Storage
     public class WorkflowStorage
     {
         private Step _currentStep;
+        private CommunicationManager _communicationManager;
 
         public event EventHandler StorageChangedEvent;
+
+        public event EventHandler CommunicationManagerChangedEvent;
 
         #region Run settings
 
         public WorkflowProfile ApplicationProfile { get; set; }
 
         public CommType CommunicationType { get; set; }
+
+        /// <summary>
+        /// Setting it raises CommunicationManagerChangedEvent.
+        /// </summary>
+        public CommunicationManager CommunicationManager
+        {
+            get
+            {
+                return _communicationManager;
+            }
+
+            set
+            {
+                _communicationManager = value;
+                CommunicationManagerChangedEvent?.Invoke(this, EventArgs.Empty);
+            }
+        }
 
         public byte? CommunicationAddress { get; set; }
 
