@@ -396,7 +396,7 @@ internal class ArgumentParser
         }
         // When BuildArgumentPairs throws, duplicatedArguments is still the empty dictionary
         // created above, so this line still runs and gives a value.
-        HasArgumentConflicts = !duplicatedArguments.Any();
+        HasArgumentConflicts = duplicatedArguments.Any();
     }
 
     private void ParseCommonArguments(Dictionary<CommandOption, string> parsedArgs, ILogging logger)
@@ -660,7 +660,7 @@ internal class ArgumentParser
                 try
                 {
                     // On an invalid frequency, DataLoggingFrequency keeps its reset default of
-                    // DEVICE.
+                    // PerDevice.
                     DataLoggingFrequency = ParseDataLoggingGenerationFrequency(parsedArgs[CommandOption.DataLoggingFrequency]);
                 }
                 catch (ArgumentException exception)

@@ -51,6 +51,11 @@ namespace MultiOneWorkflow
         private static readonly object _waitObject = new object();
 
         /// <summary>
+        /// Set, under the monitor, when the executor is done
+        /// </summary>
+        private static bool _done;
+
+        /// <summary>
         /// Handles all logging and has logging going to all destinations and verbose file logging
         /// </summary>
         private static ILogging _log;
@@ -100,7 +105,20 @@ namespace MultiOneWorkflow
             DataLoggingFileGenerationFrequency,
             DataLoggingReadDeviceProperties,
             ScheduleOutToConsole,
-            GetAvailableDevice
+            GetAvailableDevice,
+            Interface,
+            Address,
+            CommType,
+            ContinueOnWarnings,
+            IdentifyOnly,
+            LabelDataFile,
+            ProtocolCommType,
+            CommAddress,
+            CommunicationInterfaceId,
+            DataLoggingFile,
+            DataLoggingFrequency,
+            DataLoggingFileFlag,
+            DataLoggingFileGeneration
         }
 
         public static int Main(string[] args)
@@ -734,6 +752,7 @@ namespace MultiOneWorkflow
             Monitor.Enter(syncObject);
             try
             {
+                _done = true;
                 Monitor.Pulse(syncObject);
             }
             finally
@@ -747,9 +766,12 @@ namespace MultiOneWorkflow
             Monitor.Enter(syncObject);
             try
             {
-                // Waits without a timeout and without a state check, so the main thread resumes
-                // only after SetFlag pulses while this thread is waiting.
-                Monitor.Wait(syncObject);
+                // Waits until SetFlag has set the done flag, which also covers a Done event
+                // raised before this thread got here.
+                while (!_done)
+                {
+                    Monitor.Wait(syncObject);
+                }
             }
             finally
             {
