@@ -8,12 +8,12 @@ namespace ActivitiesInterface
     /// </summary>
     public class LoggableEventArgs : EventArgs
     {
-        public LoggableEventArgs(string message, DateTime time, Levels level)
+        public LoggableEventArgs(string message, DateTime time, Levels level, Type logType = Type.LogNormal)
         {
             Message = message;
             Time = time;
             Level = level;
-            LogType = Type.LogNormal;
+            LogType = logType;
         }
 
         public enum Levels

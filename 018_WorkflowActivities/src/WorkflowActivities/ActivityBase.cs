@@ -1,6 +1,10 @@
 using System;
+using System.Globalization;
 using ActivitiesInterface;
+using CommLayerInterface;
+using DaliCommunicationModule;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace WorkflowActivities
 {
@@ -45,9 +49,27 @@ namespace WorkflowActivities
         /// </summary>
         protected abstract object Execute();
 
-        protected void Log(string message, LoggableEventArgs.Levels level = LoggableEventArgs.Levels.Info)
+        /// <summary>
+        /// The handler of the DALI interface the run uses.
+        /// </summary>
+        protected DaliCommHandler Dali => (DaliCommHandler)Storage.CommunicationManager.GetCommunicationHandler(CommType.Dali);
+
+        protected void Log(string message, LoggableEventArgs.Levels level = LoggableEventArgs.Levels.Info, LoggableEventArgs.Type logType = LoggableEventArgs.Type.LogNormal)
         {
-            LoggableEvent?.Invoke(this, new LoggableEventArgs(message, DateTime.Now, level));
+            LoggableEvent?.Invoke(this, new LoggableEventArgs(message, DateTime.Now, level, logType));
+        }
+
+        /// <summary>
+        /// Ends the activity on an error: the desktop program shows the error step with the error
+        /// code's text, the command line logs the text and ends with an error.
+        /// </summary>
+        protected object Fail(Step errorStep, ErrorCode errorCode, string text)
+        {
+            Storage.GuiMessage = ((int)errorCode).ToString(CultureInfo.InvariantCulture);
+            Storage.LastExitCode = ExitCode.Error;
+            Storage.CurrentStep = errorStep;
+            Log(Languages.Languages.PrefixWithErrorNumber(text), LoggableEventArgs.Levels.Error);
+            return new FailurePurpose();
         }
 
         /// <summary>

@@ -1,10 +1,14 @@
-using WorkflowActivities;
+using ActivitiesInterface;
+using CommLayer;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace WorkflowActivities.Generic
 {
     /// <summary>
-    /// Checks the settings and files of the run before it starts.
+    /// Prepares the run: the communication manager the later steps reach the interface through,
+    /// set to the kind of interface the run uses. The command line gives none, the desktop
+    /// program keeps its own.
     /// </summary>
     public class PrepareSystemActivity : ActivityBase
     {
@@ -15,7 +19,14 @@ namespace WorkflowActivities.Generic
 
         protected override object Execute()
         {
-            return Lacks("the DALI communication layer");
+            Storage.CurrentStep = Step.PrepareSystem;
+            if (Storage.CommunicationManager == null)
+            {
+                Storage.CommunicationManager = new CommunicationManager();
+            }
+
+            Storage.CommunicationManager.CurrentCommType = Storage.CommunicationType;
+            return new SuccessPurpose();
         }
     }
 }

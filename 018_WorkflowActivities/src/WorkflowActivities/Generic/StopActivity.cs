@@ -1,10 +1,13 @@
-using WorkflowActivities;
+using ActivitiesInterface;
+using CommLayerInterface;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace WorkflowActivities.Generic
 {
     /// <summary>
-    /// The last step of every workflow.
+    /// The last step of every workflow: closes an interface a failed run left open. The exit code
+    /// stays as the run left it.
     /// </summary>
     public class StopActivity : ActivityBase
     {
@@ -15,7 +18,12 @@ namespace WorkflowActivities.Generic
 
         protected override object Execute()
         {
-            return Lacks("the DALI communication layer");
+            Storage.CurrentStep = Step.Stop;
+            if (Storage.CommunicationManager != null && (Storage.CommunicationType == CommType.Dali || Storage.CommunicationType == CommType.Nfc))
+            {
+                Storage.CommunicationManager.GetCommunicationHandler(Storage.CommunicationType).Disconnect();
+            }
+            return new SuccessPurpose();
         }
     }
 }

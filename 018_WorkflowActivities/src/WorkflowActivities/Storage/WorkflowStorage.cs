@@ -101,6 +101,11 @@ namespace WorkflowActivities.Storage
 
         public SupportedDevicesCollection SupportedDevicesCollection { get; set; }
 
+        /// <summary>
+        /// The device identification found; null until then.
+        /// </summary>
+        public IdentifiedDevice ReadDevice { get; set; }
+
         public string CityTouchClientSerializedViewmodelsLocation { get; set; }
 
         #endregion

@@ -1,5 +1,8 @@
+using ActivitiesInterface;
+using Languages.Resources;
 using WorkflowActivities;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace DevLayer.Activity
 {
@@ -15,7 +18,14 @@ namespace DevLayer.Activity
 
         protected override object Execute()
         {
-            return Lacks("the DALI communication layer");
+            Storage.CurrentStep = Step.InitializingCommunication;
+            if (!Dali.Connect(Storage.SelectedInterface, Storage.SelectedPort))
+            {
+                return Fail(Step.SystemError, ErrorCode.DL_E_INITIALIZE_COMM, ComponentStrings.DeviceLayer_Activity_InitializeCommunicationActivity_Failure);
+            }
+
+            Log("Interface " + Storage.SelectedInterface + " opened on " + Storage.SelectedPort + ".");
+            return new SuccessPurpose();
         }
     }
 }
