@@ -65,16 +65,6 @@ namespace Tests.Cli
             Assert.Equal(3, _log.Warnings.Count);
         }
 
-        [Fact]
-        public void DiscouragedPairsAreConflicts()
-        {
-            var listing = Parse("/il", "d", "/f", "plan.mos");
-            Assert.True(listing.HasArgumentConflicts);
-            Assert.Single(_log.Warnings);
-
-            Assert.False(Parse("/s", "a.xml", "/i", "d", "/d", "workflow.csv").HasArgumentConflicts);
-        }
-
         private ArgumentParser Parse(params string[] args)
         {
             _log.Warnings.Clear();

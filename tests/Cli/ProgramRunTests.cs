@@ -10,11 +10,17 @@ namespace Tests.Cli
     /// </summary>
     public class ProgramRunTests
     {
-        [Fact]
-        public void AWellFormedCommandLineEndsAtTheLicenceRefusal()
+        /// <summary>
+        /// A discouraged pair of options stops the program before the licence check; the pairs are
+        /// found among the argument classes of the program's own assemblies.
+        /// </summary>
+        [Theory]
+        [InlineData("/s {0} /i d", ExitCode.AllFeaturesUnlicensed)]
+        [InlineData("/il d /f {0}", ExitCode.ConflictingArguments)]
+        public void AWellFormedCommandLineEndsAtTheLicenceRefusal(string arguments, ExitCode exitCode)
         {
             var feature = Path.GetTempFileName();
-            var start = new ProcessStartInfo("mono", $"MultiOneWorkflow.exe /s {feature} /i d")
+            var start = new ProcessStartInfo("mono", "MultiOneWorkflow.exe " + string.Format(arguments, feature))
             {
                 WorkingDirectory = Path.GetDirectoryName(typeof(ProgramRunTests).Assembly.Location),
                 UseShellExecute = false,
@@ -26,9 +32,8 @@ namespace Tests.Cli
                 var output = program.StandardOutput.ReadToEnd();
                 program.WaitForExit();
 
-                Assert.Equal((int)ExitCode.AllFeaturesUnlicensed, program.ExitCode);
-                Assert.Contains("Workflow Type:", output);
-                Assert.Contains("Fatal: ", output);
+                Assert.Equal((int)exitCode, program.ExitCode);
+                Assert.Equal(exitCode == ExitCode.AllFeaturesUnlicensed, output.Contains("Workflow Type:") && output.Contains("Fatal: "));
             }
 
             File.Delete(feature);

@@ -1,8 +1,10 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using ActivitiesInterface;
 using CommLayerInterface;
 using DaliCommunicationModule;
+using NfcCommunication;
 using WorkflowActivities.Storage;
 using WorkflowDataHandler;
 
@@ -50,9 +52,56 @@ namespace WorkflowActivities
         protected abstract object Execute();
 
         /// <summary>
-        /// The handler of the DALI interface the run uses.
+        /// The handlers of the DALI interface and the NFC reader the run uses.
         /// </summary>
         protected DaliCommHandler Dali => (DaliCommHandler)Storage.CommunicationManager.GetCommunicationHandler(CommType.Dali);
+
+        protected NfcCommHandler Nfc => (NfcCommHandler)Storage.CommunicationManager.GetCommunicationHandler(CommType.Nfc);
+
+        /// <summary>
+        /// Reads memory of the identified device: the tag in the NFC reader's field, or the DALI
+        /// gear at its short address. Null when the device does not answer.
+        /// </summary>
+        protected byte[] ReadDeviceMemory(byte bank, byte start, int count)
+        {
+            return Storage.CommunicationType == CommType.Nfc
+                ? Nfc.ReadMemory(bank, start, count)
+                : Dali.ReadMemory(DaliAddress, bank, start, count);
+        }
+
+        protected bool WriteDeviceMemory(byte bank, byte start, byte[] data)
+        {
+            return Storage.CommunicationType == CommType.Nfc
+                ? Nfc.WriteMemory(bank, start, data)
+                : Dali.WriteMemory(DaliAddress, bank, start, data);
+        }
+
+        /// <summary>
+        /// The identified gear's short address; once it is reset, broadcast, which reaches the one
+        /// gear identification found on the bus.
+        /// </summary>
+        protected byte DaliAddress => ((DaliDevice)Storage.ReadDevice.Identity).ShortAddress ?? DaliCommHandler.Broadcast;
+
+        /// <summary>
+        /// Locks or opens the memory banks the features of the file lie in: on a DALI gear the lock
+        /// byte of each bank (bank 0 is read-only and has none); an NFC tag has no lock.
+        /// </summary>
+        protected object SetMemoryBankLocks(bool locked)
+        {
+            if (Storage.CommunicationType == CommType.Dali)
+            {
+                foreach (var bank in Storage.FeatureConfigFileData.Features.Select(feature => feature.Bank).Where(bank => bank > 0).Distinct())
+                {
+                    if (!Dali.SetMemoryBankLock(DaliAddress, bank, locked))
+                    {
+                        var message = "The lock of memory bank " + bank + " cannot be " + (locked ? "closed." : "opened.");
+                        return Fail(Storage.CurrentStep, message, message);
+                    }
+                }
+            }
+
+            return new SuccessPurpose();
+        }
 
         protected void Log(string message, LoggableEventArgs.Levels level = LoggableEventArgs.Levels.Info, LoggableEventArgs.Type logType = LoggableEventArgs.Type.LogNormal)
         {
@@ -65,7 +114,15 @@ namespace WorkflowActivities
         /// </summary>
         protected object Fail(Step errorStep, ErrorCode errorCode, string text)
         {
-            Storage.GuiMessage = ((int)errorCode).ToString(CultureInfo.InvariantCulture);
+            return Fail(errorStep, ((int)errorCode).ToString(CultureInfo.InvariantCulture), text);
+        }
+
+        /// <summary>
+        /// As above, for an error that has no error code: the desktop program shows the text.
+        /// </summary>
+        protected object Fail(Step errorStep, string guiMessage, string text)
+        {
+            Storage.GuiMessage = guiMessage;
             Storage.LastExitCode = ExitCode.Error;
             Storage.CurrentStep = errorStep;
             Log(Languages.Languages.PrefixWithErrorNumber(text), LoggableEventArgs.Levels.Error);

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using ActivitiesInterface;
 using CommLayer;
 using CommLayerInterface;
 using DeviceLayer.Device;
+using FeaturesHandler;
 using WorkflowDataHandler;
 
 namespace WorkflowActivities.Storage
@@ -105,6 +107,18 @@ namespace WorkflowActivities.Storage
         /// The device identification found; null until then.
         /// </summary>
         public IdentifiedDevice ReadDevice { get; set; }
+
+        /// <summary>
+        /// The feature file OpenFile read; null until then.
+        /// </summary>
+        public FeatureConfigFileData FeatureConfigFileData { get; set; }
+
+        /// <summary>
+        /// The features of the file that the device has no room for.
+        /// </summary>
+        public IEnumerable<IFeatureInfo> UnmappedFeatures { get; set; }
+
+        public List<IFeatureInfo> FeaturesWrittenToDevice { get; set; }
 
         public string CityTouchClientSerializedViewmodelsLocation { get; set; }
 

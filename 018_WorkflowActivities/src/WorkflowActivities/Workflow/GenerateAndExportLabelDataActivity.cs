@@ -1,10 +1,17 @@
-using WorkflowActivities;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using ActivitiesInterface;
+using FeatureGenerics.ViewModel;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace WorkflowActivities.Workflow
 {
     /// <summary>
-    /// Writes the label data of the device to the label data folder.
+    /// When label data is asked for, writes the device's label data as CSV into the label data
+    /// folder: the device (with its serial number when the unique id is to be included), its
+    /// features and, when asked for, the specific label data.
     /// </summary>
     public class GenerateAndExportLabelDataActivity : ActivityBase
     {
@@ -15,7 +22,31 @@ namespace WorkflowActivities.Workflow
 
         protected override object Execute()
         {
-            return Lacks("the label data export");
+            Storage.CurrentStep = Step.GenerateAndExportLabelData;
+            if (!Storage.LabelDataEnabled)
+            {
+                return new SuccessPurpose();
+            }
+
+            var device = Storage.ReadDevice;
+            var data = new List<SerializedFeatureItemData> { DeviceData.Device(device, Storage.LabelPrintingIncludeUniqueIdOfDevice), DeviceData.Features(device) };
+            if (Storage.LabelPrintingSpecificData)
+            {
+                data.Add(DeviceData.Group("Specific label data", DeviceData.Item("Value 1", Storage.SpecificLabelDataValue1), DeviceData.Item("Value 2", Storage.SpecificLabelDataValue2)));
+            }
+
+            var file = Path.Combine(Storage.LabelDataLocation, DeviceData.FileName(device));
+            try
+            {
+                SerializedFeatureItemDataExporterFactory.CreateExporter(FileFormat.Csv).Export(data, file);
+            }
+            catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException)
+            {
+                return Fail(Step.ExportLabelDataError, exception.Message, "Label data cannot be written: " + exception.Message);
+            }
+
+            Log("Label data written to " + file + ".csv.");
+            return new SuccessPurpose();
         }
     }
 }

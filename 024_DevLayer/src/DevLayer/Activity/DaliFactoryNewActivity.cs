@@ -1,10 +1,12 @@
+using ActivitiesInterface;
 using WorkflowActivities;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace DevLayer.Activity
 {
     /// <summary>
-    /// Makes the device factory new.
+    /// When the workflow asks for it, makes the gear factory new (RESET).
     /// </summary>
     public class DaliFactoryNewActivity : ActivityBase
     {
@@ -15,7 +17,14 @@ namespace DevLayer.Activity
 
         protected override object Execute()
         {
-            return Lacks("the DALI communication layer");
+            Storage.CurrentStep = Step.DaliFactoryNew;
+            if (Storage.WorkflowConfiguration.DaliFactoryNew && !Dali.Reset(DaliAddress))
+            {
+                var message = "The device does not report its reset state after RESET.";
+                return Fail(Step.DaliFactoryNew, message, message);
+            }
+
+            return new SuccessPurpose();
         }
     }
 }

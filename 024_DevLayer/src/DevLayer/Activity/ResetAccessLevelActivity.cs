@@ -1,10 +1,12 @@
+using ActivitiesInterface;
 using WorkflowActivities;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace DevLayer.Activity
 {
     /// <summary>
-    /// Closes the device for writing again.
+    /// Locks the memory banks the features were written to again.
     /// </summary>
     public class ResetAccessLevelActivity : ActivityBase
     {
@@ -15,7 +17,8 @@ namespace DevLayer.Activity
 
         protected override object Execute()
         {
-            return Lacks("the DALI communication layer");
+            Storage.CurrentStep = Step.ResettingAccessLevel;
+            return SetMemoryBankLocks(true);
         }
     }
 }

@@ -1,10 +1,14 @@
+using ActivitiesInterface;
+using DaliCommunicationModule;
 using WorkflowActivities;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace DevLayer.Activity
 {
     /// <summary>
-    /// Removes the short address of the device.
+    /// Deletes the short address of the gear, unless the workflow commissions the devices (keeps
+    /// them addressed); from then on the gear is reached by broadcast.
     /// </summary>
     public class ResetShortAddressActivity : ActivityBase
     {
@@ -15,7 +19,21 @@ namespace DevLayer.Activity
 
         protected override object Execute()
         {
-            return Lacks("the DALI communication layer");
+            Storage.CurrentStep = Step.ResetShortAddress;
+            if (Storage.WorkflowConfiguration.CommissionAll)
+            {
+                return new SuccessPurpose();
+            }
+
+            var device = (DaliDevice)Storage.ReadDevice.Identity;
+            if (!Dali.ResetShortAddress(DaliAddress))
+            {
+                var message = "The short address " + device.ShortAddress + " of the device cannot be deleted.";
+                return Fail(Step.ResetShortAddress, message, message);
+            }
+
+            device.ShortAddress = null;
+            return new SuccessPurpose();
         }
     }
 }

@@ -1,10 +1,12 @@
+using ActivitiesInterface;
 using WorkflowActivities;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace DevLayer.Activity
 {
     /// <summary>
-    /// Opens the device for writing.
+    /// Opens the memory banks the features are written to.
     /// </summary>
     public class SetAccessLevelActivity : ActivityBase
     {
@@ -15,7 +17,8 @@ namespace DevLayer.Activity
 
         protected override object Execute()
         {
-            return Lacks("the DALI communication layer");
+            Storage.CurrentStep = Step.SettingAccessLevel;
+            return SetMemoryBankLocks(false);
         }
     }
 }

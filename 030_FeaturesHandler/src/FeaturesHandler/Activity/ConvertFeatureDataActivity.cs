@@ -1,10 +1,14 @@
+using System;
+using System.Globalization;
+using ActivitiesInterface;
 using WorkflowActivities;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace FeaturesHandler.Activity
 {
     /// <summary>
-    /// Turns the features of the file into the data to write.
+    /// Turns the hexadecimal value of each feature of the file into the bytes to write.
     /// </summary>
     public class ConvertFeatureDataActivity : ActivityBase
     {
@@ -15,7 +19,30 @@ namespace FeaturesHandler.Activity
 
         protected override object Execute()
         {
-            return Lacks("the feature file handling");
+            Storage.CurrentStep = Step.ConvertingFeatureData;
+            foreach (var feature in Storage.FeatureConfigFileData.Features)
+            {
+                var value = feature.Value ?? string.Empty;
+                var data = new byte[value.Length / 2];
+                for (int i = 0; i < data.Length; i++)
+                {
+                    if (!byte.TryParse(value.Substring(2 * i, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out data[i]))
+                    {
+                        data = null;
+                        break;
+                    }
+                }
+
+                if (data == null || data.Length == 0 || value.Length % 2 != 0)
+                {
+                    var message = "The value of feature " + feature.FeatureId + " is not hexadecimal bytes: " + value;
+                    return Fail(Step.ConvertFeatureDataError, message, message);
+                }
+
+                feature.Data = data;
+            }
+
+            return new SuccessPurpose();
         }
     }
 }

@@ -1,5 +1,10 @@
+using System;
+using System.IO;
+using ActivitiesInterface;
+using FileHandler.XML;
 using WorkflowActivities;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace FeaturesHandler.Activity
 {
@@ -15,7 +20,19 @@ namespace FeaturesHandler.Activity
 
         protected override object Execute()
         {
-            return Lacks("the feature file handling");
+            Storage.CurrentStep = Step.ReadFileContents;
+            Storage.FeatureConfigFileData = null;
+            try
+            {
+                Storage.FeatureConfigFileData = (FeatureConfigFileData)XMLHandler.Load(Storage.FileLocation, typeof(FeatureConfigFileData));
+            }
+            catch (Exception exception) when (exception is IOException || exception is InvalidOperationException || exception is ArgumentException || exception is UnauthorizedAccessException)
+            {
+                return Fail(Step.FileError, "The feature file " + Storage.FileLocation + " cannot be read: " + exception.Message, "The feature file " + Storage.FileLocation + " cannot be read: " + exception.Message);
+            }
+
+            Log("Feature file " + Storage.FileLocation + " read: " + Storage.FeatureConfigFileData.Features.Count + " features.");
+            return new SuccessPurpose();
         }
     }
 }

@@ -1,10 +1,14 @@
+using System.Collections.Generic;
+using ActivitiesInterface;
+using Languages.Resources;
 using WorkflowActivities;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace FeaturesHandler.Activity
 {
     /// <summary>
-    /// Writes the features to the device.
+    /// Writes the features to the device's memory.
     /// </summary>
     public class WriteFeatureDataActivity : ActivityBase
     {
@@ -15,7 +19,26 @@ namespace FeaturesHandler.Activity
 
         protected override object Execute()
         {
-            return Lacks("the feature file handling");
+            Storage.CurrentStep = Step.WriteFeatureData;
+            var features = Storage.FeatureConfigFileData.Features;
+            if (features.Count == 0)
+            {
+                return Fail(Step.WriteError, ErrorCode.FH_WRITEFEATURELIST_NOFEATURES, ComponentStrings.FeaturesHandler_Activity_WriteFeatureDataActivity_NoFeaturesToWrite);
+            }
+
+            Storage.FeaturesWrittenToDevice = new List<IFeatureInfo>();
+            foreach (var feature in features)
+            {
+                if (!WriteDeviceMemory(feature.Bank, feature.Location, feature.Data))
+                {
+                    return Fail(Step.WriteError, ErrorCode.FH_READWRITEFEATURELIST_WRITEERROR_SINGLE_MOREINFO, ComponentStrings.FeaturesHandler_Activity_ReadWriteFeatureDataActivity_WriteFailure + " " + feature.FeatureId);
+                }
+
+                Storage.FeaturesWrittenToDevice.Add(feature);
+            }
+
+            Log(features.Count + " features written.");
+            return new SuccessPurpose();
         }
     }
 }
