@@ -77,10 +77,10 @@ namespace WorkflowActivities
         }
 
         /// <summary>
-        /// The identified gear's short address; once it is reset, broadcast, which reaches the one
-        /// gear identification found on the bus.
+        /// The identified gear's short address; once it is reset, or in a run that identifies no
+        /// device (a schedule), broadcast, which reaches the gear on the bus.
         /// </summary>
-        protected byte DaliAddress => ((DaliDevice)Storage.ReadDevice.Identity).ShortAddress ?? DaliCommHandler.Broadcast;
+        protected byte DaliAddress => (Storage.ReadDevice?.Identity as DaliDevice)?.ShortAddress ?? DaliCommHandler.Broadcast;
 
         /// <summary>
         /// Locks or opens the memory banks the features of the file lie in: on a DALI gear the lock
@@ -120,10 +120,10 @@ namespace WorkflowActivities
         /// <summary>
         /// As above, for an error that has no error code: the desktop program shows the text.
         /// </summary>
-        protected object Fail(Step errorStep, string guiMessage, string text)
+        protected object Fail(Step errorStep, string guiMessage, string text, ExitCode exitCode = ExitCode.Error)
         {
             Storage.GuiMessage = guiMessage;
-            Storage.LastExitCode = ExitCode.Error;
+            Storage.LastExitCode = exitCode;
             Storage.CurrentStep = errorStep;
             Log(Languages.Languages.PrefixWithErrorNumber(text), LoggableEventArgs.Levels.Error);
             return new FailurePurpose();

@@ -6,6 +6,7 @@ using CommLayer;
 using CommLayerInterface;
 using DeviceLayer.Device;
 using FeaturesHandler;
+using Scheduler;
 using WorkflowDataHandler;
 
 namespace WorkflowActivities.Storage
@@ -96,6 +97,11 @@ namespace WorkflowActivities.Storage
         public string SchedulerFileLocation { get; set; }
 
         public string SingleShotSchedulerFileLocation { get; set; }
+
+        /// <summary>
+        /// The DALI frames of the schedule file, once LoadScheduleFile read it.
+        /// </summary>
+        public List<ScheduleCommand> Schedule { get; set; }
 
         public bool ScheduleOutputEnabled { get; set; }
 

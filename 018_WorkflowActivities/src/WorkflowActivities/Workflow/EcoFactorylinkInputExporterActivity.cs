@@ -1,10 +1,16 @@
-using WorkflowActivities;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using ActivitiesInterface;
+using FeatureGenerics.ViewModel;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace WorkflowActivities.Workflow
 {
     /// <summary>
-    /// Exports the data of a written device for EcoFactorylink.
+    /// When the workflow file names an EcoFactorylink output folder, exports the written device
+    /// there as XML (its identity and the features read back), named by GTIN and serial number.
     /// </summary>
     public class EcoFactorylinkInputExporterActivity : ActivityBase
     {
@@ -15,7 +21,26 @@ namespace WorkflowActivities.Workflow
 
         protected override object Execute()
         {
-            return Lacks("the EcoFactorylink export");
+            Storage.CurrentStep = Step.EcoFactorylinkStartGeneratingExportData;
+            var configuration = Storage.WorkflowConfiguration;
+            if (!configuration.EcoFactoryLinkEnabled)
+            {
+                return new SuccessPurpose();
+            }
+
+            var data = new List<SerializedFeatureItemData> { DeviceData.Device(Storage.ReadDevice, true), DeviceData.Features(Storage.ReadDevice) };
+            var file = Path.Combine(configuration.EcoFactoryLinkOutputLocation, DeviceData.FileName(Storage.ReadDevice) + ".xml");
+            try
+            {
+                SerializedFeatureItemDataExporterFactory.CreateExporter(FileFormat.Xml).Export(data, file);
+            }
+            catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException || exception is ArgumentException)
+            {
+                return Fail(Step.EcoFactorylinkExportingDataFailed, exception.Message, "The EcoFactorylink data cannot be written: " + exception.Message);
+            }
+
+            Log("EcoFactorylink data written to " + file + ".");
+            return new SuccessPurpose();
         }
     }
 }

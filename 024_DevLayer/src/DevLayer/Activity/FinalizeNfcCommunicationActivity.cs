@@ -1,5 +1,8 @@
+using ActivitiesInterface;
+using Languages.Resources;
 using WorkflowActivities;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace DevLayer.Activity
 {
@@ -15,7 +18,14 @@ namespace DevLayer.Activity
 
         protected override object Execute()
         {
-            return Lacks("the NFC communication layer");
+            Storage.CurrentStep = Step.FinalizingCommunication;
+            if (!Nfc.IsConnected)
+            {
+                return Fail(Step.FinalizingCommunicationError, ErrorCode.DL_FINALIZECOMM_FAILED, ComponentStrings.DeviceLayer_Activity_FinalizeCommunicationActivity_Failed);
+            }
+
+            Nfc.Disconnect();
+            return new SuccessPurpose();
         }
     }
 }

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using ActivitiesInterface;
+using CommLayerInterface;
+using DaliCommunicationModule;
 using DeviceLayer.Device;
 using Languages.Resources;
 using WorkflowActivities;
@@ -10,8 +13,9 @@ using WorkflowDataHandler;
 namespace DevLayer.Activity
 {
     /// <summary>
-    /// Finds the one device on the bus (giving it a short address when it has none), reads its
-    /// identity and checks it against the supported devices, when a list of them is given.
+    /// Finds the one device: on the DALI bus (giving it a short address when it has none) or in the
+    /// NFC reader's field; reads its identity and checks it against the supported devices, when a
+    /// list of them is given.
     /// </summary>
     public class IdentifyDeviceActivity : ActivityBase
     {
@@ -24,7 +28,9 @@ namespace DevLayer.Activity
         {
             Storage.CurrentStep = Step.IdentifyDevice;
             Storage.ReadDevice = null;
-            var devices = Dali.FindDevices(true);
+            var devices = Storage.CommunicationType == CommType.Nfc
+                ? (Nfc.IsTagPresent() ? new List<DeviceIdentity> { Nfc.ReadIdentity() } : new List<DeviceIdentity>())
+                : Dali.FindDevices(true).Cast<DeviceIdentity>().ToList();
             if (devices.Count == 0)
             {
                 return Fail(Step.IdentificationErrorNoDevices, ErrorCode.DL_IDENTIFYDEVICE_NODEVICE_MOREINFO, ComponentStrings.DeviceLayer_Activity_IdentifyDeviceActivity_NoDeviceFound);
@@ -36,7 +42,8 @@ namespace DevLayer.Activity
             }
 
             var device = devices[0];
-            if (device.ShortAddress == null || !Dali.ReadIdentity(device))
+            var gear = device as DaliDevice;
+            if (device == null || (gear != null && (gear.ShortAddress == null || !Dali.ReadIdentity(gear))))
             {
                 return Fail(Step.IdentificationErrorNoDevices, ErrorCode.DL_IDENTIFYDEVICE_UNABLETODISCOVER_PROTOCOL, ComponentStrings.DeviceLayer_Activity_IdentifyDeviceActivity_UnableToDiscover);
             }
@@ -50,7 +57,7 @@ namespace DevLayer.Activity
 
             Storage.ReadDevice = new IdentifiedDevice { DisplayName = supported?.Name ?? "GTIN " + gtin, Identity = device };
             Storage.CurrentStep = Step.IdentificationDone;
-            Log("Device " + Storage.ReadDevice.DisplayName + " found at short address " + device.ShortAddress + ".");
+            Log("Device " + Storage.ReadDevice.DisplayName + " found.");
             return new SuccessPurpose();
         }
     }

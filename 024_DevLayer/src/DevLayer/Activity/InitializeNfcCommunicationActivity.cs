@@ -1,10 +1,13 @@
+using ActivitiesInterface;
+using Languages.Resources;
 using WorkflowActivities;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace DevLayer.Activity
 {
     /// <summary>
-    /// Opens the NFC reader and the device in its field.
+    /// Opens the NFC reader on the selected port.
     /// </summary>
     public class InitializeNfcCommunicationActivity : ActivityBase
     {
@@ -15,7 +18,14 @@ namespace DevLayer.Activity
 
         protected override object Execute()
         {
-            return Lacks("the NFC communication layer");
+            Storage.CurrentStep = Step.InitializingCommunication;
+            if (!Nfc.Connect(Storage.SelectedInterface, Storage.SelectedPort))
+            {
+                return Fail(Step.SystemError, ErrorCode.DL_E_INITIALIZE_COMM, ComponentStrings.DeviceLayer_Activity_InitializeCommunicationActivity_Failure);
+            }
+
+            Log("NFC reader opened on " + Storage.SelectedPort + ".");
+            return new SuccessPurpose();
         }
     }
 }

@@ -1,10 +1,15 @@
+using ActivitiesInterface;
+using Languages.Resources;
 using WorkflowActivities;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 
 namespace FeaturesHandler.Activity
 {
     /// <summary>
-    /// Marks on the NFC device which features are written.
+    /// Before the write to an NFC device: checks that its tag is still in the reader's field, as
+    /// the write-flags step of the NFC flow does. The tag stand-in has no memory for write flags
+    /// (their layout is not known here), so nothing is written to it in this step.
     /// </summary>
     public class SetFeatureWriteFlagsActivity : ActivityBase
     {
@@ -15,7 +20,13 @@ namespace FeaturesHandler.Activity
 
         protected override object Execute()
         {
-            return Lacks("the NFC communication layer");
+            Storage.CurrentStep = Step.SetFeatureWriteFlags;
+            if (!Nfc.IsConnected || !Nfc.IsTagPresent())
+            {
+                return Fail(Step.SetFeatureWriteFlagsConnectionError, ErrorCode.FH_E_SETFW_CONNECT, ComponentStrings.FeaturesHandler_Activity_SetFeatureWriteFlagsActivity_ConnectionError);
+            }
+
+            return new SuccessPurpose();
         }
     }
 }

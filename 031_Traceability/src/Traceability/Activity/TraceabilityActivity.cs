@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using ActivitiesInterface;
-using Languages.Resources;
 using WorkflowActivities;
 using WorkflowActivities.Storage;
 using WorkflowDataHandler;
@@ -9,8 +8,8 @@ using WorkflowDataHandler;
 namespace Traceability.Activity
 {
     /// <summary>
-    /// Starts the traceability session of the device before anything is written to it: which
-    /// device (GTIN and serial number) is changed, when, and with which file.
+    /// Starts the traceability session before anything is written: which device (GTIN and serial
+    /// number, when one was identified) is changed, when, and with which file; in the log file.
     /// </summary>
     public class TraceabilityActivity : ActivityBase
     {
@@ -22,13 +21,9 @@ namespace Traceability.Activity
         protected override object Execute()
         {
             Storage.CurrentStep = Step.StartingTraceabilitySession;
-            if (Storage.ReadDevice == null)
-            {
-                return Fail(Step.TraceabilitySessionFailed, ErrorCode.TL_TRACEABILITY_FAILED, ComponentStrings.Traceability_Activity_TraceabilityActivity_Failure);
-            }
-
-            Log(string.Format(CultureInfo.InvariantCulture, "Traceability: GTIN {0}, serial number {1}, {2:u}, {3}",
-                Storage.ReadDevice.Identity.Gtin, Storage.ReadDevice.Identity.SerialNumber, DateTime.Now, Storage.FileLocation ?? Storage.SchedulerFileLocation),
+            var device = Storage.ReadDevice?.Identity;
+            Log(string.Format(CultureInfo.InvariantCulture, "Traceability: {0}, {1:u}, {2}",
+                device == null ? "the gear on the bus" : "GTIN " + device.Gtin + ", serial number " + device.SerialNumber, DateTime.Now, Storage.FileLocation ?? Storage.SchedulerFileLocation),
                 LoggableEventArgs.Levels.Info, LoggableEventArgs.Type.LogFile);
             return new SuccessPurpose();
         }
