@@ -103,7 +103,7 @@ namespace DraviRix.Measurements
 
         bool IRelay.IsOpen(int number)
         {
-            return (K8061.ReadBackDigitalOut(GetCardNumberOfRelay(number)) & (1 << (GetChannelNumberOfRelay(number) - 1))) > 0;
+            return (K8061.ReadBackDigitalOut(GetCardNumberOfRelay(number)) & (1 << (GetChannelNumberOfRelay(number) - 1))) == 0;
         }
 
         bool IRelay.Close(int number, string message)

@@ -1,6 +1,8 @@
 /* Stands in for K8061.dll, the driver of the Velleman K8061 USB I/O cards that VellemanK8061 (007)
  * uses. Eight cards (addresses 0-7) answer once OpenDevice has run; each keeps the digital and
- * analog output values it is set to. Nothing is wired to the inputs, so they read 0. */
+ * analog output values it is set to. Each card sits in a loopback harness: every input is wired to
+ * the output of the same number, so a digital input reads its output and an analog input (10 bits)
+ * the voltage of its 8-bit output. */
 #include <stdint.h>
 
 #define CARDS 8
@@ -32,7 +34,10 @@ void OutputAnalogChannel(uint8_t card, uint8_t channel, uint8_t data)
 
 void ReadAllAnalog(uint8_t card, uint32_t *buffer)
 {
-    for (int i = 0; i < 8; i++) buffer[i] = 0;
+    for (int i = 0; i < 8; i++) buffer[i] = card < CARDS ? analog_out[card][i] * 1023u / 255u : 0;
 }
 
-int32_t ReadDigitalChannel(uint8_t card, uint8_t channel) { return 0; }
+int32_t ReadDigitalChannel(uint8_t card, uint8_t channel)
+{
+    return card < CARDS && channel >= 1 && channel <= 8 && (digital_out[card] >> (channel - 1) & 1);
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using DraviRix.Dali;
+using DraviRix.DaliBuster2;
+using DraviRix.Measurements;
+using Xunit;
+
+namespace Tests.DraviRix
+{
+    /// <summary>
+    /// The measurement instruments from their factories on their stand-ins (job 7).
+    /// </summary>
+    [Collection("Desktop")]
+    public class MeasurementTests
+    {
+        [Theory]
+        [InlineData("K8061")]
+        [InlineData("Phidgets::4711")]
+        [InlineData("STUB")]
+        [InlineData("USER_INPUT")]
+        public void ARelayClosesAndOpensAgain(string resource)
+        {
+            IRelay relay = RelayFactory.Instance.GetIRelay(resource);
+            var states = new List<bool>();
+
+            // The operator's relay tells what to do in a message box.
+            Desktop.Run(() =>
+            {
+                Assert.True(relay.Start());
+                Assert.True(relay.Close(2, "close 2"));
+                states.AddRange(new[] { relay.IsClosed(2), relay.IsOpen(2) });
+                Assert.True(relay.Open(2, "open 2"));
+                states.AddRange(new[] { relay.IsClosed(2), relay.IsOpen(2) });
+            });
+
+            Assert.Equal(new[] { true, false, false, true }, states);
+        }
+
+        [Fact]
+        public void ARemoteRelayIsSwitchedThroughTheRelayServer()
+        {
+            // The server's host serves its K8061 relays. (Its callbacks from a COM host are 32-bit
+            // function pointers, which this 64-bit process cannot hand it.)
+            IRelay board = RelayFactory.Instance.GetIRelay("K8061");
+            int port = FreePort();
+            Assert.Equal(0, new RelayRemotable().StartServer(port));
+            RemotableRelay.Relay = board;
+
+            IRelay relay = RelayFactory.Instance.GetIRelay("RELAY_REMOTE::127.0.0.1:" + port);
+            Assert.True(relay.Start());
+            Assert.True(relay.Close(5, "close 5"));
+            var states = new List<bool> { board.IsClosed(5), relay.IsClosed(5) };
+            Assert.True(relay.Open(5, "open 5"));
+            states.AddRange(new[] { board.IsClosed(5), relay.IsClosed(5) });
+
+            Assert.Equal(new[] { true, true, false, false }, states);
+        }
+
+        [Fact]
+        public void TheK8061ReadsItsOutputsBackThroughItsInputs()
+        {
+            IDAC dac = DACFactory.Instance.GetIDAC("K8061");
+            IADC adc = ADCFactory.Instance.GetIADC("K8061");
+            IDigIO io = DigIOFactory.Instance.GetIDigIOInterface("K8061");
+            IRelay relay = RelayFactory.Instance.GetIRelay("K8061");
+            Assert.True(dac.Start() && adc.Start() && io.Start() && relay.Start());
+            bool input = false;
+
+            Assert.True(dac.SetDac(11, 200));
+            Assert.True(relay.Close(13, "output 13 on"));
+            Assert.True(io.GetIO(13, ref input));
+
+            Assert.Equal(new object[] { 200u * 1023 / 255, 0u, true }, new object[] { adc.Read(11), adc.Read(10), input });
+        }
+
+        [Fact]
+        public void TheDaliBuster2LightMeterReadsTheLightOfTheGear()
+        {
+            var buster = new DaliBuster2(120);
+            Assert.True(buster.Start());
+            Assert.Equal(DaliResults.Success, DaliUtils.SetOpcode(DaliUtils.SetAddress(new Dali_DAPC(), (byte)DaliAddress.BROADCAST), 200).Write(buster.Dali));
+            ILightMeter meter = LightMeterFactory.Instance.GetILightMeter("DALI_BUSTER2::120");
+            double light = 0;
+
+            Assert.True(meter.Start());
+            Assert.True(meter.GetRelativeLightOutput(ref light));
+            meter.Stop();
+
+            Assert.Equal(2000, light);
+        }
+
+        [Fact]
+        public void TheUserInputInstrumentsTakeTheOperatorsAnswers()
+        {
+            double light = 0, volts = 0, high = 0;
+
+            Desktop.Run(() =>
+            {
+                Assert.True(LightMeterFactory.Instance.GetILightMeter("USER_INPUT").GetRelativeLightOutput(ref light));
+                Assert.True(DMMeterFactory.Instance.GetIDMMeter("USER_INPUT").GetActualVoltage(ref volts));
+                Assert.True(ElectricalMeterFactory.Instance.getIElectricalMeter("USER_INPUT").GetVhigh(ref high));
+            }, new[] { "75.5" }, new[] { "3.25" }, new[] { "11.5" });
+
+            Assert.Equal(new[] { 75.5, 3.25, 11.5 }, new[] { light, volts, high });
+        }
+
+        private static int FreePort()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+    }
+}
