@@ -90,6 +90,31 @@ namespace Tests.DraviRix
         }
 
         [Fact]
+        public void TheColorimeterTellsALitLampFromADarkOne()
+        {
+            ILightMeter meter = LightMeterFactory.Instance.GetILightMeter("COLORIMETER");
+            bool lit = false, dark = true;
+            double x = 0, y = 0, Y = 0;
+            Assert.True(meter.Start());
+            try
+            {
+                Environment.SetEnvironmentVariable("COLORIMETER_LIGHT", "1000 1000 1000");
+                Assert.True(meter.GetLampState(ref lit) && meter.GetXyYValues(ref x, ref y, ref Y));
+                Environment.SetEnvironmentVariable("COLORIMETER_LIGHT", null);
+                Assert.True(meter.GetLampState(ref dark));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("COLORIMETER_LIGHT", null);
+                meter.Stop();
+            }
+
+            Assert.Equal(new object[] { true, false }, new object[] { lit, dark });
+            // X, Y, Z from the default calibration: 967.75, 837.00, 2439.43.
+            Assert.Equal(new[] { 0.228, 0.1972, 837.0 }, new[] { Math.Round(x, 4), Math.Round(y, 4), Math.Round(Y, 1) });
+        }
+
+        [Fact]
         public void TheUserInputInstrumentsTakeTheOperatorsAnswers()
         {
             double light = 0, volts = 0, high = 0;
