@@ -13,7 +13,7 @@ namespace Stubs.SerialLine
 {
     public sealed class SerialLine : IDisposable
     {
-        private const int O_RDWR = 2, O_NOCTTY = 0x100;
+        private const int O_RDWR = 2, O_NOCTTY = 0x100, O_NONBLOCK = 0x800;
         private const short POLLIN = 1;
         private readonly int master, terminal;
         private readonly string link;
@@ -26,7 +26,8 @@ namespace Stubs.SerialLine
         /// </summary>
         public SerialLine(string port, Action<SerialLine> device)
         {
-            master = posix_openpt(O_RDWR | O_NOCTTY);
+            // Not blocking: what the code does not read while the line is full is lost, as on a cable.
+            master = posix_openpt(O_RDWR | O_NOCTTY | O_NONBLOCK);
             if (master < 0 || grantpt(master) != 0 || unlockpt(master) != 0)
                 throw new IOException("No pseudo-terminal for " + port);
             string name = Marshal.PtrToStringAnsi(ptsname(master));

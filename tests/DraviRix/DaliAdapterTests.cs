@@ -1,0 +1,50 @@
+using System;
+using System.Linq;
+using DraviRix;
+using DraviRix.Dali;
+using Stubs.DaliAdapters;
+using Stubs.SerialLine;
+using Xunit;
+
+namespace Tests.DraviRix
+{
+    /// <summary>
+    /// The bus adapters DaliFactory opens, on their stand-ins with control gear (job 1).
+    /// </summary>
+    public class DaliAdapterTests
+    {
+        /// <summary>
+        /// The adapter for the resource string, started, with the event Mono's serial port lacks.
+        /// </summary>
+        internal static DaliFunctional Open(string resource)
+        {
+            IDali dali = DaliFactory.Instance.GetIDali(resource);
+            DataReceived.Raise(dali);
+            ((IBus)dali).Start();
+            return new DaliFunctional(dali);
+        }
+
+        [Theory]
+        [InlineData("DALI_TCP::127.0.0.1")]
+        [InlineData("DIGIDIM_DALI::COM41")]
+        [InlineData("DYNA_VISION_DALI::COM42")]
+        [InlineData("USB_DYNA_VISION_DALI::COM43")]
+        [InlineData("LICHTVISION_GATEWAY::COM44")]
+        [InlineData("DALI_BM::COM45")]
+        [InlineData("DALI_SERIAL_TEST::COM46")]
+        public void AnAdapterSendsACommandAndAnswersAQueryOrNoAnswer(string resource)
+        {
+            using (new DaliAdapterBus(new[] { resource }, new[] { "3" }))
+            {
+                DaliFunctional func = Open(resource);
+                func.Command(DaliUtils.SetAddress(new Dali_RECALL_MIN_LEVEL(), (byte)DaliAddress.SHORT_3));
+
+                int level = func.Query(DaliUtils.SetAddress(new Dali_QUERY_ACTUAL_LEVEL(), (byte)DaliAddress.SHORT_3));
+                int absent = func.Query(DaliUtils.SetAddress(new Dali_QUERY_ACTUAL_LEVEL(), (byte)DaliAddress.SHORT_4));
+
+                ((IBus)DaliFunctional.Dali).Stop();
+                Assert.Equal(new[] { 1, -1 }, new[] { level, absent });
+            }
+        }
+    }
+}
