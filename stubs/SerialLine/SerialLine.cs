@@ -16,7 +16,7 @@ namespace Stubs.SerialLine
         private const int O_RDWR = 2, O_NOCTTY = 0x100, O_NONBLOCK = 0x800;
         private const short POLLIN = 1;
         private readonly int master, terminal;
-        private readonly string link;
+        private readonly string port, link;
         private readonly Thread thread;
         private volatile bool closed;
 
@@ -37,6 +37,7 @@ namespace Stubs.SerialLine
             tcgetattr(terminal, attributes);
             cfmakeraw(attributes);
             tcsetattr(terminal, 0, attributes);
+            this.port = port;
             link = Path.Combine(Environment.CurrentDirectory, port);
             unlink(link);
             if (symlink(name, link) != 0)
@@ -76,6 +77,7 @@ namespace Stubs.SerialLine
         public void Write(params byte[] data)
         {
             write(master, data, (IntPtr)data.Length);
+            DataReceived.Sent(port);
         }
 
         /// <summary>Sends the text to the code, one byte per character.</summary>
