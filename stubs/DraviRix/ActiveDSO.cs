@@ -1,31 +1,31 @@
 // Stands in for ACTIVEDSOLib.ActiveDSO, the LeCroy ActiveDSO ActiveX control (Windows only) that
-// sends remote commands to a LeCroy oscilloscope. This one is an oscilloscope that keeps what the
-// commands set: "vbs 'app.X = v'" (also sent as "vbs?") sets app.X and "vbs? 'return = app.X'"
-// reads it back, "No.Data" while nothing set it; "HEADER value" sets HEADER and "HEADER?" reads
-// it. Files sent with TransferFileToDso are kept by disk and name. Only a connected scope answers.
-using System.Collections.Generic;
+// sends remote commands to a LeCroy oscilloscope. This one connects to the scope stand-in
+// (Stubs.LeCroy.LeCroyScope) at the address it is given, which keeps what the commands set:
+// "vbs 'app.X = v'" (also sent as "vbs?", in either case) sets app.X and "vbs? 'return = app.X'" reads it back,
+// "No.Data" while nothing set it; "HEADER value" sets HEADER and "HEADER?" reads it. Files sent with
+// TransferFileToDso are kept by disk and name. Only a connected scope answers.
 using System.IO;
 using System.Text.RegularExpressions;
+using Stubs.LeCroy;
 
 namespace ACTIVEDSOLib
 {
     public class ActiveDSO
     {
-        private readonly Dictionary<string, string> values = new Dictionary<string, string>();
-        private readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
-        private bool connected;
+        private LeCroyScope scope;
         private string reply = "";
 
         /// <summary>Address as "IP: host".</summary>
         public bool MakeConnection(string address)
         {
-            connected = Regex.IsMatch(address, @"^IP:\s*\S+$");
-            return connected;
+            Match ip = Regex.Match(address, @"^IP:\s*(\S+)$");
+            scope = ip.Success ? LeCroyScope.At(ip.Groups[1].Value) : null;
+            return scope != null;
         }
 
         public bool Disconnect()
         {
-            connected = false;
+            scope = null;
             return true;
         }
 
@@ -36,18 +36,21 @@ namespace ACTIVEDSOLib
 
         public bool WriteString(string command, bool eoi)
         {
-            if (!connected)
+            if (scope == null)
                 return false;
-            Match vbs = Regex.Match(command, @"^\s*vbs\??\s*'\s*(return\s*=\s*)?([^=']*?)\s*(=\s*([^']*?))?\s*'");
+            Match vbs = Regex.Match(command, @"^\s*vbs\??\s*'\s*(return\s*=\s*)?([^=']*?)\s*(=\s*([^']*?))?\s*'", RegexOptions.IgnoreCase);
             Match header = Regex.Match(command, @"^\s*([^\s?]+)(\?|\s+(.*?))?\s*$");
-            if (vbs.Success && vbs.Groups[1].Success)
-                reply = Value(vbs.Groups[2].Value);
-            else if (vbs.Success && vbs.Groups[3].Success)
-                values[vbs.Groups[2].Value] = vbs.Groups[4].Value;
-            else if (header.Success && header.Groups[2].Value == "?")
-                reply = Value(header.Groups[1].Value);
-            else if (header.Success)
-                values[header.Groups[1].Value] = header.Groups[3].Value;
+            lock (scope.Values)
+            {
+                if (vbs.Success && vbs.Groups[1].Success)
+                    reply = Value(vbs.Groups[2].Value);
+                else if (vbs.Success && vbs.Groups[3].Success)
+                    scope.Values[vbs.Groups[2].Value] = vbs.Groups[4].Value;
+                else if (header.Success && header.Groups[2].Value == "?")
+                    reply = Value(header.Groups[1].Value);
+                else if (header.Success)
+                    scope.Values[header.Groups[1].Value] = header.Groups[3].Value;
+            }
             return true;
         }
 
@@ -60,16 +63,16 @@ namespace ACTIVEDSOLib
 
         public bool TransferFileToDso(string disk, string source, string destination)
         {
-            if (!connected || !File.Exists(source))
+            if (scope == null || !File.Exists(source))
                 return false;
-            files[disk + ":" + destination] = File.ReadAllBytes(source);
+            scope.Files[disk + ":" + destination] = File.ReadAllBytes(source);
             return true;
         }
 
         private string Value(string name)
         {
             string value;
-            return values.TryGetValue(name, out value) ? value : "No.Data";
+            return scope.Values.TryGetValue(name, out value) ? value : "No.Data";
         }
     }
 }

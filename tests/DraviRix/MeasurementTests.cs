@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
 using DraviRix.Dali;
 using DraviRix.DaliBuster2;
 using DraviRix.Measurements;
+using Stubs.LeCroy;
 using Xunit;
 
 namespace Tests.DraviRix
@@ -112,6 +115,25 @@ namespace Tests.DraviRix
             Assert.Equal(new object[] { true, false }, new object[] { lit, dark });
             // X, Y, Z from the default calibration: 967.75, 837.00, 2439.43.
             Assert.Equal(new[] { 0.228, 0.1972, 837.0 }, new[] { Math.Round(x, 4), Math.Round(y, 4), Math.Round(Y, 1) });
+        }
+
+        [Fact]
+        public void TheScopeCapturesItsScreenIntoAFile()
+        {
+            string name = Path.Combine(Path.GetTempPath(), "scope" + Guid.NewGuid().ToString("N"));
+            string[] files;
+            using (var scope = new LeCroyScope())
+            {
+                IElectricalMeter meter = ElectricalMeterFactory.Instance.getIElectricalMeter("LeCroyWaveRunner::" + scope.Address);
+                Assert.True(meter.Start());
+                Assert.True(meter.CaptureImage(name));
+                meter.Stop();
+                files = Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(name) + "_*.png");
+            }
+
+            using (var screen = new Bitmap(Assert.Single(files)))
+                Assert.Equal(new Size(800, 480), screen.Size);
+            File.Delete(files[0]);
         }
 
         [Fact]
