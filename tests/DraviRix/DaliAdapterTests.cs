@@ -46,5 +46,38 @@ namespace Tests.DraviRix
                 Assert.Equal(new[] { 1, -1 }, new[] { level, absent });
             }
         }
+
+        [Fact]
+        public void TheStubBusAnswersEachReadWithWhatTheUserTypes()
+        {
+            var func = new DaliFunctional(DaliFactory.Instance.GetIDali("STUB"));
+            IDaliObject query = DaliUtils.SetAddress(new Dali_QUERY_ACTUAL_LEVEL(), (byte)DaliAddress.SHORT_3);
+            int[] answers = null;
+
+            // The third input box is cancelled.
+            Desktop.Run(() => answers = new[] { func.Query(query), func.Query(query), func.Query(query) }, new[] { "254" }, new[] { "-1" });
+
+            Assert.Equal(new[] { 254, -1, -5 }, answers);
+        }
+
+        [Fact]
+        public void AMacroAroundAnAdapterRecordsWhatGoesToTheGear()
+        {
+            using (new DaliAdapterBus(new[] { "DALI_BM::COM52" }, new[] { "3" }))
+            {
+                DataReceived.Raise(DaliFactory.Instance.GetIDali("DALI_BM::COM52"));
+                DaliFunctional func = Open("DALI_MACRO::DALI_BM::COM52");
+                var recorder = (IMacroRecorder)DaliFunctional.Dali;
+                recorder.Record();
+                func.Command(DaliUtils.SetAddress(new Dali_RECALL_MIN_LEVEL(), (byte)DaliAddress.SHORT_3));
+                int level = func.Query(DaliUtils.SetAddress(new Dali_QUERY_ACTUAL_LEVEL(), (byte)DaliAddress.SHORT_3));
+                recorder.Stop();
+
+                ((IBus)DaliFunctional.Dali).Stop();
+                Assert.Equal(1, level);
+                Assert.Contains("dalifunc.Command(DaliUtils.SetAddress(new Dali_RECALL_MIN_LEVEL(), (byte)DaliAddress.SHORT_3));", recorder.Code);
+                Assert.Contains("new Dali_QUERY_ACTUAL_LEVEL()", recorder.Code);
+            }
+        }
     }
 }
