@@ -5,7 +5,9 @@ using System.IO;
 using DraviRix.Dali;
 using DraviRix.DaliBuster2;
 using DraviRix.Measurements;
+using Stubs.Fluke45;
 using Stubs.LeCroy;
+using Stubs.SerialLine;
 using Xunit;
 
 namespace Tests.DraviRix
@@ -134,6 +136,25 @@ namespace Tests.DraviRix
             using (var screen = new Bitmap(Assert.Single(files)))
                 Assert.Equal(new Size(800, 480), screen.Size);
             File.Delete(files[0]);
+        }
+
+        [Fact]
+        public void TheFluke45MeasuresItsInputsAndRefusesAnOverload()
+        {
+            using (var fluke = new Fluke45Meter("COM61") { Volts = 0.0523, Amperes = 0.0042 })
+            {
+                IDMMeter meter = DMMeterFactory.Instance.GetIDMMeter("FLUKE45::COM61");
+                DataReceived.Raise(meter);
+                double volts = 0, amperes = 0, overload = 0;
+                Assert.True(meter.Start());
+                Assert.True(meter.GetActualVoltage(ref volts) && meter.GetActualCurrent(ref amperes));
+                // Past range 1, which the meter keeps.
+                fluke.Volts = 0.2;
+                bool read = meter.GetActualVoltage(ref overload);
+                meter.Stop();
+
+                Assert.Equal(new object[] { 0.0523, 0.0042, false, 0.0 }, new object[] { volts, amperes, read, overload });
+            }
         }
 
         [Fact]
