@@ -1,5 +1,6 @@
 using ActivitiesExecutor;
 using FeaturesHandler.Activity;
+using StateMachineHandler;
 using WorkflowActivities.Storage;
 
 /// <summary>

@@ -19,11 +19,11 @@ class WorkflowStateMachineFactory2 : IAbstractStateMachineFactory
     public StateMachine GetStateMachine(WorkflowStorage workflowStorage, bool waitForUserInput, bool ignoreWarnings)
     {
         StateMachine stateMachine = new StateMachine();
-        stateMachine.StartActivityId = PREPARE_SYSTEM;
-        stateMachine.ShutdownActivityId = STOP;
         stateMachine.AddTransition(PREPARE_SYSTEM, new Transition(new PrepareSystemActivity(workflowStorage, waitForUserInput)) { OnSuccess = STOP, OnFailure = STOP });
         stateMachine.AddTransition(STOP, new Transition(new StopActivity(workflowStorage, waitForUserInput)));
+        stateMachine.StartActivityId = PREPARE_SYSTEM;
         stateMachine.FinalActivitiesIds = new List<string>() { STOP };
+        stateMachine.ShutdownActivityId = STOP;
         return stateMachine;
     }
 

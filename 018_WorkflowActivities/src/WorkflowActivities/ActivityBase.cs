@@ -1,9 +1,11 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Threading;
 using ActivitiesInterface;
 using CommLayerInterface;
 using DaliCommunicationModule;
+using DevLayer.Activity;
 using NfcCommunication;
 using WorkflowActivities.Storage;
 using WorkflowDataHandler;
@@ -36,11 +38,13 @@ namespace WorkflowActivities
 
         public void Run()
         {
-            Terminated = false;
             var purpose = Execute();
             Done?.Invoke(this, new StateEventArgs(purpose));
         }
 
+        /// <summary>
+        /// Ends a wait of this activity, now or when it runs next: a terminated run is not resumed.
+        /// </summary>
         public void Terminate()
         {
             Terminated = true;
@@ -81,6 +85,20 @@ namespace WorkflowActivities
         /// device (a schedule), broadcast, which reaches the gear on the bus.
         /// </summary>
         protected byte DaliAddress => (Storage.ReadDevice?.Identity as DaliDevice)?.ShortAddress ?? DaliCommHandler.Broadcast;
+
+        /// <summary>
+        /// Watches the NFC reader until a tag is in its field (present) or none is (not present),
+        /// opening it anew each time it looks; terminating the run cancels the watch.
+        /// </summary>
+        protected object WatchTag(bool present)
+        {
+            while (!Terminated && !(Nfc.Connect(Storage.SelectedInterface, Storage.SelectedPort) && Nfc.IsTagPresent() == present))
+            {
+                Thread.Sleep(100);
+            }
+
+            return Terminated ? (object)new CancelPurpose() : new SuccessPurpose();
+        }
 
         /// <summary>
         /// Locks or opens the memory banks the features of the file lie in: on a DALI gear the lock
@@ -124,20 +142,52 @@ namespace WorkflowActivities
         {
             Storage.GuiMessage = guiMessage;
             Storage.LastExitCode = exitCode;
-            Storage.CurrentStep = errorStep;
+            Storage.ConfigurationResult = ConfigurationResult.Failure;
             Log(Languages.Languages.PrefixWithErrorNumber(text), LoggableEventArgs.Levels.Error);
-            return new FailurePurpose();
+            if (!WaitForUserInput)
+            {
+                Storage.CurrentStep = errorStep;
+                return new FailurePurpose();
+            }
+
+            // The error page offers retry, skip and exit; acknowledging it fails the step.
+            var action = WaitForUserAction(errorStep);
+            return action == UserAction.Ok ? new FailurePurpose() : PurposeOf(action);
         }
 
         /// <summary>
-        /// The end of an activity whose behaviour is not written yet: it says what it lacks and
-        /// fails the run.
+        /// Shows the step and waits until the desktop program's page sets the user's choice, or the
+        /// run is terminated (which counts as Exit).
         /// </summary>
-        protected object Lacks(string what)
+        protected UserAction WaitForUserAction(Step step)
         {
-            Log(Name + " cannot run: " + what + " is not available yet.", LoggableEventArgs.Levels.Error);
-            Storage.LastExitCode = ExitCode.Error;
-            return new FailurePurpose();
+            Storage.UserAction = UserAction.None;
+            Storage.CurrentStep = step;
+            while (!Terminated && Storage.UserAction == UserAction.None)
+            {
+                Thread.Sleep(20);
+            }
+
+            return Terminated ? UserAction.Exit : Storage.UserAction;
+        }
+
+        /// <summary>
+        /// The outcome the user's choice asks for: go on, retry, skip the device, or cancel.
+        /// </summary>
+        protected static object PurposeOf(UserAction action)
+        {
+            switch (action)
+            {
+                case UserAction.Retry:
+                    return new RetryPurpose();
+                case UserAction.Skip:
+                    return new SkipPurpose();
+                case UserAction.Exit:
+                case UserAction.None:
+                    return new CancelPurpose();
+                default:
+                    return new SuccessPurpose();
+            }
         }
     }
 }

@@ -45,9 +45,9 @@ namespace StateMachineHandler.WorkflowGuiStateMachineFactories
                 }
                 else
                 {
-                    // The global qualifier selects the type of the same name outside this
-                    // namespace; without it the name would resolve to this class itself.
-                    _currentStateMachineFactory = new global::WorkflowStateMachineFactory();
+                    // The full name selects the wired-DALI factory of the same name in
+                    // StateMachineHandler; without it the name would resolve to this class itself.
+                    _currentStateMachineFactory = new StateMachineHandler.WorkflowStateMachineFactory();
                 }
             }
             else if (commType == CommType.Nfc)

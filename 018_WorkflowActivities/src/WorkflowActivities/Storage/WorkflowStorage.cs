@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Globalization;
 using ActivitiesInterface;
 using CommLayer;
 using CommLayerInterface;
+using DevLayer.Activity;
 using DeviceLayer.Device;
 using FeaturesHandler;
 using Scheduler;
@@ -162,6 +164,11 @@ namespace WorkflowActivities.Storage
 
         public string SpecificLabelDataValue2 { get; set; }
 
+        /// <summary>
+        /// The label of the device, as GenerateLabelImage drew it for printing.
+        /// </summary>
+        public Bitmap LabelImage { get; set; }
+
         #endregion
 
         #region Data logging
@@ -177,6 +184,12 @@ namespace WorkflowActivities.Storage
         public bool DataLoggingSpecificData { get; set; }
 
         public string DataLoggingBatchFileName { get; set; }
+
+        /// <summary>
+        /// How the configuration of the current device ended, for its data-logging record: set to
+        /// Failure by a failing step and to Success by AssignConfigurationResult.
+        /// </summary>
+        public ConfigurationResult ConfigurationResult { get; set; }
 
         #endregion
 

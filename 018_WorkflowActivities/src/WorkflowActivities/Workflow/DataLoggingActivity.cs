@@ -14,10 +14,11 @@ using WorkflowDataHandler;
 namespace WorkflowActivities.Workflow
 {
     /// <summary>
-    /// When data logging is on, writes the record of the device into the data-logging folder: the
-    /// device, its features, and how and with what it was configured. A record of a run that
-    /// failed says so. Each file's name starts with the period the file generation frequency sets
-    /// (the time for each device, else the day, the week or the month) and ends with the device.
+    /// When data logging is on and a device was identified, writes the record of the device into
+    /// the data-logging folder: the device, its features, and how and with what it was configured.
+    /// A record of a device that a step failed says so. Each file's name starts with the period the
+    /// file generation frequency sets (the time for each device, else the day, the week or the
+    /// month) and ends with the device.
     /// </summary>
     public class DataLoggingActivity : ActivityBase
     {
@@ -29,7 +30,7 @@ namespace WorkflowActivities.Workflow
         protected override object Execute()
         {
             Storage.CurrentStep = Step.DataLogging;
-            if (!Storage.DataLoggingEnabled)
+            if (!Storage.DataLoggingEnabled || Storage.ReadDevice == null)
             {
                 return new SuccessPurpose();
             }
@@ -50,7 +51,7 @@ namespace WorkflowActivities.Workflow
                 DateTime = now.ToString("s", CultureInfo.InvariantCulture),
                 SchedulerFile = Storage.SchedulerFileLocation,
                 FeatureFileLocation = Storage.FileLocation,
-                ConfigurationResult = Storage.LastExitCode == ExitCode.Error ? ConfigurationResult.Failure : ConfigurationResult.Success,
+                ConfigurationResult = Storage.ConfigurationResult == ConfigurationResult.Failure ? ConfigurationResult.Failure : ConfigurationResult.Success,
                 Protocol = Storage.CommunicationType,
                 WorkflowConfiguration = new DataloggingWorkflowConfiguration
                 {
@@ -79,6 +80,7 @@ namespace WorkflowActivities.Workflow
                 return Fail(Step.DataLoggingError, exception.Message, "The data-logging record cannot be written: " + exception.Message);
             }
 
+            Storage.ConfigurationResult = ConfigurationResult.Unknown;
             Log("Data-logging record written to " + file + ".");
             return new SuccessPurpose();
         }

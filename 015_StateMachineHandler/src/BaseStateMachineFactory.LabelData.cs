@@ -1,0 +1,13 @@
+using WorkflowActivities.Storage;
+
+partial class BaseStateMachineFactory
+{
+    /// <summary>
+    /// Whether the run asks the user for specific label data: for the labels or for the
+    /// data-logging records.
+    /// </summary>
+    private static bool RequiresSpecificLabelData(WorkflowStorage workflowStorage)
+    {
+        return workflowStorage.LabelPrintingSpecificData || workflowStorage.DataLoggingSpecificData;
+    }
+}
