@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using ActivitiesInterface;
 using CommLayerInterface;
 using DaliCommunicationModule;
 using DevLayer.Activity;
+using FeatureGenerics.ViewModel;
 using NfcCommunication;
 using WorkflowActivities.Storage;
 using WorkflowDataHandler;
@@ -85,6 +88,25 @@ namespace WorkflowActivities
         /// device (a schedule), broadcast, which reaches the gear on the bus.
         /// </summary>
         protected byte DaliAddress => (Storage.ReadDevice?.Identity as DaliDevice)?.ShortAddress ?? DaliCommHandler.Broadcast;
+
+        /// <summary>
+        /// Writes the data to the file in the format; an error writing it fails the step with the
+        /// error step.
+        /// </summary>
+        protected object Export(FileFormat format, List<SerializedFeatureItemData> data, string file, Step errorStep, string what)
+        {
+            try
+            {
+                SerializedFeatureItemDataExporterFactory.CreateExporter(format).Export(data, file);
+            }
+            catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException || exception is ArgumentException)
+            {
+                return Fail(errorStep, exception.Message, what + " cannot be written: " + exception.Message);
+            }
+
+            Log(what + " written to " + file + ".");
+            return new SuccessPurpose();
+        }
 
         /// <summary>
         /// Watches the NFC reader until a tag is in its field (present) or none is (not present),

@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
 using ActivitiesInterface;
-using FeatureGenerics.ViewModel;
 using WorkflowActivities.Storage;
 using WorkflowDataHandler;
 
@@ -27,18 +23,7 @@ namespace WorkflowActivities.Workflow
                 return new SuccessPurpose();
             }
 
-            var data = new List<SerializedFeatureItemData> { DeviceData.Device(Storage.ReadDevice, true), DeviceData.Features(Storage.ReadDevice) };
-            try
-            {
-                SerializedFeatureItemDataExporterFactory.CreateExporter(FileFormat.Xml).Export(data, location);
-            }
-            catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException || exception is ArgumentException)
-            {
-                return Fail(Step.CityTouchClientSerializationError, exception.Message, "The CityTouch data cannot be written: " + exception.Message);
-            }
-
-            Log("CityTouch data written to " + location + ".");
-            return new SuccessPurpose();
+            return Export(FileFormat.Xml, DeviceData.Of(Storage.ReadDevice), location, Step.CityTouchClientSerializationError, "The CityTouch data");
         }
     }
 }

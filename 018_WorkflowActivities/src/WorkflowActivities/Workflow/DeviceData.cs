@@ -44,6 +44,14 @@ namespace WorkflowActivities.Workflow
         }
 
         /// <summary>
+        /// The device and its features, as the CityTouch and EcoFactorylink exports write them.
+        /// </summary>
+        public static List<SerializedFeatureItemData> Of(IdentifiedDevice device)
+        {
+            return new List<SerializedFeatureItemData> { Device(device, true), Features(device) };
+        }
+
+        /// <summary>
         /// The file name for the device's data: its GTIN and serial number.
         /// </summary>
         public static string FileName(IdentifiedDevice device)

@@ -1,8 +1,5 @@
-using System;
-using System.Collections.Generic;
 using System.IO;
 using ActivitiesInterface;
-using FeatureGenerics.ViewModel;
 using WorkflowActivities.Storage;
 using WorkflowDataHandler;
 
@@ -28,19 +25,8 @@ namespace WorkflowActivities.Workflow
                 return new SuccessPurpose();
             }
 
-            var data = new List<SerializedFeatureItemData> { DeviceData.Device(Storage.ReadDevice, true), DeviceData.Features(Storage.ReadDevice) };
             var file = Path.Combine(configuration.EcoFactoryLinkOutputLocation, DeviceData.FileName(Storage.ReadDevice) + ".xml");
-            try
-            {
-                SerializedFeatureItemDataExporterFactory.CreateExporter(FileFormat.Xml).Export(data, file);
-            }
-            catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException || exception is ArgumentException)
-            {
-                return Fail(Step.EcoFactorylinkExportingDataFailed, exception.Message, "The EcoFactorylink data cannot be written: " + exception.Message);
-            }
-
-            Log("EcoFactorylink data written to " + file + ".");
-            return new SuccessPurpose();
+            return Export(FileFormat.Xml, DeviceData.Of(Storage.ReadDevice), file, Step.EcoFactorylinkExportingDataFailed, "The EcoFactorylink data");
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using ActivitiesInterface;
@@ -36,17 +35,7 @@ namespace WorkflowActivities.Workflow
             }
 
             var file = Path.Combine(Storage.LabelDataLocation, DeviceData.FileName(device));
-            try
-            {
-                SerializedFeatureItemDataExporterFactory.CreateExporter(FileFormat.Csv).Export(data, file);
-            }
-            catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException)
-            {
-                return Fail(Step.ExportLabelDataError, exception.Message, "Label data cannot be written: " + exception.Message);
-            }
-
-            Log("Label data written to " + file + ".csv.");
-            return new SuccessPurpose();
+            return Export(FileFormat.Csv, data, file, Step.ExportLabelDataError, "The label data");
         }
     }
 }
