@@ -169,9 +169,79 @@ namespace WorkflowDataHandler
         SelectDefaultPrinter,               // select the default printer of the pc
         SelectDefaultPrinterError,          // error while accessing the printer
         /// <summary>
-        /// This is the last member and so has the highest value. Adding new steps after it leaves
-        /// the values of all existing steps unchanged.
+        /// This is the last processing step; the desktop program's pages follow it. Adding new steps
+        /// after them leaves the values of all existing steps unchanged.
         /// </summary>
         AssignConfigurationResult,          // configuration assignment successful
+        /// <summary>
+        /// The desktop program's pages and the steps of opening a file (OpenFileActivityStep), set
+        /// by name through SetCurrentStep and shown by the desktop program's page builders.
+        /// </summary>
+        UnknownError,
+        ExportingLabelData,
+        ConfigurationModeReadFailed,
+        ConfigurationModeWriteFailed,
+        ConnectDevice,
+        IdentifyingDevice,
+        IdentifyingDeviceRetry,
+        GenericErrorRetry,
+        GenericErrorParams,
+        GenericErrorParamsWrite,
+        MultipleDevices,
+        CollisionNotification,
+        ResettingAddresses,
+        RetryFileError,
+        ErrorRetrySkip,
+        WritingFeatureData,
+        WritingFeatureDataRetry,
+        FinalizeCommunicationError,
+        FeatureDataMismatch,
+        FeatureFileReceived,
+        FeatureMismatch,
+        DeviceInfoMismatch,
+        ErrorRetry,
+        CustomError,
+        WaitForDevice,
+        SpecificLabelDataNeeded,
+        ErrorExit,
+        ReadingFeatureData,
+        GuiMessageExit,
+        GuiMessageExitScheduler,
+        GenericMessage,
+        GenericMessageScheduler,
+        GuiMessageRetryAlt,
+        RunScheduler,
+        RunSchedulerRetry,
+        RunSchedulerNext,
+        GuiMessageRetryFeedback,
+        CommunicationErrorRetry,
+        RetryError,
+        ErrorSkip,
+        ErrorSkipDevice,
+        GuiMessageRetrySkip,
+        OpenFileLocation,
+        Error,
+        ErrorRetrySkipRead,
+        ErrorRetrySkipWrite,
+        GuiMessageRetry,
+        VerifyingFeatureData,
+        VerificationFailed,
+        FeaturesWritten,
+        FeaturesWrittenScheduler,
+        StartPage,
+        OpenFile,
+        SelectBatchPrinter,
+        ConnectPrinter,
+        JobComplete,
+        SelectPrinter,
+        SetupPrinter,
+        JobCanceled,
+        JobStarted,
+        Idle,
+        PrepareSampleCarrier,
+        LoadFeatureListFromFile,
+        DisplayNoValidFileLocationSelected,
+        DisplayNoFileLocationSelected,
+        DisplayFeaturesAlreadyWritten,
     }
 }

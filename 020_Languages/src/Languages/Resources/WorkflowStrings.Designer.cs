@@ -110,6 +110,12 @@ namespace Languages.Resources {
             }
         }
 
+        public static string FeatureFileExtension {
+            get {
+                return ResourceManager.GetString("FeatureFileExtension", resourceCulture);
+            }
+        }
+
         public static string FeatureMismatchErrorView_FeatureDifferenceMessage {
             get {
                 return ResourceManager.GetString("FeatureMismatchErrorView_FeatureDifferenceMessage", resourceCulture);
