@@ -44,14 +44,12 @@ class FeatureMismatchStep : PageViewBuilderBase
                 if (featureCount > 0)
                     messageToDisplay.Append(ResourceStrings.GetString(31605));
 
-                // The short name is used as a format string, with the id extension as its
-                // argument.
-                messageToDisplay.AppendFormat(FeatureSet.GetShortNameByFeatureId(unmappedFeature.ViewModel.FeatureId),
-                                            unmappedFeature.FeatureSettings.FeatureIdExtension);
+                // The feature is named by its id and id extension.
+                messageToDisplay.Append(unmappedFeature.FeatureId + unmappedFeature.FeatureIdExtension);
 
-                // Matches on long name plus extension. SingleOrDefault throws if the read device
+                // Matches on id plus extension. SingleOrDefault throws if the read device
                 // has two features with the same key.
-                if (Storage.ReadDevice.Features.SingleOrDefault(feature => string.Format("{0}{1}", FeatureSet.GetLongNameByFeatureId(feature.FeatureId), feature.FeatureIdExtension) == string.Format("{0}{1}", unmappedFeature.Feature.LongName, unmappedFeature.FeatureSettings.FeatureIdExtension)) == null)
+                if (Storage.ReadDevice.Features.SingleOrDefault(feature => string.Format("{0}{1}", feature.FeatureId, feature.FeatureIdExtension) == string.Format("{0}{1}", unmappedFeature.FeatureId, unmappedFeature.FeatureIdExtension)) == null)
                 {
                     messageToDisplay.Append(WorkflowStrings.FeatureMismatchErrorView_NotInstalled);
                     checkOneMoreTime = true;

@@ -10,9 +10,9 @@ internal class FileLocationsViewModel : MultiOneWorkflowGUI.ViewModels.Preferenc
     public FileLocationsViewModel(WorkflowStorage storage) : base(storage)
     {
         SupportedDevicesFileLocation = Storage.SupportedDevicesFileLocation;
-        // A scheduler file can only be loaded with parallel RS-232 communication. This flag is
+        // A scheduler file, DALI frames, can only be loaded with DALI communication. This flag is
         // worked out once here; it is never refreshed or saved.
-        SchedulerFileCanBeLoaded = Storage.CommunicationType == CommunicationType.ParallelRs232;
+        SchedulerFileCanBeLoaded = Storage.CommunicationType == CommLayerInterface.CommType.Dali;
         SchedulerFileLocation = Storage.SchedulerFileLocation;
     }
 

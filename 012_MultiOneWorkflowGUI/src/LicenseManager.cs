@@ -173,7 +173,7 @@ internal class LicenseManager : LicenseBase
 
     #region - Public Properties -
 
-    public bool IsActivated => GetIsActivatedWin32();
+    public override bool IsActivated => GetIsActivatedWin32();
 
     public bool IsDeactivatedByUser
     {
@@ -215,7 +215,7 @@ internal class LicenseManager : LicenseBase
         return GetIsLicenseGenuineWin32(forceCheck);
     }
 
-    public bool IsOperationAllowedOnFeature(Feature feature, FeatureOperation operation)
+    public override bool IsOperationAllowedOnFeature(Feature feature, FeatureOperation operation)
     {
         return OperationAllowedOnFeatureWin32(feature, operation);
     }

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using OperatingSystemTypeDescription = MultiOneWorkflowGUI.Services.OperatingSystemTypeDescription;
 using WorkflowStrings = Languages.Resources.WorkflowStrings;
 using Languages;
+using WorkflowActivities.Storage;
 
 internal abstract partial class PageViewBuilderBase
 {

@@ -5,9 +5,9 @@ using FeaturesHandler.Activity;
 using MultiOneWorkflowGUI.Models;
 using MultiOneWorkflowGUI.Services;
 using WorkflowActivities.Storage;
-using static Languages.Resources;
+using Languages.Resources;
 
-using Resources = Languages.Resources;
+using Resources = Languages.Resources.WorkflowStrings;
 
 /// <summary>
 /// Applies the file the user picks to the storage. Single-shot DALI runs accept more file kinds

@@ -12,6 +12,8 @@ using System.Windows.Input;
 using Utility;
 using WorkflowActivities.Storage;
 using WpfUtility.Commands;
+// The steps of opening a file are steps of the workflow, set by name.
+using OpenFileActivityStep = WorkflowDataHandler.Step;
 
 /// <summary>
 /// The view model associated with the multi one workflow.
@@ -112,7 +114,7 @@ internal class WizardPageViewModel : ViewModel
     public bool FeaturesWrittenVisible { get; private set; }
 
     /// <summary>
-    /// Gets the short names of the written features.
+    /// Gets the ids of the written features.
     /// </summary>
     public string FeaturesWritten
     {
@@ -120,10 +122,10 @@ internal class WizardPageViewModel : ViewModel
         {
             if (this.Storage.FeatureConfigFileData != null)
             {
-                // Feature short names are joined with " | ", for example "A | B"; no features give
-                // an empty string.
+                // Feature ids are joined with " | ", for example "A | B"; no features give an empty
+                // string.
                 return string.Join(" | ", this.Storage.FeatureConfigFileData.Features.Select(x =>
-                    FeatureSet.GetShortNameByFeatureId(x.FeatureId)).ToArray());
+                    x.FeatureId).ToArray());
             }
 
             return string.Empty;

@@ -1,5 +1,6 @@
 using WorkflowActivities.Activities;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 namespace MultiOneWorkflowGUI.ViewModels
 {
     using Filehandler;

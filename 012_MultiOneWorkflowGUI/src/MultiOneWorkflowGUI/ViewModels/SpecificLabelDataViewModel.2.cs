@@ -7,14 +7,13 @@ namespace MultiOneWorkflowGUI.ViewModels
 	/// <summary>
 	/// Represents a ViewModel for a generic view.
 	/// </summary>
-	class SpecificLabelDataViewModel : ViewModel
+	partial class SpecificLabelDataViewModel
 	{
 		/// <summary>
 		/// Sets the shell control flags for this view model; the view model's defaults are not
 		/// relied on for these three.
 		/// </summary>
-		public SpecificLabelDataViewModel(WorkflowStorage storage)
-			: base(storage)
+		private void SetShellFlags()
 		{
 			FileLocationVisibility = Visibilities.Collapsed;
 			CancelBatchVisibility = Visibilities.Visible;

@@ -7,7 +7,7 @@ namespace MultiOneWorkflowGUI.ViewModels
     /// Binds the two label values straight to workflow storage, so edits reach the workflow with no
     /// separate save step.
     /// </summary>
-    public class SpecificLabelDataViewModel : GenericViewModel
+    public partial class SpecificLabelDataViewModel : GenericViewModel
     {
         private readonly WorkflowStorage _storage;
 
@@ -21,6 +21,7 @@ namespace MultiOneWorkflowGUI.ViewModels
                 statusText: string.Empty)
         {
             this._storage = storage;
+            this.SetShellFlags();
         }
 
         public string Value1

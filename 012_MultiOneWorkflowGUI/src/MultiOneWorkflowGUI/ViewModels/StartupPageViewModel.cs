@@ -1,6 +1,5 @@
 namespace MultiOneWorkflowGUI.ViewModels
 {
-    using Languages;
     using MultiOneWorkflowGUI.Services;
     using System;
     using System.Windows;

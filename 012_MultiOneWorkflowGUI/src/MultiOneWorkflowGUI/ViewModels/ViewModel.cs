@@ -12,7 +12,7 @@ namespace MultiOneWorkflowGUI.ViewModels
     /// Base for the wizard view models: holds the shared workflow storage and the scanning service,
     /// and raises property change notifications.
     /// </summary>
-    public abstract class ViewModel : INotifyPropertyChanged
+    public abstract partial class ViewModel : INotifyPropertyChanged
     {
         private PropertyChangedEventHandler propertyChanged;
 
