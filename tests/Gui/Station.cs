@@ -74,7 +74,11 @@ namespace Tests.Gui
             var until = DateTime.Now.AddSeconds(20);
             while (Storage.CurrentStep != step || Storage.UserAction != UserAction.None)
             {
-                Assert.True(DateTime.Now < until, "the workflow did not reach " + step + " but stays at " + Storage.CurrentStep + Environment.NewLine + Trace);
+                if (DateTime.Now > until)
+                {
+                    Assert.True(false, "the workflow did not reach " + step + " but stays at " + Storage.CurrentStep);
+                }
+
                 Thread.Sleep(10);
             }
         }
@@ -87,7 +91,7 @@ namespace Tests.Gui
 
         public void WaitUntilDone()
         {
-            Assert.True(_done.WaitOne(20000), "the workflow did not end" + Environment.NewLine + Trace);
+            Assert.True(_done.WaitOne(20000), "the workflow did not end at " + Storage.CurrentStep);
         }
     }
 }
