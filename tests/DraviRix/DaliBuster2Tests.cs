@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using DraviRix.DaliBuster2Driver;
 using DraviRix.DaliDecoderWrapper;
 using DraviRix.Generic;
