@@ -184,14 +184,14 @@ namespace DraviRix.Utilities
                         else
                         {
                             MessageBox.Show("No Testplans Linked to the selected Project ");
-                            return await tcs.Task;
+                            return new XRAYNameIdPair[0];
                         }
                     }
                     else
                     {
                         MessageBox.Show("Got unexpected response while getting Test Plans List: " + apiEndpoint, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Logger.Instance.Log(Severity.Error, this.ToString(), "Got unexpected response while getting Test Plans List: " + apiEndpoint);
-                        return await tcs.Task;
+                        return new XRAYNameIdPair[0];
 
                     }
                 }
@@ -199,7 +199,7 @@ namespace DraviRix.Utilities
                 {
                     MessageBox.Show("Error Connecting to XRAY, failed to get Test Plans List for: " + apiEndpoint + "\nHTTP Failure : " + httpResponseMessage.StatusCode, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     Logger.Instance.Log(Severity.Error, this.ToString(), "Error Connecting to XRAY, failed to get Keys List result for: " + apiEndpoint + "\nHTTP Failure : " + httpResponseMessage.StatusCode);
-                    return await tcs.Task;
+                    return new XRAYNameIdPair[0];
                 }
 
             }
@@ -207,7 +207,7 @@ namespace DraviRix.Utilities
             {
                 MessageBox.Show("Error Connecting to XRAY, failed exception to get Test Plans List for: " + apiEndpoint, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Logger.Instance.Log(Severity.Error, this.ToString(), "Error Exception Connecting to XRAY, failed to get Keys List result for: " + apiEndpoint + exception.Message);
-                return await tcs.Task;
+                return new XRAYNameIdPair[0];
             }
 
         }
@@ -255,7 +255,7 @@ namespace DraviRix.Utilities
                         else
                         {
                             MessageBox.Show("No Test Executions Linked to the selected Testplan");
-                            return await tcs.Task;
+                            return new XRAYNameIdPair[0];
                         }
                     }
                     else
@@ -263,7 +263,7 @@ namespace DraviRix.Utilities
                         MessageBox.Show("Got unexpected response while getting Test Executions List: " + apiEndpoint, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Logger.Instance.Log(Severity.Error, this.ToString(), "Got unexpected response while getting Test Executions List: " + apiEndpoint);
 
-                        return await tcs.Task;
+                        return new XRAYNameIdPair[0];
 
                     }
                 }
@@ -271,14 +271,14 @@ namespace DraviRix.Utilities
                 {
                     MessageBox.Show("Error Connecting to XRAY, failed to get Test Executions List for: " + apiEndpoint + "\nHTTP Failure : " + httpResponseMessage.StatusCode, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     Logger.Instance.Log(Severity.Error, this.ToString(), "Error Connecting to XRAY, failed to get Test Executions List for: " + apiEndpoint + "\nHTTP Failure : " + httpResponseMessage.StatusCode);
-                    return await tcs.Task;
+                    return new XRAYNameIdPair[0];
                 }
             }
             catch (Exception exception)
             {
                 MessageBox.Show("Error Exception Connecting to XRAY, failed to get Test Executions List result for API Endpoint:\n" + apiEndpoint + "\nException: " + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Logger.Instance.Log(Severity.Error, this.ToString(), "Error Exception Connecting to XRAY, failed to get Test Executions List result for API Endpoint:\n" + apiEndpoint + "\nException: " + exception.Message);
-                return await tcs.Task;
+                return new XRAYNameIdPair[0];
             }
 
         }
@@ -544,14 +544,14 @@ namespace DraviRix.Utilities
                     {
                         MessageBox.Show("Got unexpected response while getting Test Cases Count", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Logger.Instance.Log(Severity.Info, this.ToString(), "Got unexpected response while getting Test Cases Count");
-                        return await tcs.Task;
+                        return 0;
                     }
                 }
                 else
                 {
                     MessageBox.Show("Error fetching test case count from XRAY,HTTP Failure : " + httpResponseMessage.StatusCode, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     Logger.Instance.Log(Severity.Info, this.ToString(), "Error fetching test case count from XRAY, HTTP Failure : " + httpResponseMessage.StatusCode);
-                    return await tcs.Task;
+                    return 0;
                 }
 
             }
@@ -559,7 +559,7 @@ namespace DraviRix.Utilities
             {
                 MessageBox.Show("Error Exception fetching test case count from XRAY:  " + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Logger.Instance.Log(Severity.Info, this.ToString(), "Error Exception fetching test case count from XRAY:  " + exception.Message);
-                return await tcs.Task;
+                return 0;
 
             }
         }
@@ -695,7 +695,7 @@ namespace DraviRix.Utilities
                 else
                 {
                     Logger.Instance.Log(Severity.Info, this.ToString(), "Error connecting to XRAY and fetch testun ID, \nHTTP Failure : " + httpResponseMessage.StatusCode);
-                    return await tcs.Task;
+                    return null;
                 }
 
 
@@ -703,7 +703,7 @@ namespace DraviRix.Utilities
             catch (Exception exception)
             {
                 Logger.Instance.Log(Severity.Info, this.ToString(), "Error excption fetching testun ID." + exception);
-                return await tcs.Task;
+                return null;
             }
 
 
@@ -917,7 +917,7 @@ namespace DraviRix.Utilities
                     {
 
                         Logger.Instance.Log(Severity.Error, this.ToString(), "Got unexpected response while getting Test History Build Summary ");
-                        return await tcs.Task;
+                        return new XRAYBuildSummary();
 
                     }
 
@@ -926,14 +926,14 @@ namespace DraviRix.Utilities
                 {
 
                     Logger.Instance.Log(Severity.Error, this.ToString(), "Error Connecting to XRAY, fetching test history build summary from XRAY. HTTP Failure :" + httpResponseMessage.StatusCode);
-                    return await tcs.Task;
+                    return new XRAYBuildSummary();
                 }
             }
             catch (Exception exception)
             {
 
                 Logger.Instance.Log(Severity.Error, this.ToString(), "Error Exception fetching test history build summary from XRAY:  " + exception.Message);
-                return await tcs.Task;
+                return new XRAYBuildSummary();
             }
 
         }
@@ -1054,7 +1054,7 @@ namespace DraviRix.Utilities
                     else
                     {
                         Logger.Instance.Log(Severity.Error, this.ToString(), "Got unexpected response while getting Execution details.");
-                        return await tcs.Task;
+                        return null;
 
                     }
 
@@ -1062,13 +1062,13 @@ namespace DraviRix.Utilities
                 else
                 {
                     Logger.Instance.Log(Severity.Error, this.ToString(), "Error fetching execution details from XRAY,HTTP Failure: " + httpResponseMessage.StatusCode + " " + httpResponseMessage2.StatusCode);
-                    return await tcs.Task;
+                    return null;
                 }
             }
             catch (Exception E)
             {
                 Logger.Instance.Log(Severity.Error, this.ToString(), "Error Exception fetching execution details from XRAY: " + E.Message);
-                return await tcs.Task;
+                return null;
             }
         }
 
@@ -1135,14 +1135,14 @@ namespace DraviRix.Utilities
                     else
                     {
                         Logger.Instance.Log(Severity.Error, this.ToString(), "Got unexpected response while getting Requirement details.");
-                        return await tcs.Task;
+                        return null;
 
                     }
                 }
                 else
                 {
                     Logger.Instance.Log(Severity.Error, this.ToString(), "Error fetching requirements from XRAY. HTTP Failure : " + httpResponseMessage.StatusCode);
-                    return await tcs.Task;
+                    return null;
 
 
                 }
@@ -1152,7 +1152,7 @@ namespace DraviRix.Utilities
             catch (Exception exception)
             {
                 Logger.Instance.Log(Severity.Info, this.ToString(), "Error exception fetching requirements from XRAY. :" + exception.Message);
-                return await tcs.Task;
+                return null;
             }
         }
 
@@ -1233,7 +1233,7 @@ namespace DraviRix.Utilities
                     else
                     {
                         Logger.Instance.Log(Severity.Error, this.ToString(), "Got unexpected response while getting Requirements associated with Testcase." + tc?.ToString());
-                        return await tcs.Task;
+                        return new string[0];
 
                     }
 
@@ -1241,7 +1241,7 @@ namespace DraviRix.Utilities
                 else
                 {
                     Logger.Instance.Log(Severity.Info, this.ToString(), "Error fetching Requirements associated with " + tc?.ToString() + "from XRAY. \n Failed HTTP Connection : " + httpResponseMessage.StatusCode);
-                    return await tcs.Task;
+                    return new string[0];
                 }
 
             }
@@ -1250,7 +1250,7 @@ namespace DraviRix.Utilities
 
             {
                 Logger.Instance.Log(Severity.Info, this.ToString(), "Error Exception fetching Requirements associated with " + tc?.ToString() + " from XRAY: " + exception.Message);
-                return await tcs.Task;
+                return new string[0];
             }
         }
 
@@ -1389,14 +1389,14 @@ namespace DraviRix.Utilities
                     else
                     {
                         Logger.Instance.Log(Severity.Error, this.ToString(), "Got Unexpected response while fetching defects list.");
-                        return await tcs.Task;
+                        return new string[0];
 
                     }
                 }
                 else
                 {
                     Logger.Instance.Log(Severity.Error, this.ToString(), "Error fetching defects list from XRAY. \nHTTP Failure : " + httpResponseMessage.StatusCode);
-                    return await tcs.Task;
+                    return new string[0];
 
                 }
 
@@ -1404,7 +1404,7 @@ namespace DraviRix.Utilities
             catch (Exception exception)
             {
                 Logger.Instance.Log(Severity.Error, this.ToString(), "Error Exception fetching defects list from XRAY: " + exception.Message);
-                return await tcs.Task;
+                return new string[0];
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using DraviRix.Utilities;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json.Linq;
@@ -84,6 +85,18 @@ namespace Tests.DraviRix
             // Each execution of the plan: total, passed, passed with warnings, failed, blocked, skipped, not run.
             string history = report.GetExecutionHistoryAsHTML(plan, execution).Result;
             Assert.Contains("<tr><td>Run 2</td><td>2</td><td>1</td><td>0</td><td>1</td><td>0</td><td>0</td><td>0</td></tr><tr><td>Run 1</td><td>1</td><td>1</td>", history);
+        }
+
+        [Fact]
+        public void APlanWithoutExecutionsAndADefectForATestWithoutARunEndAtOnce()
+        {
+            Desktop.Run(() => XRAYLogger.Instance.Init("Interop", "Run 1"), new[] { "tester@lab.example", "secret" });
+
+            Task<XRAYNameIdPair[]> executions = XRAYReader.XRAYTestExecutionsList("TSTDALI-1", true);
+            Assert.True(executions.Wait(10000) && executions.Result.Length == 0);
+            // DALISYS-20 has no run in DALISYS-11: nothing is linked.
+            Assert.True(Task.Run(() => XRAYLogger.Instance.LinkExecutionDefects("DALISYS-20", "DALISYS-1", "DALISYS-11", new[] { "DALISYS-40" })).Wait(10000));
+            Assert.DoesNotContain(jira.Runs, r => r["defects"] != null);
         }
 
         [Fact]
