@@ -842,7 +842,7 @@ namespace DraviRix.Measurements
             // If the fractional part is 0.9 or more, the value is rounded up. For example, 11.93
             // splits into "93", padded to ".93" and parsed as 0.93, so the result becomes 12. A
             // value of 11.85 stays as it is.
-            String[] input1 = Vhigh.ToString().Split('.');
+            String[] input1 = (Vhigh.ToString() + ".0").Split('.');
             decimal testInput;
             int intchechk = input1[1].Length;
             string tempStr = input1[1].PadLeft(intchechk + 1, '.');
@@ -1125,8 +1125,8 @@ namespace DraviRix.Measurements
                         break;
                 }
                 value = Convert.ToDouble(TdivValue - oneValue);
-                // A result with no decimal point has no element 1 after the split.
-                String[] input1 = value.ToString().Split('.');
+                // ".0" gives a result with no decimal point an element 1 after the split.
+                String[] input1 = (value.ToString() + ".0").Split('.');
                 int intchechk;
                 intchechk = input1[1].Length;
                 string tempStr = input1[1].PadLeft(intchechk + 1, '.');

@@ -139,6 +139,24 @@ namespace Tests.DraviRix
         }
 
         [Fact]
+        public void TheScopeGivesWholeNumberReadings()
+        {
+            double high = 0, restart = 0;
+            using (var scope = new LeCroyScope())
+            {
+                var dso = new ACTIVEDSOLib.ActiveDSO();
+                dso.MakeConnection("IP: " + scope.Address);
+                dso.WriteString("vbs 'app.Measure.P1.mean.Result.Value = 12'", true);
+                dso.WriteString("vbs 'app.WaveScan.ScanDecode.Out.Result.CellValue(1,2) = 1 ms'", true);
+                dso.WriteString("vbs 'app.WaveScan.ScanDecode.Out.Result.CellValue(1,3) = 4 ms'", true);
+                IElectricalMeter meter = ElectricalMeterFactory.Instance.getIElectricalMeter("LeCroyWaveRunner::" + scope.Address);
+                Assert.True(meter.GetVhigh(ref high) && meter.GetPoint(ref restart));
+            }
+
+            Assert.Equal(new[] { 12.0, 3.0 }, new[] { high, restart });
+        }
+
+        [Fact]
         public void TheFluke45MeasuresItsInputsAndRefusesAnOverload()
         {
             using (var fluke = new Fluke45Meter("COM61") { Volts = 0.0523, Amperes = 0.0042 })
