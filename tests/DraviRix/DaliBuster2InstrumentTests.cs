@@ -180,5 +180,33 @@ namespace Tests.DraviRix
 
             Assert.Equal(new object[] { Dalibuster2Calibration.DB2_SpecificErrors.ALL_OK_SET, (short)128 }, new object[] { result, code });
         }
+
+        [Fact]
+        public void TheCalibrationFitsGiveTheInterceptOfTheirLine()
+        {
+            // Three points on y = 12.278 x + 5.222; the AWG's DAC codes, whole numbers, on y = 12 x + 5.
+            Func<int, double> y = x => 12.278 * x + 5.222;
+            Func<List<Dalibuster2Calibration.PowerSupplyCurrentMeasurementCalibrationDataAndResults>> currents = () => Enumerable.Range(0, 3).Select(x =>
+                new Dalibuster2Calibration.PowerSupplyCurrentMeasurementCalibrationDataAndResults
+                {
+                    DacCodeForthisCurrent = (ushort)x, CurrentMeasuredbyUser = y(x), AdcCodeForthisCurrent = (ushort)x, CurrentMeasuredbyFastADC = y(x), AdcCodeForthisCurrentOnAWG = (ushort)x,
+                    CurrentToBeSet = y(x), LowCurrentADCvalueFromSlowADC_0_12mA = (ushort)x, LowCurrentToBeMeasured_0_12mA = y(x), LowCurrentADCvalueFromSlowADC_0_120uA = (ushort)x, LowCurrentToBeMeasured_0_120uA = y(x)
+                }).ToList();
+            double[] intercepts = null;
+
+            Desktop.Run(() =>
+            {
+                var form = new Dalibuster2Calibration(DaliFactory.Instance.GetIDali("DALI_BUSTER2::109"));
+                var awg = form.CalculateSlope(Enumerable.Range(0, 3).Select(x => new Dalibuster2Calibration.AutoAWGDACCalibrationDataAndResults { VoltageTobeMeasured = x, DacCodeforthisVoltage = (short)(12 * x + 5) }).ToList())[0];
+                var volts = form.CalculateSlope(Enumerable.Range(0, 3).Select(x => new Dalibuster2Calibration.VoltageCalibrationDataandResults { DacCodeforthisVoltage = (short)x, AdcCodeForDaliVoltage = (ushort)x, VoltageMeasuredbyUser = y(x) }).ToList())[0];
+                var current = form.CalculateSlopeCurrent(currents())[0];
+                intercepts = new[] { awg.InterceptionpointforAWGFastDAC, volts.InterceptionpointforDacOutVoltage, volts.InterceptionpointforslopeforFastADCDaliVoltage,
+                    current.InterceptionpointForCurrentOutputUsingSlowDAC, current.InterceptionpointforPowerSupplyCurrentMeasurementFastADC,
+                    form.CalculateSlopeCurrentAWG(currents())[0].InterceptionpointForAWGCurrentMeasurement,
+                    form.CalculateSlopeLowCurrent0_12mA(currents())[0].InterceptionPointLowCurrent_0_12mA, form.CalculateSlopeLowCurrent0_120uA(currents())[0].InterceptionPointLowCurrent_0_120uA };
+            });
+
+            Assert.Equal(new[] { 5.0, 5.222, 5.222, 5.222, 5.222, 5.222, 5.222, 5.222 }, intercepts.Select(i => Math.Round(i, 3)));
+        }
     }
 }

@@ -1233,7 +1233,7 @@ namespace DraviRix.UI_Elements
                         return false;
                     }
                     temp.CurrentToBeSet = CurrentToBeSet[i];
-                    
+                    mylist.Add(temp);
                 }
                 this.CalculateSlopeCurrentAWG(mylist);
                 mylist.Clear();
@@ -1646,7 +1646,7 @@ namespace DraviRix.UI_Elements
                 // The sums are doubles, so an empty list gives 0/0 = NaN rather than an exception.
                 // If every x value is the same, the denominator is zero and the slope is NaN or
                 // infinity.
-                ab.SlopeforAWGFastDAC = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
+                ab.SlopeforAWGFastDAC = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
                 ab.InterceptionpointforAWGFastDAC = ((num3 / count) - (num6 * (num2 / count)));
                 // This empties the caller's list as a side effect. The returned list holds exactly
                 // one element carrying the fit, which is why callers read it with ElementAt(0).
@@ -1670,7 +1670,7 @@ namespace DraviRix.UI_Elements
                     num5 += Math.Pow(data.DacCodeforthisVoltage, 2);
                 }
                 VoltageCalibrationDataandResults ab = new VoltageCalibrationDataandResults();
-                ab.SlopeforDacOutVoltage = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
+                ab.SlopeforDacOutVoltage = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
                 ab.InterceptionpointforDacOutVoltage = ((num3 / count) - (num6 * (num2 / count)));
                 // The sums are reset so the second fit starts from zero. Count is kept, since both
                 // fits use the same points.
@@ -1685,7 +1685,7 @@ namespace DraviRix.UI_Elements
                     num3 += data.VoltageMeasuredbyUser;
                     num5 += Math.Pow(data.AdcCodeForDaliVoltage, 2);
                 }
-                ab.SlopeforFastADCDaliVoltage = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
+                ab.SlopeforFastADCDaliVoltage = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
                 ab.InterceptionpointforslopeforFastADCDaliVoltage = ((num3 / count) - (num6 * (num2 / count)));
                 //clear all the values entered.
                 inputlist.Clear();
@@ -1726,7 +1726,7 @@ namespace DraviRix.UI_Elements
                         num5 += Math.Pow(data.DacCodeForthisCurrent, 2);
                     }
                     PowerSupplyCurrentMeasurementCalibrationDataAndResults ab = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
-                    ab.SlopeForCurrentOutputUsingSlowDAC = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
+                    ab.SlopeForCurrentOutputUsingSlowDAC = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
                     ab.InterceptionpointForCurrentOutputUsingSlowDAC = ((num3 / count) - (num6 * (num2 / count)));
                     num1 = num2 = num3 = 0;
                     num6 = num5 = 0;
@@ -1740,7 +1740,7 @@ namespace DraviRix.UI_Elements
                         num3 += data.CurrentMeasuredbyFastADC;
                         num5 += Math.Pow(data.AdcCodeForthisCurrent, 2);
                     }
-                    ab.SlopeforPowerSupplyCurrentMeasurementFastADC = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
+                    ab.SlopeforPowerSupplyCurrentMeasurementFastADC = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
                     ab.InterceptionpointforPowerSupplyCurrentMeasurementFastADC = ((num3 / count) - (num6 * (num2 / count)));
                     num1 = num2 = num3 = 0;
                     num6 = num5 = 0;
@@ -1777,7 +1777,7 @@ namespace DraviRix.UI_Elements
                     num5 += Math.Pow(data.AdcCodeForthisCurrentOnAWG, 2);
                 }
                 PowerSupplyCurrentMeasurementCalibrationDataAndResults ab = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
-                ab.SlopeforPowerSupplyCurrentMeasurementFastADC = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
+                ab.SlopeforPowerSupplyCurrentMeasurementFastADC = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
                 ab.InterceptionpointForAWGCurrentMeasurement = ((num3 / count) - (num6 * (num2 / count)));
                 num1 = num2 = num3 = 0;
                 num6 = num5 = 0;
@@ -1815,7 +1815,7 @@ namespace DraviRix.UI_Elements
                     num5 += Math.Pow(data.LowCurrentADCvalueFromSlowADC_0_12mA, 2);
                 }
                 PowerSupplyCurrentMeasurementCalibrationDataAndResults ab = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
-                ab.SlopeforLowCurrent_0_12mA = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
+                ab.SlopeforLowCurrent_0_12mA = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
                 ab.InterceptionPointLowCurrent_0_12mA = ((num3 / count) - (num6 * (num2 / count)));
                 num1 = num2 = num3 = 0;
                 num6 = num5 = 0;
@@ -1853,7 +1853,7 @@ namespace DraviRix.UI_Elements
                     num5 += Math.Pow(data.LowCurrentADCvalueFromSlowADC_0_120uA, 2);
                 }
                 PowerSupplyCurrentMeasurementCalibrationDataAndResults ab = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
-                ab.SlopeforLowCurrent_0_120uA = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
+                ab.SlopeforLowCurrent_0_120uA = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
                 ab.InterceptionPointLowCurrent_0_120uA = ((num3 / count) - (num6 * (num2 / count)));
                 num1 = num2 = num3 = 0;
                 num6 = num5 = 0;
