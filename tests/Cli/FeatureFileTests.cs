@@ -78,6 +78,8 @@ namespace Tests.Cli
         {
             var feature = Path.Combine(_folder, "feature.xml");
             File.WriteAllText(feature, "<FeatureConfigFileData><DeviceInfo DeviceName='Driver' DeviceVersion='1.0' Gtin='" + gtin + "' />" + features + "</FeatureConfigFileData>");
+            // Main refuses /dll or /l alone with /s (4) but takes both: its pair check throws on /s's
+            // second discouraged partner and logs it. No line without /s reaches data logging or CityTouch.
             return _program.Run("/s", feature, "/i", "d", "/d", Path.Combine(_folder, "workflow.csv"), "/w", Path.Combine(_folder, "labels"),
                 "/dll", Path.Combine(_folder, "logs"), "/l", Path.Combine(_folder, "citytouch.xml"));
         }

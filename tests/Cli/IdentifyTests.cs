@@ -41,6 +41,8 @@ namespace Tests.Cli
         {
             Bus("LCN9600 COM3 " + Gtin + ":1001:6");
 
+            // Main refuses the supported-devices file (/so) with identify-only (/dldp).
+            Assert.Equal((int)ExitCode.ConflictingArguments, _program.Run("/dldp", "yes", "/i", "d", "/so", "supported.xml"));
             Assert.Equal((int)ExitCode.Complete, _program.Run("/dldp", "yes", "/i", "d"));
             Assert.Contains("Info: GTIN: " + Gtin, _program.Log);
             Assert.Contains("Info: Serial number: 1001", _program.Log);
@@ -57,8 +59,11 @@ namespace Tests.Cli
             Bus("LCN9600 COM3" + gear);
             var supported = Path.Combine(_folder, "supported.xml");
             File.WriteAllText(supported, "<SupportedDevices><Device Name=\"Driver\" Gtin=\"" + Gtin + "\" /></SupportedDevices>");
+            var feature = Path.Combine(_folder, "feature.xml");
+            File.WriteAllText(feature, "<FeatureConfigFileData><DeviceInfo Gtin='" + Gtin + "' /></FeatureConfigFileData>");
 
-            Assert.Equal((int)ExitCode.Error, _program.Run("/dldp", "yes", "/i", "d", "/so", supported));
+            // Main takes the supported-devices file with a feature file, not with identify-only.
+            Assert.Equal((int)ExitCode.Error, _program.Run("/s", feature, "/i", "d", "/so", supported));
             Assert.Contains(_program.Log, line => line.StartsWith("Error: E") && line.EndsWith(error + "."));
             Assert.Null(_program.Storage.ReadDevice);
             Assert.EndsWith("Stop ended with success", _program.Trace);
