@@ -53,7 +53,7 @@ class EcoFactorylinkStateMachineFactory : IAbstractStateMachineFactory
         stateMachine.AddTransition(INITIALIZE_COMMUNICATION, new Transition(new InitializeNfcCommunicationActivity(workflowStorage, waitForUserInput)) { OnSuccess = IDENTIFY_DEVICE, OnFailure = STOP });
         // The identify step uses the same application profile as the wired workflow.
         stateMachine.AddTransition(IDENTIFY_DEVICE, new Transition(new IdentifyDeviceActivity(workflowStorage, waitForUserInput, ignoreWarnings, ApplicationProfile.CLI_DALI)) { OnSuccess = GET_DEVICE_PROPERTIES, OnFailure = STOP });
-        stateMachine.AddTransition(GET_DEVICE_PROPERTIES, new Transition(new GetDevicePropertiesActivity(workflowStorage, true)) { OnSuccess = LOG_DEVICE_PROPERTIES, OnFailure = STOP});
+        stateMachine.AddTransition(GET_DEVICE_PROPERTIES, new Transition(new GetDevicePropertiesActivity(workflowStorage, false)) { OnSuccess = LOG_DEVICE_PROPERTIES, OnFailure = STOP});
         // Unlike the wired workflow, there is no identical-device comparison; properties are
         // logged and then checked against the file.
         stateMachine.AddTransition(LOG_DEVICE_PROPERTIES, new Transition(new LogDevicePropertiesActivity(workflowStorage, true)) { OnSuccess = CHECK_IF_DEVICE_MATCHES_FILE, OnFailure = STOP });
