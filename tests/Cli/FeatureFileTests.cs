@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Xml;
 using ActivitiesInterface;
 using DaliCommunicationModule;
@@ -72,6 +73,29 @@ namespace Tests.Cli
                 Assert.Contains("DataLoggingFail ended with success", _program.Trace);
                 Assert.Equal("Failure", Record().SelectSingleNode("//ConfigurationResult").InnerText);
             }
+        }
+
+        [Fact]
+        public void AGearGoneWhenItsPropertiesAreReadEndsTheRunWithAnError()
+        {
+            // The stand-in reads its file only when the interface opens, so the gear leaves its short
+            // address through the bus as identification reports it found.
+            _program.Logged = line =>
+            {
+                if (line.StartsWith("Info: Device ") && line.EndsWith(" found."))
+                {
+                    using (var dali = DaliCommunicationFactory.CreateDaliCommHandler())
+                    {
+                        dali.Connect("LCN9600", "COM3");
+                        dali.ResetShortAddress(0);
+                    }
+                }
+            };
+            var run = Task.Run(() => Run(Gtin, "<Feature FeatureId='A' Bank='1' Location='3' Value='01' />"));
+
+            Assert.True(run.Wait(TimeSpan.FromSeconds(30)), "the run waits for a choice nobody can make");
+            Assert.Equal((int)ExitCode.Error, run.Result);
+            Assert.Contains(" GetDeviceProperties ended with failure", _program.Trace);
         }
 
         private int Run(string gtin, string features)
