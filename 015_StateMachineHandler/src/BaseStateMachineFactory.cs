@@ -114,8 +114,8 @@ partial class BaseStateMachineFactory : IAbstractStateMachineFactory
             OnCancel = CancelTargetId,
             OnRetry = WAIT_FOR_DEVICE_PRESENT
         });
-        // Properties are read with false in place of waitForUserInput, so this step never prompts
-        // the operator.
+        // Properties are read with false in place of waitForUserInput, so this step asks nothing of
+        // its own; in the desktop program its error page waits for the operator as every step's does.
         stateMachine.AddTransition(GET_DEVICE_PROPERTIES, new Transition(new GetDevicePropertiesActivity(workflowStorage, false))
         {
             OnSuccess = UNIQUE_ID_CHECK,

@@ -24,7 +24,7 @@ namespace WorkflowActivities
         protected ActivityBase(WorkflowStorage storage, bool waitForUserInput)
         {
             Storage = storage;
-            WaitForUserInput = waitForUserInput;
+            _waitForUserInput = waitForUserInput;
         }
 
         public event EventHandler<StateEventArgs> Done;
@@ -35,7 +35,14 @@ namespace WorkflowActivities
 
         protected WorkflowStorage Storage { get; }
 
-        protected bool WaitForUserInput { get; }
+        /// <summary>
+        /// Whether the activity shows its page and waits for the user's choice: when its factory
+        /// asks for it, and in the desktop program, whose executor factory runs every workflow under
+        /// the AutoDetect profile. The command line runs under DEFAULT and never waits.
+        /// </summary>
+        protected bool WaitForUserInput => _waitForUserInput || Storage.ApplicationProfile == WorkflowProfile.AutoDetect;
+
+        private readonly bool _waitForUserInput;
 
         protected volatile bool Terminated;
 

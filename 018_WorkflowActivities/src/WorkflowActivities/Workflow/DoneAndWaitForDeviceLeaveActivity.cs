@@ -5,8 +5,8 @@ using WorkflowDataHandler;
 namespace WorkflowActivities.Workflow
 {
     /// <summary>
-    /// Reports the NFC device done and waits for it to leave the reader's field: for the user's
-    /// word, or by watching the reader until no tag is there.
+    /// Reports the NFC device done and waits for it to leave the reader's field by watching the
+    /// reader until no tag is there; the desktop program's page only shows the wait.
     /// </summary>
     public class DoneAndWaitForDeviceLeaveActivity : ActivityBase
     {
@@ -17,11 +17,6 @@ namespace WorkflowActivities.Workflow
 
         protected override object Execute()
         {
-            if (WaitForUserInput)
-            {
-                return PurposeOf(WaitForUserAction(Step.DoneAndWaitForDeviceLeave));
-            }
-
             Storage.CurrentStep = Step.DoneAndWaitForDeviceLeave;
             return WatchTag(false);
         }

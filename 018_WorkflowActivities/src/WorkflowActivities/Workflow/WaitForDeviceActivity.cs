@@ -5,8 +5,8 @@ using WorkflowDataHandler;
 namespace WorkflowActivities.Workflow
 {
     /// <summary>
-    /// Waits for an NFC device in the reader's field: for the user's word, or by watching the
-    /// reader until a tag is there. Terminating the run cancels the wait.
+    /// Waits for an NFC device in the reader's field by watching the reader until a tag is there;
+    /// the desktop program's page only shows the wait. Terminating the run cancels the wait.
     /// </summary>
     public class WaitForDeviceActivity : ActivityBase
     {
@@ -17,11 +17,6 @@ namespace WorkflowActivities.Workflow
 
         protected override object Execute()
         {
-            if (WaitForUserInput)
-            {
-                return PurposeOf(WaitForUserAction(Step.WaitForDevicePresent));
-            }
-
             Storage.CurrentStep = Step.WaitForDevicePresent;
             return WatchTag(true);
         }

@@ -9,7 +9,8 @@ using WorkflowDataHandler;
 namespace FeaturesHandler.Activity
 {
     /// <summary>
-    /// Reads the feature file the storage names.
+    /// Reads the feature file the storage names. In the desktop program the user chooses it first,
+    /// on the start page (StorageFileSelector sets it and continues).
     /// </summary>
     public class OpenFileActivity : ActivityBase
     {
@@ -20,6 +21,15 @@ namespace FeaturesHandler.Activity
 
         protected override object Execute()
         {
+            if (WaitForUserInput)
+            {
+                var chosen = PurposeOf(WaitForUserAction(Step.SelectFile));
+                if (!(chosen is SuccessPurpose))
+                {
+                    return chosen;
+                }
+            }
+
             Storage.CurrentStep = Step.ReadFileContents;
             Storage.FeatureConfigFileData = null;
             try
