@@ -38,6 +38,10 @@ internal class PageBuilderFactory
             case Step.ConfigurationModeWriteFailed:
                 return new ConfigurationModeRetrySkipStep(_storage);
 
+            // A file the run cannot read: the user cancels back to the file or ends the program.
+            case Step.FileError:
+            case Step.ScheduleFileError:
+            case Step.SystemError:
             case Step.ConfigFileError:
                 return new ConfigFileErrorView(_storage);
 
@@ -50,6 +54,14 @@ internal class PageBuilderFactory
             case Step.IdentifyingDeviceRetry:
                 return new IdentifyingDevicePage(_storage);
 
+            // The error steps of the activities that offer a retry.
+            case Step.LabelCreationError:
+            case Step.ConvertFeatureDataError:
+            case Step.DevicesNotMatchingError:
+            case Step.UniqueIdCheckFailure:
+            case Step.DeviceNotPresent:
+            case Step.IdentificationErrorNoDevices:
+            case Step.IdentificationErrorUnsupportedDevice:
             case Step.GenericErrorRetry:
                 return new GenericErrorRetryPage(_storage);
 
@@ -175,6 +187,14 @@ internal class PageBuilderFactory
             case Step.PolicyError:
                 return new PolicyErrorStep(_storage);
 
+            // The error steps of the activities that offer a retry and a skip.
+            case Step.PrinterError:
+            case Step.PrintingError:
+            case Step.DataLoggingError:
+            case Step.ExportLabelDataError:
+            case Step.EcoFactorylinkExportingDataFailed:
+            case Step.SetFeatureWriteFlagsConnectionError:
+            case Step.ErrorWhileExecutingSchedule:
             case Step.ErrorRetrySkipRead:
             case Step.ErrorRetrySkipWrite:
                 return new ErrorRetrySkipStep(_storage);
