@@ -12,9 +12,9 @@ internal class BarcodeReadingViewModel : MultiOneWorkflowGUI.ViewModels.Preferen
 
     public BarcodeReadingViewModel(WorkflowStorage storage) : base(storage)
     {
-        // Any selection mode other than Barcode shows as unchecked, and saving then writes
-        // DeviceName, so a different stored mode is saved back as DeviceName.
-        _barcodeReading = Storage.FeatureFileSelectionMode == FeatureFileSelectionMode.Barcode;
+        // Any selection mode other than BarcodeReading shows as unchecked, and saving then writes
+        // Manual, so a different stored mode is saved back as Manual.
+        _barcodeReading = Storage.FeatureFileSelectionMode == FeatureFileSelectionMode.BarcodeReading;
         BarcodeReadingFeaturesFilesLocation = Storage.BarcodeReadingFeaturesFilesLocation;
     }
 
@@ -66,14 +66,14 @@ internal class BarcodeReadingViewModel : MultiOneWorkflowGUI.ViewModels.Preferen
     internal override void SaveToStorage()
     {
         Storage.FeatureFileSelectionMode = _barcodeReading
-            ? FeatureFileSelectionMode.Barcode
-            : FeatureFileSelectionMode.DeviceName;
+            ? FeatureFileSelectionMode.BarcodeReading
+            : FeatureFileSelectionMode.Manual;
 
         Storage.BarcodeReadingFeaturesFilesLocation = BarcodeReadingFeaturesFilesLocation;
 
         WorkflowSettingsStore.Current.FeatureFileSelectionMode = _barcodeReading
-            ? FeatureFileSelectionMode.Barcode
-            : FeatureFileSelectionMode.DeviceName;
+            ? FeatureFileSelectionMode.BarcodeReading
+            : FeatureFileSelectionMode.Manual;
 
         WorkflowSettingsStore.Current.BarcodeReadingFeaturesFilesLocation = BarcodeReadingFeaturesFilesLocation;
     }

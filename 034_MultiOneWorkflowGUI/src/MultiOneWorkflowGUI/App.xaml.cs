@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.Windows;
 using ActivitiesExecutor;
+using CommLayer;
 using MultiOneWorkflowGUI.Factories;
 using MultiOneWorkflowGUI.Resources;
 using MultiOneWorkflowGUI.Services;
@@ -33,6 +34,7 @@ namespace MultiOneWorkflowGUI
             }
 
             var storage = new WorkflowStorageFactory().GetWorkflowStorage();
+            WorkflowSettingsStore.ApplyTo(storage);
             var fileSystemService = new FileSelectionService();
             var scanningService = new BarcodeScanningService();
             var pageViewBuilder = new PageViewBuilder(storage, new PageBuilderFactory(storage, fileSystemService, scanningService), scanningService);
@@ -42,6 +44,11 @@ namespace MultiOneWorkflowGUI
             viewModel.RestartRequested += (sender, args) => Restart();
             MainWindow = view;
             view.Show();
+
+            // The connection the saved preferences name, or the one found, before the engine is
+            // built for its kind of interface.
+            storage.CommunicationManager = new CommunicationManager();
+            new ConnectionSettingsCoordinator().EditConnectionSettings(storage);
 
             _executor = new WorkflowExecutorFactory().GetExecutor(storage, true);
             _executor.Start();
