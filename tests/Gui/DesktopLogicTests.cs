@@ -6,6 +6,7 @@ using System.Reflection.Emit;
 using ActivitiesInterface;
 using CommLayerInterface;
 using Languages.Resources;
+using MultiOneWorkflowGUI.Factories;
 using PrivilegesWrapper;
 using Utility;
 using WorkflowActivities.Storage;
@@ -32,23 +33,24 @@ namespace Tests.Gui
         }
 
         /// <summary>
-        /// The store reads user.config once, when the program first uses it: each start runs in an
-        /// application domain of its own, under an emitted program as its entry assembly.
+        /// The store reads user.config once, when the program first uses it, and the program's start
+        /// puts it into the storage: each start runs in an application domain of its own, under an
+        /// emitted program as its entry assembly.
         /// </summary>
         [Fact]
         public void PreferencesAreSavedForTheNextStartAndAnUnreadableFileGivesTheDefaults()
         {
             string folder = Path.Combine(Path.GetTempPath(), "desktop" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            string program = EmitProgram(folder);
+            string program = EmitProgram(folder, typeof(DesktopLogicTests).GetMethod(nameof(Start)));
             string settingsFolder = null;
             try
             {
                 settingsFolder = StartProgram(program, "first", out string first);
-                Assert.Equal("False False None Normal  ", first);
+                Assert.Equal("True False None Normal  ", first);
 
                 StartProgram(program, "next", out string next);
-                Assert.Equal("True True Nfc SingleShot False ", next);
+                Assert.Equal("False True Nfc SingleShot False ", next);
             }
             finally
             {
@@ -74,9 +76,11 @@ namespace Tests.Gui
             }
 
             var settings = WorkflowSettingsStore.Current;
+            var storage = new WorkflowStorageFactory().GetWorkflowStorage();
+            WorkflowSettingsStore.ApplyTo(storage);
             AppDomain.CurrentDomain.SetData("folder", settingsFolder);
-            AppDomain.CurrentDomain.SetData("settings", string.Join(" ", WorkflowSettingsStore.IsSettingsLoaded, settings.StartMaximized,
-                settings.SelectedProtocol, settings.ConfigurationMode, settings.UseLocalPreferences, settings.UseWorkflowConfig));
+            AppDomain.CurrentDomain.SetData("settings", string.Join(" ", storage.UserPreferencesLoadFailure, settings.StartMaximized,
+                storage.CommunicationType, storage.ConfigurationMode, settings.UseLocalPreferences, settings.UseWorkflowConfig));
             if (args[0] == "first")
             {
                 settings.StartMaximized = true;
@@ -103,17 +107,21 @@ namespace Tests.Gui
         }
 
         /// <summary>
-        /// A program whose Main calls Start with its arguments.
+        /// A program whose Main calls the method with its arguments, or does nothing.
         /// </summary>
-        private static string EmitProgram(string folder)
+        internal static string EmitProgram(string folder, MethodInfo start = null)
         {
             var name = new AssemblyName("Desktop" + Guid.NewGuid().ToString("N"));
             AssemblyBuilder assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(name, AssemblyBuilderAccess.Save, folder);
             TypeBuilder program = assembly.DefineDynamicModule(name.Name, name.Name + ".exe").DefineType("Program", TypeAttributes.Public);
             MethodBuilder main = program.DefineMethod("Main", MethodAttributes.Public | MethodAttributes.Static, typeof(void), new[] { typeof(string[]) });
             ILGenerator il = main.GetILGenerator();
-            il.Emit(OpCodes.Ldarg_0);
-            il.Emit(OpCodes.Call, typeof(DesktopLogicTests).GetMethod(nameof(Start)));
+            if (start != null)
+            {
+                il.Emit(OpCodes.Ldarg_0);
+                il.Emit(OpCodes.Call, start);
+            }
+
             il.Emit(OpCodes.Ret);
             program.CreateType();
             assembly.SetEntryPoint(main);

@@ -1,37 +1,47 @@
 using System;
+using System.IO;
 using System.Threading;
 using ActivitiesExecutor;
 using ActivitiesInterface;
-using CommLayerInterface;
-using StateMachineHandler;
+using MultiOneWorkflowGUI.Factories;
+using MultiOneWorkflowGUI.Models;
+using MultiOneWorkflowGUI.Services;
 using WorkflowActivities.Storage;
 using WorkflowDataHandler;
 using Xunit;
-using GuiSelector = StateMachineHandler.WorkflowGuiStateMachineFactories.WorkflowStateMachineFactory;
 
 namespace Tests.Gui
 {
     /// <summary>
-    /// Runs a desktop-program workflow as 012's WorkflowExecutorFactory builds it (through the GUI
-    /// selector, on a storage with WorkflowStorageFactory's starting values) and plays the part of
-    /// the program's pages: it waits for a step and answers on the storage as their view models do.
+    /// The desktop program from where App.OnStartup goes on after its licence check, with the
+    /// classes App creates: the storage from WorkflowStorageFactory with the saved preferences
+    /// (WorkflowSettingsStore), the engine from 012's WorkflowExecutorFactory.GetExecutor(storage,
+    /// true), and PageBuilderFactory naming the page each step shows. The test plays the user: it
+    /// opens the feature file as the start page does (StorageFileSelector) and answers each page
+    /// as its view model does.
     /// </summary>
-    internal class Station
+    internal class Station : IFileSystemService
     {
         private readonly ManualResetEvent _done = new ManualResetEvent(false);
+        private readonly PageBuilderFactory _pages;
         private Executor _executor;
+        private string _file;
 
-        public Station(CommType commType, DeviceConfigurationMode mode)
+        /// <summary>
+        /// The program's process has an entry assembly, which names its preferences' folder; the
+        /// tests' domain gets one by running a program that does nothing in it.
+        /// </summary>
+        static Station()
         {
-            Storage = new WorkflowStorage
-            {
-                BatchSize = 0,
-                CommunicationType = commType,
-                ConfigurationMode = mode,
-                WorkflowConfiguration = new WorkflowConfiguration { MultipleDeviceConfiguring = true, IdentifyAlways = true, WriteAndVerify = true, CommissionAll = true },
-                LastExitCode = ExitCode.Ok,
-                DeviceConnected = true,
-            };
+            AppDomain.CurrentDomain.ExecuteAssembly(DesktopLogicTests.EmitProgram(Path.GetTempPath()));
+        }
+
+        public Station(WorkflowSettings preferences)
+        {
+            WorkflowSettingsStore.Current = preferences;
+            Storage = new WorkflowStorageFactory().GetWorkflowStorage();
+            WorkflowSettingsStore.ApplyTo(Storage);
+            _pages = new PageBuilderFactory(Storage, this, null);
         }
 
         public WorkflowStorage Storage { get; }
@@ -40,26 +50,34 @@ namespace Tests.Gui
 
         public string Trace => _executor.ActivityTrace;
 
-        public void Start(ExecutionDone executionDone = ExecutionDone.SingleShotNoExit)
+        public void Start()
         {
-            var factory = new GuiSelector(Storage.CommunicationType, executionDone, Storage.ConfigurationMode);
-            var machine = factory.GetStateMachine(Storage, true, true);
-            factory.ModifyStateMachine(machine, Storage, true);
-            Storage.ApplicationProfile = WorkflowProfile.AutoDetect;
-            _executor = new WorkflowExecutor(machine);
+            _executor = new WorkflowExecutorFactory().GetExecutor(Storage, true);
             _executor.Done += (sender, e) => { Reason = e.ExectionDoneReason; _done.Set(); };
             _executor.Start();
         }
 
         /// <summary>
-        /// Waits until the workflow shows the step, then answers as the page does.
+        /// The file dialog the start page's open-file command shows: the user picks the file.
         /// </summary>
-        public void Answer(Step step, UserAction action, Action<WorkflowStorage> pageInput = null)
+        public string GetFileLocation(string defaultPath, string filter) => _file;
+
+        public void Open(string file)
         {
-            WaitFor(step);
+            _file = file;
+            Answer(Step.StartPage, null, null, storage => new StorageFileSelector().SelectFileLocation(storage, this));
+        }
+
+        /// <summary>
+        /// Waits until the workflow waits on the step's page, then answers as the page does: with
+        /// its input and the user's choice.
+        /// </summary>
+        public void Answer(Step step, string page, UserAction? action, Action<WorkflowStorage> pageInput = null)
+        {
+            WaitFor(step, page, true);
             var until = DateTime.Now.AddSeconds(20);
             pageInput?.Invoke(Storage);
-            Storage.UserAction = action;
+            Storage.UserAction = action ?? Storage.UserAction;
             while (Storage.CurrentStep == step && Storage.UserAction != UserAction.None && DateTime.Now < until)
             {
                 Thread.Sleep(10);
@@ -67,30 +85,24 @@ namespace Tests.Gui
         }
 
         /// <summary>
-        /// Waits until the workflow waits for the user on the step's page.
+        /// Waits until the workflow shows the step (and waits for the user on it, when asked), and
+        /// checks the page PageBuilderFactory builds for it (the start page is MainViewModel's).
         /// </summary>
-        public void WaitFor(Step step)
+        public void WaitFor(Step step, string page, bool waitingForUser = false)
         {
             var until = DateTime.Now.AddSeconds(20);
-            while (Storage.CurrentStep != step || Storage.UserAction != UserAction.None)
+            while (Storage.CurrentStep != step || (waitingForUser && Storage.UserAction != UserAction.None))
             {
-                if (DateTime.Now > until)
-                {
-                    Assert.True(false, "the workflow did not reach " + step + " but stays at " + Storage.CurrentStep);
-                }
-
+                Assert.True(DateTime.Now < until, "the workflow did not reach " + step + " but stays at " + Storage.CurrentStep);
                 Thread.Sleep(10);
             }
+
+            Assert.Equal(page ?? "TemplateStep", _pages.CreatePage(step, Storage.GuiMessage).GetType().Name);
         }
 
         public void Shutdown()
         {
             _executor.Shutdown();
-            WaitUntilDone();
-        }
-
-        public void WaitUntilDone()
-        {
             Assert.True(_done.WaitOne(20000), "the workflow did not end at " + Storage.CurrentStep);
         }
     }

@@ -5,6 +5,7 @@ using ActivitiesExecutor;
 using ActivitiesInterface;
 using CommLayerInterface;
 using DaliCommunicationModule;
+using MultiOneWorkflowGUI.Models;
 using NfcCommunication;
 using WorkflowActivities.Storage;
 using WorkflowDataHandler;
@@ -43,20 +44,21 @@ namespace Tests.Gui
         [Fact]
         public void AWiredDaliStationProgramsABatchOfTwoDevices()
         {
-            var station = DaliStation((DeviceConfigurationMode)ActivityParameterSource.aw(3));
+            var station = DaliStation(null);
             Bus("first", Gtin + ":1");
             station.Start();
 
-            station.Answer(Step.EnterBatchSize, UserAction.Ok, storage => storage.BatchSize = 2);
-            station.Answer(Step.WaitForConnectedDevice, UserAction.Ok, storage => storage.DeviceConnected = true);
-            station.Answer(Step.DoneAndConnectNextDevice, UserAction.Ok, storage => Bus("second", Gtin + ":2"));
-            station.Answer(Step.FinishBatch, UserAction.Ok);
-            station.WaitFor(Step.EnterBatchSize);
+            station.Open(Path.Combine(_folder, "feature.xml"));
+            station.Answer(Step.EnterBatchSize, "EnterBatchSizeStep", UserAction.Ok, storage => storage.BatchSize = 2);
+            station.Answer(Step.ConnectDevice, "ConnectDevicePage", UserAction.Ok, storage => storage.DeviceConnected = true);
+            station.Answer(Step.DoneAndConnectNextDevice, "DoneAndConnectNextDeviceStep", UserAction.Ok, storage => Bus("second", Gtin + ":2"));
+            // The wizard page's finish-batch button.
+            station.Answer(Step.FinishBatch, "FinishBatchPage", UserAction.Start);
+            station.WaitFor(Step.StartPage, null, true);
             station.Shutdown();
 
             Assert.Equal(ExecutionDone.Stop, station.Reason);
             Assert.Equal(2, Count(station.Trace, "WriteFeatureData ended with success"));
-            Assert.Contains("FinishBatch started", station.Trace);
             foreach (var bus in new[] { "first", "second" })
             {
                 Environment.SetEnvironmentVariable("DALI_INTERFACE_BUS", Path.Combine(_folder, bus));
@@ -69,66 +71,65 @@ namespace Tests.Gui
         }
 
         [Fact]
-        public void AnNfcStationProgramsTheDeviceInTheReadersField()
+        public void AnNfcStationProgramsTwoTagsFromTheChosenFileAndPrintsTheirLabels()
         {
-            Environment.SetEnvironmentVariable("NFC_READER_TAG", Write("tags", "COM5 " + Gtin + ":7"));
-            var station = new Station(CommType.Nfc, DeviceConfigurationMode.Normal);
-            station.Storage.SelectedInterface = "NFC reader";
-            station.Storage.SelectedPort = "COM5";
-            station.Storage.FileLocation = Path.Combine(_folder, "feature.xml");
-            station.Storage.LabelPrintingEnablePrinter = true;
-            station.Storage.LabelPrintingSelectedPrinter = "ZDesigner-GX430t";
-            station.Storage.LabelPrintingPrintDeviceUniqueId = true;
-            station.Storage.LabelPrintingPrintQrCode = true;
+            var station = NfcStation(true);
             var printed = new FileInfo("/tmp/label-printer/ZDesigner-GX430t.out");
             var before = printed.Exists ? printed.LastWriteTimeUtc : DateTime.MinValue;
             station.Start();
 
-            station.Answer(Step.WaitForDevicePresent, UserAction.Ok);
-            station.Answer(Step.DoneAndWaitForDeviceLeave, UserAction.Ok);
-            station.WaitFor(Step.WaitForDevicePresent);
-            station.Shutdown();
+            station.Open(Path.Combine(_folder, "feature.xml"));
+            foreach (var serial in new[] { ":7", ":8" })
+            {
+                Write("tags", "COM5 " + Gtin + serial);
+                station.WaitFor(Step.DoneAndWaitForDeviceLeave, "DoneAndWaitForDeviceLeaveStep");
+                Write("tags", "COM5");
+                station.WaitFor(Step.WaitForDevice, "WaitForDevicePage");
+            }
 
-            Assert.Contains("UniqueIdCheck ended with success", station.Trace);
-            Assert.Contains("Printing ended with success", station.Trace);
+            station.Shutdown();
+            Assert.Equal(2, Count(station.Trace, "Printing ended with success"));
             printed.Refresh();
             Assert.True(printed.LastWriteTimeUtc > before, "the label printer's stand-in recorded no job");
-            using (var nfc = NfcCommunicationFactory.CreateNfcCommunicationModule(true))
+            foreach (var serial in new[] { ":7", ":8" })
             {
-                Assert.True(nfc.Connect("NFC reader", "COM5"));
-                Assert.Equal(new byte[] { 0x01, 0x02 }, nfc.ReadMemory(1, 3, 2));
+                Write("tags", "COM5 " + Gtin + serial);
+                using (var nfc = NfcCommunicationFactory.CreateNfcCommunicationModule(true))
+                {
+                    Assert.True(nfc.Connect("NFC reader", "COM5"));
+                    Assert.Equal(new byte[] { 0x01, 0x02 }, nfc.ReadMemory(1, 3, 2));
+                }
             }
         }
 
         [Fact]
-        public void TheFeatureFileIsSelectedAndTheMachineWithoutInterfaceChecksTheSystemOnly()
+        public void AWrongFeatureFileShowsItsErrorPageAndCancellingGoesBackToTheStartPage()
         {
-            var selection = DaliStation(DeviceConfigurationMode.DaliDeviceConfiguration);
-            selection.Start(ExecutionDone.Traceability);
-            selection.WaitUntilDone();
-            Assert.Equal("Level", selection.Storage.FeatureConfigFileData.Features.Single().FeatureId);
-            Assert.Contains("SelectFeatureFile ended with success", selection.Trace);
+            var station = NfcStation(false);
+            station.Start();
 
-            var noInterface = new Station(CommType.None, DeviceConfigurationMode.Normal);
-            noInterface.Start();
-            noInterface.WaitUntilDone();
-            Assert.Equal(new[] { "PrepareSystem started", "PrepareSystem ended with success", "Stop started", "Stop ended with success" },
-                noInterface.Trace.Split(new[] { Environment.NewLine }, StringSplitOptions.None).Select(line => string.Join(" ", line.Split(' ').Skip(2))));
+            station.Open(Write("wrong.xml", "<FeatureConfigFileData>"));
+            // The wizard page's cancel button.
+            station.Answer(Step.FileError, "ConfigFileErrorView", UserAction.Exit);
+            station.WaitFor(Step.StartPage, null, true);
+            station.Shutdown();
+
+            Assert.True(2 == Count(station.Trace, "OpenFile started"), station.Trace);
         }
 
         [Fact]
         public void SkippingGoesToTheNextDeviceAndCancellingBackToTheFile()
         {
-            var station = DaliStation((DeviceConfigurationMode)ActivityParameterSource.aw(3));
+            var station = DaliStation("no such printer");
             Bus("first", Gtin + ":1");
-            station.Storage.LabelPrintingEnablePrinter = true;
-            station.Storage.LabelPrintingSelectedPrinter = "no such printer";
             station.Start();
 
-            station.Answer(Step.PrinterError, UserAction.Skip);
-            station.Answer(Step.WaitForConnectedDevice, UserAction.Exit);
-            station.Answer(Step.PrinterError, UserAction.Exit);
-            station.WaitFor(Step.PrinterError);
+            station.Open(Path.Combine(_folder, "feature.xml"));
+            station.Answer(Step.PrinterError, "ErrorRetrySkipStep", UserAction.Skip);
+            station.Answer(Step.ConnectDevice, "ConnectDevicePage", UserAction.Exit);
+            station.Open(Path.Combine(_folder, "feature.xml"));
+            station.Answer(Step.PrinterError, "ErrorRetrySkipStep", UserAction.Exit);
+            station.WaitFor(Step.StartPage, null, true);
             station.Shutdown();
 
             Assert.True(1 == Count(station.Trace, "DataLoggingWaitForDevice started"), station.Trace);
@@ -136,13 +137,28 @@ namespace Tests.Gui
             Assert.DoesNotContain("IdentifyDevice", station.Trace);
         }
 
-        private Station DaliStation(DeviceConfigurationMode mode)
+        /// <summary>
+        /// A station whose saved preferences name the DALI interface, the mode numbered 3 and the
+        /// printer.
+        /// </summary>
+        private static Station DaliStation(string printer)
         {
-            var station = new Station(CommType.Dali, mode);
-            station.Storage.SelectedInterface = "LCN9600";
-            station.Storage.SelectedPort = "COM3";
-            station.Storage.FileLocation = Path.Combine(_folder, "feature.xml");
-            return station;
+            return new Station(new WorkflowSettings
+            {
+                SelectedProtocol = CommType.Dali, SelectedInterface = "LCN9600", SelectedPort = "COM3",
+                ConfigurationMode = (DeviceConfigurationMode)ActivityParameterSource.aw(3),
+                LabelPrintingEnablePrinter = printer != null, LabelPrintingSelectedPrinter = printer,
+            });
+        }
+
+        private Station NfcStation(bool printing)
+        {
+            Environment.SetEnvironmentVariable("NFC_READER_TAG", Write("tags", "COM5"));
+            return new Station(new WorkflowSettings
+            {
+                SelectedProtocol = CommType.Nfc, SelectedInterface = "NFC reader", SelectedPort = "COM5",
+                LabelPrintingEnablePrinter = printing, LabelPrintingSelectedPrinter = "ZDesigner-GX430t", LabelPrintingPrintDeviceUniqueId = true, LabelPrintingPrintQrCode = true,
+            });
         }
 
         private void Bus(string name, string gear)
