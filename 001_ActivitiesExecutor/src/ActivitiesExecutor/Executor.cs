@@ -161,6 +161,15 @@ namespace ActivitiesExecutor
             // Clears the trace from any previous run before the first activity starts.
             _activityTraceBuilder.Reset();
 
+            // A finished run leaves no current activity, so a new run begins again at the start
+            // activity with the flags as they were after construction.
+            if (_currentActivityMetaData == null)
+            {
+                _currentActivityMetaData = _stateMachine.StartActivity;
+                _terminating = false;
+                ExecutionDone = default(ExecutionDone);
+            }
+
             StartActivity();
         }
 
