@@ -112,7 +112,7 @@ namespace ActivitiesExecutor
         }
 
         /// <summary>
-        /// Compares only the target ids, in dictionary enumeration order; Activity is ignored, so
+        /// Compares only the target ids per outcome, regardless of order; Activity is ignored, so
         /// two different activities with the same edges are equal.
         /// </summary>
         public bool Equals(Transition other)
@@ -122,7 +122,8 @@ namespace ActivitiesExecutor
                 return false;
             }
 
-            return this._activityIds.SequenceEqual(other._activityIds);
+            return this._activityIds.Count == other._activityIds.Count
+                && this._activityIds.All(pair => other._activityIds.TryGetValue(pair.Key, out var id) && id == pair.Value);
         }
     }
 }
