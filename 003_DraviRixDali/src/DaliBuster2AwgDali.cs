@@ -43,7 +43,10 @@ namespace DraviRix.Dali
         /// </summary>
         public DaliBuster2AwgDali(string resourceDescription, int busId)
         {
-            Clipboard.GetDataObject();
+            if (Thread.CurrentThread.GetApartmentState() == ApartmentState.STA)
+            {
+                Clipboard.GetDataObject();
+            }
             Logger.Instance.Log(Severity.Trace, ToString(), "Creating a " + GetType().ToString() + " DALI adaptor");
             this.resourceDescription = resourceDescription;
             // A description that cannot be parsed leaves deviceId at -1, and Start then reports
