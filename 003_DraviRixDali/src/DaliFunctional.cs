@@ -272,7 +272,7 @@ namespace DraviRix.Dali
         {
             byte oldDefaultAddress = DaliObjectBase.DefaultAddress;
             // Gear-level commands in this method go to 0xFE while commissioning runs. The previous
-            // value is put back at 495 when the search finishes normally.
+            // value is put back when the search ends.
             DaliObjectBase.DefaultAddress = 0xFE;
 
             bool success = false;
@@ -296,6 +296,8 @@ namespace DraviRix.Dali
             {
                 noReply = true;
             }
+            try
+            {
              if (noReply)
             {
                 Logger.Instance.Log(Severity.Notice, "StartCommissioning", "No devices responded");
@@ -467,11 +469,11 @@ namespace DraviRix.Dali
                                     {
                                         new Dali_RECALL_MAX_LEVEL().Write(Dali);                                        
                                         // DaliAddress short-address values hold the address
-                                        // already shifted left by one, and here it is shifted once
-                                        // more with bit 0 set. This gives the gear a temporary
+                                        // already shifted left by one, and here bit 0 is set.
+                                        // This gives the gear a temporary
                                         // short address so that Blink can drive it by _address
                                         // while the operator decides.
-                                        DaliUtils.SetOpcode(new Dali_PROGRAM_SHORT_ADDRESS(), (byte)(((byte)freeAddresses[0] << 1) + 1)).Write(Dali);
+                                        DaliUtils.SetOpcode(new Dali_PROGRAM_SHORT_ADDRESS(), (byte)((byte)freeAddresses[0] + 1)).Write(Dali);
 
                                         // Blink reads _address from another thread, so it is set
                                         // before that thread starts.
@@ -496,10 +498,16 @@ namespace DraviRix.Dali
                                             }
 
                                             // The typed number is shifted left by one to match
-                                            // DaliAddress values: typing 5 gives 0x0A. Int32.Parse
-                                            // throws on text that is not a number. Numbers above
+                                            // DaliAddress values: typing 5 gives 0x0A. Text that
+                                            // is not a number gives the prompt again. Numbers above
                                             // 127 lose their high bits in the byte cast.
-                                            shortAddress = (byte)(Int32.Parse(shortAddressText) << 1);
+                                            int typedAddress;
+                                            if (!Int32.TryParse(shortAddressText, out typedAddress))
+                                            {
+                                                message = "Give a short address";
+                                                continue;
+                                            }
+                                            shortAddress = (byte)(typedAddress << 1);
                                             // Check for conflicts
                                             if (freeAddresses.Contains((DaliAddress)shortAddress))
                                             {
@@ -566,6 +574,11 @@ namespace DraviRix.Dali
                     new Dali_TERMINATE().Write(Dali);
                     DaliObjectBase.DefaultAddress = oldDefaultAddress;
                 }
+            }
+            }
+            finally
+            {
+                DaliObjectBase.DefaultAddress = oldDefaultAddress;
             }
 
             // Each found address is checked for a duplicate. INITIALISE and RANDOMISE give new
@@ -802,6 +815,11 @@ namespace DraviRix.Dali
                 DaliUtils.SetOpcode(new Dali_SEARCH_ADDRESS_L(), lAdress).Write(Dali);
             }
 
+            if (!success)
+            {
+                return false;
+            }
+
             // DTR 255 stored as short address removes the first gear's short address.
             DaliUtils.SetOpcode(new Dali_DATA_TRANSFER_REGISTER(), 255).Write(Dali);
             DaliUtils.SetAddress(new Dali_STORE_DTR_AS_SHORT_ADDRESS(), (byte)firstShortAddress).Write(Dali);
@@ -811,9 +829,9 @@ namespace DraviRix.Dali
             DaliUtils.SetAddress(new Dali_STORE_DTR_AS_SHORT_ADDRESS(), (byte)secondShortAddress).Write(Dali);         
 
             // Selected by the search address set above, the first gear is given the second
-            // address. The value sent is the address shifted left once more with bit 0 set, as at
-            // 417.
-            DaliUtils.SetOpcode(new Dali_PROGRAM_SHORT_ADDRESS(), (byte)(((byte)secondShortAddress << 1) + 1)).Write(Dali);
+            // address. The value sent is the address with bit 0 set, as in
+            // StartCommissioning.
+            DaliUtils.SetOpcode(new Dali_PROGRAM_SHORT_ADDRESS(), (byte)((byte)secondShortAddress + 1)).Write(Dali);
 
             var qsa = new Dali_QUERY_SHORT_ADDRESS();
             result = DaliUtils.SetOpcode(qsa, (byte)secondShortAddress).Read(Dali, 0);

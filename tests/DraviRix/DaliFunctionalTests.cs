@@ -38,6 +38,50 @@ namespace Tests.DraviRix
         }
 
         [Fact]
+        public void CommissioningAnEmptyBusLeavesTheDefaultAddressAsItWas()
+        {
+            using (new DaliAdapterBus(new[] { "LICHTVISION_GATEWAY::COM53" }, new string[0]))
+            {
+                DaliFunctional func = DaliAdapterTests.Open("LICHTVISION_GATEWAY::COM53");
+                byte before = DaliObjectBase.DefaultAddress;
+                var found = new DaliAddress[0];
+
+                func.StartCommissioning(false, false, false, ref found);
+
+                ((IBus)DaliFunctional.Dali).Stop();
+                Assert.Equal(before, DaliObjectBase.DefaultAddress);
+                Assert.Empty(found);
+            }
+        }
+
+        [Fact]
+        public void SwitchingTwoShortAddressesSwapsTheGearAndEqualAddressesChangeNothing()
+        {
+            using (new DaliAdapterBus(new[] { "LICHTVISION_GATEWAY::COM54" }, new[] { "3", "4" }))
+            {
+                DaliFunctional func = DaliAdapterTests.Open("LICHTVISION_GATEWAY::COM54");
+                func.Command(DaliUtils.SetAddress(new Dali_RECALL_MIN_LEVEL(), (byte)DaliAddress.SHORT_3));
+                func.Command(DaliUtils.SetAddress(new Dali_RECALL_MAX_LEVEL(), (byte)DaliAddress.SHORT_4));
+                // The gear are told apart by their random addresses.
+                func.Command(DaliUtils.SetOpcode(new Dali_INITIALISE(), 0));
+                func.Command(new Dali_RANDOMISE());
+                func.Command(new Dali_TERMINATE());
+                Func<DaliAddress, int> level = address => func.Query(DaliUtils.SetAddress(new Dali_QUERY_ACTUAL_LEVEL(), (byte)address));
+
+                bool equal = func.SwitchShortAddresses(DaliAddress.SHORT_3, DaliAddress.SHORT_3);
+                int[] unchanged = { level(DaliAddress.SHORT_3), level(DaliAddress.SHORT_4) };
+                bool switched = func.SwitchShortAddresses(DaliAddress.SHORT_3, DaliAddress.SHORT_4);
+                int[] swapped = { level(DaliAddress.SHORT_3), level(DaliAddress.SHORT_4) };
+
+                ((IBus)DaliFunctional.Dali).Stop();
+                Assert.False(equal);
+                Assert.Equal(new[] { 1, 254 }, unchanged);
+                Assert.True(switched);
+                Assert.Equal(new[] { 254, 1 }, swapped);
+            }
+        }
+
+        [Fact]
         public void MemoryBankBytesAreWrittenOnlyWhileTheBankIsUnlocked()
         {
             using (new DaliAdapterBus(new[] { "DALI_BM::COM48" }, new[] { "new" }))
