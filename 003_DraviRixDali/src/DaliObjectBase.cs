@@ -234,6 +234,8 @@ namespace DraviRix.Dali
       {
         string s = pattern.Substring(0, 9);
         s += value;
+        if (NumberBitForwardFrame == 24)
+          s += pattern.Substring(17);
         pattern = s;
       }
     }
@@ -249,7 +251,7 @@ namespace DraviRix.Dali
       }
       set
       {
-        string s = pattern.Substring(0, 9);
+        string s = pattern.Substring(0, NumberBitForwardFrame == 16 ? 9 : 18);
         s += value;
         pattern = s;
       }
