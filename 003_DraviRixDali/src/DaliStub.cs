@@ -61,9 +61,9 @@ namespace DraviRix.Dali
             // Default answer offered in the input box when no expected answers are set.
             s = s = "0";
 
-            // Throws if ExpectedAnswers was never set, because the array is null until
-            // IDaliDebug.ExpectedAnswers is assigned.
-            if(0 != ExpectedAnswers.Length)
+            // ExpectedAnswers is null until IDaliDebug.ExpectedAnswers is assigned; the default
+            // answer is offered then.
+            if(null != ExpectedAnswers && 0 != ExpectedAnswers.Length)
             {
                 // Steps through the expected answers and then keeps offering the last one, e.g.
                 // {5,7} gives 5, 7, 7, ...
