@@ -78,10 +78,15 @@ namespace DraviRix.Dali
             this.serialPort.Write(daliFrame, 0, daliFrame.Length);
             DataReceivedEvent.WaitOne(CommTimeout, false);
 
-            // This loop has no overall time limit: if fewer than two bytes ever arrive, Write
-            // never returns.
+            // This loop gives up with Fail if fewer than two bytes arrive within CommTimeout.
+            DateTime replyDeadline = DateTime.Now.AddMilliseconds(CommTimeout);
             while (this.serialPort.BytesToRead < 2)
             {
+                if (DateTime.Now > replyDeadline)
+                {
+                    Logger.Instance.Log(Severity.Error, ToString(), "No reply received from the DALI adaptor");
+                    return DaliResults.Fail;
+                }
                 DataReceivedEvent.WaitOne(CommTimeout, false);
             }
 
