@@ -82,6 +82,7 @@ namespace DraviRix.Dali
             }
             catch
             {
+                lastQueryResult = -1;
             }
 
             Logger.Instance.Log(Severity.Verbose, ToString(),
