@@ -305,24 +305,30 @@ namespace DraviRix.Dali
         }
 
         /// <summary>
-        /// The handle increments from 1 per attach and is never reused. This path does not take
-        /// clientsLock, so attach and detach can race with delivery on the serial thread.
+        /// The handle increments from 1 per attach and is never reused. Attach and detach take
+        /// clientsLock, so they do not race with delivery on the serial thread.
         /// </summary>
         int IDaliSniffer.Attach(bool showAllObjects)
         {
-            LastHandle++;
+            lock (clientsLock)
+            {
+                LastHandle++;
             
-            DataLists d = new DataLists();
-            d.ShowAllObjects = showAllObjects;
-            clients.Add(LastHandle, d);
+                DataLists d = new DataLists();
+                d.ShowAllObjects = showAllObjects;
+                clients.Add(LastHandle, d);
 
-            return LastHandle;
+                return LastHandle;
+            }
         }
 
         void IDaliSniffer.Detach(int handle)
         {
-            if (clients.ContainsKey(handle))
-                clients.Remove(handle);
+            lock (clientsLock)
+            {
+                if (clients.ContainsKey(handle))
+                    clients.Remove(handle);
+            }
         }
 
         /// <summary>
