@@ -93,9 +93,9 @@ namespace DraviRix.Dali
         protected BusResults Start()
         {
             BusResults returnValue = BusResults.Ok;
-            // Only the first user opens the port. Three Starts open it once; it closes only at the
-            // third Stop.
-            if (refCount == 0)
+            // The first user, or any user while the port is closed, opens the port. Three Starts
+            // open it once; it closes only at the third Stop.
+            if (refCount == 0 || !this.serialPort.IsOpen)
             {
                 lastQueryResult = -1;
                 try
