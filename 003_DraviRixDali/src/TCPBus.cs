@@ -39,11 +39,16 @@ namespace DraviRix.Dali
         }
 
         /// <summary>
-        /// EndReceive is never called, so the byte count is not checked. A closed connection also
-        /// sets the event, and receiveBuffer[0] then holds the previous byte.
+        /// EndReceive gives the byte count; a closed connection ends the chain without setting
+        /// the event.
         /// </summary>
         private void TCPDataReceived(IAsyncResult ar)
         {
+            int count;
+            try { count = ((Socket)ar.AsyncState).EndReceive(ar); }
+            catch { count = 0; }
+            if (count == 0)
+                return;
             DataReceivedEvent.Set();
 
             if (AllowReceive == 1)
@@ -59,7 +64,10 @@ namespace DraviRix.Dali
                 // Throws if Sck is still null before Start, and that path only sets busStatus to
                 // Error.
                 if (Sck.Connected)
+                {
                     Sck.Close();
+                    Sck = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                }
                 Sck.Connect(ipEndPoint);
 
                 // Start reception
