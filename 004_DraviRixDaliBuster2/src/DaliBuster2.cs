@@ -690,6 +690,7 @@ namespace DraviRix.DaliBuster2
                 {
                     this.device_id = device_id;
                     ClockTickInterval = 0;
+                    Data = new byte[0];
                     DaliBuster2CommStack.Instance(this.device_id).GetClockTickInterval(out this.ClockTickInterval);
                 }
                 
@@ -966,7 +967,7 @@ namespace DraviRix.DaliBuster2
                        
                         // The frame must end on a high element. If the last byte lacks bit 7, one
                         // high tick (0x81) is appended and numBytes follows the new length.
-                        if ((Data[Data.Length - 1] & 0x80) != 0x80)
+                        if (Data.Length > 0 && (Data[Data.Length - 1] & 0x80) != 0x80)
                         {
                             IEnumerable<byte> t = Data.Concat(new byte[1] { (byte)0x81 });
                             Data = t.ToArray();
@@ -1112,6 +1113,7 @@ namespace DraviRix.DaliBuster2
                                     
                     }
                     IsAWGToBeUsed = false;
+                    BackWardFrames = new uint[5, 3];
                     Data = new byte[0];
                     numBytes = 0;
                     repeat = 1;
