@@ -170,6 +170,7 @@ namespace DraviRix.Generic
   public abstract class SnifferInterfaceBase<T> : ISnifferInterface<T>
   {
     private object Mutex = new object();
+    private object StartStopLock = new object();
     private System.Collections.Hashtable clients = new System.Collections.Hashtable();
     private int LastHandle = 0;
     private bool StopThread = false;
@@ -291,6 +292,7 @@ namespace DraviRix.Generic
     public void Start()
     {
       Logger.Instance.Log(Severity.Detail, BaseLogger.StripNamespace(ToString()), BaseLogger.StripNamespace(ToString()) + "<" + BaseLogger.StripNamespace(typeof(T).ToString()) + "> Start() method called");
+      lock (StartStopLock)
       lock (Mutex)
       {
         // Only the first Start creates the thread; startEvent runs before the thread starts, and
@@ -321,6 +323,8 @@ namespace DraviRix.Generic
       Logger.Instance.Log(Severity.Detail, BaseLogger.StripNamespace(ToString()), BaseLogger.StripNamespace(ToString()) + "<" + BaseLogger.StripNamespace(typeof(T).ToString()) + "> Stop() method called");
       // Extra Stop calls do not push the count below zero, so each one finds it at zero and
       // repeats the shutdown steps.
+      lock (StartStopLock)
+      {
       if (this.refCount > 0)
       {
         this.refCount--;
@@ -344,6 +348,7 @@ namespace DraviRix.Generic
         }
 
         Logger.Instance.Log(Severity.Detail, BaseLogger.StripNamespace(ToString()), BaseLogger.StripNamespace(ToString()) + "<" + BaseLogger.StripNamespace(typeof(T).ToString()) + "> Stopped");
+      }
       }
     }
 
