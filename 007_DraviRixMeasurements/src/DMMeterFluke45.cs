@@ -15,13 +15,12 @@ namespace DraviRix.Measurements
 	{
 		protected SerialPort serialPort = new SerialPort();
 		/// <summary>
-		/// These fields are static, so all Fluke45 instances share the port name, start flag and
-		/// receive buffer; the last one constructed sets the port name.
+		/// These fields hold the port name, start flag and receive buffer of this instance.
 		/// </summary>
-		private static int nrMeasurements=0;
-		private static bool Started=false;
-		private static string  serialPortNameStr="";
-		private static string serialReadStr="";
+		private int nrMeasurements=0;
+		private bool Started=false;
+		private string  serialPortNameStr="";
+		private string serialReadStr="";
 		
         private CultureInfo EnUsCultureInfo = new CultureInfo("en-US");
         public DMMeterFluke45(string resourceDescription)
