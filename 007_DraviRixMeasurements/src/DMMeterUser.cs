@@ -32,18 +32,15 @@ namespace DraviRix.Measurements
 			string userInput = "";
 			UserInput.InputBox("Actual value (V Mode)"," What value is displayed?", ref userInput );
             
-			// Parses with the current culture; empty or non-numeric input throws instead of
-			// returning false.
-			voltage = double.Parse(userInput); 
-			return true;
+			// Parses with the current culture; empty or non-numeric input returns false.
+			return double.TryParse(userInput, out voltage);
 		}
 		bool IDMMeter.GetActualCurrent(ref double current)
 		{
 			string userInput = "";
 			UserInput.InputBox("Actual value (mA Mode)"," What value is displayed?", ref userInput );
             
-			current = double.Parse(userInput); 
-			return true;
+			return double.TryParse(userInput, out current);
 		}
 		#endregion
 	}
