@@ -171,12 +171,11 @@ namespace DraviRix.Measurements
 						readInputSwitchStatus = daliBuster2inputControlInst.InputswitchTobeRead();
 						return readInputSwitchStatus;
 					case (int)RelayNumber.OpenCircuit_Relay:
-						// Read result is ignored; actual stays 0x00 on failure and so reports not
+						// Read result is ignored; actual stays 0x00 on failure and so reports
 						// open.
 						DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)DaliBuster2CommStackBase.ResourceName_PI32Reg_Bus_Latch_Resource_t.GPB1_2ndIOExpander,out actual);//d2m-131
-						// For these shared bits 1 counts as open, the opposite of the 0..29 range
-						// where 0x00 is open.
-						if(actual == 1)
+						// For these shared bits 0x00 counts as open, as in the 0..29 range.
+						if(actual == 0x00)
 						{
 							return true;
 						}
@@ -186,7 +185,7 @@ namespace DraviRix.Measurements
 						}
 					case (int)RelayNumber.ShortCircuit_Relay:
 						DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)DaliBuster2CommStackBase.ResourceName_PI32Reg_Bus_Latch_Resource_t.GPB2_2ndIOExpander,out actual);
-						if(actual == 1)
+						if(actual == 0x00)
 						{
 							return true;
 						}
@@ -196,7 +195,7 @@ namespace DraviRix.Measurements
 						}
 					case (int)RelayNumber.LoadIncrease_Relay:
 						DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)DaliBuster2CommStackBase.ResourceName_PI32Reg_Bus_Latch_Resource_t.GPB3_2ndIOExpander,out actual);
-						if(actual == 1)
+						if(actual == 0x00)
 						{
 							return true;
 						}
@@ -206,7 +205,7 @@ namespace DraviRix.Measurements
 						}
 					case (int)RelayNumber.Generic_Isolated_1_OutputRelay:
 						DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)DaliBuster2CommStackBase.ResourceName_PI32Reg_Bus_Latch_Resource_t.GPB1_2ndIOExpander,out actual);
-						if(actual == 1)
+						if(actual == 0x00)
 						{
 							return true;
 						}
@@ -216,7 +215,7 @@ namespace DraviRix.Measurements
 						}
 					case (int)RelayNumber.Generic_Isolated_2_OutputRelay:
 						DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)DaliBuster2CommStackBase.ResourceName_PI32Reg_Bus_Latch_Resource_t.GPB3_2ndIOExpander,out actual);
-						if(actual == 1)
+						if(actual == 0x00)
 						{
 							return true;
 						}
@@ -226,7 +225,7 @@ namespace DraviRix.Measurements
 						}
 					case (int)RelayNumber.Generic_Isolated_3_OutputRelay:
 						DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)DaliBuster2CommStackBase.ResourceName_PI32Reg_Bus_Latch_Resource_t.GPB2_2ndIOExpander,out actual);
-						if(actual == 1)
+						if(actual == 0x00)
 						{
 							return true;
 						}

@@ -115,11 +115,14 @@ namespace Tests.DraviRix
 
             const int lamp = (int)DaliBuster2.RelayNumber.Lamp_Disconnect_Relay;
 
+            const int openCircuit = (int)Dalibuster2Relay.RelayNumber.OpenCircuit_Relay;
+
             Assert.True(relay.Close(lamp, "lamp off"));
             bool closed = buster.Relay.IsClosed(lamp);
             Assert.True(relay.Open(lamp, "lamp on"));
+            Assert.True(relay.Open(openCircuit, "open circuit"));
 
-            Assert.Equal(new[] { true, true }, new[] { closed, buster.Relay.IsOpen(lamp) });
+            Assert.Equal(new[] { true, true, true }, new[] { closed, buster.Relay.IsOpen(lamp), relay.IsOpen(openCircuit) });
         }
 
         [Fact]
