@@ -358,14 +358,14 @@ namespace DraviRix.Measurements
         }
 
         /// <summary>
-        /// imageName is not used. The operator is shown the restart-time prompt and the answer is
+        /// imageName is not used. The operator is shown the phase current prompt and the answer is
         /// parsed like the others.
         /// </summary>
         bool IElectricalMeter.GetPhasecurrent(ref double value, string imageName)
         {
             bool result = false;
             string val = "";
-            if (DraviRix.Utilities.UserInput.InputBox("Restart time measurement", "Please measure restart time of the bus power supply in ms: (Time from the moment the bus voltage is below 12 V until the bus voltage is above 12 V.Enter 0ms if there is no power interruptions)", ref val) == DialogResult.OK)
+            if (DraviRix.Utilities.UserInput.InputBox("Phase current measurement", "Please measure the phase current:", ref val) == DialogResult.OK)
             {
      
                 if (val.Length > 0)
