@@ -20,7 +20,7 @@ namespace DraviRix.Measurements
 
         //Read the analog input channel
         [System.Runtime.InteropServices.DllImport("K8061.dll")]
-        public static extern void ReadAnalogChannel(byte CardAddress, byte Channel);
+        public static extern int ReadAnalogChannel(byte CardAddress, byte Channel);
 
         //Test if a device is powered
         [System.Runtime.InteropServices.DllImport("K8061.dll")]
