@@ -334,8 +334,7 @@ namespace DraviRix.Measurements
                 final_data.Add(item);
             }
 
-            // This throws if filtering left final_data empty, or if no value lies near the last
-            // value.
+            // An empty final_data is left as it is.
             RemoveStabilisedLightLevels(ref final_data, dimmingDirection);
 
             // Plot the data
@@ -440,18 +439,17 @@ namespace DraviRix.Measurements
                     // found.
                     currentIndex = finalValues.FindIndex(currentIndex, x => ((x > minLimit) && (x < maxLimit)));
                     // Check where the stabilisation occured, in order to make sure that the last points of the final list are read
-                    if (currentIndex + FlatLightCount < finalValues.Count)
+                    if (currentIndex + FlatLightTolerance < finalValues.Count)
                     {
-                        SamplesToVerify = currentIndex + FlatLightCount;
+                        SamplesToVerify = currentIndex + FlatLightTolerance;
                     }
                     else
                     {
                         SamplesToVerify = finalValues.Count;
                     }
 
-                    // This loop runs at most FlatLightCount (10) times, so the count can never
-                    // reach FlatLightTolerance (14). The flat-output failure is therefore never
-                    // raised.
+                    // This loop runs at most FlatLightTolerance (14) times, so the flat-output
+                    // failure is raised only when every inspected sample lies in range.
                     for (int j = currentIndex; j < SamplesToVerify; j++)
                     {
                         if (finalValues.FindIndex((j + 1), x => ((x > minLimit) && (x < maxLimit)))== (j+1))
@@ -571,6 +569,11 @@ namespace DraviRix.Measurements
             bool boReturn = true;
             int maxLightOutputRange;
 
+            if (light_values_in.Count == 0)
+            {
+                return boReturn;
+            }
+
             //Ignore all the values after the light output has stabilised
             double lastValue = light_values_in[(light_values_in.Count - 1)];
             double firstValue = light_values_in[(0)];
@@ -590,7 +593,8 @@ namespace DraviRix.Measurements
 
             //First read from the end of the list
             int index = light_values_in.FindIndex(x => ((x > minLimitFromLast) && (x < maxLimitFromLast)));
-            light_values_in.RemoveRange(index + 2,light_values_in.Count - (index + 2));
+            int removeFrom = Math.Min(index + 2, light_values_in.Count);
+            light_values_in.RemoveRange(removeFrom, light_values_in.Count - removeFrom);
 
             //From the start of the list
             int startIndex = light_values_in.FindIndex(y => (y < minLimitFromFirst - 15));
@@ -601,7 +605,8 @@ namespace DraviRix.Measurements
         }
 
         /// <summary>
-        /// Never returns false. If the output never settles this loop spins forever.
+        /// Returns false if the sampling thread ends before the output settles. If the output
+        /// never settles this loop waits forever.
         /// </summary>
         private bool WaitForLightOutputToStabilise()
         {
@@ -609,7 +614,7 @@ namespace DraviRix.Measurements
             int FlatValues = 0;
              do
             {
-               for (int i = LightOutputValues.Count - 12; i <= LightOutputValues.Count - 1; i++)
+               for (int i = LightOutputValues.Count - 12; (i >= 1) && (i <= LightOutputValues.Count - 1); i++)
                {
                     if (Math.Abs(LightOutputValues[i]- LightOutputValues[i-1]) <= 20)
                     {
@@ -622,6 +627,11 @@ namespace DraviRix.Measurements
                     }
                 }
                 FlatValues = 0;
+                if ((boReturn == false) && !threadDimmingCurve.IsAlive)
+                {
+                    break;
+                }
+                Thread.Sleep(1);
             } while (boReturn == false);
 
             return boReturn;
