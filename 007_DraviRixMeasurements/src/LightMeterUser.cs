@@ -52,8 +52,8 @@ namespace DraviRix.Measurements
 		}
 
 		/// <summary>
-		/// This method ignores the dialog result; a cancelled dialog still parses whatever text is
-		/// left in theInput.
+		/// This method returns false when a dialog is cancelled; values entered before the cancel
+		/// have already been stored.
 		/// </summary>
 		bool ILightMeter.GetXyYValues(ref double x, ref double y, ref double Y)
 		{
@@ -62,13 +62,16 @@ namespace DraviRix.Measurements
 
 			// theInput is reused between prompts, so each dialog opens with the previous answer
 			// already filled in.
-			UserInput.InputBox("xyY values", "x-coordinate: ?", ref theInput);
+			if (UserInput.InputBox("xyY values", "x-coordinate: ?", ref theInput) != System.Windows.Forms.DialogResult.OK)
+				return false;
 			x = double.Parse(theInput, System.Globalization.NumberStyles.Float, EnUsCultureInfo);
 
-			UserInput.InputBox("xyY values", "y-coordinate: ?", ref theInput);
+			if (UserInput.InputBox("xyY values", "y-coordinate: ?", ref theInput) != System.Windows.Forms.DialogResult.OK)
+				return false;
 			y = double.Parse(theInput, System.Globalization.NumberStyles.Float, EnUsCultureInfo);
 
-			UserInput.InputBox("xyY values", "'Y' value: ?", ref theInput);
+			if (UserInput.InputBox("xyY values", "'Y' value: ?", ref theInput) != System.Windows.Forms.DialogResult.OK)
+				return false;
 			Y = double.Parse(theInput, System.Globalization.NumberStyles.Float, EnUsCultureInfo);
 
 			return boReturn;
@@ -79,13 +82,16 @@ namespace DraviRix.Measurements
 			bool boReturn = true;
 			string theInput = "";
 
-			UserInput.InputBox("Lab values", "L: ?", ref theInput);
+			if (UserInput.InputBox("Lab values", "L: ?", ref theInput) != System.Windows.Forms.DialogResult.OK)
+				return false;
 			L = double.Parse(theInput, System.Globalization.NumberStyles.Float, EnUsCultureInfo);
 
-			UserInput.InputBox("Lab values", "'a' value: ?", ref theInput);
+			if (UserInput.InputBox("Lab values", "'a' value: ?", ref theInput) != System.Windows.Forms.DialogResult.OK)
+				return false;
 			a = double.Parse(theInput, System.Globalization.NumberStyles.Float, EnUsCultureInfo);
 
-			UserInput.InputBox("Lab values", "'b' value: ?", ref theInput);
+			if (UserInput.InputBox("Lab values", "'b' value: ?", ref theInput) != System.Windows.Forms.DialogResult.OK)
+				return false;
 			b = double.Parse(theInput, System.Globalization.NumberStyles.Float, EnUsCultureInfo);
 
 			return boReturn;
@@ -97,13 +103,16 @@ namespace DraviRix.Measurements
 			bool boReturn = true;
 			string theInput = "";
 
-			UserInput.InputBox("Lu'v' values", "L: ?", ref theInput);
+			if (UserInput.InputBox("Lu'v' values", "L: ?", ref theInput) != System.Windows.Forms.DialogResult.OK)
+				return false;
 			L = double.Parse(theInput, System.Globalization.NumberStyles.Float, EnUsCultureInfo);
 
-			UserInput.InputBox("Lu'v' values", "' u' ' value: ?", ref theInput);
+			if (UserInput.InputBox("Lu'v' values", "' u' ' value: ?", ref theInput) != System.Windows.Forms.DialogResult.OK)
+				return false;
 			u = double.Parse(theInput, System.Globalization.NumberStyles.Float, EnUsCultureInfo);
 
-			UserInput.InputBox("Lu'v' values", "' v' ' value: ?", ref theInput);
+			if (UserInput.InputBox("Lu'v' values", "' v' ' value: ?", ref theInput) != System.Windows.Forms.DialogResult.OK)
+				return false;
 			v = double.Parse(theInput, System.Globalization.NumberStyles.Float, EnUsCultureInfo);
 
 			return boReturn;
