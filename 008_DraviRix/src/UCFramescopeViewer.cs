@@ -1160,6 +1160,7 @@ namespace DraviRix
 
                 DaliFrame prevFrame = null;
                 // Works on the displayed frames, so the frame filter applies to the script.
+                if (frames == null) return;
                 foreach (DaliFrame frame in frames)
                 {
                     String captured = "";
@@ -1168,7 +1169,7 @@ namespace DraviRix
                     if (frame.ErrorCode == 0 && frame.NumberOfBitsInLastByte == 8)
                     {
                         captured = "    InjectManchesterFrame(DeviceId, new byte[] {";
-                        for (int i = 0; i < frame.NumberOfBytes; i++)
+                        for (int i = 0; i < frame.NumberOfBytes && i < frame.Data.Length; i++)
                         {
                             captured += frame.Data[i].ToString() + ",";
                         }
@@ -1224,6 +1225,7 @@ namespace DraviRix
                 String text = "DaliBuster2Edge[] edges = new DaliBuster2Edge[] {\r\n";
 
                 // This array holds only edges that lie inside displayed frames.
+                if (edges == null) return;
                 foreach (DaliBuster2Edge f in edges)
                 {
                     text += "  new DaliBuster2Edge(" + (f.Timestamp).ToString() + ", " + f.Edge + "),\r\n";
@@ -1243,6 +1245,7 @@ namespace DraviRix
             {
                 String text = "DaliBuster2Edge[] edges = new DaliBuster2Edge[] {\r\n";
 
+                if (edges == null) return;
                 foreach (DaliBuster2Edge f in edges)
                 {
                     // Timestamps are written relative to the first displayed edge, which becomes
@@ -1264,9 +1267,9 @@ namespace DraviRix
                 TextObj B_Bar_Temp = B_Bar;
 
                 // Re-process All Arrays
-                Notify(this.original_frames);
-                Notify(this.original_edges);
-                Notify(this.original_markers);
+                if (this.original_frames != null) Notify(this.original_frames);
+                if (this.original_edges != null) Notify(this.original_edges);
+                if (this.original_markers != null) Notify(this.original_markers);
 
                 // Re-draw bars
                 if (A_Bar_Temp != null) CreateABar(A_Bar_X_pos);
