@@ -848,6 +848,7 @@ namespace DraviRix.UI_Elements
             }
             catch (Exception ex)
             {
+                return DB2_SpecificErrors.GENERAL_ERROR;
             }
             return DB2_SpecificErrors.ALL_OK_SET;
         }
@@ -986,7 +987,7 @@ namespace DraviRix.UI_Elements
             }
             catch
             {
-                return DB2_SpecificErrors.ALL_OK_SET;
+                return DB2_SpecificErrors.GENERAL_ERROR;
             }
             
             return DB2_SpecificErrors.ALL_OK_SET;
@@ -1017,7 +1018,7 @@ namespace DraviRix.UI_Elements
             }
             catch
             {
-                return DB2_SpecificErrors.ALL_OK_SET;
+                return DB2_SpecificErrors.GENERAL_ERROR;
             }
 
             return DB2_SpecificErrors.ALL_OK_SET;
@@ -1190,6 +1191,9 @@ namespace DraviRix.UI_Elements
                         temp.AdcCodeForthisCurrent = Adc1CodeForthisCurrentFastADCSlow;
                         return false;
                     }
+                    temp.DacCodeForthisCurrent = DacCodeForthisCurrent;
+                    temp.CurrentMeasuredbyFastADC = Current1MeasuredbyFastADCslow;
+                    temp.AdcCodeForthisCurrent = Adc1CodeForthisCurrentFastADCSlow;
                     mylist.Add(temp);
                 }
                 this.CalculateSlopeCurrent(mylist);
@@ -1233,6 +1237,7 @@ namespace DraviRix.UI_Elements
                         return false;
                     }
                     temp.CurrentToBeSet = CurrentToBeSet[i];
+                    temp.AdcCodeForthisCurrentOnAWG = Adc1CodeForthisCurrentOnAWGFastADCSlow;
                     mylist.Add(temp);
                 }
                 this.CalculateSlopeCurrentAWG(mylist);
@@ -1484,20 +1489,20 @@ namespace DraviRix.UI_Elements
                 if (i_version != 1)
                 {
                     MessageBox.Show("This is ONLY for DALIBUSTER-2 and not anyother device !!", "Check what is connected", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    result= false;
+                    return false;
                 }
             }
             else
             {
                 MessageBox.Show("This is ONLY for DALIBUSTER-2 and not anyother device !!", "Check what is connected", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                result= false;
+                return false;
             }
             // 16 V and 250 mA are inside the ±25 V and ±620 mA limits, so only a device or comm
             // error can fail this call.
             if (DB2_SpecificErrors.ALL_OK_SET != SetDefaultVoltageAndCurrent(16.0, 250.0))
                 {
                     MessageBox.Show("unable to set default value to continue with Calibration ... Consult the h/w s/w development teams at Eindhoven/INdia");
-                    result=false;
+                    return false;
                 }
              
                 for (i_ = 0; i_ < 8; i_++)
@@ -1647,7 +1652,7 @@ namespace DraviRix.UI_Elements
                 // If every x value is the same, the denominator is zero and the slope is NaN or
                 // infinity.
                 ab.SlopeforAWGFastDAC = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                ab.InterceptionpointforAWGFastDAC = ((num3 / count) - (num6 * (num2 / count)));
+                ab.InterceptionpointforAWGFastDAC = ((num3 / count) - (ab.SlopeforAWGFastDAC * (num2 / count)));
                 // This empties the caller's list as a side effect. The returned list holds exactly
                 // one element carrying the fit, which is why callers read it with ElementAt(0).
                 inputlist.Clear();
@@ -1671,7 +1676,7 @@ namespace DraviRix.UI_Elements
                 }
                 VoltageCalibrationDataandResults ab = new VoltageCalibrationDataandResults();
                 ab.SlopeforDacOutVoltage = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                ab.InterceptionpointforDacOutVoltage = ((num3 / count) - (num6 * (num2 / count)));
+                ab.InterceptionpointforDacOutVoltage = ((num3 / count) - (ab.SlopeforDacOutVoltage * (num2 / count)));
                 // The sums are reset so the second fit starts from zero. Count is kept, since both
                 // fits use the same points.
                 num1 = num2 = num3 = 0;
@@ -1686,7 +1691,7 @@ namespace DraviRix.UI_Elements
                     num5 += Math.Pow(data.AdcCodeForDaliVoltage, 2);
                 }
                 ab.SlopeforFastADCDaliVoltage = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                ab.InterceptionpointforslopeforFastADCDaliVoltage = ((num3 / count) - (num6 * (num2 / count)));
+                ab.InterceptionpointforslopeforFastADCDaliVoltage = ((num3 / count) - (ab.SlopeforFastADCDaliVoltage * (num2 / count)));
                 //clear all the values entered.
                 inputlist.Clear();
                 yourList.Clear();
@@ -1705,7 +1710,7 @@ namespace DraviRix.UI_Elements
         public List<T> CalculateSlopeCurrent<T>(List<T> inputlist)
         {
             // Two fits over the same points: DAC code against the operator's reading, then
-            // fast-ADC code against the ADC-derived current. The caller's list is cleared, and one
+            // fast-ADC code against the operator's reading. The caller's list is cleared, and one
             // element with both results is returned.
             double num1 = 0, num2 = 0, num3 = 0;
             int count = 0;
@@ -1727,21 +1732,20 @@ namespace DraviRix.UI_Elements
                     }
                     PowerSupplyCurrentMeasurementCalibrationDataAndResults ab = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
                     ab.SlopeForCurrentOutputUsingSlowDAC = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                    ab.InterceptionpointForCurrentOutputUsingSlowDAC = ((num3 / count) - (num6 * (num2 / count)));
+                    ab.InterceptionpointForCurrentOutputUsingSlowDAC = ((num3 / count) - (ab.SlopeForCurrentOutputUsingSlowDAC * (num2 / count)));
                     num1 = num2 = num3 = 0;
                     num6 = num5 = 0;
 
                     foreach (PowerSupplyCurrentMeasurementCalibrationDataAndResults data in yourList)
                     {
-                        // x is the raw fast-ADC code and y is the current computed from it with
-                        // the stored factors.
-                        num1 += (data.AdcCodeForthisCurrent * data.CurrentMeasuredbyFastADC);
+                        // x is the raw fast-ADC code and y is the multimeter current in mA.
+                        num1 += (data.AdcCodeForthisCurrent * data.CurrentMeasuredbyUser);
                         num2 += data.AdcCodeForthisCurrent;
-                        num3 += data.CurrentMeasuredbyFastADC;
+                        num3 += data.CurrentMeasuredbyUser;
                         num5 += Math.Pow(data.AdcCodeForthisCurrent, 2);
                     }
                     ab.SlopeforPowerSupplyCurrentMeasurementFastADC = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                    ab.InterceptionpointforPowerSupplyCurrentMeasurementFastADC = ((num3 / count) - (num6 * (num2 / count)));
+                    ab.InterceptionpointforPowerSupplyCurrentMeasurementFastADC = ((num3 / count) - (ab.SlopeforPowerSupplyCurrentMeasurementFastADC * (num2 / count)));
                     num1 = num2 = num3 = 0;
                     num6 = num5 = 0;
                     //clear all the values entered.
@@ -1778,7 +1782,7 @@ namespace DraviRix.UI_Elements
                 }
                 PowerSupplyCurrentMeasurementCalibrationDataAndResults ab = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
                 ab.SlopeforPowerSupplyCurrentMeasurementFastADC = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                ab.InterceptionpointForAWGCurrentMeasurement = ((num3 / count) - (num6 * (num2 / count)));
+                ab.InterceptionpointForAWGCurrentMeasurement = ((num3 / count) - (ab.SlopeforPowerSupplyCurrentMeasurementFastADC * (num2 / count)));
                 num1 = num2 = num3 = 0;
                 num6 = num5 = 0;
                 //clear all the values entered.
@@ -1816,7 +1820,7 @@ namespace DraviRix.UI_Elements
                 }
                 PowerSupplyCurrentMeasurementCalibrationDataAndResults ab = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
                 ab.SlopeforLowCurrent_0_12mA = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                ab.InterceptionPointLowCurrent_0_12mA = ((num3 / count) - (num6 * (num2 / count)));
+                ab.InterceptionPointLowCurrent_0_12mA = ((num3 / count) - (ab.SlopeforLowCurrent_0_12mA * (num2 / count)));
                 num1 = num2 = num3 = 0;
                 num6 = num5 = 0;
                 //clear all the values entered.
@@ -1854,7 +1858,7 @@ namespace DraviRix.UI_Elements
                 }
                 PowerSupplyCurrentMeasurementCalibrationDataAndResults ab = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
                 ab.SlopeforLowCurrent_0_120uA = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                ab.InterceptionPointLowCurrent_0_120uA = ((num3 / count) - (num6 * (num2 / count)));
+                ab.InterceptionPointLowCurrent_0_120uA = ((num3 / count) - (ab.SlopeforLowCurrent_0_120uA * (num2 / count)));
                 num1 = num2 = num3 = 0;
                 num6 = num5 = 0;
                 //clear all the values entered.
