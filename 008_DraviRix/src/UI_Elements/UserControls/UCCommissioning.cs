@@ -473,9 +473,9 @@ namespace DraviRix.UI_Elements.UserControls
         }
 
         /// <summary>
-        /// The level is loaded into the data transfer register once. Then each selected ballast
-        /// gets the store command for the chosen scene. Commands always go through this control's
-        /// own dali, whichever adaptor the tile belongs to.
+        /// For each selected ballast the level is loaded into the data transfer register, then the
+        /// store command for the chosen scene is sent. Commands go through the adaptor that the
+        /// ballast tile belongs to.
         /// </summary>
         private void buttonStoreAsSceneLevel_Click(object sender, EventArgs e)
         {
@@ -493,10 +493,9 @@ namespace DraviRix.UI_Elements.UserControls
             // The numeric box ranges from 0 to 255, so the level fits the byte cast below.
             int level = int.Parse(numericUpDownLevel.Text);
 
-            DaliUtils.SetOpcode(new Dali_DATA_TRANSFER_REGISTER(), (byte)level).Write(dali);
-            
             foreach (IDaliBallast ballast in ballasts)
             {
+                DaliUtils.SetOpcode(new Dali_DATA_TRANSFER_REGISTER(), (byte)level).Write(ballast.Dali);
                 // The command class is looked up by name, e.g. "SCENE_3" gives
                 // "DraviRix.Dali.Dali_STORE_DTR_AS_SCENE_3". An unknown name gives null and that
                 // ballast is skipped silently.
@@ -505,7 +504,7 @@ namespace DraviRix.UI_Elements.UserControls
                 if (dalitostrato != null)
                 {
                     dalitostrato.Address = (byte)ballast.Address;
-                    dalitostrato.Write(dali);
+                    dalitostrato.Write(ballast.Dali);
                 }
             }
             
@@ -524,7 +523,7 @@ namespace DraviRix.UI_Elements.UserControls
             Logger.Instance.AddSink(new LogSink(Log));
             // On success the two tiles swap positions too. The log sink is attached only for this
             // call, so bus messages show up as message boxes.
-            if (new DaliFunctional(dali).SwitchShortAddresses(ballasts[0].Address, ballasts[1].Address))
+            if (new DaliFunctional(ballasts[0].Dali).SwitchShortAddresses(ballasts[0].Address, ballasts[1].Address))
             {
                 System.Drawing.Point pom = ballasts[0].Position;
                 ballasts[0].Position = ballasts[1].Position;
@@ -577,13 +576,13 @@ namespace DraviRix.UI_Elements.UserControls
 
                     // Any read result other than -1 is taken as a device already answering at the
                     // target address.
-                    if (((int)DaliUtils.SetAddress(new Dali_QUERY_CONTROL_GEAR(), temp).Read(Dali, 0)) != -1)
+                    if (((int)DaliUtils.SetAddress(new Dali_QUERY_CONTROL_GEAR(), temp).Read(ballast.Dali, 0)) != -1)
                     if (!UserInput.YesNoBox("User Choice","Duplicate at selected short address found. Do you want to continue?")) return; 
                     
                     // The register must hold the new value before the store command is sent to the
                     // ballast's current address, which reads it.
-                    DaliUtils.SetOpcode(new Dali_DATA_TRANSFER_REGISTER(), (byte)(temp + 1)).Write(dali);
-                    DaliUtils.SetAddress(new Dali_STORE_DTR_AS_SHORT_ADDRESS(), (byte)ballast.Address).Write(dali);
+                    DaliUtils.SetOpcode(new Dali_DATA_TRANSFER_REGISTER(), (byte)(temp + 1)).Write(ballast.Dali);
+                    DaliUtils.SetAddress(new Dali_STORE_DTR_AS_SHORT_ADDRESS(), (byte)ballast.Address).Write(ballast.Dali);
 
                     // Only one ballast can be selected at this point, so only its tile takes the
                     // new address.
@@ -619,7 +618,7 @@ namespace DraviRix.UI_Elements.UserControls
                 if (dalitostrato != null)
                 {
                     dalitostrato.Address = (byte)ballast.Address;
-                    dalitostrato.Write(dali);
+                    dalitostrato.Write(ballast.Dali);
                 }
             }
         }
