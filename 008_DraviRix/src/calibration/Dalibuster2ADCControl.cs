@@ -11,8 +11,8 @@ namespace calibration
         private dalibuster2OnBoardADCControls_t channelnameOnboard;
         /// <summary>
         /// Averages ten samples from the fast converter. It returns 0x1000 when the selected
-        /// channel is not one of the four known ones; that value is outside the 0..0xFFF range a
-        /// sample can take.
+        /// channel is not one of the four known ones or when reads keep failing; that value is
+        /// outside the 0..0xFFF range a sample can take.
         /// </summary>
         public ushort ReadADC()
         {
@@ -20,6 +20,7 @@ namespace calibration
             ushort[] numArray = new ushort[10];
             ushort num = 0;
             ushort index = 0;
+            int failures = 0;
             switch (channelname)
             {
                 case dalibuster2ADCControls_t.ReadDaliChannel:
@@ -30,8 +31,8 @@ namespace calibration
                 default:
                     return 0x1000;
             }
-            // The index only advances after a successful read, so a failed read is retried rather
-            // than counted.
+            // The index only advances after a successful read, so a failed read is retried. After
+            // as many failed reads as there are samples, the call gives up and returns 0x1000.
             while (index < 10)
             {
                 if (DaliBuster2CommStack.Instance(device).Read((byte)192, (byte)0, (byte)11, ref buffer))
@@ -44,6 +45,10 @@ namespace calibration
                     numArray[index] = (ushort)(num3 & 0xf00);
                     numArray[index] = (ushort)(numArray[index] | (num3 & 0xff));
                     index = (ushort)(index + 1);
+                }
+                else if (++failures >= numArray.Length)
+                {
+                    return 0x1000;
                 }
             }
             index = 0;
