@@ -258,11 +258,11 @@ namespace DraviRix.Utilities
             {
                 filterQueryExecutions = "(tcversionNodes.node_type_id = 4 AND testplan_tcversions.testplan_id=" + testPlanID.ToString() + " AND executions.id IN (" + filterResultsNotExecuted + ")) OR (tcversionNodes.node_type_id = 4 AND testplan_tcversions.testplan_id=" + testPlanID.ToString() + " AND tcversionNodes.id IN (" + filterResultsExecuted + "))";
             }
-            else if (string.IsNullOrEmpty(filterResultsNotExecuted))
+            else if (!string.IsNullOrEmpty(filterResultsExecuted))
             {
                 filterQueryExecutions = "(tcversionNodes.node_type_id = 4 AND testplan_tcversions.testplan_id=" + testPlanID.ToString() + " AND tcversionNodes.id IN (" + filterResultsExecuted + "))";
             }
-            else if (string.IsNullOrEmpty(filterResultsExecuted))
+            else if (!string.IsNullOrEmpty(filterResultsNotExecuted))
             {
                 filterQueryExecutions = "(tcversionNodes.node_type_id = 4 AND testplan_tcversions.testplan_id=" + testPlanID.ToString() + " AND executions.id IN (" + filterResultsNotExecuted + "))";
             }
