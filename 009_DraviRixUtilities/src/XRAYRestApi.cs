@@ -371,6 +371,7 @@ namespace DraviRix.Utilities
                             // StatusList and KeywordsList are not assigned in the constructor.
                             // They must be set before this method runs, or these calls throw a
                             // NullReferenceException.
+                            lock (StatusList)
                             if (!StatusList.Contains(status))
                             {
                                 StatusList.Add(status);
@@ -410,8 +411,11 @@ namespace DraviRix.Utilities
                                             // KeywordsList collects every keyword seen across all
                                             // test cases. This runs inside Task.Run while other
                                             // pages may be adding to the same set at the same
-                                            // time.
-                                            KeywordsList.Add(keyword);
+                                            // time, so each add takes the set's lock.
+                                            lock (KeywordsList)
+                                            {
+                                                KeywordsList.Add(keyword);
+                                            }
                                         }
                                     }
 
@@ -1209,7 +1213,7 @@ namespace DraviRix.Utilities
                                     // Requirements are removed as duplicates by the combined
                                     // "FolderName->Name" text, which is also the string returned
                                     // to the caller.
-                                    if (!reqstrgs.Contains(requirementt.FolderName + "->" + requirementt.Name))
+                                    if (requirementt != null && !reqstrgs.Contains(requirementt.FolderName + "->" + requirementt.Name))
                                     {
                                         reqstrgs.Add(requirementt.FolderName + "->" + requirementt.Name);
                                     }
