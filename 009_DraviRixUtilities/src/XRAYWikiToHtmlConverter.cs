@@ -53,10 +53,11 @@ namespace DraviRix.Utilities
                             string[] cells = row.Trim().Split('[');
                             string textBeforeLink = cells[0];
 
-                            string tmp = cells[1].Trim().Split('|')[0].TrimEnd().TrimStart();
-                            string tmp1 = cells[1].Trim().Split('|')[1].TrimEnd().TrimStart().Trim().Split(']')[0];
+                            string[] linkParts = cells[1].Trim().Split('|');
+                            string tmp = linkParts[0].TrimEnd().TrimStart();
+                            string tmp1 = linkParts.Length > 1 ? linkParts[1].TrimEnd().TrimStart().Trim().Split(']')[0] : string.Empty;
 
-                            string linkedText = textBeforeLink + "<a href=\"" + tmp1 + "\">" + tmp + "</a>";
+                            string linkedText = textBeforeLink + "<a href=\"" + SafeLinkTarget(tmp1) + "\">" + tmp + "</a>";
                             // Regular expression block for "*" special case
                             string convertedText = Regex.Replace(linkedText, @"\*([^\*]+)\*", @"<strong>$1</strong>");
                             // Set up result
@@ -102,6 +103,16 @@ namespace DraviRix.Utilities
             }
             return stringBuilder.ToString();
 
+        }
+
+        private static string SafeLinkTarget(string target)
+        {
+            // A target whose scheme runs script when the link is clicked is left out; any other
+            // target is kept as it is.
+            string decoded = Regex.Replace(WebUtility.HtmlDecode(target), @"[\s\x00-\x1F]", "");
+            if (Regex.IsMatch(decoded, "^(javascript|vbscript|data):", RegexOptions.IgnoreCase))
+                return "#";
+            return target;
         }
     }
 
