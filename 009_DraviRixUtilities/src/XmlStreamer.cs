@@ -37,8 +37,8 @@ namespace DraviRix.Utilities
         }
 
         /// <summary>
-        /// Lines are joined with no separator, so line breaks inside text or attribute values are
-        /// lost.
+        /// Lines are joined with a line feed after each one, so line breaks inside text or attribute
+        /// values are kept.
         /// </summary>
         public static T FromXmlFile(string fileName)
         {
@@ -48,7 +48,7 @@ namespace DraviRix.Utilities
                 string str;
                 while ((str = stream.ReadLine()) != null)
                 {
-                    xml += str;
+                    xml += str + "\n";
                 }
             }
 
