@@ -123,9 +123,9 @@ internal class LabelPrintingPreferencesViewModel : PreferencesTabItemGenericView
         set
         {
             _labelDataEnablePrinter = value;
-            // Raises the notification under the name LabelDataEnabled, not LabelDataEnablePrinter,
-            // so bindings on LabelDataEnablePrinter are not told of this change.
-            InvokePropertyChanged("LabelDataEnabled");
+            // Raises the notification under the name LabelDataEnablePrinter so bindings on it are
+            // told of this change.
+            InvokePropertyChanged("LabelDataEnablePrinter");
         }
     }
 
