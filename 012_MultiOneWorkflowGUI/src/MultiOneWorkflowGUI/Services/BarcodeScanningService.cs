@@ -51,9 +51,9 @@ namespace MultiOneWorkflowGUI.Services
         {
             string text = textCompositionEventArgs.Text;
 
-            // Only a single line-feed character ends a scan; a carriage return is added to the
-            // collected text like any other character.
-            if (text == "\n")
+            // A single line-feed or carriage-return character ends a scan; any other text is added
+            // to the collected text.
+            if (text == "\n" || text == "\r")
             {
                 if(BarcodeScanned != null)
                 {
