@@ -396,7 +396,7 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// <summary>
         /// The registry is read once per WorkflowStorage; the result is cached there so later
         /// dialogs reuse it. Prerequisites count as installed when the NET Framework 3.5 setup key
-        /// under the current user has an Install value.
+        /// under the local machine has an Install value.
         /// </summary>
         private bool LunaTonePrerequisitesAreInstalled
         {
@@ -404,7 +404,7 @@ namespace MultiOneWorkflowGUI.ViewModels
             {
                 if (!this._storage.LunaTonePrerequisitesAreInstalled.HasValue)
                 {
-                    var netFw35 = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\NET Framework Setup\NDP\v3.5");
+                    var netFw35 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\NET Framework Setup\NDP\v3.5");
                     this._storage.LunaTonePrerequisitesAreInstalled = new bool?(netFw35?.GetValue("Install") != null);
                 }
 
