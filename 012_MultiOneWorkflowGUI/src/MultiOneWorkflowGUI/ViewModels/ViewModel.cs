@@ -210,9 +210,9 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// </summary>
         protected void SetConfigurationTypeAndFilePath(string filePath)
         {
-            // The comparison is case-sensitive, so ".XML" or ".AES" falls through to the default
+            // The comparison ignores case; any other extension falls through to the default
             // type with no path set.
-            if (Path.GetExtension(filePath) == ".xml")
+            if (string.Equals(Path.GetExtension(filePath), ".xml", StringComparison.OrdinalIgnoreCase))
             {
                 this.Storage.ConfigurationType = DeviceConfigurationType.Fixed;
                 this.Storage.SingleShotSchedulerFileLocation = filePath;
@@ -220,7 +220,7 @@ namespace MultiOneWorkflowGUI.ViewModels
             }
             else
             {
-                if (Path.GetExtension(filePath) == ".aes")
+                if (string.Equals(Path.GetExtension(filePath), ".aes", StringComparison.OrdinalIgnoreCase))
                 {
                     this.Storage.ConfigurationType = DeviceConfigurationType.Encrypted;
                     this.Storage.FileLocation = filePath;
