@@ -54,6 +54,7 @@ internal class StorageFileSelector
         }
         else
         {
+            storage.FileLocation = file;
             storage.ConfigurationType = DeviceConfigurationType.BlockFile;
         }
 
