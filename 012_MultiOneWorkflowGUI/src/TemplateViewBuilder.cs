@@ -26,9 +26,9 @@ internal class TemplateViewBuilder
         _templateView.LblInputField.Visibility = Visibility.Visible;
         _templateView.TbInputField.Visibility = Visibility.Visible;
         _templateView.TbInputField.HorizontalAlignment = HorizontalAlignment.Left;
-        // The width is fixed to a small value and aligned left, so the field does not stretch
+        // The width follows the content and the field is aligned left, so the field does not stretch
         // across the page.
-        _templateView.TbInputField.Width = 5;
+        _templateView.TbInputField.Width = double.NaN;
         // The default value is shown as the initial text, so the user can confirm it unchanged
         // with OK.
         _templateView.TbInputField.Text = inputField.DefaultValue;
