@@ -68,6 +68,7 @@ namespace CalleNia
                 // Subscribing before the correction below means the replacement text also passes
                 // through TextBox_TextChanged.
                 this.textBox.TextChanged += this.TextBox_TextChanged;
+                this.textBox.LostFocus += this.TextBox_LostFocus;
                 // Empty or non-digit starting text is replaced by the default, after the default
                 // is clamped into range.
                 if (!this.IsInputCorrect())
@@ -187,13 +188,14 @@ namespace CalleNia
             {
                 var tmpValue = Convert.ToInt32(this.textBox.Text);
 
-                // Out-of-range values snap to the nearer bound. The rewrite re-enters this handler
-                // with an in-range value, which is left alone.
+                // Out-of-range values snap to the nearer bound; below Minimum this waits until the
+                // box loses keyboard focus, so partly typed values survive. The rewrite re-enters
+                // this handler with an in-range value, which is left alone.
                 if (tmpValue > this.Maximum)
                 {
                     this.textBox.Text = this.Maximum.ToString();
                 }
-                else if (tmpValue < this.Minimum)
+                else if (tmpValue < this.Minimum && !this.textBox.IsKeyboardFocused)
                 {
                     this.textBox.Text = this.Minimum.ToString();
                 }
@@ -207,6 +209,18 @@ namespace CalleNia
             catch (FormatException)
             {
                 this.textBox.Text = this.DefaultValue.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Raises a value below Minimum to Minimum once the text box loses focus.
+        /// </summary>
+        private void TextBox_LostFocus(object sender, RoutedEventArgs e)
+        {
+            int tmpValue;
+            if (this.IsInputCorrect() && int.TryParse(this.textBox.Text, out tmpValue) && tmpValue < this.Minimum)
+            {
+                this.textBox.Text = this.Minimum.ToString();
             }
         }
 
