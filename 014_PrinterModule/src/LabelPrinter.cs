@@ -210,7 +210,7 @@ internal class LabelPrinter : IPrinter
             // The PrintQueue is created for a status check only and is not disposed here.
             PrintQueue printQueue = new PrintQueue(server,
             printerName,
-            PrintSystemDesiredAccess.AdministrateServer);
+            PrintSystemDesiredAccess.UsePrinter);
 
             return printQueue;
         }

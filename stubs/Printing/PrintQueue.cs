@@ -17,7 +17,7 @@ namespace System.Printing
 
     public enum PrintSystemDesiredAccess
     {
-        AdministrateServer = 0xF0001
+        UsePrinter = 0x8
     }
 
     public class PrintServer
