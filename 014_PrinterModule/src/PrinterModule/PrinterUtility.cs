@@ -121,7 +121,7 @@ namespace PrinterModule
             PrintExitCode printState = PrintExitCode.Unknown;
 
             // Get printer state object
-            if (pq.QueueStatus == PrintQueueStatus.Error)
+            if ((pq.QueueStatus & PrintQueueStatus.Error) == PrintQueueStatus.Error)
             {
                 // Case: print error occurred
                 printState = PrintExitCode.PrintError;
