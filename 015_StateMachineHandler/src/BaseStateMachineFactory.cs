@@ -86,7 +86,7 @@ partial class BaseStateMachineFactory : IAbstractStateMachineFactory
             OnSuccess = ENTER_BATCH_SIZE,
             OnFailure = STOP,
             OnCancel = CancelTargetId,
-            OnSkip = ENTER_BATCH_SIZE,
+            OnSkip = (workflowStorage.ConfigurationMode == DeviceConfigurationMode.Batch) ? ENTER_BATCH_SIZE : WAIT_FOR_DEVICE_PRESENT,
             OnRetry = VALIDATE_DIRECT_PRINTER_AFTER_OPEN_FILE
         });
         stateMachine.AddTransition(ENTER_BATCH_SIZE, new Transition(new ConfigureBatchActivity(workflowStorage, waitForUserInput)) 

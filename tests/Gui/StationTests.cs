@@ -73,7 +73,7 @@ namespace Tests.Gui
         [Fact]
         public void AnNfcStationProgramsTwoTagsFromTheChosenFileAndPrintsTheirLabels()
         {
-            var station = NfcStation(true);
+            var station = NfcStation("ZDesigner-GX430t");
             var printed = new FileInfo("/tmp/label-printer/ZDesigner-GX430t.out");
             var before = printed.Exists ? printed.LastWriteTimeUtc : DateTime.MinValue;
             station.Start();
@@ -105,7 +105,7 @@ namespace Tests.Gui
         [Fact]
         public void AWrongFeatureFileShowsItsErrorPageAndCancellingGoesBackToTheStartPage()
         {
-            var station = NfcStation(false);
+            var station = NfcStation(null);
             station.Start();
 
             station.Open(Write("wrong.xml", "<FeatureConfigFileData>"));
@@ -137,6 +137,20 @@ namespace Tests.Gui
             Assert.DoesNotContain("IdentifyDevice", station.Trace);
         }
 
+        [Fact]
+        public void SkippingAMissingPrinterOnAnNfcStationWaitsForATag()
+        {
+            var station = NfcStation("no such printer");
+            station.Start();
+
+            station.Open(Path.Combine(_folder, "feature.xml"));
+            station.Answer(Step.PrinterError, "ErrorRetrySkipStep", UserAction.Skip);
+            station.WaitFor(Step.WaitForDevice, "WaitForDevicePage");
+            station.Shutdown();
+
+            Assert.True(1 == Count(station.Trace, "WaitForDevicePresent started"), station.Trace);
+        }
+
         /// <summary>
         /// A station whose saved preferences name the DALI interface, the mode numbered 3 and the
         /// printer.
@@ -151,13 +165,13 @@ namespace Tests.Gui
             });
         }
 
-        private Station NfcStation(bool printing)
+        private Station NfcStation(string printer)
         {
             Environment.SetEnvironmentVariable("NFC_READER_TAG", Write("tags", "COM5"));
             return new Station(new WorkflowSettings
             {
                 SelectedProtocol = CommType.Nfc, SelectedInterface = "NFC reader", SelectedPort = "COM5",
-                LabelPrintingEnablePrinter = printing, LabelPrintingSelectedPrinter = "ZDesigner-GX430t", LabelPrintingPrintDeviceUniqueId = true, LabelPrintingPrintQrCode = true,
+                LabelPrintingEnablePrinter = printer != null, LabelPrintingSelectedPrinter = printer, LabelPrintingPrintDeviceUniqueId = true, LabelPrintingPrintQrCode = true,
             });
         }
 
