@@ -50,14 +50,15 @@ namespace WorkflowDataHandler
 
                     if (!string.IsNullOrEmpty(prefix))
                     {
-                        // With a prefix, the name column takes two cells, prefix and item name,
-                        // but units and values take one. Once a prefixed item is written, later
-                        // header cells no longer line up with the unit and value columns.
-                        _nameHeader.Append(prefix + SEPARATOR + serializedFeatureItemData.ItemName + SEPARATOR);
+                        // With a prefix, the name takes two cells, prefix and item name, so
+                        // units and values get an empty cell under the prefix to stay in line.
+                        _nameHeader.Append(Quote(prefix) + SEPARATOR + Quote(serializedFeatureItemData.ItemName) + SEPARATOR);
+                        _unitHeader.Append(SEPARATOR);
+                        _data.Append(SEPARATOR);
                     }
                     else
                     {
-                        _nameHeader.Append(serializedFeatureItemData.ItemName + SEPARATOR);
+                        _nameHeader.Append(Quote(serializedFeatureItemData.ItemName) + SEPARATOR);
                     }
 
                     // A missing unit leaves an empty cell, so the columns stay in place.
@@ -65,8 +66,8 @@ namespace WorkflowDataHandler
                         ? string.Empty
                         : serializedFeatureItemData.ItemUnit;
 
-                    _unitHeader.Append(suffix + SEPARATOR);
-                    _data.Append(serializedFeatureItemData.ItemValue + SEPARATOR);
+                    _unitHeader.Append(Quote(suffix) + SEPARATOR);
+                    _data.Append(Quote(serializedFeatureItemData.ItemValue) + SEPARATOR);
                 }
                 else
                 {
@@ -82,6 +83,20 @@ namespace WorkflowDataHandler
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// A cell holding the separator, a quote or a line break is put in quotes, with its quotes
+        /// doubled, so it stays one cell.
+        /// </summary>
+        private static string Quote(string text)
+        {
+            if (text == null || text.IndexOfAny(new[] { SEPARATOR, '"', '\r', '\n' }) < 0)
+            {
+                return text;
+            }
+
+            return "\"" + text.Replace("\"", "\"\"") + "\"";
         }
     }
 }

@@ -51,7 +51,7 @@ namespace Tests.Cli
 
             var label = File.ReadAllLines(Path.Combine(_folder, "labels", Gtin + "_1001.csv"));
             Assert.Equal("Device,Name,Device,GTIN,Device,Firmware version,Device,Hardware version,Features,OutputCurrent,Features,Lumen,", label[0]);
-            Assert.EndsWith(",02BC,0FA0,", label[2]);
+            Assert.EndsWith(",,02BC,,0FA0,", label[2]);
             Assert.Equal("Success", Record().SelectSingleNode("//ConfigurationResult").InnerText);
             var cityTouch = new XmlDocument();
             cityTouch.Load(Path.Combine(_folder, "citytouch.xml"));

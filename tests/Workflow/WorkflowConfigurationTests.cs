@@ -125,12 +125,13 @@ namespace Tests.Workflow
             {
                 new SerializedFeatureItemData { ItemName = "Device", ItemValues = { new SerializedFeatureItemData { ItemName = "serial number", ItemValue = "1234\0\0" } } },
                 new SerializedFeatureItemData { ItemName = "Output", ItemValues = { new SerializedFeatureItemData { ItemName = "AOC", ItemUnit = "mA", ItemValue = "700" } } },
+                new SerializedFeatureItemData { ItemName = "Lumen", ItemValue = "1,200" },
             };
 
             var csv = Path.Combine(_folder, "label");
             SerializedFeatureItemDataExporterFactory.CreateExporter(FileFormat.Csv).Export(data, csv);
             var lines = File.ReadAllLines(csv + ".csv");
-            Assert.Equal(new[] { "Device,serial number,Output,AOC,", ",mA,", "1234\0\0,700," }, lines);
+            Assert.Equal(new[] { "Device,serial number,Output,AOC,Lumen,", ",,,mA,,", ",1234\0\0,,700,\"1,200\"," }, lines);
 
             var xml = Path.Combine(_folder, "out", "label");
             SerializedFeatureItemDataExporterFactory.CreateExporter(FileFormat.Xml).Export(data, xml);
