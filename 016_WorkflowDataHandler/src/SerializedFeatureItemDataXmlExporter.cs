@@ -142,7 +142,7 @@ namespace WorkflowDataHandler
             }
             if (name.StartsWith("is"))
             {
-                name = "is" + name.Remove(0,1);
+                name = "is" + name.Remove(0,2);
             }
 
             string[] splittedWords = name.Split('_');
@@ -164,6 +164,10 @@ namespace WorkflowDataHandler
                 words += 1;
             }
 
+            if (sb.Length > 0 && char.IsDigit(sb[0]))
+            {
+                return XmlConvert.EncodeName(sb.ToString());
+            }
             return sb.ToString();
         }
 
