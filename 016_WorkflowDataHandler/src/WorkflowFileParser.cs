@@ -36,6 +36,7 @@ namespace WorkflowDataHandler
         {
             if (!string.IsNullOrEmpty(fileLocation))
             {
+                _settings.Clear();
                 // Reading must come first: the comm-type and DALI checks consume entries from the
                 // settings dictionary, and anything still left afterwards is rejected.
                 ParseFileContents(fileLocation);
