@@ -34,7 +34,7 @@ namespace DraviRix.Measurements
 
 		/// <summary>
 		/// Takes ten samples from the async ADC and returns their integer mean, or 4096 for an
-		/// unknown channel.
+		/// unknown channel or when reads keep failing.
 		/// </summary>
 		public ushort ReadADC()
 		{
@@ -42,6 +42,7 @@ namespace DraviRix.Measurements
 			ushort[] readVal  = new ushort[10];
 			ushort readValueTotal =0;
 			byte i=0;
+			byte failures=0;
 
 			switch(channelname)
 			{
@@ -50,8 +51,8 @@ namespace DraviRix.Measurements
 				case dalibuster2ADCControls_t.ReadCurrentOnAWGChannel:
 				case dalibuster2ADCControls_t.ReadLightSensorChannel:
 				{
-					// The loop only advances on a successful read, so a stalled link keeps it
-					// spinning with no timeout.
+					// The loop only advances on a successful read. After ten failed reads it
+					// gives up and returns 4096.
 					do
 					{
                         
@@ -66,6 +67,10 @@ namespace DraviRix.Measurements
 							readVal[i] = (ushort) (readdata & 0x0f00);//00001111 00000000 masking the lower 8 bits of ADC data
 							readVal[i] = (ushort) (readVal[i] | (readdata & 0x00ff)); //masking the zero to 8 bits of ADC data
 							i++;
+						}
+						else if (++failures >= 10)
+						{
+							return 4096;
 						}
 			
 					}while(i<10);
