@@ -1,4 +1,4 @@
-// Namespaces that 012's files import without using anything from them; declared here so the
+// Namespaces that the desktop program's files import without using anything from them; declared here so the
 // imports resolve.
 namespace CalleNia.Dialogs { }
 namespace DeviceLayerInterface.API { }

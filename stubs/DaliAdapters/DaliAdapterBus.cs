@@ -1,4 +1,4 @@
-// Stands in for the DALI bus adapters that DaliFactory opens (003) and for the LichtVision DALI
+// Stands in for the DALI bus adapters that DaliFactory opens and for the LichtVision DALI
 // sniffer that DaliSnifferFactory opens, with one DALI bus behind them and the control gear on it
 // (the gear of stubs/DaliBuster2). Each is opened by its resource string:
 //   DALI_TCP::127.0.0.1        the TCP gateway: a server on this machine's port 56789

@@ -1,6 +1,6 @@
 // Part of the stand-in for the DALI bus adapters (see DaliAdapterBus.cs): the six serial adapters,
 // each taking its requests off its line and answering with the bus's outcome in its own bytes, as
-// the adapter classes of 003 read them.
+// the adapter classes of DraviRix.Dali read them.
 using System;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-// Stands in for a LeCroy WaveRunner oscilloscope on the network, as 007's
+// Stands in for a LeCroy WaveRunner oscilloscope on the network, as the
 // ElectricalMeterLeCroyWaveRunner reaches it: its remote control, which the ActiveDSO stand-in
 // connects to by the scope's address and which keeps what the commands set, and its web server, a
 // loopback HTTP server on 127.0.0.1 and a free port. While remote HTTP screen capture is on

@@ -1,4 +1,4 @@
-// Stands in for a Fluke 45 digital multimeter on a COM port, as 007's DMMeterFluke45 speaks to it
+// Stands in for a Fluke 45 digital multimeter on a COM port, as DMMeterFluke45 speaks to it
 // (stubs/SerialLine). It measures the DC voltage or current at its inputs (Volts, Amperes) in the
 // function (VDC, ADC), rate (RATE S/M/F) and range (RANGE n; autorange after *RST) it is set to.
 // Commands come as lines, several joined by ';', and are carried out up to the first that fails;

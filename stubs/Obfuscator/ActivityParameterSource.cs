@@ -1,6 +1,6 @@
 /// <summary>
-/// Stands in for the obfuscator runtime's hidden integer constants of the state-machine factories
-/// (015). It decodes nothing: each id gives the number itself.
+/// Stands in for the obfuscator runtime's hidden integer constants of the state-machine
+/// factories. It decodes nothing: each id gives the number itself.
 /// </summary>
 public static class ActivityParameterSource
 {

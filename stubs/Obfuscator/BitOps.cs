@@ -1,6 +1,6 @@
 /// <summary>
-/// Stands in for the obfuscator runtime's hidden integer constants, read by 010 (PrivilegeLicense,
-/// StringHasher). It decodes nothing: each id is returned as the number itself.
+/// Stands in for the obfuscator runtime's hidden integer constants, read by the command line
+/// (PrivilegeLicense, StringHasher). It decodes nothing: each id is returned as the number itself.
 /// </summary>
 public static class BitOps
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Stands in for the obfuscator runtime's hidden strings of the desktop program (012: the default
+/// Stands in for the obfuscator runtime's hidden strings of the desktop program (the default
 /// batch size, the separator between unmapped features). It decodes nothing: each id gives the
 /// placeholder "s" + id.
 /// </summary>

@@ -1,6 +1,6 @@
 /// <summary>
-/// Stands in for the obfuscator runtime's hidden integer constants of the desktop program (012:
-/// the font sizes of the feature-mismatch page). It decodes nothing: each id gives the number
+/// Stands in for the obfuscator runtime's hidden integer constants of the desktop program
+/// (the font sizes of the feature-mismatch page). It decodes nothing: each id gives the number
 /// itself.
 /// </summary>
 public static class ResourceTables

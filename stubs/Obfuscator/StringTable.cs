@@ -1,5 +1,5 @@
 /// <summary>
-/// Stands in for the obfuscator runtime's hidden strings of the state-machine factories (015), the
+/// Stands in for the obfuscator runtime's hidden strings of the state-machine factories, the
 /// activity ids of DeviceConfigurationModifier. It decodes nothing: each id gives the placeholder
 /// "s" + id.
 /// </summary>

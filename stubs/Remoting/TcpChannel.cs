@@ -1,4 +1,4 @@
-// Stands in for the TCP channels of .NET Remoting (System.Runtime.Remoting.Channels.Tcp) that 007's
+// Stands in for the TCP channels of .NET Remoting (System.Runtime.Remoting.Channels.Tcp) that the
 // RelayRemotable registers with ensureSecurity set: the relay server's TcpChannel and its client's
 // TcpClientChannel. Mono's TCP channels cannot be secured (they have no Windows authentication), so
 // registering them that way fails. These carry the calls over Mono's TCP channels and take the

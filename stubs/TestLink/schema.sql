@@ -1,4 +1,4 @@
--- Stands in for the TestLink database that 009's TestLinkMySQL, TestLinkReader and TestLinkLogger
+-- Stands in for the TestLink database that TestLinkMySQL, TestLinkReader and TestLinkLogger
 -- query: the tables and columns those queries read and write, and no others. .ci/run loads it into
 -- MariaDB as root; loading it again changes nothing. The account testlink/testlink may use it from
 -- this machine.

@@ -1,4 +1,4 @@
-// Stands in for the Jira server with the Xray test-management plug-in that 009's XRAYRestApi,
+// Stands in for the Jira server with the Xray test-management plug-in that XRAYRestApi,
 // XRAYReader, XRAYLogger and XRAYJiraTicket reach over HTTP. A loopback HTTP server on a free port
 // answering the endpoints that code calls, from the accounts, issues and test runs the test hands
 // it; posted results and linked defects change those runs.

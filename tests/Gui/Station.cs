@@ -15,7 +15,7 @@ namespace Tests.Gui
     /// <summary>
     /// The desktop program from where App.OnStartup goes on after its licence check, with the
     /// classes App creates: the storage from WorkflowStorageFactory with the saved preferences
-    /// (WorkflowSettingsStore), the engine from 012's WorkflowExecutorFactory.GetExecutor(storage,
+    /// (WorkflowSettingsStore), the engine from the desktop program's WorkflowExecutorFactory.GetExecutor(storage,
     /// true), and PageBuilderFactory naming the page each step shows. The test plays the user: it
     /// opens the feature file as the start page does (StorageFileSelector) and answers each page
     /// as its view model does.

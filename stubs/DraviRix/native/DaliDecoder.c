@@ -1,4 +1,4 @@
-/* Stands in for DaliDecoder.dll, the native DALI decoder that DaliDecoderInterface (002) calls.
+/* Stands in for DaliDecoder.dll, the native DALI decoder that DaliDecoderInterface calls.
  * Each state machine decodes the Manchester edges of a DALI bus into frames. An edge comes with
  * Dali_Edge_Event_Export, each clock tick between edges with Dali_Clk_Event_Export, and the time
  * a level lasted is counted in ticks against the limits of Dali_Set_Params_Export: te limits one

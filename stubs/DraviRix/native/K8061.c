@@ -1,4 +1,4 @@
-/* Stands in for K8061.dll, the driver of the Velleman K8061 USB I/O cards that VellemanK8061 (007)
+/* Stands in for K8061.dll, the driver of the Velleman K8061 USB I/O cards that VellemanK8061
  * uses. Eight cards (addresses 0-7) answer once OpenDevice has run; each keeps the digital and
  * analog output values it is set to. Each card sits in a loopback harness: every input is wired to
  * the output of the same number, so a digital input reads its output and an analog input (10 bits)

@@ -1,4 +1,4 @@
-/* Stands in for MTCSApi.dll, the driver of the MTCS colorimeter that LightMeterColorimeter (007)
+/* Stands in for MTCSApi.dll, the driver of the MTCS colorimeter that LightMeterColorimeter
  * uses. The colorimeter opens on MTCSInitSystem and keeps the shift and parameters it is set to.
  * The light on its three colour sensors is named by the environment variable COLORIMETER_LIGHT,
  * their ADC counts "<X> <Y> <Z>" (for example "1000 1000 1000"), looked at on every reading;
