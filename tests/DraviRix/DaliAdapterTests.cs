@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.DraviRix
 {
     /// <summary>
-    /// The bus adapters DaliFactory opens, on their stand-ins with control gear (job 1).
+    /// The bus adapters DaliFactory opens, on their stand-ins with control gear.
     /// </summary>
     public class DaliAdapterTests
     {

@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests.DraviRix
 {
     /// <summary>
-    /// The DaliBuster2 instrument on its stand-in (job 5), each test on a tester of its own. One
+    /// The DaliBuster2 instrument on its stand-in, each test on a tester of its own. One
     /// class, so that the adaptor factory is never used from two tests at once.
     /// </summary>
     public class DaliBuster2InstrumentTests

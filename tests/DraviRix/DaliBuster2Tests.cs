@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.DraviRix
 {
     /// <summary>
-    /// The tester's wire structs and the offline decoder of captured edges (jobs 5 and 6).
+    /// The tester's wire structs and the offline decoder of captured edges.
     /// </summary>
     public class DaliBuster2Tests
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests.DraviRix
 {
     /// <summary>
-    /// DaliFunctional on a bus of stand-in control gear (job 2), and the sniffer watching a bus (job 4).
+    /// DaliFunctional on a bus of stand-in control gear, and the sniffer watching a bus.
     /// </summary>
     public class DaliFunctionalTests
     {

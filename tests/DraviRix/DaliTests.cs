@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.DraviRix
 {
     /// <summary>
-    /// DALI command objects, a stub bus and macro recording (jobs 1 to 3).
+    /// DALI command objects, a stub bus and macro recording.
     /// </summary>
     public class DaliTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests.DraviRix
 {
     /// <summary>
-    /// The frame-scope viewer's frame filter (job 8).
+    /// The frame-scope viewer's frame filter.
     /// </summary>
     public class FrameFilterTests
     {

@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests.DraviRix
 {
     /// <summary>
-    /// The measurement instruments from their factories on their stand-ins (job 7).
+    /// The measurement instruments from their factories on their stand-ins.
     /// </summary>
     [Collection("Desktop")]
     public class MeasurementTests

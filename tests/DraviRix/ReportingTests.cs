@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests.DraviRix
 {
     /// <summary>
-    /// Test reporting to Jira/Xray (job 9), against the Xray server's stand-in.
+    /// Test reporting to Jira/Xray, against the Xray server's stand-in.
     /// </summary>
     [Collection("Desktop")]
     public class XrayTests : IDisposable
@@ -109,7 +109,7 @@ namespace Tests.DraviRix
     }
 
     /// <summary>
-    /// Test reporting to TestLink (job 9), against the TestLink database's stand-in: MariaDB on
+    /// Test reporting to TestLink, against the TestLink database's stand-in: MariaDB on
     /// this machine with stubs/TestLink/schema.sql loaded, as .ci/run leaves it. Each test adds
     /// its own project, plan and tester and removes them again.
     /// </summary>

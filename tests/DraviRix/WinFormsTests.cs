@@ -19,7 +19,7 @@ using ZedGraph;
 namespace Tests.DraviRix
 {
     /// <summary>
-    /// The WinForms controls on real data, on the desktop (job 8).
+    /// The WinForms controls on real data, on the desktop.
     /// </summary>
     public class WinFormsTests
     {
