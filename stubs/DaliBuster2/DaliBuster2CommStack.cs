@@ -371,7 +371,7 @@ namespace DraviRix.DaliBuster2Driver
             resultReady = frame.End + (result == 2 ? answerWait : 0);
             if (result == 2 && frame.Bits.Count == 16)
             {
-                List<int> answers = gear.Select(g => g.Receive(frame.Value, frame.End)).ToList().Where(a => a >= 0).ToList();
+                List<int> answers = gear.Select(g => g.Receive(frame.Value, frame.End)).Where(a => a >= 0).ToList();
                 if (answers.Count > 0)
                 {
                     BusFrame back = Transmit(DaliBus.Backward(answers, 417), frame.End + AnswerDelay, true).First();

@@ -88,7 +88,7 @@ namespace DaliInterface
         }
 
         /// <summary>
-        /// Takes a forward frame off the bus; gives the answer (0-255), or -1 when it does not answer.
+        /// Takes a forward frame off the bus; gives the answer (0-255), or NoAnswer when it does not answer.
         /// </summary>
         internal int Receive(ushort frame)
         {
@@ -110,7 +110,7 @@ namespace DaliInterface
 
             if (!Addressed(first))
             {
-                return -1;
+                return DaliInterfaceDevice.NoAnswer;
             }
 
             if ((first & 1) == 0)
@@ -120,7 +120,7 @@ namespace DaliInterface
                     _actualLevel = second;
                 }
 
-                return -1;
+                return DaliInterfaceDevice.NoAnswer;
             }
 
             return Command(second, twice);
@@ -140,38 +140,38 @@ namespace DaliInterface
         {
             if (command >= 0x20 && command <= 0x81 && !twice)
             {
-                return -1;
+                return DaliInterfaceDevice.NoAnswer;
             }
 
             switch (command)
             {
                 case 0x00:
                     _actualLevel = 0;
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0x05:
                     _actualLevel = 254;
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0x06:
                     _actualLevel = 1;
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0x20:
                     _actualLevel = 254;
                     _randomAddress = NoRandomAddress;
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0x80:
                     if (_dtr0 == Mask || (_dtr0 & 0x81) == 0x01)
                     {
                         _shortAddress = _dtr0 == Mask ? Mask : (byte)(_dtr0 >> 1);
                     }
 
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0x81:
                     _writeEnabled = true;
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0x91:
                     return Yes;
                 case 0x95:
-                    return _actualLevel == 254 && _randomAddress == NoRandomAddress ? Yes : -1;
+                    return _actualLevel == 254 && _randomAddress == NoRandomAddress ? Yes : DaliInterfaceDevice.NoAnswer;
                 case 0x98:
                     return _dtr0;
                 case 0x99:
@@ -189,11 +189,11 @@ namespace DaliInterface
                 case 0xC4:
                     return (byte)_randomAddress;
                 case 0xC5:
-                    int answer = _dtr1 < _banks.Length && _dtr0 <= _banks[_dtr1][0] ? _banks[_dtr1][_dtr0] : -1;
+                    int answer = _dtr1 < _banks.Length && _dtr0 <= _banks[_dtr1][0] ? _banks[_dtr1][_dtr0] : DaliInterfaceDevice.NoAnswer;
                     NextLocation();
                     return answer;
                 default:
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
             }
         }
 
@@ -204,10 +204,10 @@ namespace DaliInterface
             {
                 case 0xA1:
                     _initialised = false;
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0xA3:
                     _dtr0 = data;
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0xA5:
                     if (twice && (data == 0x00 || (data == Mask && _shortAddress == Mask) || data == ((_shortAddress << 1) | 1)))
                     {
@@ -215,47 +215,47 @@ namespace DaliInterface
                         _withdrawn = false;
                     }
 
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0xA7:
                     if (twice && _initialised)
                     {
                         _randomAddress = (uint)RandomGenerator.Next(0x1000000);
                     }
 
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0xA9:
-                    return _initialised && !_withdrawn && _randomAddress <= _searchAddress ? Yes : -1;
+                    return _initialised && !_withdrawn && _randomAddress <= _searchAddress ? Yes : DaliInterfaceDevice.NoAnswer;
                 case 0xAB:
                     _withdrawn |= selected;
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0xB1:
                     _searchAddress = (_searchAddress & 0x00FFFF) | ((uint)data << 16);
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0xB3:
                     _searchAddress = (_searchAddress & 0xFF00FF) | ((uint)data << 8);
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0xB5:
                     _searchAddress = (_searchAddress & 0xFFFF00) | data;
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0xB7:
                     if (selected && (data == Mask || (data & 0x81) == 0x01))
                     {
                         _shortAddress = data == Mask ? Mask : (byte)(data >> 1);
                     }
 
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0xB9:
-                    return _initialised && data == ((_shortAddress << 1) | 1) ? Yes : -1;
+                    return _initialised && data == ((_shortAddress << 1) | 1) ? Yes : DaliInterfaceDevice.NoAnswer;
                 case 0xBB:
-                    return selected ? (_shortAddress == Mask ? Mask : (_shortAddress << 1) | 1) : -1;
+                    return selected ? (_shortAddress == Mask ? Mask : (_shortAddress << 1) | 1) : DaliInterfaceDevice.NoAnswer;
                 case 0xC3:
                     _dtr1 = data;
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0xC5:
                     _dtr2 = data;
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
                 case 0xC7:
-                    int answer = -1;
+                    int answer = DaliInterfaceDevice.NoAnswer;
                     if (_writeEnabled && _dtr1 > 0 && _dtr1 < _banks.Length && _dtr0 <= _banks[_dtr1][0]
                         && (_dtr0 == 0x02 || (_dtr0 > 0x02 && _banks[_dtr1][0x02] == Unlocked)))
                     {
@@ -266,7 +266,7 @@ namespace DaliInterface
                     NextLocation();
                     return answer;
                 default:
-                    return -1;
+                    return DaliInterfaceDevice.NoAnswer;
             }
         }
 
