@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Xml;
 using ActivitiesInterface;
 using DaliCommunicationModule;
+using DaliInterface;
 using Xunit;
 
 namespace Tests.Cli
@@ -25,13 +26,13 @@ namespace Tests.Cli
             Directory.CreateDirectory(Path.Combine(_folder, "labels"));
             Directory.CreateDirectory(Path.Combine(_folder, "logs"));
             File.WriteAllLines(Path.Combine(_folder, "bus"), new[] { "LCN9600 COM3 " + Gtin + ":1001" });
-            Environment.SetEnvironmentVariable("DALI_INTERFACE_BUS", Path.Combine(_folder, "bus"));
+            Environment.SetEnvironmentVariable(DaliInterfaceDevice.BusVariable, Path.Combine(_folder, "bus"));
             File.WriteAllText(Path.Combine(_folder, "workflow.csv"), "daliverify = true");
         }
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("DALI_INTERFACE_BUS", null);
+            Environment.SetEnvironmentVariable(DaliInterfaceDevice.BusVariable, null);
             Directory.Delete(_folder, true);
         }
 

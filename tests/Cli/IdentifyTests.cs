@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using ActivitiesInterface;
+using DaliInterface;
 using Xunit;
 
 namespace Tests.Cli
@@ -23,7 +24,7 @@ namespace Tests.Cli
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("DALI_INTERFACE_BUS", null);
+            Environment.SetEnvironmentVariable(DaliInterfaceDevice.BusVariable, null);
             Directory.Delete(_folder, true);
         }
 
@@ -73,7 +74,7 @@ namespace Tests.Cli
         {
             var file = Path.Combine(_folder, Guid.NewGuid().ToString("N"));
             File.WriteAllLines(file, lines);
-            Environment.SetEnvironmentVariable("DALI_INTERFACE_BUS", file);
+            Environment.SetEnvironmentVariable(DaliInterfaceDevice.BusVariable, file);
         }
     }
 }

@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Xml;
 using ActivitiesInterface;
+using DaliInterface;
 using NfcCommunication;
+using NfcReader;
 using Xunit;
 
 namespace Tests.Cli
@@ -20,14 +22,14 @@ namespace Tests.Cli
         public ScheduleAndNfcTests()
         {
             Directory.CreateDirectory(_folder);
-            Environment.SetEnvironmentVariable("DALI_INTERFACE_BUS", Write("bus", "LCN9600 COM3 8711500000003:1:6:0"));
-            Environment.SetEnvironmentVariable("NFC_READER_TAG", Write("tags", "COM5 8711500000010:2001"));
+            Environment.SetEnvironmentVariable(DaliInterfaceDevice.BusVariable, Write("bus", "LCN9600 COM3 8711500000003:1:6:0"));
+            Environment.SetEnvironmentVariable(NfcReaderDevice.TagVariable, Write("tags", "COM5 8711500000010:2001"));
         }
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("DALI_INTERFACE_BUS", null);
-            Environment.SetEnvironmentVariable("NFC_READER_TAG", null);
+            Environment.SetEnvironmentVariable(DaliInterfaceDevice.BusVariable, null);
+            Environment.SetEnvironmentVariable(NfcReaderDevice.TagVariable, null);
             Directory.Delete(_folder, true);
         }
 
@@ -63,7 +65,7 @@ namespace Tests.Cli
             Assert.Equal((int)ExitCode.Complete, _program.Run("/s", feature, "/i", "s", "/addr", "com5", "/d", workflow));
             using (var nfc = NfcCommunicationFactory.CreateNfcCommunicationModule(true))
             {
-                Assert.True(nfc.Connect("NFC reader", "COM5"));
+                Assert.True(nfc.Connect(NfcCommHandler.ReaderInterface, "COM5"));
                 Assert.Equal(new byte[] { 0x01, 0x02 }, nfc.ReadMemory(1, 3, 2));
             }
 

@@ -5,7 +5,9 @@ using System.Linq;
 using CommLayer;
 using CommLayerInterface;
 using DaliCommunicationModule;
+using DaliInterface;
 using NfcCommunication;
+using NfcReader;
 using Xunit;
 
 namespace Tests.CommLayer
@@ -22,15 +24,15 @@ namespace Tests.CommLayer
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("DALI_INTERFACE_BUS", null);
-            Environment.SetEnvironmentVariable("NFC_READER_TAG", null);
+            Environment.SetEnvironmentVariable(DaliInterfaceDevice.BusVariable, null);
+            Environment.SetEnvironmentVariable(NfcReaderDevice.TagVariable, null);
         }
 
         [Fact]
         public void PortsAreListedWhereTheCommandLineReadsThem()
         {
-            Devices("DALI_INTERFACE_BUS", "LCN9600 COM7 " + Gtin + ":1", "LCN9600 COM8", "USB-DALI DALI1", "Unknown COM9");
-            Devices("NFC_READER_TAG", "COM5 " + Gtin + ":2");
+            Devices(DaliInterfaceDevice.BusVariable, "LCN9600 COM7 " + Gtin + ":1", "LCN9600 COM8", "USB-DALI DALI1", "Unknown COM9");
+            Devices(NfcReaderDevice.TagVariable, "COM5 " + Gtin + ":2");
             var ports = new Dictionary<string, string>();
 
             using (var dali = DaliCommunicationFactory.CreateDaliCommHandler())
@@ -49,7 +51,7 @@ namespace Tests.CommLayer
             {
                 foreach (var item in nfc.Settings.Groups[0].Values[0].Items)
                 {
-                    foreach (var port in item.Name == "NORVANIXOperatingMode" ? new[] { item } : item.Items[0].Items)
+                    foreach (var port in item.Name == NfcCommHandler.OperatingMode ? new[] { item } : item.Items[0].Items)
                     {
                         ports.Add(port.Name, item.Name);
                     }
@@ -63,7 +65,7 @@ namespace Tests.CommLayer
         [Fact]
         public void TheSearchFindsEachGearOnceAndAddressesThoseWithout()
         {
-            Devices("DALI_INTERFACE_BUS", "LCN9600 EMPTY", "LCN9600 ONE " + Gtin + ":1001", "LCN9600 THREE " + Gtin + ":1:6:5 " + Gtin + ":2 8711500000099:3:1");
+            Devices(DaliInterfaceDevice.BusVariable, "LCN9600 EMPTY", "LCN9600 ONE " + Gtin + ":1001", "LCN9600 THREE " + Gtin + ":1:6:5 " + Gtin + ":2 8711500000099:3:1");
 
             using (var dali = DaliCommunicationFactory.CreateDaliCommHandler())
             {
@@ -87,7 +89,7 @@ namespace Tests.CommLayer
         [Fact]
         public void AMemoryBankTakesWritesOnlyWhileUnlocked()
         {
-            Devices("DALI_INTERFACE_BUS", "LCN9600 COM3 " + Gtin + ":1:6:7");
+            Devices(DaliInterfaceDevice.BusVariable, "LCN9600 COM3 " + Gtin + ":1:6:7");
             var data = new byte[] { 0x12, 0x34, 0x56 };
 
             using (var dali = DaliCommunicationFactory.CreateDaliCommHandler())
@@ -107,7 +109,7 @@ namespace Tests.CommLayer
         [Fact]
         public void ResetLeavesTheGearFactoryNewWithoutShortAddress()
         {
-            Devices("DALI_INTERFACE_BUS", "LCN9600 COM3 " + Gtin + ":1");
+            Devices(DaliInterfaceDevice.BusVariable, "LCN9600 COM3 " + Gtin + ":1");
 
             using (var dali = DaliCommunicationFactory.CreateDaliCommHandler())
             {
@@ -125,7 +127,7 @@ namespace Tests.CommLayer
         [Fact]
         public void TheTagIsReadAndItsFeatureMemoryWritten()
         {
-            Devices("NFC_READER_TAG", "COM5", "COM6 8711500000010:2001");
+            Devices(NfcReaderDevice.TagVariable, "COM5", "COM6 8711500000010:2001");
 
             using (var nfc = NfcCommunicationFactory.CreateNfcCommunicationModule(true))
             {
@@ -145,19 +147,19 @@ namespace Tests.CommLayer
         [Fact]
         public void TheManagerKeepsThePreferredPortWhenItIsThereElseTakesTheFirstFound()
         {
-            Devices("DALI_INTERFACE_BUS", "LCN9600 COM3", "LCN9600 COM4");
-            Devices("NFC_READER_TAG", "COM5");
+            Devices(DaliInterfaceDevice.BusVariable, "LCN9600 COM3", "LCN9600 COM4");
+            Devices(NfcReaderDevice.TagVariable, "COM5");
             var manager = new CommunicationManager();
             int changes = 0;
             manager.CommunicationTypeChanged += (sender, e) => changes++;
 
-            Assert.Equal(Tuple.Create(CommType.Nfc, "NFC reader", "com5"), manager.GetConnectionSettings(Tuple.Create(CommType.Nfc, "NFC reader", "com5")));
-            Assert.Equal(Tuple.Create(CommType.Dali, "LCN9600", "COM3"), manager.GetConnectionSettings(Tuple.Create(CommType.Nfc, "NFC reader", "COM1")));
+            Assert.Equal(Tuple.Create(CommType.Nfc, "NFC reader", "com5"), manager.GetConnectionSettings(Tuple.Create(CommType.Nfc, NfcCommHandler.ReaderInterface, "com5")));
+            Assert.Equal(Tuple.Create(CommType.Dali, "LCN9600", "COM3"), manager.GetConnectionSettings(Tuple.Create(CommType.Nfc, NfcCommHandler.ReaderInterface, "COM1")));
             Assert.Equal(Tuple.Create(CommType.Dali, "LCN9600", "COM3"), manager.GetConnectionSettings(null));
             Assert.Equal(2, changes);
             Assert.Same(manager.GetCommunicationHandler(CommType.Dali), manager.GetCommunicationHandler(manager.CurrentCommType));
 
-            Devices("NFC_READER_TAG", "# none");
+            Devices(NfcReaderDevice.TagVariable, "# none");
             Assert.Equal(CommType.Dali, manager.GetConnectedInterfaces().Single());
         }
 

@@ -5,8 +5,10 @@ using ActivitiesExecutor;
 using ActivitiesInterface;
 using CommLayerInterface;
 using DaliCommunicationModule;
+using DaliInterface;
 using MultiOneWorkflowGUI.Models;
 using NfcCommunication;
+using NfcReader;
 using WorkflowActivities.Storage;
 using WorkflowDataHandler;
 using Xunit;
@@ -32,8 +34,8 @@ namespace Tests.Gui
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("DALI_INTERFACE_BUS", null);
-            Environment.SetEnvironmentVariable("NFC_READER_TAG", null);
+            Environment.SetEnvironmentVariable(DaliInterfaceDevice.BusVariable, null);
+            Environment.SetEnvironmentVariable(NfcReaderDevice.TagVariable, null);
             Directory.Delete(_folder, true);
         }
 
@@ -61,7 +63,7 @@ namespace Tests.Gui
             Assert.Equal(2, Count(station.Trace, "WriteFeatureData ended with success"));
             foreach (var bus in new[] { "first", "second" })
             {
-                Environment.SetEnvironmentVariable("DALI_INTERFACE_BUS", Path.Combine(_folder, bus));
+                Environment.SetEnvironmentVariable(DaliInterfaceDevice.BusVariable, Path.Combine(_folder, bus));
                 using (var dali = DaliCommunicationFactory.CreateDaliCommHandler())
                 {
                     Assert.True(dali.Connect("LCN9600", "COM3"));
@@ -96,7 +98,7 @@ namespace Tests.Gui
                 Write("tags", "COM5 " + Gtin + serial);
                 using (var nfc = NfcCommunicationFactory.CreateNfcCommunicationModule(true))
                 {
-                    Assert.True(nfc.Connect("NFC reader", "COM5"));
+                    Assert.True(nfc.Connect(NfcCommHandler.ReaderInterface, "COM5"));
                     Assert.Equal(new byte[] { 0x01, 0x02 }, nfc.ReadMemory(1, 3, 2));
                 }
             }
@@ -167,7 +169,7 @@ namespace Tests.Gui
 
         private Station NfcStation(string printer)
         {
-            Environment.SetEnvironmentVariable("NFC_READER_TAG", Write("tags", "COM5"));
+            Environment.SetEnvironmentVariable(NfcReaderDevice.TagVariable, Write("tags", "COM5"));
             return new Station(new WorkflowSettings
             {
                 SelectedProtocol = CommType.Nfc, SelectedInterface = "NFC reader", SelectedPort = "COM5",
@@ -177,7 +179,7 @@ namespace Tests.Gui
 
         private void Bus(string name, string gear)
         {
-            Environment.SetEnvironmentVariable("DALI_INTERFACE_BUS", Write(name, "LCN9600 COM3 " + gear));
+            Environment.SetEnvironmentVariable(DaliInterfaceDevice.BusVariable, Write(name, "LCN9600 COM3 " + gear));
         }
 
         private string Write(string name, params string[] lines)
