@@ -104,7 +104,7 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// Toggles between the two heights and swaps the button text to match; ExpandCommand
         /// reaches this through ExpandAction(object).
         /// </summary>
-        private void CloseAction()
+        private void ToggleExpanded()
         {
             this._expanded = !this._expanded;
             this.WindowHeight = this._expanded ? EXPANDED_HEIGHT : ORIGINAL_HEIGHT;
@@ -137,7 +137,7 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// Raises RequestClose, doing nothing when no window has subscribed; CloseCommand reaches
         /// this through CloseAction(object).
         /// </summary>
-        private void ExpandAction()
+        private void RaiseRequestClose()
         {
             EventHandler handler = RequestClose;
             if (handler == null)
@@ -152,7 +152,7 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// </summary>
         private void CloseAction(object parameter)
         {
-            this.ExpandAction();
+            this.RaiseRequestClose();
         }
 
         private void OpenLogAction(object parameter)
@@ -162,7 +162,7 @@ namespace MultiOneWorkflowGUI.ViewModels
 
         private void ExpandAction(object parameter)
         {
-            this.CloseAction();
+            this.ToggleExpanded();
         }
     }
 }
