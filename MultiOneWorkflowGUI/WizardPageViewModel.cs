@@ -190,12 +190,12 @@ internal class WizardPageViewModel : ViewModel
     /// <summary>
     /// Gets the command that should be executed when the finish batch button has been clicked.
     /// </summary>
-    public ICommand FinishBatchCommand => new RelayCommand(o => this.ShowCurrentActivityWindow());
+    public ICommand FinishBatchCommand => new RelayCommand(o => this.FinishBatchAndRestart());
 
     /// <summary>
     /// Finishes the batch and restarts the workflow on another thread.
     /// </summary>
-    private void ShowCurrentActivityWindow() => Utility.Threading.ThreadedExecution(this.ThreadedShowCurrentActivityWindow, "DisplayCurrentActivityWindow");
+    private void FinishBatchAndRestart() => Utility.Threading.ThreadedExecution(this.ThreadedFinishBatchAndRestart, "DisplayCurrentActivityWindow");
 
     /// <summary>
     /// Sets user action to exit the workflow through cancel.
@@ -219,7 +219,7 @@ internal class WizardPageViewModel : ViewModel
     /// <summary>
     /// Resets the batch settings and sets the user action to start.
     /// </summary>
-    private void ThreadedShowCurrentActivityWindow()
+    private void ThreadedFinishBatchAndRestart()
     {
         this.FinishBatch();
 
