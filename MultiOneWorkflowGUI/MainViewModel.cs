@@ -360,9 +360,9 @@ internal class MainViewModel : ViewModel
     void ExecuteShowAbout()
     {
         // An empty or null application unique id from the current protocol's handler is taken as
-        // the cloud not being activated.
-        bool isCloudNotActivated = string.IsNullOrEmpty(Storage.CommunicationManager.GetCommunicationHandler(Storage.CommunicationManager.CurrentCommType).GetApplicationUniqueId());
-        var view = new AboutView(isCloudNotActivated)
+        // no hardware answering, so the About dialog hides its hardware rows.
+        bool hideHardwareInformation = string.IsNullOrEmpty(Storage.CommunicationManager.GetCommunicationHandler(Storage.CommunicationManager.CurrentCommType).GetApplicationUniqueId());
+        var view = new AboutView(hideHardwareInformation)
         {
             Owner = Application.Current.MainWindow
         };
