@@ -26,7 +26,7 @@ internal class MainViewModel : ViewModel
     #region Member Variables
 
     private readonly IFileSystemService _fileSystemService;
-    private readonly PageViewBuilder _viewsFactory;
+    private readonly PageViewBuilder _pageViewBuilder;
     private readonly LicenseBase _privileges;
 
     private Step _currentStep;
@@ -36,10 +36,10 @@ internal class MainViewModel : ViewModel
 
     #endregion
 
-    internal MainViewModel(WorkflowStorage storage, IFileSystemService fileSystemService, PageViewBuilder viewsFactory, LicenseBase privileges) : base(storage)
+    internal MainViewModel(WorkflowStorage storage, IFileSystemService fileSystemService, PageViewBuilder pageViewBuilder, LicenseBase privileges) : base(storage)
     {
         _fileSystemService = fileSystemService;
-        _viewsFactory = viewsFactory;
+        _pageViewBuilder = pageViewBuilder;
         _privileges = privileges;
         storage.StorageChangedEvent += StorageChanged_Handler;
         storage.CommunicationManagerChangedEvent += CommunicationManagerChanged_Handler;
@@ -581,10 +581,10 @@ internal class MainViewModel : ViewModel
                 break;
             case Step.JobStarted:
             case Step.Idle:
-                UiDispatcher.Invoke(LoadSMView);
+                UiDispatcher.Invoke(LoadIdlePage);
                 break;
             default:
-                UiDispatcher.Invoke(LoadPresentationView);
+                UiDispatcher.Invoke(LoadWizardPage);
                 break;
         }
         // Menu flags are computed from the current step, so they must be re-raised after every
@@ -600,25 +600,25 @@ internal class MainViewModel : ViewModel
 
     private void LoadStartPage()
     {
-        CurrentPage = _viewsFactory.CreateStartupPage(_fileSystemService);
+        CurrentPage = _pageViewBuilder.CreateStartupPage(_fileSystemService);
     }
 
     private void LoadPrepareSystemPage()
     {
-        CurrentPage = _viewsFactory.CreatePrepareSystemPage();
+        CurrentPage = _pageViewBuilder.CreatePrepareSystemPage();
     }
 
     /// <summary>
     /// Idle and JobStarted show the same page that the prepare-system step creates.
     /// </summary>
-    private void LoadSMView()
+    private void LoadIdlePage()
     {
-        CurrentPage = _viewsFactory.CreatePrepareSystemPage();
+        CurrentPage = _pageViewBuilder.CreatePrepareSystemPage();
     }
 
-    private void LoadPresentationView()
+    private void LoadWizardPage()
     {
-        CurrentPage = _viewsFactory.CreateWizardPage();
+        CurrentPage = _pageViewBuilder.CreateWizardPage();
     }
 
     #endregion
