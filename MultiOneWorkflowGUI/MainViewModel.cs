@@ -235,7 +235,7 @@ internal class MainViewModel : ViewModel
     internal void Exit()
     {
         Application.Current.Shutdown();
-        UnsubscribeHandler();
+        UnsubscribeHandlers();
     }
 
     /// <summary>
@@ -243,7 +243,7 @@ internal class MainViewModel : ViewModel
     /// discarded instance stops reacting after restart or exit. The handler for the current
     /// protocol is removed only when a protocol was recorded.
     /// </summary>
-    void UnsubscribeHandler()
+    void UnsubscribeHandlers()
     {
         if (Storage.CommunicationManager != null)
         {
@@ -271,7 +271,7 @@ internal class MainViewModel : ViewModel
         }
         catch (FileNotFoundException)
         {
-            CallFileExceptionWindow(new MessageBoxEventArgs(
+            RaiseFileExceptionRaised(new MessageBoxEventArgs(
                 WorkflowStrings.MainViewModel_DocumentMissing,
                 WorkflowStrings.MainViewModel_DocumentNotFound,
                 null,
@@ -279,7 +279,7 @@ internal class MainViewModel : ViewModel
         }
         catch (Win32Exception)
         {
-            CallFileExceptionWindow(new MessageBoxEventArgs(
+            RaiseFileExceptionRaised(new MessageBoxEventArgs(
                 WorkflowStrings.MainViewModel_UnableToOpenDocument,
                 WorkflowStrings.MainViewModel_UnableToOpenDocumentNoPDFReader,
                 null,
@@ -499,16 +499,16 @@ internal class MainViewModel : ViewModel
         {
             restartRequested(this, new EventArgs());
         }
-        UnsubscribeHandler();
+        UnsubscribeHandlers();
     }
 
-    void CallFileExceptionWindow(MessageBoxEventArgs e)
+    void RaiseFileExceptionRaised(MessageBoxEventArgs e)
     {
-        EventHandler<MessageBoxEventArgs> exceptionHappened = FileExceptionRaised;
-        if (exceptionHappened == null)
+        EventHandler<MessageBoxEventArgs> handler = FileExceptionRaised;
+        if (handler == null)
         { return; }
 
-        exceptionHappened(this, e);
+        handler(this, e);
     }
     #endregion
 
