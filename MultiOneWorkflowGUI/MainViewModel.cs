@@ -291,13 +291,13 @@ internal class MainViewModel : ViewModel
     void ExecuteShowUserManual()
     {
         string path = Directory.GetParent(Assembly.GetExecutingAssembly().Location).ToString();
-        path = Path.Combine(path, Resources.StringResource2);
+        path = Path.Combine(path, Resources.UserManualFileName);
         OpenDocument(path);
     }
     void ExecuteShowQuickGuide()
     {
         string path = Directory.GetParent(Assembly.GetExecutingAssembly().Location).ToString();
-        path = Path.Combine(path, Resources.StringResource1);
+        path = Path.Combine(path, Resources.QuickGuideFileName);
         OpenDocument(path);
     }
     void ExecuteShowThirdPartyComponents()
@@ -447,7 +447,7 @@ internal class MainViewModel : ViewModel
             )
         {
             connectionIcon = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                            Resources.BitmapResource2.GetHbitmap(),
+                            Resources.ConnectedIcon.GetHbitmap(),
                             IntPtr.Zero,
                             Int32Rect.Empty,
                             BitmapSizeOptions.FromEmptyOptions());
@@ -456,7 +456,7 @@ internal class MainViewModel : ViewModel
         else
         {
             connectionIcon = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                            Resources.BitmapResource1.GetHbitmap(),
+                            Resources.NotConnectedIcon.GetHbitmap(),
                             IntPtr.Zero,
                             Int32Rect.Empty,
                             BitmapSizeOptions.FromEmptyOptions());

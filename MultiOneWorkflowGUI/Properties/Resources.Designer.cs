@@ -46,27 +46,27 @@ namespace MultiOneWorkflowGUI.Properties {
             }
         }
         
-        internal static System.Drawing.Bitmap BitmapResource1 {
+        internal static System.Drawing.Bitmap NotConnectedIcon {
             get {
                 object obj = ResourceManager.GetObject("logo_multione_final", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap BitmapResource2 {
+        internal static System.Drawing.Bitmap ConnectedIcon {
             get {
                 object obj = ResourceManager.GetObject("Logo_Zentevik", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static string StringResource1 {
+        internal static string QuickGuideFileName {
             get {
                 return ResourceManager.GetString("ShellHWDetection", resourceCulture);
             }
         }
         
-        internal static string StringResource2 {
+        internal static string UserManualFileName {
             get {
                 return ResourceManager.GetString("userConfig", resourceCulture);
             }
