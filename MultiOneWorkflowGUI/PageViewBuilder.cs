@@ -12,17 +12,17 @@ using WorkflowActivities.Storage;
 internal class PageViewBuilder
 {
 	private readonly WorkflowStorage _storage;
-	private readonly PageBuilderFactory _wizardPageViewFactory;
+	private readonly PageBuilderFactory _pageBuilderFactory;
 	private readonly IScanningService _scanningService;
 
 	internal PageViewBuilder(
 		WorkflowStorage storage,
-		PageBuilderFactory wizardPageViewFactory,
+		PageBuilderFactory pageBuilderFactory,
 		IScanningService scanningService
 	)
 	{
 		_storage = storage;
-		_wizardPageViewFactory = wizardPageViewFactory;
+		_pageBuilderFactory = pageBuilderFactory;
 		_scanningService = scanningService;
 	}
 
@@ -57,7 +57,7 @@ internal class PageViewBuilder
 	/// </summary>
 	internal UserControl CreateWizardPage()
 	{
-		var viewModel = new WizardPageViewModel(_storage, _wizardPageViewFactory);
+		var viewModel = new WizardPageViewModel(_storage, _pageBuilderFactory);
 		var wizardPage = new WizardPage
 		{
 			DataContext = viewModel

@@ -31,23 +31,23 @@ internal class WizardPageViewModel : ViewModel
     /// <param name="storage">
     /// The workflow storage.
     /// </param>
-    /// <param name="wizardPageViewFactory">
+    /// <param name="pageBuilderFactory">
     /// The factory in charge of appearance on the GUI.
     /// </param>
-    internal WizardPageViewModel(WorkflowStorage storage, PageBuilderFactory wizardPageViewFactory) : base(storage)
+    internal WizardPageViewModel(WorkflowStorage storage, PageBuilderFactory pageBuilderFactory) : base(storage)
     {
         // The factory decides the page layout for the current step; the flags below are copied
         // once, so this view model reflects one step and is rebuilt for the next.
-        PageViewBuilderBase config = wizardPageViewFactory.CreatePage(
+        PageViewBuilderBase pageBuilder = pageBuilderFactory.CreatePage(
             this.Storage.CurrentStep,
             this.Storage.GuiMessage);
 
-        this.CurrentActivityUserControl = config.ActivityImage;
-        this.CancelBatchVisible = config.CancelBatchVisible;
-        this.FinishBatchVisible = config.FinishBatchVisible;
-        this.FileLocationVisible = config.FileLocationVisible;
-        this.SchedulerFileLocationVisible = config.SchedulerFileLocationVisible;
-        this.FeatureStepVisible = config.ProgressVisible;
+        this.CurrentActivityUserControl = pageBuilder.ActivityImage;
+        this.CancelBatchVisible = pageBuilder.CancelBatchVisible;
+        this.FinishBatchVisible = pageBuilder.FinishBatchVisible;
+        this.FileLocationVisible = pageBuilder.FileLocationVisible;
+        this.SchedulerFileLocationVisible = pageBuilder.SchedulerFileLocationVisible;
+        this.FeatureStepVisible = pageBuilder.ProgressVisible;
         // Batch configuring is shown only when writing devices.
         this.BatchConfiguring = storage.ConfigurationMode == DeviceConfigurationMode.WriteDevice;
         // Device info is shown only for an encrypted file that carries device info, and not on the
@@ -59,7 +59,7 @@ internal class WizardPageViewModel : ViewModel
             || this.Storage.CurrentStep == OpenFileActivityStep.DisplayFeaturesAlreadyWritten) ? false : true;
         // Written features are hidden for fixed scheduler files and on the same error steps, and
         // also when disabled in storage or by the page.
-        this.FeaturesWrittenVisible = (!storage.DisplayFeatures || !config.FeaturesWrittenVisible 
+        this.FeaturesWrittenVisible = (!storage.DisplayFeatures || !pageBuilder.FeaturesWrittenVisible 
             || (this.Storage.ConfigurationType == DeviceConfigurationType.Fixed)
             || this.Storage.CurrentStep == OpenFileActivityStep.DisplayNoValidFileLocationSelected 
             || this.Storage.CurrentStep == OpenFileActivityStep.DisplayNoFileLocationSelected
