@@ -333,32 +333,32 @@ namespace MultiOneWorkflowGUI.ViewModels
 
             foreach (var group in this._settings.Groups)
             {
-                foreach (var itemValue in group.Values)
+                foreach (var choiceItem in group.Values)
                 {
-                    if (itemValue.ItemType != CommunicationSettingsMapper.Choice)
+                    if (choiceItem.ItemType != CommunicationSettingsMapper.Choice)
                     {
                         continue;
                     }
 
-                    var portsValues = itemValue.Items;
-                    foreach (var portsValue in portsValues)
+                    var interfaceOptions = choiceItem.Items;
+                    foreach (var interfaceOption in interfaceOptions)
                     {
                         var interfacePorts = new List<Port>();
                         // Options without nested items become interfaces with no ports, which
                         // hides the port combobox when selected.
-                        if (portsValue.Items != null)
+                        if (interfaceOption.Items != null)
                         {
-                            var ports = portsValue.Items;
-                            foreach (var port in ports)
+                            var portLists = interfaceOption.Items;
+                            foreach (var portList in portLists)
                             {
-                                for (int i = 0; i < port.Items.Length; ++i)
+                                for (int i = 0; i < portList.Items.Length; ++i)
                                 {
-                                    interfacePorts.Add(new Port(port.Items[i].Name, i));
+                                    interfacePorts.Add(new Port(portList.Items[i].Name, i));
                                 }
                             }
                         }
 
-                        connectionInterfaces.Add(new ConnectionInterface(portsValue.Name, interfacePorts));
+                        connectionInterfaces.Add(new ConnectionInterface(interfaceOption.Name, interfacePorts));
                     }
                 }
             }
@@ -367,7 +367,7 @@ namespace MultiOneWorkflowGUI.ViewModels
             // the handler.
             if (this.SelectedProtocol.ProtocolCommType == CommType.Dali)
             {
-                AddNonLocalizableStringFilterOutInterfaceNames(connectionInterfaces);
+                RemoveHiddenDaliInterfaces(connectionInterfaces);
             }
 
             this._availableInterfaces.Clear();
@@ -384,7 +384,7 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// Always removes the interface named by ConnectionSettingsViewModel_DaliInterfaceString,
         /// and removes the LunaTone interface unless its prerequisites are detected.
         /// </summary>
-        private void AddNonLocalizableStringFilterOutInterfaceNames(List<ConnectionInterface> interfaces)
+        private void RemoveHiddenDaliInterfaces(List<ConnectionInterface> interfaces)
         {
             interfaces.RemoveAll(x => x.InterfaceName == NonLocalizableStrings.ConnectionSettingsViewModel_DaliInterfaceString);
             if (!this.LunaTonePrerequisitesAreInstalled)
