@@ -25,7 +25,6 @@ namespace MultiOneWorkflowGUI.ViewModels
         private readonly ObservableCollection<Protocol> _protocols = new ObservableCollection<Protocol>();
         private readonly ObservableCollection<ConnectionInterface> _availableInterfaces = new ObservableCollection<ConnectionInterface>();
         private readonly ObservableCollection<Port> _availablePorts = new ObservableCollection<Port>();
-        private CommunicationSetting _settings;
         private Protocol _selectedProtocol;
         private ConnectionInterface _selectedInterface;
         private Port _selectedPort;
@@ -48,9 +47,7 @@ namespace MultiOneWorkflowGUI.ViewModels
 
             // Preselects the protocol stored in the workflow storage; falls back to DALI, the
             // first entry, when the stored type matches neither protocol.
-            var protocol = _protocols.FirstOrDefault(this.IsProtocolSelected) ?? _protocols.First();
-
-            SelectedProtocol = protocol;
+            SelectedProtocol = _protocols.FirstOrDefault(this.IsProtocolSelected) ?? _protocols.First();
         }
 
         /// <summary>
@@ -325,13 +322,13 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// </summary>
         private void RefreshAvailableConnectionTypes()
         {
-            this._settings =
+            var settings =
                 this._storage.CommunicationManager.GetCommunicationHandler(this.SelectedProtocol.ProtocolCommType)
                     .Settings;
 
             var connectionInterfaces = new List<ConnectionInterface>();
 
-            foreach (var group in this._settings.Groups)
+            foreach (var group in settings.Groups)
             {
                 foreach (var choiceItem in group.Values)
                 {
@@ -405,7 +402,7 @@ namespace MultiOneWorkflowGUI.ViewModels
                 if (!this._storage.LunaTonePrerequisitesAreInstalled.HasValue)
                 {
                     var netFw35 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\NET Framework Setup\NDP\v3.5");
-                    this._storage.LunaTonePrerequisitesAreInstalled = new bool?(netFw35?.GetValue("Install") != null);
+                    this._storage.LunaTonePrerequisitesAreInstalled = netFw35?.GetValue("Install") != null;
                 }
 
                 return (bool)this._storage.LunaTonePrerequisitesAreInstalled;
