@@ -30,7 +30,7 @@ class FeatureMismatchStep : PageViewBuilderBase
             StringBuilder messageToDisplay = new StringBuilder();
             // Set once any unmapped feature is missing from the read device, which adds the
             // closing text and swaps the font size.
-            bool checkOneMoreTime = false;
+            bool anyFeatureNotInstalled = false;
 
             #region Set error message
             messageToDisplay.AppendFormat(Languages.Languages.PrefixWithErrorNumber(WorkflowStrings.FeatureMismatchErrorView_FeatureDifferenceMessage));
@@ -52,7 +52,7 @@ class FeatureMismatchStep : PageViewBuilderBase
                 if (Storage.ReadDevice.Features.SingleOrDefault(feature => string.Format("{0}{1}", feature.FeatureId, feature.FeatureIdExtension) == string.Format("{0}{1}", unmappedFeature.FeatureId, unmappedFeature.FeatureIdExtension)) == null)
                 {
                     messageToDisplay.Append(WorkflowStrings.FeatureMismatchErrorView_NotInstalled);
-                    checkOneMoreTime = true;
+                    anyFeatureNotInstalled = true;
                 }
 
                 featureCount++;
@@ -61,7 +61,7 @@ class FeatureMismatchStep : PageViewBuilderBase
             // The default size is used unless a feature is missing, in which case the text is
             // longer.
             int fontSize = ResourceTables.GetInt(5);
-            if (checkOneMoreTime)
+            if (anyFeatureNotInstalled)
             {
                 messageToDisplay.AppendFormat(Environment.NewLine);
                 messageToDisplay.AppendFormat(WorkflowStrings.FeatureMismatchErrorView_FeatureDifferenceMessageEnd);
