@@ -36,7 +36,7 @@ namespace MultiOneWorkflowGUI.ViewModels
             this._showTarget = showTarget;
             // Plays the sound as soon as the view model is built, so each construction with
             // Positive or Alert sounds once.
-            this.ViewFeedbackHandler(feedbackType);
+            this.PlayFeedbackSound(feedbackType);
         } 
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace MultiOneWorkflowGUI.ViewModels
 
         private void ProceedAction()
         {
-            Utility.Threading.ThreadedExecution(this.Progress, "SALE");
+            Utility.Threading.ThreadedExecution(this.Proceed, "SALE");
         }
 
         private void DeviceConnectedAction()
@@ -254,7 +254,7 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// <summary>
         /// Proceed records the same answer as Ok.
         /// </summary>
-        private void Progress()
+        private void Proceed()
         {
             this.Storage.UserAction = UserAction.Ok;
         }
@@ -267,7 +267,7 @@ namespace MultiOneWorkflowGUI.ViewModels
             this.Storage.UserAction = UserAction.Ok;
         }
 
-        private void ViewFeedbackHandler(ViewFeedbackType feedbackType)
+        private void PlayFeedbackSound(ViewFeedbackType feedbackType)
         {
             bool? isPositiveFeedback = null;
 
