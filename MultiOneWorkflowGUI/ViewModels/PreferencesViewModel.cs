@@ -37,7 +37,7 @@ namespace MultiOneWorkflowGUI.ViewModels
             _storage = storage;
             // Runs after the storage is assigned because every tab reads from that storage when it
             // is built.
-            ResetPreferences();
+            CreatePreferenceTabs();
         }
 
         /// <summary>
@@ -204,7 +204,7 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// <summary>
         /// Creates the preference tab view models.
         /// </summary>
-        private void ResetPreferences()
+        private void CreatePreferenceTabs()
         {
             // Each property is set before being added, so the named property and the list entry
             // refer to the same tab instance.
