@@ -11,7 +11,7 @@ internal abstract partial class PageViewBuilderBase
     {
         _storage = storage;
         _templateBuilder = new TemplateViewBuilder();
-        _addSpecificLabelDataViewBuilder = new SpecificLabelDataViewBuilder();
+        _specificLabelDataViewBuilder = new SpecificLabelDataViewBuilder();
     }
 
     /// <summary>

@@ -17,7 +17,7 @@ internal abstract partial class PageViewBuilderBase
     /// the next Build call.
     /// </summary>
     private readonly TemplateViewBuilder _templateBuilder;
-    private readonly SpecificLabelDataViewBuilder _addSpecificLabelDataViewBuilder;
+    private readonly SpecificLabelDataViewBuilder _specificLabelDataViewBuilder;
     private readonly WorkflowActivities.Storage.WorkflowStorage _storage;
 
     #region Properties
@@ -223,10 +223,10 @@ internal abstract partial class PageViewBuilderBase
     /// </summary>
     protected SpecificLabelDataView BuildSpecificLabelDataView(ViewModel viewModel, ICommand okCommand)
     {
-        _addSpecificLabelDataViewBuilder.SetViewModel(viewModel);
-        _addSpecificLabelDataViewBuilder.SetButton(Languages.Resources.WorkflowStrings.WizardPageBaseView_OK_Shortcut, okCommand);
+        _specificLabelDataViewBuilder.SetViewModel(viewModel);
+        _specificLabelDataViewBuilder.SetButton(Languages.Resources.WorkflowStrings.WizardPageBaseView_OK_Shortcut, okCommand);
 
-        return _addSpecificLabelDataViewBuilder.GetView();
+        return _specificLabelDataViewBuilder.GetView();
     }
 
     #endregion

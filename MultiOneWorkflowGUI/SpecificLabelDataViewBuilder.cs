@@ -10,11 +10,11 @@ using System.Windows.Controls;
 /// </summary>
 internal class SpecificLabelDataViewBuilder
 {
-    private SpecificLabelDataView _addSpecificLabelDataView;
+    private SpecificLabelDataView _specificLabelDataView;
 
     public void SetViewModel(ViewModel viewModel)
     {
-        _addSpecificLabelDataView = new SpecificLabelDataView { DataContext = viewModel };
+        _specificLabelDataView = new SpecificLabelDataView { DataContext = viewModel };
     }
 
     /// <summary>
@@ -22,13 +22,13 @@ internal class SpecificLabelDataViewBuilder
     /// </summary>
     public void SetButton(string text, ICommand command)
     {
-        _addSpecificLabelDataView.btnRight.Content = text;
-        _addSpecificLabelDataView.btnRight.Visibility = System.Windows.Visibility.Visible;
-        _addSpecificLabelDataView.btnRight.Command = command;
+        _specificLabelDataView.btnRight.Content = text;
+        _specificLabelDataView.btnRight.Visibility = System.Windows.Visibility.Visible;
+        _specificLabelDataView.btnRight.Command = command;
     }
 
     public SpecificLabelDataView GetView()
     {
-        return _addSpecificLabelDataView;
+        return _specificLabelDataView;
     }
 }
