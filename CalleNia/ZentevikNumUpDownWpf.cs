@@ -18,9 +18,9 @@ namespace CalleNia
         /// These names must match the TemplatePart attributes above and the part names in the
         /// control template.
         /// </summary>
-        private const string TextBox = "PART_TextBox";
-        private const string IncrementButton = "PART_IncrementButton";
-        private const string DecrementButton = "PART_DecrementButton";
+        private const string TextBoxPartName = "PART_TextBox";
+        private const string IncrementButtonPartName = "PART_IncrementButton";
+        private const string DecrementButtonPartName = "PART_DecrementButton";
         private TextBox textBox;
         private RepeatButton incrementButton;
         private RepeatButton decrementButton;
@@ -62,7 +62,7 @@ namespace CalleNia
             base.OnApplyTemplate();
             // Each template part is optional: a missing one leaves its field null and its handler
             // unattached.
-            this.textBox = this.GetTemplateChild(TextBox) as TextBox;
+            this.textBox = this.GetTemplateChild(TextBoxPartName) as TextBox;
             if (this.textBox != null)
             {
                 // Subscribing before the correction below means the replacement text also passes
@@ -77,13 +77,13 @@ namespace CalleNia
                 }
             }
 
-            this.incrementButton = this.GetTemplateChild(IncrementButton) as RepeatButton;
+            this.incrementButton = this.GetTemplateChild(IncrementButtonPartName) as RepeatButton;
             if (this.incrementButton != null)
             {
                 this.incrementButton.Click += this.IncrementButton_OnClick;
             }
 
-            this.decrementButton = this.GetTemplateChild(DecrementButton) as RepeatButton;
+            this.decrementButton = this.GetTemplateChild(DecrementButtonPartName) as RepeatButton;
             if (this.decrementButton != null)
             {
                 this.decrementButton.Click += this.DecrementButton_OnClick;
