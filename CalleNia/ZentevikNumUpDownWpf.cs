@@ -186,16 +186,16 @@ namespace CalleNia
             // rejects, so FormatException is still possible here.
             try
             {
-                var tmpValue = Convert.ToInt32(this.textBox.Text);
+                var enteredValue = Convert.ToInt32(this.textBox.Text);
 
                 // Out-of-range values snap to the nearer bound; below Minimum this waits until the
                 // box loses keyboard focus, so partly typed values survive. The rewrite re-enters
                 // this handler with an in-range value, which is left alone.
-                if (tmpValue > this.Maximum)
+                if (enteredValue > this.Maximum)
                 {
                     this.textBox.Text = this.Maximum.ToString();
                 }
-                else if (tmpValue < this.Minimum && !this.textBox.IsKeyboardFocused)
+                else if (enteredValue < this.Minimum && !this.textBox.IsKeyboardFocused)
                 {
                     this.textBox.Text = this.Minimum.ToString();
                 }
@@ -217,8 +217,8 @@ namespace CalleNia
         /// </summary>
         private void TextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            int tmpValue;
-            if (this.IsInputCorrect() && int.TryParse(this.textBox.Text, out tmpValue) && tmpValue < this.Minimum)
+            int enteredValue;
+            if (this.IsInputCorrect() && int.TryParse(this.textBox.Text, out enteredValue) && enteredValue < this.Minimum)
             {
                 this.textBox.Text = this.Minimum.ToString();
             }
@@ -244,18 +244,18 @@ namespace CalleNia
             {
                 try
                 {
-                    var txtBoxValue = Convert.ToInt32(this.textBox.Text);
+                    var enteredValue = Convert.ToInt32(this.textBox.Text);
 
                     // A value at or past a bound snaps to it without stepping: with Maximum 10,
                     // "10" stays "10" and "15" becomes "10". A value below Minimum becomes
                     // Minimum.
-                    if (txtBoxValue >= this.Maximum || txtBoxValue < this.Minimum)
+                    if (enteredValue >= this.Maximum || enteredValue < this.Minimum)
                     {
-                        if(txtBoxValue >= this.Maximum)
+                        if(enteredValue >= this.Maximum)
                         {
                             this.textBox.Text = this.Maximum.ToString();
                         }
-                        else if(txtBoxValue < this.Minimum)
+                        else if(enteredValue < this.Minimum)
                         {
                             this.textBox.Text = this.Minimum.ToString();
                         }
@@ -265,7 +265,7 @@ namespace CalleNia
 
                     // Here the value is below Maximum, so adding 1 cannot overflow and cannot pass
                     // Maximum.
-                    this.textBox.Text = Convert.ToString(txtBoxValue + 1);
+                    this.textBox.Text = Convert.ToString(enteredValue + 1);
                 }
                 catch (OverflowException)
                 {
@@ -294,17 +294,17 @@ namespace CalleNia
             {
                 try
                 {
-                    var txtBoxValue = Convert.ToInt32(this.textBox.Text);
+                    var enteredValue = Convert.ToInt32(this.textBox.Text);
 
                     // Mirrors the increment check: at or below Minimum snaps to Minimum, and above
                     // Maximum snaps to Maximum.
-                    if (txtBoxValue > Maximum || txtBoxValue <= Minimum)
+                    if (enteredValue > Maximum || enteredValue <= Minimum)
                     {
-                        if (txtBoxValue > Maximum)
+                        if (enteredValue > Maximum)
                         {
                             this.textBox.Text = this.Maximum.ToString();
                         }
-                        else if (txtBoxValue <= Minimum)
+                        else if (enteredValue <= Minimum)
                         {
                             this.textBox.Text = this.Minimum.ToString();
                         }
@@ -313,7 +313,7 @@ namespace CalleNia
                     }
 
                     // Here the value is above Minimum, so subtracting 1 stays at or above Minimum.
-                    this.textBox.Text = Convert.ToString(txtBoxValue - 1);
+                    this.textBox.Text = Convert.ToString(enteredValue - 1);
                 }
                 catch (OverflowException)
                 {
