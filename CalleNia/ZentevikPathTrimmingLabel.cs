@@ -89,7 +89,7 @@ namespace CalleNia
             {
                 // Gets FormattedText
                 var formattedText = new FormattedText(
-                    string.Format("{0}\\" + "{1}", dirname, filename),
+                    string.Format("{0}\\{1}", dirname, filename),
                     System.Globalization.CultureInfo.CurrentCulture,
                     FlowDirection.LeftToRight,
                     this.FontFamily.GetTypefaces().First(),
@@ -132,7 +132,7 @@ namespace CalleNia
             }
 
             // The cut folder part carries no ellipsis: "C:\Users\a.txt" may become "C:\Use\a.txt".
-            return string.Format("{0}\\" + "{1}", dirname, filename);
+            return string.Format("{0}\\{1}", dirname, filename);
         }
     }
 }
