@@ -30,9 +30,9 @@ internal class PageViewBuilder
 	/// The file system service is passed per call, not stored, so only the startup page receives
 	/// it.
 	/// </summary>
-	internal UserControl CreateStartupPage(IFileSystemService ioService)
+	internal UserControl CreateStartupPage(IFileSystemService fileSystemService)
 	{
-		var viewModel = new StartupPageViewModel(_storage, ioService, _scanningService);
+		var viewModel = new StartupPageViewModel(_storage, fileSystemService, _scanningService);
 		var startupPage = new StartupPage
 		{
 			DataContext = viewModel

@@ -15,7 +15,7 @@ using Resources = Languages.Resources.WorkflowStrings;
 /// </summary>
 internal class StorageFileSelector
 {
-    internal void SelectFileLocation(WorkflowStorage storage, IFileSystemService ioService)
+    internal void SelectFileLocation(WorkflowStorage storage, IFileSystemService fileSystemService)
     {
         string filter = string.Format(WorkflowStrings.FileSelectionService_FileSelectionServiceBarcodeFilesFilter, WorkflowStrings.FileSelectionService_FileSelectionServiceFeatureFiles, WorkflowStrings.FileSelectionService_FileSelectionServiceAllFiles);
 
@@ -26,7 +26,7 @@ internal class StorageFileSelector
             filter = string.Format(WorkflowStrings.FileSelectionService_FileSelectionServiceWorkflowFiles, WorkflowStrings.FileSelectionService_FileSelectionServiceWorkflowFiles, WorkflowStrings.FileSelectionService_FileSelectionServiceAllFiles);
         }
 
-        string file = ioService.GetFileLocation(new ApplicationInformation().ApplicationIdentifier, filter);
+        string file = fileSystemService.GetFileLocation(new ApplicationInformation().ApplicationIdentifier, filter);
 
         // Null means the dialog was cancelled. The storage is left unchanged and UserAction is not
         // set.

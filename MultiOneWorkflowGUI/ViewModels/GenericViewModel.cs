@@ -22,7 +22,7 @@ namespace MultiOneWorkflowGUI.ViewModels
         private readonly string _statusText;
         private readonly Visibility _showTarget;
 
-        private readonly IFileSystemService _ioService;
+        private readonly IFileSystemService _fileSystemService;
 
         public GenericViewModel(
             WorkflowStorage storage,
@@ -43,10 +43,10 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// Scanning is only started when the mode is not SingleFileOrFeatureIndex; in that mode the
         /// barcode handler is never attached.
         /// </summary>
-        public GenericViewModel(WorkflowStorage storage, IFileSystemService ioService, IScanningService scanningService)
+        public GenericViewModel(WorkflowStorage storage, IFileSystemService fileSystemService, IScanningService scanningService)
             : this(storage, ViewFeedbackType.None, string.Empty)
         {
-            this._ioService = ioService;
+            this._fileSystemService = fileSystemService;
             this.ScanningService = scanningService;
             if (this.Storage.FeatureFileSelectionMode == FeatureFileSelectionMode.SingleFileOrFeatureIndex)
             {
@@ -203,7 +203,7 @@ namespace MultiOneWorkflowGUI.ViewModels
 
         private void ShowOpenFileAction()
         {
-            new StorageFileSelector().SelectFileLocation(this.Storage, this._ioService);
+            new StorageFileSelector().SelectFileLocation(this.Storage, this._fileSystemService);
         }
 
         private void OkAction(object parameter)

@@ -13,7 +13,7 @@ namespace MultiOneWorkflowGUI.ViewModels
     /// </summary>
     public class StartupPageViewModel : ViewModel
     {
-        private readonly IFileSystemService _ioService;
+        private readonly IFileSystemService _fileSystemService;
 
         private readonly WorkflowStorage _workflowStorage;
 
@@ -23,16 +23,16 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// <param name="storage">
         /// The workflow storage used by the GUI.
         /// </param>
-        /// <param name="ioService">
+        /// <param name="fileSystemService">
         /// The service handling the file selection.
         /// </param>
         /// <param name="scanningService">
         /// The service handling barcode scanning.
         /// </param>
-        public StartupPageViewModel(WorkflowStorage storage, IFileSystemService ioService, IScanningService scanningService)
+        public StartupPageViewModel(WorkflowStorage storage, IFileSystemService fileSystemService, IScanningService scanningService)
             : base(storage)
         {
-            this._ioService = ioService;
+            this._fileSystemService = fileSystemService;
 
             this._workflowStorage = storage;
 
@@ -143,7 +143,7 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// </summary>
         private void ShowOpenFileDialog()
         {
-            new StorageFileSelector().SelectFileLocation(this.Storage, this._ioService);
+            new StorageFileSelector().SelectFileLocation(this.Storage, this._fileSystemService);
         }
     }
 }
