@@ -56,7 +56,7 @@ namespace MultiOneWorkflowGUI.ViewModels
             {
                 // The check device model line is always shown; the remaining options only apply to
                 // DALI communication and are appended below.
-                string s = string.Format(
+                string configurationText = string.Format(
                     Languages.Resources.WorkflowStrings.StartupPageViewModel_UsingCheckDeviceModel,
                     this.Storage.WorkflowConfiguration.CheckDeviceModel ? 
                         Languages.Resources.WorkflowStrings.StartupPageViewModel_Yes : Languages.Resources.WorkflowStrings.StartupPageViewModel_No);
@@ -67,40 +67,40 @@ namespace MultiOneWorkflowGUI.ViewModels
                 {
                     // Each DALI line ends with a newline except the last, so the text never ends
                     // in an empty line.
-                    s += Environment.NewLine;
+                    configurationText += Environment.NewLine;
 
-                    s += string.Format(
+                    configurationText += string.Format(
                         Languages.Resources.WorkflowStrings.StartupPageViewModel_UsingWriteAndVerify,
                         this.Storage.WorkflowConfiguration.WriteAndVerify ? 
                             Languages.Resources.WorkflowStrings.StartupPageViewModel_Yes : Languages.Resources.WorkflowStrings.StartupPageViewModel_No) + Environment.NewLine;
 
-                    s += string.Format(
+                    configurationText += string.Format(
                        Languages.Resources.WorkflowStrings.StartupPageViewModel_UsingIdentifyAlways,
                        this.Storage.WorkflowConfiguration.IdentifyAlways ?
                            Languages.Resources.WorkflowStrings.StartupPageViewModel_IdentifyEveryDevice : Languages.Resources.WorkflowStrings.StartupPageViewModel_IdentifyOnlyOnce) + Environment.NewLine;
 
-                    s += string.Format(
+                    configurationText += string.Format(
                       Languages.Resources.WorkflowStrings.StartupPageViewModel_UsingMultipleDeviceConfiguring,
                       this.Storage.WorkflowConfiguration.MultipleDeviceConfiguring ?
                           Languages.Resources.WorkflowStrings.StartupPageViewModel_Yes : Languages.Resources.WorkflowStrings.StartupPageViewModel_No) + Environment.NewLine;
 
-                    s += string.Format(
+                    configurationText += string.Format(
                       Languages.Resources.WorkflowStrings.StartupPageViewModel_UsingCommissionAll,
                       this.Storage.WorkflowConfiguration.CommissionAll ?
                           Languages.Resources.WorkflowStrings.StartupPageViewModel_Yes : Languages.Resources.WorkflowStrings.StartupPageViewModel_No) + Environment.NewLine;
 
-                    s += string.Format(
+                    configurationText += string.Format(
                       Languages.Resources.WorkflowStrings.StartupPageViewModel_DaliFactoryNew,
                       this.Storage.WorkflowConfiguration.DaliFactoryNew ?
                           Languages.Resources.WorkflowStrings.StartupPageViewModel_Yes : Languages.Resources.WorkflowStrings.StartupPageViewModel_No) + Environment.NewLine;
 
-                    s += string.Format(
+                    configurationText += string.Format(
                          Languages.Resources.WorkflowStrings.StartupPageViewModel_CheckDevicePresent,
                          this.Storage.WorkflowConfiguration.CheckDevicePresent ?
                              Languages.Resources.WorkflowStrings.StartupPageViewModel_Yes : Languages.Resources.WorkflowStrings.StartupPageViewModel_No);
                 }
 
-                return s;
+                return configurationText;
             }
         }
 
