@@ -7,8 +7,6 @@ using MultiOneWorkflowGUI.Services;
 using WorkflowActivities.Storage;
 using Languages.Resources;
 
-using Resources = Languages.Resources.WorkflowStrings;
-
 /// <summary>
 /// Applies the file the user picks to the storage. Single-shot DALI runs accept more file kinds
 /// than other runs.
@@ -46,7 +44,7 @@ internal class StorageFileSelector
             storage.ConfigurationType = DeviceConfigurationType.Scheduler;
             storage.SingleShotSchedulerFileLocation = file;
         }
-        else if (Path.GetExtension(file) == Resources.FeatureFileExtension)
+        else if (Path.GetExtension(file) == WorkflowStrings.FeatureFileExtension)
         {
             storage.FileLocation = file;
             storage.SingleShotSchedulerFileLocation = string.Empty;
