@@ -11,9 +11,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Utility;
 using WorkflowActivities.Storage;
+using WorkflowDataHandler;
 using WpfUtility.Commands;
-// The steps of opening a file are steps of the workflow, set by name.
-using OpenFileActivityStep = WorkflowDataHandler.Step;
 
 /// <summary>
 /// The view model associated with the multi one workflow.
@@ -53,17 +52,17 @@ internal class WizardPageViewModel : ViewModel
         // Device info is shown only for an encrypted file that carries device info, and not on the
         // no-file, invalid-file or already-written steps.
         this.DeviceInfoInFile = (!storage.DeviceInfoInFile
-            || this.Storage.CurrentStep == OpenFileActivityStep.DisplayNoValidFileLocationSelected
-            || this.Storage.CurrentStep == OpenFileActivityStep.DisplayNoFileLocationSelected
+            || this.Storage.CurrentStep == Step.DisplayNoValidFileLocationSelected
+            || this.Storage.CurrentStep == Step.DisplayNoFileLocationSelected
             || (this.Storage.ConfigurationType != DeviceConfigurationType.Encrypted)
-            || this.Storage.CurrentStep == OpenFileActivityStep.DisplayFeaturesAlreadyWritten) ? false : true;
+            || this.Storage.CurrentStep == Step.DisplayFeaturesAlreadyWritten) ? false : true;
         // Written features are hidden for fixed scheduler files and on the same error steps, and
         // also when disabled in storage or by the page.
         this.FeaturesWrittenVisible = (!storage.DisplayFeatures || !pageBuilder.FeaturesWrittenVisible 
             || (this.Storage.ConfigurationType == DeviceConfigurationType.Fixed)
-            || this.Storage.CurrentStep == OpenFileActivityStep.DisplayNoValidFileLocationSelected 
-            || this.Storage.CurrentStep == OpenFileActivityStep.DisplayNoFileLocationSelected
-            || this.Storage.CurrentStep == OpenFileActivityStep.DisplayFeaturesAlreadyWritten) ? false : true;
+            || this.Storage.CurrentStep == Step.DisplayNoValidFileLocationSelected 
+            || this.Storage.CurrentStep == Step.DisplayNoFileLocationSelected
+            || this.Storage.CurrentStep == Step.DisplayFeaturesAlreadyWritten) ? false : true;
     }
 
     /// <summary>
