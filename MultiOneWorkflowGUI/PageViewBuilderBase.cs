@@ -4,7 +4,7 @@ using MultiOneWorkflowGUI.ViewModels;
 using MultiOneWorkflowGUI.Views;
 using System.Windows;
 using System.Windows.Input;
-using OperatingSystemTypeDescription = MultiOneWorkflowGUI.Services.OperatingSystemTypeDescription;
+using CommLayerInterface;
 using WorkflowStrings = Languages.Resources.WorkflowStrings;
 using Languages;
 using WorkflowActivities.Storage;
@@ -29,14 +29,14 @@ internal abstract partial class PageViewBuilderBase
     internal abstract bool FileLocationVisible { get; }
 
     /// <summary>
-    /// Shown only when a scheduler file location is set and the communication type matches the
-    /// scheduler print description. An empty or null location hides it whatever the type.
+    /// Shown only when a scheduler file location is set and the communication type is DALI, the
+    /// interface scheduler files run over. An empty or null location hides it whatever the type.
     /// </summary>
     internal virtual bool SchedulerFileLocationVisible
     {
         get
         {
-            return (!String.IsNullOrEmpty(Storage.SchedulerFileLocation) && Storage.CommunicationType == OperatingSystemTypeDescription.SchedulerTypePrint.Description)
+            return (!String.IsNullOrEmpty(Storage.SchedulerFileLocation) && Storage.CommunicationType == CommType.Dali)
                 ? true
                 : false;
         }

@@ -4,7 +4,6 @@ using MultiOneWorkflowGUI.Views;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using OperatingSystemTypeDescription = MultiOneWorkflowGUI.Services.OperatingSystemTypeDescription;
 using System.Windows.Controls;
 
 

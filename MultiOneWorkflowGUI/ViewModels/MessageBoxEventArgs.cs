@@ -15,22 +15,22 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// <param name="title">
         /// The messagebox title.
         /// </param>
-        /// <param name="msg">
+        /// <param name="message">
         /// The messagebox message.
         /// </param>
-        /// <param name="method">
+        /// <param name="resultHandler">
         /// The delegate that should be run when a result is available.
         /// </param>
-        /// <param name="button">
+        /// <param name="buttons">
         /// The buttons to display on the messagebox.
         /// </param>
-        public MessageBoxEventArgs(string title, string msg, HandleResult method = null, MessageBoxButtons button = MessageBoxButtons.OK)
+        public MessageBoxEventArgs(string title, string message, HandleResult resultHandler = null, MessageBoxButtons buttons = MessageBoxButtons.OK)
         {
             this.Title = title;
-            this.Message = msg;
+            this.Message = message;
             // May be null, in which case there is no callback to run for the result.
-            this.HandleResultDelegate = method;
-            this.Buttons = button;
+            this.HandleResultDelegate = resultHandler;
+            this.Buttons = buttons;
         }
 
         /// <summary>
