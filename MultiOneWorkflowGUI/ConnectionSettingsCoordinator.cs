@@ -40,7 +40,7 @@ internal class ConnectionSettingsCoordinator
         // settings-store port and interface.
         ICommHandler communicationHandler = storage.CommunicationManager.GetCommunicationHandler(
                 currentSettings.Item1);
-        List<CommType> commTypes = storage.CommunicationManager.GetConnectedInterfaces();
+        List<CommType> connectedInterfaces = storage.CommunicationManager.GetConnectedInterfaces();
 
         bool selectedPortIsNotConnected = !communicationHandler.FindSelectedPort(
                 WorkflowSettingsStore.Current.SelectedPort,
@@ -49,7 +49,7 @@ internal class ConnectionSettingsCoordinator
         // Show the connection settings if the selected port isn't present while other ports are,
         // or if interfaces are connected for the BLUETOOTH protocol
         if ((selectedPortIsNotConnected && communicationHandler.GetConnectedPorts().Length > 0) ||
-            (WorkflowSettingsStore.Current.SelectedProtocol == CommType.BLUETOOTH && commTypes.Count > 0))
+            (WorkflowSettingsStore.Current.SelectedProtocol == CommType.BLUETOOTH && connectedInterfaces.Count > 0))
         {
             ShowConnectionSettingsView(storage);
         }
