@@ -1,7 +1,6 @@
 using ActivitiesInterface;
 using CommLayer;
 using CommLayerInterface;
-using DeviceLayerInterface.API;
 
 namespace MultiOneWorkflowGUI.Factories
 {

@@ -4,7 +4,6 @@ namespace MultiOneWorkflowGUI.ViewModels
     using ActivitiesInterface;
     using Languages;
     using MultiOneWorkflowGUI.Services;
-    using MultiOneWorkflowGUI.Services.Enums;
     using MultiOneWorkflowGUI.Services.Views;
     using Utility;
     using WorkflowActivities.Storage;

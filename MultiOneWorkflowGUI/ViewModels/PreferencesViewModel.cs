@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using System.Windows.Input;
 using Languages.Resources;
 using MultiOneWorkflowGUI.ViewModels.Preferences;
-using CalleNia;
 using WorkflowActivities.Storage;
 using WpfUtility.Commands;
-using Filehandler;
 
 namespace MultiOneWorkflowGUI.ViewModels
 {

@@ -1,12 +1,7 @@
-using WorkflowActivities.Activities;
 using WorkflowActivities.Storage;
 using WorkflowDataHandler;
 namespace MultiOneWorkflowGUI.ViewModels
 {
-    using Filehandler;
-    using MultiOneWorkflow.WorkflowCore.FeatureGenerics;
-    using PresentationCore.ViewModel;
-
     /// <summary>
     /// A bind-able view model for the prepare signal.
     /// </summary>
