@@ -1,7 +1,6 @@
 using System.Windows;
 using MultiOneWorkflowGUI.Services.Views;
 using MultiOneWorkflowGUI.ViewModels;
-using Utility;
 using WorkflowActivities.Storage;
 
 class GuiMessageExitStep : PageViewBuilderBase
@@ -24,14 +23,14 @@ class GuiMessageExitStep : PageViewBuilderBase
     }
 
     /// <summary>
-    /// Template configuration shows cancel batch; every other mode shows finish batch, so exactly
-    /// one of the two is always visible.
+    /// Normal mode (template configuration) shows cancel batch; every other mode shows finish
+    /// batch, so exactly one of the two is always visible.
     /// </summary>
     internal override bool CancelBatchVisible
     {
         get
         {
-            return ((Configuration)Storage.ConfigurationMode == Configuration.TemplateConfiguration);
+            return (Storage.ConfigurationMode == DeviceConfigurationMode.Normal);
         }
     }
 
@@ -47,7 +46,7 @@ class GuiMessageExitStep : PageViewBuilderBase
     {
         get
         {
-            return (Configuration)Storage.ConfigurationMode != Configuration.TemplateConfiguration;
+            return Storage.ConfigurationMode != DeviceConfigurationMode.Normal;
         }
     }
 }
