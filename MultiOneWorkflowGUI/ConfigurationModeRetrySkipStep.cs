@@ -41,11 +41,10 @@ class ConfigurationModeRetrySkipStep : PageViewBuilderBase
     }
 
     /// <summary>
-    /// Progress shows only when ConfigurationMode, read as an int, equals 1; any other value hides
-    /// it.
+    /// Progress shows only in batch mode; any other mode hides it.
     /// </summary>
     internal override bool ProgressVisible
     {
-        get { return (int)Storage.ConfigurationMode == 1; }
+        get { return Storage.ConfigurationMode == DeviceConfigurationMode.Batch; }
     }
 }
