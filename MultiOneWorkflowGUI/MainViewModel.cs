@@ -425,8 +425,7 @@ internal class MainViewModel : ViewModel
         {
             return;
         }
-        CommType commtype = Storage.CommunicationType;
-        if (commtype == CommType.None)
+        if (Storage.CommunicationType == CommType.None)
         {
             return;
         }
