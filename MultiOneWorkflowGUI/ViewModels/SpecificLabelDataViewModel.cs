@@ -9,8 +9,6 @@ namespace MultiOneWorkflowGUI.ViewModels
     /// </summary>
     public partial class SpecificLabelDataViewModel : GenericViewModel
     {
-        private readonly WorkflowStorage _storage;
-
         /// <summary>
         /// Shows no feedback and no status text, so no sound plays when this screen opens.
         /// </summary>
@@ -20,7 +18,6 @@ namespace MultiOneWorkflowGUI.ViewModels
                 feedbackType: ViewFeedbackType.None, 
                 statusText: string.Empty)
         {
-            this._storage = storage;
             this.SetShellFlags();
         }
 
@@ -28,12 +25,12 @@ namespace MultiOneWorkflowGUI.ViewModels
         {
             get
             {
-                return this._storage.SpecificLabelDataValue1;
+                return this.Storage.SpecificLabelDataValue1;
             }
 
             set
             {
-                this._storage.SpecificLabelDataValue1 = value;
+                this.Storage.SpecificLabelDataValue1 = value;
             }
         }
 
@@ -41,12 +38,12 @@ namespace MultiOneWorkflowGUI.ViewModels
         {
             get
             {
-                return this._storage.SpecificLabelDataValue2;
+                return this.Storage.SpecificLabelDataValue2;
             }
 
             set
             {
-                this._storage.SpecificLabelDataValue2 = value;
+                this.Storage.SpecificLabelDataValue2 = value;
             }
         }
     }
