@@ -15,8 +15,6 @@ namespace MultiOneWorkflowGUI.ViewModels
     {
         private readonly IFileSystemService _fileSystemService;
 
-        private readonly WorkflowStorage _workflowStorage;
-
         /// <summary>
         /// Initializes a new instance of the <see cref="StartupPageViewModel"/> class.
         /// </summary>
@@ -34,13 +32,11 @@ namespace MultiOneWorkflowGUI.ViewModels
         {
             this._fileSystemService = fileSystemService;
 
-            this._workflowStorage = storage;
-
             this.ScanningService = scanningService;
   
             // The scan handler is attached only in barcode mode; in manual mode the scanner is
             // never started and the file comes from ShowOpenFileCommand instead.
-            if (this._workflowStorage.FeatureFileSelectionMode == FeatureFileSelectionMode.BarcodeReading)
+            if (this.Storage.FeatureFileSelectionMode == FeatureFileSelectionMode.BarcodeReading)
             {
                 // Subscribe before Start so that a barcode read right after the scanner starts is
                 // not lost; the handler unsubscribes itself after one scan.
@@ -63,7 +59,7 @@ namespace MultiOneWorkflowGUI.ViewModels
 
                 // For other communication types the text holds just the first line, with no
                 // trailing newline.
-                if (this._workflowStorage.CommunicationType == CommLayerInterface.CommType.Dali)
+                if (this.Storage.CommunicationType == CommLayerInterface.CommType.Dali)
                 {
                     // Each DALI line ends with a newline except the last, so the text never ends
                     // in an empty line.
@@ -111,7 +107,7 @@ namespace MultiOneWorkflowGUI.ViewModels
             {
                 // Hidden rather than Collapsed keeps the layout space, so the page does not shift
                 // between the two selection modes.
-                return this._workflowStorage.FeatureFileSelectionMode == FeatureFileSelectionMode.Manual ?
+                return this.Storage.FeatureFileSelectionMode == FeatureFileSelectionMode.Manual ?
                     Visibility.Visible : Visibility.Hidden;
             }
         }
@@ -121,7 +117,7 @@ namespace MultiOneWorkflowGUI.ViewModels
         {
             get
             {
-                return this._workflowStorage.FeatureFileSelectionMode == FeatureFileSelectionMode.BarcodeReading ?
+                return this.Storage.FeatureFileSelectionMode == FeatureFileSelectionMode.BarcodeReading ?
                     Visibility.Visible : Visibility.Hidden;
             }
         }
@@ -133,7 +129,7 @@ namespace MultiOneWorkflowGUI.ViewModels
             {
                 // Returns null in barcode mode so that a control bound to it has no action; a new
                 // command is built on every read.
-                return this._workflowStorage.FeatureFileSelectionMode == FeatureFileSelectionMode.Manual ?
+                return this.Storage.FeatureFileSelectionMode == FeatureFileSelectionMode.Manual ?
                     new RelayCommand(o => this.ShowOpenFileDialog()) : null;
             }
         }
