@@ -28,10 +28,10 @@ namespace MultiOneWorkflowGUI.ViewModels
         /// <returns>On validation success, return a valid result otherwise error</returns>
         public override ValidationResult Validate(Object value, CultureInfo cultureInfo)
         {
-            ValidationResult validationResult = new ValidationResult(true, null);
+            ValidationResult validationResult;
 
             int batchSize;
-            string errorString = string.Empty;
+            string errorString;
             string input = string.Empty;
 
             // A null value leaves the input empty, which is rejected below.
