@@ -65,15 +65,13 @@ internal class LanguagePreferencesViewModel : PreferencesTabItemGenericViewModel
         {
             // A new dictionary is built on every read. The keys are display texts and the values
             // are culture names, so display texts must be unique.
-            var supportedLanguages = new Dictionary<string, string>() 
+            return new Dictionary<string, string>() 
             { 
                 { NonLocalizableStrings.PreferencesViewModel_Languages_Chinese, NonLocalizableStrings.PreferencesViewModel_Languages_Chinese_Culture },
                 { NonLocalizableStrings.PreferencesViewModel_Languages_English, NonLocalizableStrings.PreferencesViewModel_Languages_English_Culture },
                 { NonLocalizableStrings.PreferencesViewModel_Languages_German, NonLocalizableStrings.PreferencesViewModel_Languages_German_Culture },
                 { NonLocalizableStrings.PreferencesViewModel_Languages_Spanish, NonLocalizableStrings.PreferencesViewModel_Languages_Spanish_Culture }
             };
-
-            return supportedLanguages;
         }
     }
 
