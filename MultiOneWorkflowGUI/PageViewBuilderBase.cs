@@ -36,9 +36,7 @@ internal abstract partial class PageViewBuilderBase
     {
         get
         {
-            return (!String.IsNullOrEmpty(Storage.SchedulerFileLocation) && Storage.CommunicationType == CommType.Dali)
-                ? true
-                : false;
+            return !String.IsNullOrEmpty(Storage.SchedulerFileLocation) && Storage.CommunicationType == CommType.Dali;
         }
     }
 

@@ -51,18 +51,18 @@ internal class WizardPageViewModel : ViewModel
         this.BatchConfiguring = storage.ConfigurationMode == DeviceConfigurationMode.WriteDevice;
         // Device info is shown only for an encrypted file that carries device info, and not on the
         // no-file, invalid-file or already-written steps.
-        this.DeviceInfoInFile = (!storage.DeviceInfoInFile
+        this.DeviceInfoInFile = !(!storage.DeviceInfoInFile
             || this.Storage.CurrentStep == Step.DisplayNoValidFileLocationSelected
             || this.Storage.CurrentStep == Step.DisplayNoFileLocationSelected
             || (this.Storage.ConfigurationType != DeviceConfigurationType.Encrypted)
-            || this.Storage.CurrentStep == Step.DisplayFeaturesAlreadyWritten) ? false : true;
+            || this.Storage.CurrentStep == Step.DisplayFeaturesAlreadyWritten);
         // Written features are hidden for fixed scheduler files and on the same error steps, and
         // also when disabled in storage or by the page.
-        this.FeaturesWrittenVisible = (!storage.DisplayFeatures || !pageBuilder.FeaturesWrittenVisible 
+        this.FeaturesWrittenVisible = !(!storage.DisplayFeatures || !pageBuilder.FeaturesWrittenVisible 
             || (this.Storage.ConfigurationType == DeviceConfigurationType.Fixed)
             || this.Storage.CurrentStep == Step.DisplayNoValidFileLocationSelected 
             || this.Storage.CurrentStep == Step.DisplayNoFileLocationSelected
-            || this.Storage.CurrentStep == Step.DisplayFeaturesAlreadyWritten) ? false : true;
+            || this.Storage.CurrentStep == Step.DisplayFeaturesAlreadyWritten);
     }
 
     /// <summary>
