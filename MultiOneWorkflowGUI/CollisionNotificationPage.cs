@@ -34,11 +34,8 @@ internal class CollisionNotificationPage : PageViewBuilderBase
 				Visibility.Visible
 			);
 
-			// The label text repeats the message without the error-number prefix, so the number
-			// appears only in the feedback line.
 			return BuildLabelWithProceedView(
 				viewModel,
-				WorkflowStrings.IdentificationCollisionOnShortAddressView_CollisionNotification,
 				viewModel.ProceedCommand
 			);
 		}

@@ -15,11 +15,10 @@ class DoneAndConnectNextDeviceStep : PageViewBuilderBase
     {
         get
         {
-            // The same text is used as the view model status and as the label.
             var viewModel = new GenericViewModel(Storage,
                     ViewFeedbackType.Info, WorkflowStrings.DoneAndConnectNextDeviceView_DoneAndConnectNextDevice, Visibility.Visible);
 
-            return BuildLabelWithOkView(viewModel, WorkflowStrings.DoneAndConnectNextDeviceView_DoneAndConnectNextDevice, viewModel.OkCommand);
+            return BuildLabelWithOkView(viewModel, viewModel.OkCommand);
         }
     }
 

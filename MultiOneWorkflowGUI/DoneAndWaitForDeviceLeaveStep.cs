@@ -21,7 +21,7 @@ class DoneAndWaitForDeviceLeaveStep : PageViewBuilderBase
                     Storage.EarlierActivityFailed ? ViewFeedbackType.Error : ViewFeedbackType.Info, WorkflowStrings.DoneAndWaitForDeviceLeaveView_WaitForDeviceLeave, Visibility.Hidden);
 
             // A label with no buttons; the step waits for the device to be removed.
-            return BuildLabelView(viewModel, WorkflowStrings.DoneAndWaitForDeviceLeaveView_WaitForDeviceLeave);
+            return BuildLabelView(viewModel);
         }
     }
 

@@ -28,8 +28,7 @@ internal class FinishBatchPage : PageViewBuilderBase
 				Visibility.Hidden
 			);
 			
-			// The label repeats the feedback text so it stays visible inside the label view.
-			return BuildLabelView(viewModel, WorkflowStrings.FinishBatchView_FinishBatch);
+			return BuildLabelView(viewModel);
 		}
 	}
 

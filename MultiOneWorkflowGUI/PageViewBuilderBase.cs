@@ -185,9 +185,9 @@ internal abstract partial class PageViewBuilderBase
     }
 
     /// <summary>
-    /// labelText is not used; the text shown comes from the view model's binding.
+    /// The text shown comes from the view model's binding.
     /// </summary>
-    protected TemplateView BuildLabelView(ViewModel viewModel, string labelText)
+    protected TemplateView BuildLabelView(ViewModel viewModel)
     {
         _templateBuilder.SetViewModel(viewModel);
         _templateBuilder.ShowIcon();
@@ -195,9 +195,9 @@ internal abstract partial class PageViewBuilderBase
     }
 
     /// <summary>
-    /// labelText is not used here either; only the OK button and icon are added.
+    /// The text comes from the view model's binding; only the OK button and icon are added.
     /// </summary>
-    protected TemplateView BuildLabelWithOkView(ViewModel viewModel, string labelText, ICommand okCommand)
+    protected TemplateView BuildLabelWithOkView(ViewModel viewModel, ICommand okCommand)
     {
         _templateBuilder.SetViewModel(viewModel);
         _templateBuilder.SetRightButton(Languages.Resources.WorkflowStrings.WizardPageBaseView_OK_Shortcut, okCommand);
@@ -208,7 +208,7 @@ internal abstract partial class PageViewBuilderBase
     /// <summary>
     /// Uses error colouring but shows no icon, unlike the other status views.
     /// </summary>
-    protected TemplateView BuildLabelWithProceedView(ViewModel viewModel, string labelText, ICommand proceedCommand)
+    protected TemplateView BuildLabelWithProceedView(ViewModel viewModel, ICommand proceedCommand)
     {
         _templateBuilder.SetViewModel(viewModel);
         _templateBuilder.ApplyStatusBrush();
