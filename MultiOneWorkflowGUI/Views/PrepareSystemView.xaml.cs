@@ -1,4 +1,3 @@
-using System.Windows;
 using System.Windows.Controls;
 
 namespace MultiOneWorkflowGUI.Views
@@ -14,13 +13,6 @@ namespace MultiOneWorkflowGUI.Views
         public PrepareSystemView()
         {
             InitializeComponent();
-        }
-
-        /// <summary>
-        /// Does nothing at present, so loading the control has no side effects.
-        /// </summary>
-        private void UserControl_Loaded(object sender, RoutedEventArgs e)
-        {
         }
     }
 }
