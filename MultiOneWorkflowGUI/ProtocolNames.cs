@@ -9,17 +9,17 @@ internal class ProtocolNames
     #region Methods
 
     /// <summary>
-    /// Gets the string representation of the protocol. CommTypeUnknown will return N/A.
+    /// Gets the string representation of the protocol. A protocol without a display string returns
+    /// the enum member's name.
     /// </summary>
     /// <param name="protocol">The protocol.</param>
     /// <returns>The string representation.</returns>
     public static string GetProtocolName(CommType protocol)
     {
-        // Only these four protocols have dedicated display strings; every other value,
-        // CommTypeUnknown included, falls to the default branch.
+        // Only these four protocols have dedicated display strings; every other value falls to
+        // the default branch.
         switch (protocol)
         {
-            // Known to be different.
             case CommType.DALICommTypeDevice:
                 return NonLocalizableStrings.GuiUtility_Protocols_Dali;
             case CommType.ZigBeeCommTypeDevice:
