@@ -33,8 +33,7 @@ internal class FinishBatchPage : PageViewBuilderBase
 	}
 
 	/// <summary>
-	/// Only here and while verifying may the batch be cancelled; finishing again is hidden since
-	/// the batch is done.
+	/// Cancel batch stays visible; finishing again is hidden since the batch is done.
 	/// </summary>
 	internal override bool CancelBatchVisible => true;
 
