@@ -33,7 +33,7 @@ class FeaturesWrittenExitStep : PageViewBuilderBase
     /// </summary>
     internal override bool CancelBatchVisible
     {
-        // All flags are off, including FeaturesWrittenVisible, which FinishBatchStep turns on.
+        // All flags are off, including FeaturesWrittenVisible.
         get
         {
             return false;

@@ -48,7 +48,7 @@ class FinishBatchStep : PageViewBuilderBase
     }
 
     /// <summary>
-    /// The only step here that turns FeaturesWrittenVisible on.
+    /// Turns FeaturesWrittenVisible on, as SystemErrorPageBuilder also does.
     /// </summary>
     internal override bool FeaturesWrittenVisible
     {
