@@ -41,8 +41,7 @@ internal class ConfigFileErrorView : PageViewBuilderBase
     {
         get
         {
-            // Unlike the other error views, this one keeps cancel batch, file location and
-            // progress all visible.
+            // This view keeps cancel batch, file location and progress all visible.
             return true;
         }
     }
