@@ -14,10 +14,6 @@ using WorkflowActivities.Storage;
 /// </summary>
 internal class WaitForDevicePage : PageViewBuilderBase
 {
-	/// <summary>
-	/// Its internal constructor limits creation to this assembly, unlike the public constructors of
-	/// the other pages.
-	/// </summary>
 	internal WaitForDevicePage(WorkflowStorage storage): 
 		base(storage)
 	{
