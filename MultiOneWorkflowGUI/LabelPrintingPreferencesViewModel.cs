@@ -28,7 +28,7 @@ internal class LabelPrintingPreferencesViewModel : PreferencesTabItemGenericView
     public LabelPrintingPreferencesViewModel(WorkflowStorage storage)
         : base(storage)
     {
-        // Reads the backing field directly so no change notification is raised while the view
+        // Writes the backing field directly so no change notification is raised while the view
         // model is still being built.
         _labelDataEnabled = Storage.LabelDataEnabled;
         LabelDataLocation = Storage.LabelDataLocation;
