@@ -3,7 +3,7 @@ using WorkflowDataHandler;
 namespace MultiOneWorkflowGUI.ViewModels
 {
     /// <summary>
-    /// A bind-able view model for the prepare signal.
+    /// A bind-able view model for the prepare-system page.
     /// </summary>
     // do not remove, this class is inherited in another project.
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1501:AvoidExcessiveInheritance", Justification = "This class is also inherited by another project.")]
