@@ -90,7 +90,9 @@ internal class WizardPageViewModel : ViewModel
     /// </summary>
     public bool SchedulerFileLocationVisible { get; private set; }
 
-    /// <inheritdoc />
+    /// <summary>
+    /// Gets a value indicating whether the batch progress is visible.
+    /// </summary>
     public bool FeatureStepVisible
     {
         get
@@ -103,13 +105,19 @@ internal class WizardPageViewModel : ViewModel
         }
     }
 
-    /// <inheritdoc />
+    /// <summary>
+    /// Gets a value indicating whether batch configuring is shown.
+    /// </summary>
     public bool BatchConfiguring { get; private set; }
 
-    /// <inheritdoc />
+    /// <summary>
+    /// Gets a value indicating whether the device info from the file is shown.
+    /// </summary>
     public bool DeviceInfoInFile { get; private set; }
 
-    /// <inheritdoc />
+    /// <summary>
+    /// Gets a value indicating whether the written features are visible.
+    /// </summary>
     public bool FeaturesWrittenVisible { get; private set; }
 
     /// <summary>

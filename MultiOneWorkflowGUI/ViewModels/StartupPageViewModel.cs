@@ -45,7 +45,9 @@ namespace MultiOneWorkflowGUI.ViewModels
             }
         }
 
-        /// <inheritdoc />
+        /// <summary>
+        /// Gets the text describing the active workflow settings.
+        /// </summary>
         public string WorkflowConfiguration
         {
             get
@@ -100,7 +102,9 @@ namespace MultiOneWorkflowGUI.ViewModels
             }
         }
 
-        /// <inheritdoc />
+        /// <summary>
+        /// Gets the visibility of the manual features file selection.
+        /// </summary>
         public Visibility ManualFeaturesFileSelection
         {
             get
@@ -112,7 +116,9 @@ namespace MultiOneWorkflowGUI.ViewModels
             }
         }
 
-        /// <inheritdoc />
+        /// <summary>
+        /// Gets the visibility of the barcode features file selection.
+        /// </summary>
         public Visibility AutomaticFeaturesFileSelection
         {
             get
@@ -122,7 +128,9 @@ namespace MultiOneWorkflowGUI.ViewModels
             }
         }
 
-        /// <inheritdoc />
+        /// <summary>
+        /// Gets the command that lets the user pick the features file.
+        /// </summary>
         public ICommand ShowOpenFileCommand
         {
             get
