@@ -5,7 +5,7 @@ using WorkflowActivities.Storage;
 namespace MultiOneWorkflowGUI.ViewModels
 {
 	/// <summary>
-	/// Represents a ViewModel for a generic view.
+	/// The specific-label-data page's shell flags and view-state name.
 	/// </summary>
 	partial class SpecificLabelDataViewModel
 	{
