@@ -282,7 +282,7 @@ namespace DraviRix.Dali
             bool singleResponse = true;
             bool withdrawnSearchAddress = false;
             singleResponse = true;
-            byte scInitMode;
+            byte initialiseData;
             int i;
             string shortAddressText = "";
             List<DaliAddress> freeAddresses = new List<DaliAddress>();
@@ -309,7 +309,7 @@ namespace DraviRix.Dali
                     // INITIALISE with 0x00 lets every gear take part. 0xFF at 303 lets only gear
                     // without a short address take part, so already addressed gear keeps its
                     // address.
-                    scInitMode = 0x00;
+                    initialiseData = 0x00;
                     if (extraSafe)
                     {
                         // Only with extraSafe are existing short addresses wiped by broadcast
@@ -318,17 +318,17 @@ namespace DraviRix.Dali
                     }
                     // Short-address members are picked out by enum name. Only names that contain
                     // "SHORT" count as short addresses.
-                    foreach (DaliAddress addr2 in Enum.GetValues(typeof(DaliAddress)))
+                    foreach (DaliAddress address in Enum.GetValues(typeof(DaliAddress)))
                     {
-                        if (addr2.ToString().Contains("SHORT"))
+                        if (address.ToString().Contains("SHORT"))
                         {
-                            freeAddresses.Add(addr2);
+                            freeAddresses.Add(address);
                         }
                     }
                 }
                 else
                 {
-                    scInitMode = 0xFF;
+                    initialiseData = 0xFF;
                     // Check which addresses are not used
                     result = new Dali_QUERY_MISSING_SHORT_ADDRESS().Read(Dali, 0);
                     if (result == DaliResults.Fail)
@@ -346,8 +346,6 @@ namespace DraviRix.Dali
                     {
                         // Extra safe check
                         var duplicateShortAddresses = new DaliAddress[0];
-                        // The array declared for duplicates is reused at 338 to receive the free
-                        // addresses.
                         if (extraSafe && GetDuplicateShortAddresses(ref duplicateShortAddresses))
                         {
                             if (UserInput.YesNoBox("User Choice", "Remove " + duplicateShortAddresses.Length + " duplicate(s)?"))
@@ -367,9 +365,10 @@ namespace DraviRix.Dali
                         }
                         // Only addresses that give no reply are added, so gear that keeps its
                         // address is never renumbered.
-                        if (GetFreeShortAddresses(ref duplicateShortAddresses))
+                        var freeShortAddresses = new DaliAddress[0];
+                        if (GetFreeShortAddresses(ref freeShortAddresses))
                         {
-                            freeAddresses.AddRange(duplicateShortAddresses);
+                            freeAddresses.AddRange(freeShortAddresses);
                         }
                     }
                 }
@@ -379,7 +378,7 @@ namespace DraviRix.Dali
                     // TERMINATE ends any earlier initialisation state before a new INITIALISE and
                     // RANDOMISE.
                     new Dali_TERMINATE().Write(Dali);
-                    DaliUtils.SetOpcode(new Dali_INITIALISE(), scInitMode).Write(Dali);
+                    DaliUtils.SetOpcode(new Dali_INITIALISE(), initialiseData).Write(Dali);
                     new Dali_RANDOMISE().Write(Dali);
                     // Gives the gear time to generate new random addresses before the first
                     // COMPARE.
@@ -435,11 +434,11 @@ namespace DraviRix.Dali
                             }
 
                             SetSearchAddress(searchAddress);
-                            var dcomp = new Dali_COMPARE();
+                            var compare = new Dali_COMPARE();
                             // A clean single answer reads as 0xFF. Any other value, such as a
                             // framing error from several gear answering at once, ends the loop.
-                            result = dcomp.Read(Dali, 0xFF);
-                            if (dcomp.Value != 0xFF)
+                            result = compare.Read(Dali, 0xFF);
+                            if (compare.Value != 0xFF)
                             {
                                 singleResponse = false;
                                 Logger.Instance.Log(Severity.Informational, "StartCommissioning", "Dali_COMPARE with lowest search address " + searchAddress + " got no single response YES");
@@ -478,8 +477,8 @@ namespace DraviRix.Dali
                                         // Blink reads _address from another thread, so it is set
                                         // before that thread starts.
                                         _address = (byte)freeAddresses[0];
-                                        Thread fadeDown = new Thread(Blink);
-                                        fadeDown.Start();
+                                        Thread blinkThread = new Thread(Blink);
+                                        blinkThread.Start();
                                         string message = "Give a short address";
 
                                         DialogResult inputBoxResult = DialogResult.Cancel;
@@ -489,7 +488,7 @@ namespace DraviRix.Dali
                                             // The blink thread is aborted after the first answer.
                                             // A retry prompt after a rejected address is therefore
                                             // shown without blinking.
-                                            fadeDown.Abort();
+                                            blinkThread.Abort();
 
                                             if (inputBoxResult == DialogResult.Cancel)
                                             {
@@ -527,17 +526,17 @@ namespace DraviRix.Dali
                                     // set. Short address 5 (0x0A) is sent as 0x0B.
                                     DaliUtils.SetOpcode(new Dali_PROGRAM_SHORT_ADDRESS(), (byte)(shortAddress + 1)).Write(Dali);
 
-                                    var qsa = new Dali_QUERY_SHORT_ADDRESS();
-                                    result = DaliUtils.SetOpcode(qsa, shortAddress).Read(Dali, 0);
+                                    var queryShortAddress = new Dali_QUERY_SHORT_ADDRESS();
+                                    result = DaliUtils.SetOpcode(queryShortAddress, shortAddress).Read(Dali, 0);
                                     if (result == DaliResults.Success)
                                     {
                                         // Have to check that respond for short address because it may return some other value
                                         // Need to do like this because retry input of short address will return false positive answer
                                         // If it would return double value (i.e. 2 when 2 is now desired shortadress) it would be false positive answer
-                                        if ((qsa.Value & 0x7e) != shortAddress)
+                                        if ((queryShortAddress.Value & 0x7e) != shortAddress)
                                         {
                                             withdrawnSearchAddress = true;
-                                            Logger.Instance.Log(Severity.Informational, "StartCommissioning", "Dali_QUERY_SHORT_ADDRESS responded " + (qsa.Value) + " while previously programmed was:" + (shortAddress>>1));
+                                            Logger.Instance.Log(Severity.Informational, "StartCommissioning", "Dali_QUERY_SHORT_ADDRESS responded " + (queryShortAddress.Value) + " while previously programmed was:" + (shortAddress>>1));
                                         }
                                         else
                                         {
@@ -703,9 +702,9 @@ namespace DraviRix.Dali
         public bool SwitchShortAddresses(DaliAddress firstShortAddress, DaliAddress secondShortAddress)
         {
             DaliResults result;
-            byte hAdress = 0xFF;
-            byte mAdress = 0xFF;
-            byte lAdress = 0xFF;
+            byte randomAddressH = 0xFF;
+            byte randomAddressM = 0xFF;
+            byte randomAddressL = 0xFF;
 
             var success = true;  
 
@@ -756,7 +755,7 @@ namespace DraviRix.Dali
                 }
                 if (result == DaliResults.Success)
                 {
-                    hAdress = qra.Value;
+                    randomAddressH = qra.Value;
                 }
                 else
                 {
@@ -775,7 +774,7 @@ namespace DraviRix.Dali
                 }
                 if (result == DaliResults.Success)
                 {
-                    mAdress = qra.Value;
+                    randomAddressM = qra.Value;
                 }
                 else
                 {
@@ -794,7 +793,7 @@ namespace DraviRix.Dali
                 }                
                 if (result == DaliResults.Success)
                 {
-                    lAdress = qra.Value;
+                    randomAddressL = qra.Value;
                 }
                 else
                 {
@@ -810,9 +809,9 @@ namespace DraviRix.Dali
                 DaliUtils.SetOpcode(new Dali_INITIALISE(), (byte)((byte)firstShortAddress & 1)).Write(Dali);
 
                 // SearchAddress
-                DaliUtils.SetOpcode(new Dali_SEARCH_ADDRESS_H(), hAdress).Write(Dali);
-                DaliUtils.SetOpcode(new Dali_SEARCH_ADDRESS_M(), mAdress).Write(Dali);
-                DaliUtils.SetOpcode(new Dali_SEARCH_ADDRESS_L(), lAdress).Write(Dali);
+                DaliUtils.SetOpcode(new Dali_SEARCH_ADDRESS_H(), randomAddressH).Write(Dali);
+                DaliUtils.SetOpcode(new Dali_SEARCH_ADDRESS_M(), randomAddressM).Write(Dali);
+                DaliUtils.SetOpcode(new Dali_SEARCH_ADDRESS_L(), randomAddressL).Write(Dali);
             }
 
             if (!success)
@@ -833,8 +832,8 @@ namespace DraviRix.Dali
             // StartCommissioning.
             DaliUtils.SetOpcode(new Dali_PROGRAM_SHORT_ADDRESS(), (byte)((byte)secondShortAddress + 1)).Write(Dali);
 
-            var qsa = new Dali_QUERY_SHORT_ADDRESS();
-            result = DaliUtils.SetOpcode(qsa, (byte)secondShortAddress).Read(Dali, 0);
+            var queryShortAddress = new Dali_QUERY_SHORT_ADDRESS();
+            result = DaliUtils.SetOpcode(queryShortAddress, (byte)secondShortAddress).Read(Dali, 0);
             if (result == DaliResults.Fail)
             {
                 DaliInterfaceError("SwitchShortAddresses");
@@ -842,7 +841,7 @@ namespace DraviRix.Dali
             }            
             // A missing reply leaves success unchanged. Only a reply that differs under the 0x7E
             // mask marks failure.
-            if (result == DaliResults.Success && ((qsa.Value & 0x7e) != (byte)secondShortAddress))
+            if (result == DaliResults.Success && ((queryShortAddress.Value & 0x7e) != (byte)secondShortAddress))
             {
                 success = false;
             }
@@ -915,7 +914,7 @@ namespace DraviRix.Dali
                         if (result != DaliResults.NoDataAvail)
                         {
                             new Dali_TERMINATE().Write(Dali);
-                            bool success1 = false;
+                            bool duplicateFound = false;
                             // Here bit 0 of the address byte is set for the INITIALISE opcode,
                             // unlike the & 1 used in StartCommissioning.
                             DaliUtils.SetOpcode(new Dali_INITIALISE(), (byte)((byte)addr | 1)).Write(Dali);
@@ -926,9 +925,9 @@ namespace DraviRix.Dali
                                 DaliInterfaceError("GetDuplicateShortAddresses");
                                 return false;
                             }
-                            success1 = result != DaliResults.Success;
+                            duplicateFound = result != DaliResults.Success;
                             
-                            if (!success1)
+                            if (!duplicateFound)
                             {
                                 result = DaliUtils.SetAddress(new Dali_QUERY_RANDOM_ADDRESS_M(), (byte)addr).Read(Dali, 0);
                                 if (result == DaliResults.Fail)
@@ -936,9 +935,9 @@ namespace DraviRix.Dali
                                     DaliInterfaceError("GetDuplicateShortAddresses");
                                     return false;
                                 }
-                                success1 = result != DaliResults.Success;
+                                duplicateFound = result != DaliResults.Success;
                             }
-                            if (!success1)
+                            if (!duplicateFound)
                             {
                                 result = DaliUtils.SetAddress(new Dali_QUERY_RANDOM_ADDRESS_L(), (byte)addr).Read(Dali, 0);
                                 if (result == DaliResults.Fail)
@@ -946,9 +945,9 @@ namespace DraviRix.Dali
                                     DaliInterfaceError("GetDuplicateShortAddresses");
                                     return false;
                                 }
-                                success1 = result != DaliResults.Success;
+                                duplicateFound = result != DaliResults.Success;
                             }
-                            if (success1)
+                            if (duplicateFound)
                             {
                                 Logger.Instance.Log(Severity.Informational, "GetDuplicateShortAddresses", "Duplicate at short address:" + ((byte)addr >> 1));
                                 shortAddresses.Add(addr);
@@ -971,16 +970,16 @@ namespace DraviRix.Dali
             IDaliObject obj;
             DaliResults result;
 
-            bool diimmable = false;
-            bool dilamp = false;
-            bool diled = false;
-            bool dicolor = false;
-            string[] temp = new string[8];
+            bool isHid = false;
+            bool isLedModule = false;
+            bool isColourControl = false;
+            bool hasMultipleTypes = false;
+            string[] bitTexts = new string[8];
             string returnString = "";
             int daliDevType;
-            int hid = 0;
-            int qudt = 0;
-            int qgfs = 0;
+            int hidFeatures = 0;
+            int dt6Features = 0;
+            int gearFeaturesStatus = 0;
 
             returnString += "##### Support for DALI Part 102 #####\r\n";
             obj = new Dali_QUERY_DEVICE_TYPE();
@@ -1010,111 +1009,111 @@ namespace DraviRix.Dali
             switch (daliDevType)
             {
                 case 0x02:
-                    diimmable = true;
+                    isHid = true;
                     break;
                 case 0x06:
-                    dilamp = true;
+                    isLedModule = true;
                     break;
                 case 0x08:
-                    diled = true;
+                    isColourControl = true;
                     break;
                 case 0xFF:
-                    dicolor = true;
+                    hasMultipleTypes = true;
                     break;
             }
 
-            if (diimmable)
+            if (isHid)
             {
                 obj = new Dali_DEVICE_TYPE_2_QUERY_HID_FEATURES();
                 obj.Address = (byte)address;
                 result = obj.Read(Dali, 0);
                 if (result != DaliResults.Success)
                     return returnString + "ABORTED: Reply " + result + " for " + obj;
-                hid = obj.Value;
+                hidFeatures = obj.Value;
             }
-            else if (dicolor)
+            else if (hasMultipleTypes)
             {
                 obj = new Dali_DEVICE_TYPE_2_QUERY_HID_FEATURES();
                 obj.Address = (byte)address;
                 result = obj.Read(Dali, 0);
                 if (result == DaliResults.Success)
                 {
-                    diimmable = true;
-                    hid = obj.Value;
+                    isHid = true;
+                    hidFeatures = obj.Value;
                 }
             }
 
-            if (dilamp)
+            if (isLedModule)
             {
                 obj = new Dali_DEVICE_TYPE_6_QUERY_FEATURES();
                 obj.Address = (byte)address;
                 result = obj.Read(Dali, 0);
                 if (result != DaliResults.Success)
                     return returnString + "ABORTED: Reply " + result + " for " + obj;
-                qudt = obj.Value;
+                dt6Features = obj.Value;
             }
-            else if (dicolor)
+            else if (hasMultipleTypes)
             {
                 obj = new Dali_DEVICE_TYPE_6_QUERY_FEATURES();
                 obj.Address = (byte)address;
                 result = obj.Read(Dali, 0);
                 if (result == DaliResults.Success)
                 {
-                    dilamp = true;
-                    qudt = obj.Value;
+                    isLedModule = true;
+                    dt6Features = obj.Value;
                 }
             }
 
-            if (diled)
+            if (isColourControl)
             {
                 obj = new Dali_DEVICE_TYPE_8_QUERY_GEAR_FEATURES_STATUS();
                 obj.Address = (byte)address;
                 result = obj.Read(Dali, 0);
                 if (result != DaliResults.Success)
                     return returnString + "ABORTED: Reply " + result + " for " + obj;
-                qgfs = obj.Value;
+                gearFeaturesStatus = obj.Value;
             }
-            else if (dicolor)
+            else if (hasMultipleTypes)
             {
                 obj = new Dali_DEVICE_TYPE_8_QUERY_GEAR_FEATURES_STATUS();
                 obj.Address = (byte)address;
                 result = obj.Read(Dali, 0);
                 if (result == DaliResults.Success)
                 {
-                    diled = true;
-                    qgfs = obj.Value;
+                    isColourControl = true;
+                    gearFeaturesStatus = obj.Value;
                 }
             }
-            if (diimmable)
+            if (isHid)
             {
                 returnString += "\r\n##### Support for DALI Part 203 #####\r\n";
-                returnString += "Dali_DEVICE_TYPE_2_QUERY_HID_FEATURES returns [" + hid + "]\r\n";
+                returnString += "Dali_DEVICE_TYPE_2_QUERY_HID_FEATURES returns [" + hidFeatures + "]\r\n";
                 for (int i = 0; i < 8; i++)
                 {
-                    temp[i] = "'0' = No";
-                    if ((hid & (1 << i)) == (1 << i))
-                        temp[i] = "'1' = Yes";
+                    bitTexts[i] = "'0' = No";
+                    if ((hidFeatures & (1 << i)) == (1 << i))
+                        bitTexts[i] = "'1' = Yes";
                 }
-                returnString += "->bit 0 'mains voltage too low' can be queried " + temp[0] + "\r\n";
-                returnString += "->bit 1 'mains voltage too high' can be queried " + temp[1] + "\r\n";
-                returnString += "->bit 2 'converter thermal load/overload time' can be queried " + temp[2] + "\r\n";
-                if ((hid & (1 << 3)) == (1 << 3))
+                returnString += "->bit 0 'mains voltage too low' can be queried " + bitTexts[0] + "\r\n";
+                returnString += "->bit 1 'mains voltage too high' can be queried " + bitTexts[1] + "\r\n";
+                returnString += "->bit 2 'converter thermal load/overload time' can be queried " + bitTexts[2] + "\r\n";
+                if ((hidFeatures & (1 << 3)) == (1 << 3))
                     returnString += "ERROR:->bit 3 reserved = '1', while default value 0 is specified\r\n";
                 else
                     returnString += "->bit 3 reserved '0' = default value\r\n";
 
-                if ((hid & (1 << 4)) == (1 << 4))
+                if ((hidFeatures & (1 << 4)) == (1 << 4))
                     returnString += "ERROR:->bit 4 reserved = '1', while default value 0 is specified\r\n";
                 else
                     returnString += "->bit 4 reserved '0' = default value\r\n";
 
-                if ((hid & (1 << 5)) == (1 << 5))
+                if ((hidFeatures & (1 << 5)) == (1 << 5))
                     returnString += "ERROR:->bit 5 reserved = '1', while default value 0 is specified\r\n";
                 else
                     returnString += "->bit 5 reserved '0' = default value\r\n";
 
-                returnString += "->bit 6 'lamp voltage out of specification' can be queried " + temp[6] + "\r\n";
-                returnString += "->bit 7 physical selection supported " + temp[7] + "\r\n";
+                returnString += "->bit 6 'lamp voltage out of specification' can be queried " + bitTexts[6] + "\r\n";
+                returnString += "->bit 7 physical selection supported " + bitTexts[7] + "\r\n";
                 obj = new Dali_DEVICE_TYPE_2_QUERY_EXTENDED_VERSION_NUMBER();
                 obj.Address = (byte)address;
                 result = obj.Read(Dali, 0);
@@ -1122,24 +1121,24 @@ namespace DraviRix.Dali
                     return returnString + "ABORTED: Reply " + result + " for " + obj;
                 returnString += "Dali_DEVICE_TYPE_2_QUERY_EXTENDED_VERSION_NUMBER returns [" + obj.Value + "]\r\n";
             }
-            if (dilamp)
+            if (isLedModule)
             {
                 returnString += "\r\n##### Support for DALI Part 207 #####\r\n";
-                returnString += "Dali_DEVICE_TYPE_6_QUERY_FEATURES returns [" + qudt + "]\r\n";
+                returnString += "Dali_DEVICE_TYPE_6_QUERY_FEATURES returns [" + dt6Features + "]\r\n";
                 for (int i = 0; i < 8; i++)
                 {
-                    temp[i] = "'0' = No";
-                    if ((qudt & (1 << i)) == (1 << i))
-                        temp[i] = "'1' = Yes";
+                    bitTexts[i] = "'0' = No";
+                    if ((dt6Features & (1 << i)) == (1 << i))
+                        bitTexts[i] = "'1' = Yes";
                 }
-                returnString += "->bit 0 short circuit detection can be queried " + temp[0] + "\r\n";
-                returnString += "->bit 1 open circuit detection can be queried " + temp[1] + "\r\n";
-                returnString += "->bit 2 detection of load decrease can be queried " + temp[2] + "\r\n";
-                returnString += "->bit 3 detection of load increase can be queried " + temp[3] + "\r\n";
-                returnString += "->bit 4 current protector is implemented and can be queried " + temp[4] + "\r\n";
-                returnString += "->bit 5 thermal shut down can be queried " + temp[5] + "\r\n";
-                returnString += "->bit 6 light level reduction due to over temperature can be queried " + temp[6] + "\r\n";
-                returnString += "->bit 7 physical selection supported " + temp[7] + "\r\n";
+                returnString += "->bit 0 short circuit detection can be queried " + bitTexts[0] + "\r\n";
+                returnString += "->bit 1 open circuit detection can be queried " + bitTexts[1] + "\r\n";
+                returnString += "->bit 2 detection of load decrease can be queried " + bitTexts[2] + "\r\n";
+                returnString += "->bit 3 detection of load increase can be queried " + bitTexts[3] + "\r\n";
+                returnString += "->bit 4 current protector is implemented and can be queried " + bitTexts[4] + "\r\n";
+                returnString += "->bit 5 thermal shut down can be queried " + bitTexts[5] + "\r\n";
+                returnString += "->bit 6 light level reduction due to over temperature can be queried " + bitTexts[6] + "\r\n";
+                returnString += "->bit 7 physical selection supported " + bitTexts[7] + "\r\n";
 
                 obj = new Dali_DEVICE_TYPE_6_QUERY_GEAR_TYPE();
                 obj.Address = (byte)address;
@@ -1150,14 +1149,14 @@ namespace DraviRix.Dali
                 returnString += "Dali_DEVICE_TYPE_6_QUERY_GEAR_TYPE returns [" + obj.Value + "]\r\n";
                 for (int i = 0; i < 8; i++)
                 {
-                    temp[i] = "'0' = No";
+                    bitTexts[i] = "'0' = No";
                     if ((obj.Value & (1 << i)) == (1 << i))
-                        temp[i] = "'1' = Yes";
+                        bitTexts[i] = "'1' = Yes";
                 }
-                returnString += "->bit 0 LED power supply integrated " + temp[0] + "\r\n";
-                returnString += "->bit 1 LED module integrated " + temp[1] + "\r\n";
-                returnString += "->bit 2 a.c. supply possible " + temp[2] + "\r\n";
-                returnString += "->bit 3 d.c. supply possible " + temp[3] + "\r\n";
+                returnString += "->bit 0 LED power supply integrated " + bitTexts[0] + "\r\n";
+                returnString += "->bit 1 LED module integrated " + bitTexts[1] + "\r\n";
+                returnString += "->bit 2 a.c. supply possible " + bitTexts[2] + "\r\n";
+                returnString += "->bit 3 d.c. supply possible " + bitTexts[3] + "\r\n";
                 if ((obj.Value & (1 << 4)) == (1 << 4))
                     returnString += "ERROR:->bit 4 unused = '1', while default value 0 is specified\r\n";
                 else
@@ -1187,14 +1186,14 @@ namespace DraviRix.Dali
                 returnString += "Dali_DEVICE_TYPE_6_QUERY_POSSIBLE_OPERATING_MODES returns [" + obj.Value + "]\r\n";
                 for (int i = 0; i < 8; i++)
                 {
-                    temp[i] = "'0' = No";
+                    bitTexts[i] = "'0' = No";
                     if ((obj.Value & (1 << i)) == (1 << i))
-                        temp[i] = "'1' = Yes";
+                        bitTexts[i] = "'1' = Yes";
                 }
-                returnString += "->bit 0 PWM mode is possible " + temp[0] + "\r\n";
-                returnString += "->bit 1 AM mode is possible " + temp[1] + "\r\n";
-                returnString += "->bit 2 output is current controlled " + temp[2] + "\r\n";
-                returnString += "->bit 3 high current pulse mode " + temp[3] + "\r\n";
+                returnString += "->bit 0 PWM mode is possible " + bitTexts[0] + "\r\n";
+                returnString += "->bit 1 AM mode is possible " + bitTexts[1] + "\r\n";
+                returnString += "->bit 2 output is current controlled " + bitTexts[2] + "\r\n";
+                returnString += "->bit 3 high current pulse mode " + bitTexts[3] + "\r\n";
                 if ((obj.Value & (1 << 4)) == (1 << 4))
                     returnString += "ERROR:->bit 4 unused = '1', while default value 0 is specified\r\n";
                 else
@@ -1229,41 +1228,41 @@ namespace DraviRix.Dali
                     return returnString + "ABORTED: Reply " + result + " for " + obj;
                 returnString += "Dali_DEVICE_TYPE_6_QUERY_EXTENDED_VERSION_NUMBER returns [" + obj.Value + "]\r\n";
             }
-            if (diled)
+            if (isColourControl)
             {
                 returnString += "\r\n##### Support for DALI Part 209 #####\r\n";
-                returnString += "Dali_DEVICE_TYPE_8_QUERY_GEAR_FEATURES_STATUS returns [" + qgfs + "]\r\n";
+                returnString += "Dali_DEVICE_TYPE_8_QUERY_GEAR_FEATURES_STATUS returns [" + gearFeaturesStatus + "]\r\n";
                 for (int i = 0; i < 8; i++)
                 {
-                    temp[i] = "'0' = No";
-                    if ((qgfs & (1 << i)) == (1 << i))
-                        temp[i] = "'1' = Yes";
+                    bitTexts[i] = "'0' = No";
+                    if ((gearFeaturesStatus & (1 << i)) == (1 << i))
+                        bitTexts[i] = "'1' = Yes";
                 }
                 // Bits 0 and 1 form one 2-bit field, so exactly one of the four lines is added.
-                if ((qgfs & 0x03) == 0)
+                if ((gearFeaturesStatus & 0x03) == 0)
                     returnString += "->bit 01 00; 16-bit data mode enabled and 16-bit data mode supported\r\n";
-                if ((qgfs & 0x03) == 1)
+                if ((gearFeaturesStatus & 0x03) == 1)
                     returnString += "->bit 01 01; 16-bit data mode enabled and 16/8-bit data mode supported\r\n";
-                if ((qgfs & 0x03) == 2)
+                if ((gearFeaturesStatus & 0x03) == 2)
                     returnString += "->bit 01 10; 8-bit data mode enabled and 8-bit data mode supported\r\n";
-                if ((qgfs & 0x03) == 3)
+                if ((gearFeaturesStatus & 0x03) == 3)
                     returnString += "->bit 01 11; 8-bit data mode enabled and 16/8-bit data mode supported\r\n";
 
-                returnString += "->bit 2 Auto calibration supported " + temp[2] + "\r\n";
-                if ((qgfs & (1 << 3)) == (1 << 3))
+                returnString += "->bit 2 Auto calibration supported " + bitTexts[2] + "\r\n";
+                if ((gearFeaturesStatus & (1 << 3)) == (1 << 3))
                     returnString += "ERROR:->bit 3 unused = '1', while default value 0 is specified\r\n";
                 else
                     returnString += "->bit 3 unused '0' = default value\r\n";
-                if ((qgfs & (1 << 4)) == (1 << 4))
+                if ((gearFeaturesStatus & (1 << 4)) == (1 << 4))
                     returnString += "ERROR:->bit 4 unused = '1', while default value 0 is specified\r\n";
                 else
                     returnString += "->bit 4 unused '0' = default value\r\n";
-                if ((qgfs & (1 << 5)) == (1 << 5))
+                if ((gearFeaturesStatus & (1 << 5)) == (1 << 5))
                     returnString += "ERROR:->bit 5 unused = '1', while default value 0 is specified\r\n";
                 else
                     returnString += "->bit 5 unused '0' = default value\r\n";
-                returnString += "->bit 6 Identification active " + temp[6] + "\r\n";
-                if ((qgfs & (1 << 7)) == (1 << 7))
+                returnString += "->bit 6 Identification active " + bitTexts[6] + "\r\n";
+                if ((gearFeaturesStatus & (1 << 7)) == (1 << 7))
                     returnString += "ERROR:->bit 7 unused = '1', while default value 0 is specified\r\n";
                 else
                     returnString += "->bit 7 unused '0' = default value\r\n";
@@ -1277,12 +1276,12 @@ namespace DraviRix.Dali
                 returnString += "Dali_DEVICE_TYPE_8_QUERY_COLOUR_TYPE_FEATURES returns [" + obj.Value + "]\r\n";
                 for (int i = 0; i < 2; i++)
                 {
-                    temp[i] = "'0' = No";
+                    bitTexts[i] = "'0' = No";
                     if ((obj.Value & (1 << i)) == (1 << i))
-                        temp[i] = "'1' = Yes";
+                        bitTexts[i] = "'1' = Yes";
                 }
-                returnString += "->bit 0 xy-coordinate capable " + temp[0] + "\r\n";
-                returnString += "->bit 1 Colour temperature TC capable " + temp[1] + "\r\n";
+                returnString += "->bit 0 xy-coordinate capable " + bitTexts[0] + "\r\n";
+                returnString += "->bit 1 Colour temperature TC capable " + bitTexts[1] + "\r\n";
                 // 0x2C gives (0x2C >> 2) & 7 = 3 primaries and (0x2C >> 5) & 7 = 1 channel.
                 returnString += "->bit 2..4 Number of primaries '" + ((obj.Value >> 2) & 0x07) + "'\r\n";
                 returnString += "->bit 5..7 Number of RGBWAF channels '" + ((obj.Value >> 5) & 0x07) + "'\r\n";
@@ -1671,24 +1670,24 @@ namespace DraviRix.Dali
                 Logger.Instance.Log(Severity.Error, "GetColourXY", "ABORTED: Reply " + result + " for " + obj);
             }
 
-            var queryDtr2 = new Dali_QUERY_CONTENT_DTR();
-            obj = queryDtr2;
-            result = queryDtr2.Read(Dali, 0);
+            var queryDtrY = new Dali_QUERY_CONTENT_DTR();
+            obj = queryDtrY;
+            result = queryDtrY.Read(Dali, 0);
             if (result != DaliResults.Success)
             {
                 Logger.Instance.Log(Severity.Error, "GetColourXY", "ABORTED: Reply " + result + " for " + obj);
             }
 
-            point_y = queryDtr2.Value;
+            point_y = queryDtrY.Value;
 
-            var queryDtr3 = new Dali_QUERY_CONTENT_DTR1();
-            obj = queryDtr3;
-            result = queryDtr3.Read(Dali, 0);
+            var queryDtr1Y = new Dali_QUERY_CONTENT_DTR1();
+            obj = queryDtr1Y;
+            result = queryDtr1Y.Read(Dali, 0);
             if (result != DaliResults.Success)
             {
                 Logger.Instance.Log(Severity.Error, "GetColourXY", "ABORTED: Reply " + result + " for " + obj);
             }
-            point_y = (queryDtr3.Value << 8) + point_y;
+            point_y = (queryDtr1Y.Value << 8) + point_y;
         }
 
         public void GetColourTc(ref int point_Tc)
