@@ -26,7 +26,7 @@ namespace DraviRix.DaliBuster2
         DaliBuster2PowerSupply powersupply;
         DaliBuster2Relay relay;
 
-        const int Timeout = 30;
+        const int MaxFreestylePackets = 30;
 
         const byte DEF = 0;
         const byte NR_OF_OBJECTS = 0;
@@ -34,7 +34,7 @@ namespace DraviRix.DaliBuster2
         const byte NR_DECODER = 17;
         const byte NR_TRIGGER_PIN = 19;
         const byte NR_BOOT = 20;
-        const byte NR_RAW_INJECTOR = 21;
+        const byte NR_POWER_SUPPLY = 21;
         const byte NR_TRIGGER_REC = 32;
         const byte NR_TRIGGER_ENABLE = 33;
         const byte NR_INJECTOR = 64;
@@ -43,8 +43,8 @@ namespace DraviRix.DaliBuster2
         const byte NR_RELAYS_SET = 113;
         const byte NR_ACTION = 128;
         const byte NR_AWG = 144;
-        const byte NR_AWG_GPIO = 176;
-        const byte NR_PIN_STATES = 192;
+        const byte NR_ADC_DAC = 176;
+        const byte NR_REMOTE_SERVICE = 192;
 
         const byte NO_APP_NAME = 0;
         const byte NO_APP_BUILDDATE = 2;
@@ -63,18 +63,18 @@ namespace DraviRix.DaliBuster2
         /// </summary>
         void Init()
         {
-            byte triggers;
-            DaliBuster2CommStack.Instance(device_id).ReadByte(NR_TRIGGER_REC, DEF, NR_OF_OBJECTS, out triggers);
+            byte triggerCount;
+            DaliBuster2CommStack.Instance(device_id).ReadByte(NR_TRIGGER_REC, DEF, NR_OF_OBJECTS, out triggerCount);
 
-            byte actions;
-            DaliBuster2CommStack.Instance(device_id).ReadByte(NR_ACTION, DEF, NR_OF_OBJECTS, out actions);
+            byte actionCount;
+            DaliBuster2CommStack.Instance(device_id).ReadByte(NR_ACTION, DEF, NR_OF_OBJECTS, out actionCount);
 
-            byte injectors;
-            DaliBuster2CommStack.Instance(device_id).ReadByte(NR_INJECTOR, DEF, NR_OF_OBJECTS, out injectors);
+            byte injectorCount;
+            DaliBuster2CommStack.Instance(device_id).ReadByte(NR_INJECTOR, DEF, NR_OF_OBJECTS, out injectorCount);
 
-            this.actions = new DaliBuster2Actions(device_id, actions);
-            this.triggers = new DaliBuster2Triggers(device_id, triggers, this.actions);
-            this.injectors = new DaliBuster2Injectors(device_id, injectors);
+            this.actions = new DaliBuster2Actions(device_id, actionCount);
+            this.triggers = new DaliBuster2Triggers(device_id, triggerCount, this.actions);
+            this.injectors = new DaliBuster2Injectors(device_id, injectorCount);
             diag = new DaliBuster2Diag(device_id);
             service = new DaliBuster2Service(device_id);
             powersupply = new DaliBuster2PowerSupply(device_id);
@@ -807,25 +807,25 @@ namespace DraviRix.DaliBuster2
                     }
                     // Waveform start sequence: set the pin, clear the status, then poll until the
                     // output is reported. The DAC path is switched off on both exits.
-                    uint PinHighTime = 1;
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_PIN_STATES, DEF, 9, PinHighTime);
+                    uint dacEnable = 1;
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 9, dacEnable);
                     ushort AWG_Status = 0;
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_AWG_GPIO, DEF, 0, AWG_Status);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 0, AWG_Status);
 
                     ushort Status = (ushort)AWGStatus.IdleWaitingForOutput;
-                    Int32 GotBackWardFrame = 0;
+                    Int32 rearmCount = 0;
 
                     Stopwatch watch = new Stopwatch();
                     watch.Start();
 
                     
-                    while (DaliBuster2CommStack.Instance(device_id).ReadUInt16(NR_AWG_GPIO, DEF, 1, out Status))
+                    while (DaliBuster2CommStack.Instance(device_id).ReadUInt16(NR_ADC_DAC, DEF, 1, out Status))
                     {
                         if (Status == (ushort)AWGStatus.IdleWaitingForOutput)
                         {
                             Status = (ushort)AWGStatus.Idle;
                             UInt64 Timestamp = 0;
-                            DaliBuster2CommStack.Instance(device_id).ReadUInt64(NR_AWG_GPIO, DEF, 3, out Timestamp);
+                            DaliBuster2CommStack.Instance(device_id).ReadUInt64(NR_ADC_DAC, DEF, 3, out Timestamp);
                             break;
                            
                         }
@@ -834,25 +834,25 @@ namespace DraviRix.DaliBuster2
                         // After 60 s the device is re-armed, up to three times. Because elapsed
                         // time is not reset, later retries follow every ~90 ms. The loop also
                         // ends, reporting success, when a status read fails.
-                        if ((watch.ElapsedMilliseconds >= 60000) && (GotBackWardFrame < 3))
+                        if ((watch.ElapsedMilliseconds >= 60000) && (rearmCount < 3))
                         {
                             
-                            DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_PIN_STATES, DEF, 12, 0xFFF);
+                            DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_REMOTE_SERVICE, DEF, 12, 0xFFF);
                             Thread.Sleep(20);
-                            DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_PIN_STATES, DEF, 9, PinHighTime);
-                            DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_AWG_GPIO, DEF, 0, AWG_Status);
+                            DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 9, dacEnable);
+                            DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 0, AWG_Status);
                             Thread.Sleep(50);
-                            GotBackWardFrame++;
+                            rearmCount++;
                            
                         }
-                        else if(GotBackWardFrame >= 3)
+                        else if(rearmCount >= 3)
                         {
-                            DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_AWG_GPIO, DEF, 6, 0);
+                            DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 6, 0);
                             return false;
                         }
                     }
                   
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_AWG_GPIO, DEF, 6, 0);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 6, 0);
                     return true;
                 }
 
@@ -893,60 +893,60 @@ namespace DraviRix.DaliBuster2
                           
                         }
 
-                        uint num_samples_to_awg = 0;
-                        uint sample = 0;
+                        uint writeIndex = 0;
+                        uint readIndex = 0;
                         AWG_t AWGValue = new AWG_t();
                         AWGValue.Serialize();
 
                         AWGValue.number_of_samples = 20;
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_AWG, DEF, 1, num_samples_to_awg);
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_AWG, DEF, 2, sample);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_AWG, DEF, 1, writeIndex);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_AWG, DEF, 2, readIndex);
                         AWGValue.samples = new ushort[20];
-                        uint SampleForwaradFrameLocal = (uint)WaveForm_shorts_AWG.Length;
-                        uint SampleForwaradFrameStart = (uint)WaveForm_shorts_AWG.Length;
+                        uint samplesLeft = (uint)WaveForm_shorts_AWG.Length;
+                        uint sampleCursor = (uint)WaveForm_shorts_AWG.Length;
                         Int32 no_of_buffers = 0;
-                        uint SampleForwaradFrameRemaining = 0;
-                        // The waveform is sent in chunks of 20 samples. Remaining is the largest
-                        // multiple of 20. Example: 47 samples give two full chunks followed by a
-                        // tail of 7.
-                        SampleForwaradFrameRemaining = SampleForwaradFrameLocal - (SampleForwaradFrameLocal % 20);
-                        while ((SampleForwaradFrameLocal / 20) > 0)
+                        uint fullChunkSamples = 0;
+                        // The waveform is sent in chunks of 20 samples. fullChunkSamples is the
+                        // largest multiple of 20. Example: 47 samples give two full chunks followed
+                        // by a tail of 7.
+                        fullChunkSamples = samplesLeft - (samplesLeft % 20);
+                        while ((samplesLeft / 20) > 0)
                         {
                             AWGValue.sample_number = 1;
                             AWGValue.number_of_samples = 20;
                             for (int i = 0; i < 20; ++i)
                             {
-                                // Start begins equal to the length, so this index starts at 0 and
-                                // walks forward through the samples.
-                                AWGValue.samples[i] = WaveForm_shorts_AWG[SampleForwaradFrameStart - WaveForm_shorts_AWG.Length];
-                                SampleForwaradFrameStart += 1;
+                                // sampleCursor begins equal to the length, so this index starts at
+                                // 0 and walks forward through the samples.
+                                AWGValue.samples[i] = WaveForm_shorts_AWG[sampleCursor - WaveForm_shorts_AWG.Length];
+                                sampleCursor += 1;
                             }
 
-                            // The buffering start flag is written at most once, because Remaining
-                            // is cleared after it is written. It is not written when the length is
-                            // an exact multiple of 20.
-                            if (SampleForwaradFrameLocal > SampleForwaradFrameRemaining)
+                            // The buffering start flag is written at most once, because
+                            // fullChunkSamples is cleared after it is written. It is not written
+                            // when the length is an exact multiple of 20.
+                            if (samplesLeft > fullChunkSamples)
                             {
                                 uint StartBuffering = 1;
-                                DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_AWG_GPIO, DEF, 8, StartBuffering);
-                                SampleForwaradFrameRemaining = 0;
+                                DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_ADC_DAC, DEF, 8, StartBuffering);
+                                fullChunkSamples = 0;
                             }
                          
                             DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, 0, AWGValue.Serialize());
-                            SampleForwaradFrameLocal = SampleForwaradFrameLocal - 20;
+                            samplesLeft = samplesLeft - 20;
                             
                         }
 
-                        uint BufferingLast20Bits;
-                        if ((BufferingLast20Bits = (SampleForwaradFrameLocal % 20)) > 0)
+                        uint tailSampleCount;
+                        if ((tailSampleCount = (samplesLeft % 20)) > 0)
                         {
                             no_of_buffers++;
                             AWGValue.sample_number = 1;
-                            AWGValue.number_of_samples = (byte)BufferingLast20Bits;
-                            for (int i = 0; i < BufferingLast20Bits; ++i)
+                            AWGValue.number_of_samples = (byte)tailSampleCount;
+                            for (int i = 0; i < tailSampleCount; ++i)
                             {
-                                AWGValue.samples[i] = WaveForm_shorts_AWG[SampleForwaradFrameStart - WaveForm_shorts_AWG.Length];
-                                SampleForwaradFrameStart += 1;
+                                AWGValue.samples[i] = WaveForm_shorts_AWG[sampleCursor - WaveForm_shorts_AWG.Length];
+                                sampleCursor += 1;
                             }
                            
                             DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, 0, AWGValue.Serialize());
@@ -987,11 +987,11 @@ namespace DraviRix.DaliBuster2
                         var data = new ObjFreestyleInjectorData_t();
                         data.Data = new byte[50];
                         int cnt = 0;
-                        int N = Timeout;
+                        int N = MaxFreestylePackets;
                         // Data is sent in packets of 50 bytes, numbered from 0, with at most
-                        // Timeout (30) packets. That gives the 1500-byte limit checked in the
-                        // Append methods. A short packet ends the transfer. When the length is an
-                        // exact multiple of 50, the final empty packet is not written.
+                        // MaxFreestylePackets (30) packets. That gives the 1500-byte limit checked
+                        // in the Append methods. A short packet ends the transfer. When the length is
+                        // an exact multiple of 50, the final empty packet is not written.
                         for (int iLoop = 0; iLoop < N; ++iLoop)
                         {
                             data.packetNumber = (byte)iLoop;
@@ -1025,15 +1025,15 @@ namespace DraviRix.DaliBuster2
                         WaveForm_shorts_AWG = new ushort[0];
                         EnableDACForAWGCommunication();
                         ushort AWG_Status = 0;
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_AWG_GPIO, DEF, 0, AWG_Status);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 0, AWG_Status);
                         ushort Status = 5;
-                        Int32 GotBackWardFrame = 0;
+                        Int32 rearmCount = 0;
 
                         Stopwatch watch = new Stopwatch();
                         watch.Start();
 
 
-                        while (DaliBuster2CommStack.Instance(device_id).ReadUInt16(NR_AWG_GPIO, DEF, 1, out Status))
+                        while (DaliBuster2CommStack.Instance(device_id).ReadUInt16(NR_ADC_DAC, DEF, 1, out Status))
                         {
                             // Poll for status 1 every 20 ms; after 60 s the device is re-armed, at
                             // most three times, before giving up. The loop also ends when a status
@@ -1042,25 +1042,25 @@ namespace DraviRix.DaliBuster2
                             {
                                 Status = 0;
                                 UInt64 Timestamp = 0;
-                                DaliBuster2CommStack.Instance(device_id).ReadUInt64(NR_AWG_GPIO, DEF, 3, out Timestamp);
+                                DaliBuster2CommStack.Instance(device_id).ReadUInt64(NR_ADC_DAC, DEF, 3, out Timestamp);
                                 
                                 break;
 
                             }
 
                             Thread.Sleep(20);
-                            if ((watch.ElapsedMilliseconds >= 60000) && (GotBackWardFrame < 3))
+                            if ((watch.ElapsedMilliseconds >= 60000) && (rearmCount < 3))
                             {
-                                DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_PIN_STATES, DEF, 12, 0xFFF);
+                                DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_REMOTE_SERVICE, DEF, 12, 0xFFF);
                                 Thread.Sleep(20);
-                                uint PinHighTime = 1;
-                                DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_PIN_STATES, DEF, 9, PinHighTime);
-                                DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_AWG_GPIO, DEF, 0, AWG_Status);
+                                uint dacEnable = 1;
+                                DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 9, dacEnable);
+                                DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 0, AWG_Status);
                                 Thread.Sleep(50);
-                                GotBackWardFrame++;
+                                rearmCount++;
 
                             }
-                            else if (GotBackWardFrame >= 3)
+                            else if (rearmCount >= 3)
                             {
                                 DisableDACForAWGCommunication();
                                 return false;
@@ -1083,7 +1083,7 @@ namespace DraviRix.DaliBuster2
                     // Recall reserves the full 1500-byte buffer. Only the parameter record is read
                     // back from the device.
                     Data = new byte[1500];
-                    const int periods = DaliBuster2.Timeout;
+                    const int periods = DaliBuster2.MaxFreestylePackets;
                     data = new ObjFreestyleInjectorData_t().Serialize();
                     for (int cnt = 0; cnt < periods; ++cnt)
                     {
@@ -1124,23 +1124,23 @@ namespace DraviRix.DaliBuster2
 
                 public void EnableDACForAWGCommunication()
                 {
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_AWG_GPIO, DEF, 6, 1);
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_PIN_STATES, DEF, 9, 1);
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_PIN_STATES, DEF, 14, 1);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 6, 1);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 9, 1);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 14, 1);
 
                 }
 
                 public void DisableDACForAWGCommunication()
                 {
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_PIN_STATES, DEF, 9, 0);
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_PIN_STATES, DEF, 14, 0);
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_AWG_GPIO, DEF, 6, 0);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 9, 0);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 14, 0);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 6, 0);
                 }
 
                 /// <summary>
                 /// An adapter qualifies when it reports the application name "DaliBuster2" and a
                 /// non-zero version. Below version 1.0.7 it is accepted without further checks.
-                /// From 1.0.7 on, the model byte must be 0.
+                /// From 1.0.7 on, the lite flag byte must be 0.
                 /// </summary>
                 public bool IsZentevikDALITesterConnected()
                 {
@@ -1161,9 +1161,9 @@ namespace DraviRix.DaliBuster2
                     }
                     else
                     {
-                        byte modelNumber;
-                        DaliBuster2CommStack.Instance(device_id).ReadByte(NR_APP, DEF, 5, out modelNumber);
-                        res = (modelNumber == 0);
+                        byte liteFlag;
+                        DaliBuster2CommStack.Instance(device_id).ReadByte(NR_APP, DEF, 5, out liteFlag);
+                        res = (liteFlag == 0);
                     }
                     return res;
                 }
@@ -1627,44 +1627,45 @@ namespace DraviRix.DaliBuster2
 
                     byte[] tmpData = this.Data;
                     byte[] data = null;
-                    var t2 = new List<byte>();
-                    t2.AddRange(tmpData);
+                    var frameData = new List<byte>();
+                    frameData.AddRange(tmpData);
                     data = null;
                     for (var index = 0; index < dataBytes.Length; index++)
                     {
                         // Bit numbering is: 0 is the start bit, 1 to 8 are the bits of the first
                         // byte, and so on. Length*8+1 and Length*8+2 are the two halves of the
-                        // stop condition. Example: bitToReplace 10 gives index 1 and nrb 2. One
-                        // bit of that byte is emitted, then the edges, then the remaining 6 bits
-                        // of the shifted byte.
+                        // stop condition. Example: bitToReplace 10 gives index 1 and
+                        // replacedBitNumber 2. One bit of that byte is emitted, then the edges,
+                        // then the remaining 6 bits of the shifted byte.
                         if (bitToReplace >= index * 8 + 1 && bitToReplace <= index * 8 + 8)
                         {
-                            byte nrb = (byte)(bitToReplace - index * 8);
-                            data = GetFreeStyleInjectorData(dataBytes[index], (byte)(nrb - 1), halfBitTimeInMicroSeconds);
+                            byte replacedBitNumber = (byte)(bitToReplace - index * 8);
+                            data = GetFreeStyleInjectorData(dataBytes[index], (byte)(replacedBitNumber - 1), halfBitTimeInMicroSeconds);
                             if (data == null)
                             {
                                 Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "GetFreeStyleInjectorData returned null");
                                 return false;
                             }
-                            t2.AddRange(data);
+                            frameData.AddRange(data);
                             data = GetFreeStyleInjectorData(replacementEdges);
                             if (data == null)
                             {
                                 Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "GetFreeStyleInjectorData returned null");
                                 return false;
                             }
-                            t2.AddRange(data);
-                            // Shifting by nrb drops the bits already sent plus the replaced one,
-                            // so only the 8 - nrb trailing bits are encoded next.
-                            byte newByte = (byte)(dataBytes[index] << nrb);
-                            byte nrb2 = (byte)(8 - nrb);
-                            data = GetFreeStyleInjectorData(newByte, nrb2, halfBitTimeInMicroSeconds);
+                            frameData.AddRange(data);
+                            // Shifting by replacedBitNumber drops the bits already sent plus the
+                            // replaced one, so only the 8 - replacedBitNumber trailing bits are
+                            // encoded next.
+                            byte newByte = (byte)(dataBytes[index] << replacedBitNumber);
+                            byte bitsAfterReplaced = (byte)(8 - replacedBitNumber);
+                            data = GetFreeStyleInjectorData(newByte, bitsAfterReplaced, halfBitTimeInMicroSeconds);
                             if (data == null)
                             {
                                 Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "GetFreeStyleInjectorData returned null");
                                 return false;
                             }
-                            t2.AddRange(data);
+                            frameData.AddRange(data);
                         }
                         else
                         {
@@ -1674,17 +1675,17 @@ namespace DraviRix.DaliBuster2
                                 Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "GetFreeStyleInjectorData returned null");
                                 return false;
                             }
-                            t2.AddRange(data);
+                            frameData.AddRange(data);
                         }
                     }
                     // The limit is 1500 elements, which is 30 packets of 50 bytes that Save can
                     // send.
-                    if (t2.Count() > 1500)
+                    if (frameData.Count() > 1500)
                     {
-                        Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "Too much data for FreestyleInjector (" + t2.Count().ToString() + " elements)");
+                        Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "Too much data for FreestyleInjector (" + frameData.Count().ToString() + " elements)");
                         return false;
                     }
-                    Data = t2.ToArray();
+                    Data = frameData.ToArray();
                     numBytes = (ushort)Data.Length;
                     if (insertStopCondition)
                     {
@@ -1829,12 +1830,12 @@ namespace DraviRix.DaliBuster2
                         }
                         else
                         {
-                            byte modelNumber;
-                            DaliBuster2CommStack.Instance(device_id).ReadByte(NR_APP, DEF, 5, out modelNumber);
-                            res = (modelNumber == 0);
+                            byte liteFlag;
+                            DaliBuster2CommStack.Instance(device_id).ReadByte(NR_APP, DEF, 5, out liteFlag);
+                            res = (liteFlag == 0);
                         }
                         // Custom edges are used only when the adapter passes the same application,
-                        // version and model check as IsZentevikDALITesterConnected. Otherwise the
+                        // version and lite-flag check as IsZentevikDALITesterConnected. Otherwise the
                         // frame falls back to plain tick-based timing.
                         if (res == true)
                             return Append(dataBytes, true, true, halfBitTimeHighPerByteInMicroSeconds, halfBitTimeLowPerByteInMicroSeconds, RiseTimeInMicroSeconds, FallTimeInMicroSeconds);
@@ -1910,8 +1911,8 @@ namespace DraviRix.DaliBuster2
                     }
                     byte[] tmpData = this.Data;
                     byte[] data = null;
-                    var t2 = new List<byte>();
-                    t2.AddRange(tmpData);
+                    var frameData = new List<byte>();
+                    frameData.AddRange(tmpData);
                     data = null;
                     for (int BytesToGet = 0; BytesToGet < dataBytes.Length; ++BytesToGet)
                     {
@@ -1921,14 +1922,14 @@ namespace DraviRix.DaliBuster2
                             Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "GetFreeStyleInjectorData returned null");
                             return false;
                         }
-                        t2.AddRange(data);
+                        frameData.AddRange(data);
                     }
-                    if (t2.Count() > 1500)
+                    if (frameData.Count() > 1500)
                     {
-                        Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "Too much data for FreestyleInjector (" + t2.Count().ToString() + " elements)");
+                        Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "Too much data for FreestyleInjector (" + frameData.Count().ToString() + " elements)");
                         return false;
                     }
-                    Data = t2.ToArray();
+                    Data = frameData.ToArray();
                     numBytes = (ushort)Data.Length;
                     if (insertStopCondition)
                     {
@@ -1960,14 +1961,14 @@ namespace DraviRix.DaliBuster2
                     }
                     // This array is allocated only to measure the combined length against the 1500
                     // limit. The real content comes from the Concat below.
-                    IEnumerable<byte> t2 = new byte[tmpData.Length + data.Length];
-                    if (t2.Count() > 1500)
+                    IEnumerable<byte> combined = new byte[tmpData.Length + data.Length];
+                    if (combined.Count() > 1500)
                     {
-                        Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "Too much data for FreestyleInjector (" + t2.Count().ToString() + " elements)");
+                        Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "Too much data for FreestyleInjector (" + combined.Count().ToString() + " elements)");
                         return false;
                     }
-                    t2 = tmpData.Concat(data);
-                    Data = t2.ToArray();
+                    combined = tmpData.Concat(data);
+                    Data = combined.ToArray();
 
                     numBytes = (ushort)Data.Length;
                     if (insertStopCondition)
@@ -1986,14 +1987,14 @@ namespace DraviRix.DaliBuster2
                         Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "GetFreeStyleInjectorData returned null");
                         return false;
                     }
-                    IEnumerable<byte> t2 = new byte[tmpData.Length + data.Length];
-                    if (t2.Count() > 1500)
+                    IEnumerable<byte> combined = new byte[tmpData.Length + data.Length];
+                    if (combined.Count() > 1500)
                     {
-                        Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "Too much data for FreestyleInjector (" + t2.Count().ToString() + " elements)");
+                        Base.Logger.Instance.Log(Base.Severity.Warning, "Append", "Too much data for FreestyleInjector (" + combined.Count().ToString() + " elements)");
                         return false;
                     }
-                    t2 = tmpData.Concat(data);
-                    Data = t2.ToArray();
+                    combined = tmpData.Concat(data);
+                    Data = combined.ToArray();
 
                     numBytes = (ushort)Data.Length;
 
@@ -2009,14 +2010,14 @@ namespace DraviRix.DaliBuster2
                         Base.Logger.Instance.Log(Base.Severity.Warning, "AppendIdle", "GetFreeStyleInjectorIdle returned null");
                         return false;
                     }
-                    IEnumerable<byte> t2 = new byte[tmpData.Length + data.Length];
-                    if (t2.Count() > 1500)
+                    IEnumerable<byte> combined = new byte[tmpData.Length + data.Length];
+                    if (combined.Count() > 1500)
                     {
-                        Base.Logger.Instance.Log(Base.Severity.Warning, "AppendIdle", "Too much data for FreestyleInjector (" + t2.Count().ToString() + " elements)");
+                        Base.Logger.Instance.Log(Base.Severity.Warning, "AppendIdle", "Too much data for FreestyleInjector (" + combined.Count().ToString() + " elements)");
                         return false;
                     }
-                    t2 = tmpData.Concat(data);
-                    Data = t2.ToArray();
+                    combined = tmpData.Concat(data);
+                    Data = combined.ToArray();
                     numBytes = (ushort)Data.Length;
                     return true;
                 }
@@ -2030,15 +2031,15 @@ namespace DraviRix.DaliBuster2
                         Base.Logger.Instance.Log(Base.Severity.Warning, "AppendPulse", "GetFreeStyleInjectorPulse returned null");
                         return false;
                     }
-                    IEnumerable<byte> t2 = new byte[tmpData.Length + data.Length];
-                    if (t2.Count() > 1500)
+                    IEnumerable<byte> combined = new byte[tmpData.Length + data.Length];
+                    if (combined.Count() > 1500)
                     {
-                        Base.Logger.Instance.Log(Base.Severity.Warning, "AppendPulse", "Too much data for FreestyleInjector (" + t2.Count().ToString() + " elements)");
+                        Base.Logger.Instance.Log(Base.Severity.Warning, "AppendPulse", "Too much data for FreestyleInjector (" + combined.Count().ToString() + " elements)");
                         return false;
                     }
 
-                    t2 = tmpData.Concat(data);
-                    Data = t2.ToArray();
+                    combined = tmpData.Concat(data);
+                    Data = combined.ToArray();
                     numBytes = (ushort)Data.Length;
                     return true;
                 }
@@ -2049,7 +2050,7 @@ namespace DraviRix.DaliBuster2
                         return null;
 
                     List<DataElement> elements = new List<DataElement>();
-                    DataElement tmp = new DataElement();
+                    DataElement element = new DataElement();
                     bool level = true;
                     ulong prev = 0;
                     foreach (DaliBuster2Edge edge in edges)
@@ -2062,19 +2063,19 @@ namespace DraviRix.DaliBuster2
                             ulong deltaTimestamp = edge.Timestamp - prev;
 
                             const byte max = 127;
-                            tmp.voltageHigh = level;
+                            element.voltageHigh = level;
                             // Durations are converted to clock ticks and split into chunks of at
                             // most 127 ticks, because bit 7 of each byte carries the level.
                             // Example: 300 ticks become 127, 127 and 46.
-                            ulong temptics = deltaTimestamp / ClockTickInterval;
-                            while (temptics > max)
+                            ulong remainingTicks = deltaTimestamp / ClockTickInterval;
+                            while (remainingTicks > max)
                             {
-                                tmp.durationInTicks = max;
-                                elements.Add(tmp);
-                                temptics -= max;
+                                element.durationInTicks = max;
+                                elements.Add(element);
+                                remainingTicks -= max;
                             }
-                            tmp.durationInTicks = (byte)temptics;
-                            elements.Add(tmp);
+                            element.durationInTicks = (byte)remainingTicks;
+                            elements.Add(element);
                         }
                         prev = edge.Timestamp;
                         level = edge.Edge == 1;
@@ -2118,34 +2119,34 @@ namespace DraviRix.DaliBuster2
                     FallTime += (byte)(0.1 * FallTime);
 
 
-                    double RiseSampleRate = RiseTime * 1E-06;
-                    double FallSampleRate = FallTime * 1E-06;
-                    double halfBitTimeHighInMicroSeconds_Rate = (double)halfBitTimeHighInMicroSecondsShort * 1E-06;
-                    double halfBitTimeLowInMicroSeconds_Rate = (double)halfBitTimeLowInMicroSecondsShort * 1E-06;
+                    double riseSeconds = RiseTime * 1E-06;
+                    double fallSeconds = FallTime * 1E-06;
+                    double halfBitHighSeconds = (double)halfBitTimeHighInMicroSecondsShort * 1E-06;
+                    double halfBitLowSeconds = (double)halfBitTimeLowInMicroSecondsShort * 1E-06;
 
                     // One sample per microsecond, so the sample counts equal the half-bit times in
                     // microseconds.
-                    int SamplesHighBit = (int)(halfBitTimeHighInMicroSeconds_Rate / 1E-06);
-                    int SamplesLowBit = (int)(halfBitTimeLowInMicroSeconds_Rate / 1E-06);
+                    int SamplesHighBit = (int)(halfBitHighSeconds / 1E-06);
+                    int SamplesLowBit = (int)(halfBitLowSeconds / 1E-06);
                     int SamplesSingleBit = SamplesHighBit + SamplesLowBit;
-                    int StartBitadd = 0;
-                    // StartBitadd counts the bits to generate: the 8 data bits, plus 1 for a start
+                    int bitCount = 0;
+                    // bitCount counts the bits to generate: the 8 data bits, plus 1 for a start
                     // bit and 2 for the stop condition when those are requested.
                     if (insertStopCondition == false && insertStartBit == true)
-                        StartBitadd = 1 + (8 * opcodeValue.Length);
+                        bitCount = 1 + (8 * opcodeValue.Length);
                     else if (insertStopCondition == true && insertStartBit == false)
-                        StartBitadd = (8 * opcodeValue.Length) + 2;
+                        bitCount = (8 * opcodeValue.Length) + 2;
                     else if (insertStopCondition == false && insertStartBit == false)
-                        StartBitadd = (8 * opcodeValue.Length) + 1;
+                        bitCount = (8 * opcodeValue.Length) + 1;
                     else if (insertStopCondition == true)
                         if (insertStartBit == true)
-                            StartBitadd = 1 + (8 * opcodeValue.Length) + 2;
+                            bitCount = 1 + (8 * opcodeValue.Length) + 2;
 
-                    int TotalNoOfSamples = (int)(Math.Ceiling(((double)StartBitadd / 8) * 8) * SamplesSingleBit);
-                    double HighSamplerate = halfBitTimeHighInMicroSeconds_Rate / SamplesHighBit;
-                    double LowSampleRate = halfBitTimeLowInMicroSeconds_Rate / SamplesLowBit;
-                    int SamplesForHighFall = (int)(Math.Round((RiseSampleRate / LowSampleRate) + 1));
-                    int SamplesForLowRise = (int)(Math.Round((FallSampleRate / HighSamplerate) + 1));
+                    int TotalNoOfSamples = (int)(Math.Ceiling(((double)bitCount / 8) * 8) * SamplesSingleBit);
+                    double highSamplePeriod = halfBitHighSeconds / SamplesHighBit;
+                    double lowSamplePeriod = halfBitLowSeconds / SamplesLowBit;
+                    int SamplesForHighFall = (int)(Math.Round((riseSeconds / lowSamplePeriod) + 1));
+                    int SamplesForLowRise = (int)(Math.Round((fallSeconds / highSamplePeriod) + 1));
 
                     double[] WaveFormValues = DaliBuster2Utils.SetupWaveFormStartBitOptional(ArrayToTransmit, TotalNoOfSamples, SamplesHighBit, SamplesLowBit, SamplesForHighFall, SamplesForLowRise, insertStartBit);
                     return WaveFormValues;
@@ -2159,7 +2160,7 @@ namespace DraviRix.DaliBuster2
                     uint halfBitTimeLowInTics = (uint)((halfBitTimeLowInMicroSeconds + 0.5 * ClockTickInterval) / ClockTickInterval);
 
                     List<DataElement> elements = new List<DataElement>();
-                    DataElement tmp = new DataElement();
+                    DataElement element = new DataElement();
                     byte[] opcode = DaliBuster2Utils.CreateBiPhaseData(dataByte);
                     bool[] bits = new bool[2 * nrBits];
 
@@ -2171,29 +2172,29 @@ namespace DraviRix.DaliBuster2
                         const byte max = 127;
                         if (bit == true)
                         {
-                            tmp.voltageHigh = true;
-                            uint temptics = halfBitTimeHighInTics;
-                            while (temptics > max)
+                            element.voltageHigh = true;
+                            uint remainingTicks = halfBitTimeHighInTics;
+                            while (remainingTicks > max)
                             {
-                                tmp.durationInTicks = max;
-                                elements.Add(tmp);
-                                temptics -= max;
+                                element.durationInTicks = max;
+                                elements.Add(element);
+                                remainingTicks -= max;
                             }
-                            tmp.durationInTicks = (byte)temptics;
-                            elements.Add(tmp);
+                            element.durationInTicks = (byte)remainingTicks;
+                            elements.Add(element);
                         }
                         else
                         {
-                            tmp.voltageHigh = false;
-                            uint temptics = halfBitTimeLowInTics;
-                            while (temptics > max)
+                            element.voltageHigh = false;
+                            uint remainingTicks = halfBitTimeLowInTics;
+                            while (remainingTicks > max)
                             {
-                                tmp.durationInTicks = max;
-                                elements.Add(tmp);
-                                temptics -= max;
+                                element.durationInTicks = max;
+                                elements.Add(element);
+                                remainingTicks -= max;
                             }
-                            tmp.durationInTicks = (byte)temptics;
-                            elements.Add(tmp);
+                            element.durationInTicks = (byte)remainingTicks;
+                            elements.Add(element);
                         }
                     }
                     if (elements.Count() > 1500)
@@ -2225,7 +2226,7 @@ namespace DraviRix.DaliBuster2
                     uint halfBitTimeLowInTics = (uint)((halfBitTimeLowInMicroSeconds + 0.5 * ClockTickInterval) / ClockTickInterval);
 
                     List<DataElement> elements = new List<DataElement>();
-                    DataElement tmp = new DataElement();
+                    DataElement element = new DataElement();
                     byte nrBits = 0;
                     byte[] opcode = DaliBuster2Utils.CreateBiPhaseArray(dataBytes, out nrBits);
                     bool[] bits = new bool[nrBits];
@@ -2238,29 +2239,29 @@ namespace DraviRix.DaliBuster2
                         const byte max = 127;
                         if (bit == true)
                         {
-                            tmp.voltageHigh = true;
-                            uint temptics = halfBitTimeHighInTics;
-                            while (temptics > max)
+                            element.voltageHigh = true;
+                            uint remainingTicks = halfBitTimeHighInTics;
+                            while (remainingTicks > max)
                             {
-                                tmp.durationInTicks = max;
-                                elements.Add(tmp);
-                                temptics -= max;
+                                element.durationInTicks = max;
+                                elements.Add(element);
+                                remainingTicks -= max;
                             }
-                            tmp.durationInTicks = (byte)temptics;
-                            elements.Add(tmp);
+                            element.durationInTicks = (byte)remainingTicks;
+                            elements.Add(element);
                         }
                         else
                         {
-                            tmp.voltageHigh = false;
-                            uint temptics = halfBitTimeLowInTics;
-                            while (temptics > max)
+                            element.voltageHigh = false;
+                            uint remainingTicks = halfBitTimeLowInTics;
+                            while (remainingTicks > max)
                             {
-                                tmp.durationInTicks = max;
-                                elements.Add(tmp);
-                                temptics -= max;
+                                element.durationInTicks = max;
+                                elements.Add(element);
+                                remainingTicks -= max;
                             }
-                            tmp.durationInTicks = (byte)temptics;
-                            elements.Add(tmp);
+                            element.durationInTicks = (byte)remainingTicks;
+                            elements.Add(element);
                         }
                     }
                     if (elements.Count() > 1500)
@@ -2284,22 +2285,22 @@ namespace DraviRix.DaliBuster2
                 private byte[] GetFreeStyleInjectorIdle(ulong idleTimeInMicroSeconds)
                 {
                     List<DataElement> elements = new List<DataElement>();
-                    DataElement tmp = new DataElement();
+                    DataElement element = new DataElement();
                     const byte max = 127;
-                    tmp.voltageHigh = true;
-                    ulong temptics = (ulong)((idleTimeInMicroSeconds + 0.5 * ClockTickInterval) / ClockTickInterval);
-                    while (temptics > max)
+                    element.voltageHigh = true;
+                    ulong remainingTicks = (ulong)((idleTimeInMicroSeconds + 0.5 * ClockTickInterval) / ClockTickInterval);
+                    while (remainingTicks > max)
                     {
-                        tmp.durationInTicks = max;
-                        elements.Add(tmp);
-                        temptics -= max;
+                        element.durationInTicks = max;
+                        elements.Add(element);
+                        remainingTicks -= max;
                     }
                     // A duration that rounds to zero ticks adds no element, so a very short idle
                     // yields an empty array rather than a zero-length entry.
-                    if (temptics > 0)
+                    if (remainingTicks > 0)
                     {
-                        tmp.durationInTicks = (byte)temptics;
-                        elements.Add(tmp);
+                        element.durationInTicks = (byte)remainingTicks;
+                        elements.Add(element);
                     }
 
                     if (elements.Count() > 1500)
@@ -2324,20 +2325,20 @@ namespace DraviRix.DaliBuster2
                 private byte[] GetFreeStyleInjectorPulse(ulong pulseTimeInMicroSeconds)
                 {
                     List<DataElement> elements = new List<DataElement>();
-                    DataElement tmp = new DataElement();
+                    DataElement element = new DataElement();
                     const byte max = 127;
-                    tmp.voltageHigh = false;
-                    ulong temptics = (ulong)((pulseTimeInMicroSeconds + 0.5 * ClockTickInterval) / ClockTickInterval);
-                    while (temptics > max)
+                    element.voltageHigh = false;
+                    ulong remainingTicks = (ulong)((pulseTimeInMicroSeconds + 0.5 * ClockTickInterval) / ClockTickInterval);
+                    while (remainingTicks > max)
                     {
-                        tmp.durationInTicks = max;
-                        elements.Add(tmp);
-                        temptics -= max;
+                        element.durationInTicks = max;
+                        elements.Add(element);
+                        remainingTicks -= max;
                     }
-                    if (temptics > 0)
+                    if (remainingTicks > 0)
                     {
-                        tmp.durationInTicks = (byte)temptics;
-                        elements.Add(tmp);
+                        element.durationInTicks = (byte)remainingTicks;
+                        elements.Add(element);
                     }
 
                     if (elements.Count() > 1500)
@@ -2432,12 +2433,12 @@ namespace DraviRix.DaliBuster2
                 get
                 {
                     UInt16 value = 0;
-                    DaliBuster2CommStack.Instance(device).ReadUInt16(NR_RAW_INJECTOR, DEF, RI_DROP_VOLTAGE, out value);
+                    DaliBuster2CommStack.Instance(device).ReadUInt16(NR_POWER_SUPPLY, DEF, RI_DROP_VOLTAGE, out value);
                     return value;
                 }
                 set
                 {
-                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_RAW_INJECTOR, DEF, RI_DROP_VOLTAGE, value);
+                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_POWER_SUPPLY, DEF, RI_DROP_VOLTAGE, value);
                 }
             }
 
@@ -2446,12 +2447,12 @@ namespace DraviRix.DaliBuster2
                 get
                 {
                     UInt16 value = 0;
-                    DaliBuster2CommStack.Instance(device).ReadUInt16(NR_RAW_INJECTOR, DEF, RI_DROP_CURRENT, out value);
+                    DaliBuster2CommStack.Instance(device).ReadUInt16(NR_POWER_SUPPLY, DEF, RI_DROP_CURRENT, out value);
                     return value;
                 }
                 set
                 {
-                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_RAW_INJECTOR, DEF, RI_DROP_CURRENT, value);
+                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_POWER_SUPPLY, DEF, RI_DROP_CURRENT, value);
                 }
             }
 
@@ -2460,14 +2461,14 @@ namespace DraviRix.DaliBuster2
                 get
                 {
                     UInt16 value = 0;
-                    DaliBuster2CommStack.Instance(device).ReadUInt16(NR_RAW_INJECTOR, DEF, RI_DROP_ENABLE, out value);
+                    DaliBuster2CommStack.Instance(device).ReadUInt16(NR_POWER_SUPPLY, DEF, RI_DROP_ENABLE, out value);
                     return value != 0;
                 }
                 set
                 {
                     // Any non-zero value read back counts as enabled.
                     UInt16 v = (value ? (ushort)1 : (ushort)0);
-                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_RAW_INJECTOR, DEF, RI_DROP_ENABLE, v);
+                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_POWER_SUPPLY, DEF, RI_DROP_ENABLE, v);
                 }
             }
 
@@ -2483,7 +2484,7 @@ namespace DraviRix.DaliBuster2
                     clampAWG = value;
                     // The flag is written before the clamp value itself.
                     DaliBuster2CommStack.Instance(device).WriteByte(NR_TRIGGER_PIN, DEF, 2, 1);
-                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_PIN_STATES, DEF, 12, (UInt16)value);
+                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_REMOTE_SERVICE, DEF, 12, (UInt16)value);
                 }
             }
 
@@ -2502,7 +2503,7 @@ namespace DraviRix.DaliBuster2
                 set
                 {
                     voltageAWG = value;
-                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_PIN_STATES, DEF, 12, (UInt16)value);
+                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_REMOTE_SERVICE, DEF, 12, (UInt16)value);
                 }
             }
 
