@@ -371,9 +371,9 @@ namespace DraviRix.DaliBuster2Driver
                     byte bit = (byte)((pattern[i] & (1 << j)) > 0 ? 1 : 0);
                     biPhaseOut = (byte)(bit == 1 ? 2 : 1);   // invert signal, DALI synthesizer does not do that
 
-                    int ret = i * 2 * 8 + j * 2;
-                    int bytepos = ret / 8;
-                    int bitpos = ret - bytepos * 8;
+                    int outputBitIndex = i * 2 * 8 + j * 2;
+                    int bytepos = outputBitIndex / 8;
+                    int bitpos = outputBitIndex - bytepos * 8;
 
                     outputData[bytepos] += (byte)(biPhaseOut << bitpos);
                 }
@@ -512,8 +512,8 @@ namespace DraviRix.DaliBuster2Driver
 
         /// <summary>
         /// Swaps the bits of byteArray in place, so public callers that pass their own array see it
-        /// changed. All times are in microseconds, and one sample equals 1 us, so DataRateHigh ==
-        /// HighTime and DataRateLow == LowTime.
+        /// changed. All times are in microseconds, and one sample equals 1 us, so
+        /// samplesPerHighHalfBit == HighTime and samplesPerLowHalfBit == LowTime.
         /// </summary>
         static double[] MakeDaliWaveform(byte [] byteArray,byte RiseTime, byte FallTime, ushort HighTime, ushort LowTime,bool sendTwice, uint SendTwiceTime)
         {
@@ -540,9 +540,9 @@ namespace DraviRix.DaliBuster2Driver
 
             // A HighTime or LowTime of 0 makes the sample period below 0/0 (NaN), and the
             // rise/fall counts come out meaningless.
-            int DataRateHigh = (int)(TH / 1e-6);
-            int DataRateLow = (int)(TL / 1e-6);
-            int DataRate = DataRateHigh+DataRateLow;
+            int samplesPerHighHalfBit = (int)(TH / 1e-6);
+            int samplesPerLowHalfBit = (int)(TL / 1e-6);
+            int DataRate = samplesPerHighHalfBit+samplesPerLowHalfBit;
 
             // total number of bits to transmitt; startbit + 8 biphased datapair + 1 extra pulse to go low
 
@@ -550,14 +550,14 @@ namespace DraviRix.DaliBuster2Driver
             // Total number of samples per waveform
             int NumSamplePerWaveForm = BitsToTransmitt * DataRate; // Data + Risetime + falltime
 
-            double SampleRateHighTime = TH / DataRateHigh;   // time per sampling point
-            double SampleRateLowTime = TL / DataRateLow;   // time per sampling point
+            double highSamplePeriod = TH / samplesPerHighHalfBit;   // time per sampling point
+            double lowSamplePeriod = TL / samplesPerLowHalfBit;   // time per sampling point
 
             // Rise time is scaled by the low-period sample time and fall time by the high-period
             // one. The +1 then rounds up so that a rise of 0 still gives one sample. Example:
             // RiseTime 10 gives round(11) = 11 samples.
-            double SamplesPerRiseTime = TR / SampleRateLowTime + 1;     // calulate time per sampling point and scale with rise time, get the number of samples a rise should be
-            double SamplesPerFallTime = TF / SampleRateHighTime + 1;     // calulate time per sampling point and scale with fall time
+            double SamplesPerRiseTime = TR / lowSamplePeriod + 1;     // calulate time per sampling point and scale with rise time, get the number of samples a rise should be
+            double SamplesPerFallTime = TF / highSamplePeriod + 1;     // calulate time per sampling point and scale with fall time
             
             // get the number of integers for rise/fall time  
             int RiseTimeSampleCount = (int)Math.Round(SamplesPerRiseTime);  // get DIGITAL rise time in samples
@@ -569,7 +569,7 @@ namespace DraviRix.DaliBuster2Driver
             //   - number of samples per data rate pulse
             //   - number of samples per waveform
 
-            double[] biPhaseWaveForm = SetupWaveForm(biPhasedData, NumSamplePerWaveForm, DataRateHigh, DataRateLow,RiseTimeSampleCount, FallTimeSampleCount);
+            double[] biPhaseWaveForm = SetupWaveForm(biPhasedData, NumSamplePerWaveForm, samplesPerHighHalfBit, samplesPerLowHalfBit,RiseTimeSampleCount, FallTimeSampleCount);
             // Send Twice
             if (sendTwice)
             {
@@ -613,16 +613,15 @@ namespace DraviRix.DaliBuster2Driver
         public static DaliBuster2Edge GetLastEdgeInFrame(DaliFrame frame, DaliBuster2Edge[] edges)
         {
 
-            // Despite the names, stopTimeStamp is the frame start and startTimeStamp is the frame
-            // end. Both bounds are inclusive. FrameLength is added in the same time unit as
+            // Both bounds are inclusive. FrameLength is added in the same time unit as
             // Timestamp.
-            ulong stopTimeStamp = frame.Timestamp;
-            ulong startTimeStamp = frame.Timestamp + frame.FrameLength;
+            ulong frameStart = frame.Timestamp;
+            ulong frameEnd = frame.Timestamp + frame.FrameLength;
 
             DaliBuster2Edge lastEdge = null;
             foreach (DaliBuster2Edge edge in edges)
             {
-                if (edge.Timestamp >= stopTimeStamp && edge.Timestamp <= startTimeStamp)
+                if (edge.Timestamp >= frameStart && edge.Timestamp <= frameEnd)
                 {
                     // Strict < keeps the first of several edges that share the latest timestamp.
                     if ((lastEdge == null) || (lastEdge.Timestamp < edge.Timestamp))
@@ -642,18 +641,18 @@ namespace DraviRix.DaliBuster2Driver
         public static DaliBuster2Edge[] GetEdgesInFrame(DaliFrame frame, DaliBuster2Edge[] edges)
         {
 
-            ulong stopTimeStamp = frame.Timestamp;
-            ulong startTimeStamp = frame.Timestamp + frame.FrameLength;
+            ulong frameStart = frame.Timestamp;
+            ulong frameEnd = frame.Timestamp + frame.FrameLength;
 
-            List<DaliBuster2Edge> _edges = new List<DaliBuster2Edge>();
+            List<DaliBuster2Edge> edgesInFrame = new List<DaliBuster2Edge>();
             foreach (DaliBuster2Edge edge in edges)
             {
-                if (edge.Timestamp >= stopTimeStamp && edge.Timestamp <= startTimeStamp)
+                if (edge.Timestamp >= frameStart && edge.Timestamp <= frameEnd)
                 {
-                    _edges.Add(edge);
+                    edgesInFrame.Add(edge);
                 }
             }
-            return _edges.ToArray();
+            return edgesInFrame.ToArray();
         }
 
 
@@ -664,7 +663,7 @@ namespace DraviRix.DaliBuster2Driver
         /// </summary>
         public static ulong GetLowTimeInMicroSeconds(DaliBuster2Edge[] edges)
         {
-            ulong stopTimeStamp = 0;
+            ulong totalLowTime = 0;
             for (int i = 0; i < edges.Length; i++)
             {
                 if (edges[i].Edge == 0)
@@ -673,7 +672,7 @@ namespace DraviRix.DaliBuster2Driver
                     {
                         if (edges[j].Edge == 1)
                         {
-                            stopTimeStamp = stopTimeStamp + (edges[j].Timestamp - edges[i].Timestamp);
+                            totalLowTime = totalLowTime + (edges[j].Timestamp - edges[i].Timestamp);
 
                             i = j;
                             break;
@@ -686,7 +685,7 @@ namespace DraviRix.DaliBuster2Driver
 
 
 
-            return stopTimeStamp;
+            return totalLowTime;
         }
 
     }

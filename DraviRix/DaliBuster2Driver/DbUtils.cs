@@ -83,12 +83,12 @@ namespace DraviRix.DaliBuster2Driver
         /// the new rowid. Values are bound as strings, so the column affinity decides the stored
         /// type. A null property value throws in ToString.
         /// </summary>
-        public static long Insert<obj>(SQLiteConnection connection,Boolean OpenConnection,obj x, string tablename)
+        public static long Insert<T>(SQLiteConnection connection,Boolean OpenConnection,T record, string tablename)
         {
             // Insert into table (col1, col2) Values(data1, data 2)
             string Insertpart = "(";
             string Datapart = "(";
-            PropertyInfo[] Properties = typeof(obj).GetProperties();
+            PropertyInfo[] Properties = typeof(T).GetProperties();
             int counter = 0;
             List<string> values = new List<string>();
 
@@ -101,8 +101,8 @@ namespace DraviRix.DaliBuster2Driver
                 }
 
 
-                PropertyInfo objProperty = x.GetType().GetProperty(Property.Name);
-                var objValue = x.GetType().GetProperty(Property.Name).GetValue(x, null);
+                PropertyInfo objProperty = record.GetType().GetProperty(Property.Name);
+                var objValue = record.GetType().GetProperty(Property.Name).GetValue(record, null);
                 if (objProperty.PropertyType != typeof(byte[]))
                 {
                     if (counter++ != 0)
@@ -133,7 +133,7 @@ namespace DraviRix.DaliBuster2Driver
             // Reading last_insert_rowid in the same command keeps it tied to this insert on this
             // connection.
             query += "; SELECT last_insert_rowid() AS RecordID;";
-            long records = 0;
+            long newRowId = 0;
             try
             {
                 using (SQLiteCommand command = new SQLiteCommand(query, connection))
@@ -153,7 +153,7 @@ namespace DraviRix.DaliBuster2Driver
                     }
 
                     // execte the query and get the nummber of affected rows
-                    records = long.Parse(command.ExecuteScalar().ToString());
+                    newRowId = long.Parse(command.ExecuteScalar().ToString());
 
                 }
             }
@@ -165,7 +165,7 @@ namespace DraviRix.DaliBuster2Driver
                 }
             }
 
-            return records;
+            return newRowId;
         }
 
         /// <summary>

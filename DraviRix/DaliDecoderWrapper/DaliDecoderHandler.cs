@@ -78,10 +78,10 @@ namespace DraviRix.DaliDecoderWrapper
 
         private DaliDecoderHandler()
         {
-            var tmp = new List<InternalDecoder>();
+            var slots = new List<InternalDecoder>();
             for (int i = 0; i < NumberOfDecoders; ++i)
-                tmp.Add(new InternalDecoder());
-            decoders = tmp.ToArray();
+                slots.Add(new InternalDecoder());
+            decoders = slots.ToArray();
 
             // Keep the delegates in fields so the garbage collector cannot reclaim them while
             // native code still holds their function pointers.
