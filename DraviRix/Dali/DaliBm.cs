@@ -25,10 +25,10 @@ namespace DraviRix.Dali
         {
             Logger.Instance.Log(Severity.Trace, ToString(), "Creating a " + GetType().ToString() + " DALI adaptor");
 
-            string DALI_BM_STR = "DALI_BM::";
+            string prefix = "DALI_BM::";
             // The port name is the text after the last "DALI_BM::". Example: "DALI_BM::COM3" gives
             // "COM3".
-            serialPort.PortName = resourceDescription.Substring(resourceDescription.LastIndexOf(DALI_BM_STR) + DALI_BM_STR.Length);
+            serialPort.PortName = resourceDescription.Substring(resourceDescription.LastIndexOf(prefix) + prefix.Length);
             serialPort.BaudRate = 19200;
             serialPort.RtsEnable = true;
             serialPort.DtrEnable = false;

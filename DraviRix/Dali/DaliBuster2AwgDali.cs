@@ -129,24 +129,24 @@ namespace DraviRix.Dali
             ushort[] buffer = new ushort[outputPoints.Length];
 
             // Calculate Application Gain (PATIENT_APP_GAIN)
-            short APP_GAIN = 0;
-            double AG = 25.1;
-            APP_GAIN = (short)(4095 * V_High / (AG * 1000));
+            short highLevelCode = 0;
+            double fullScaleVolts = 25.1;
+            highLevelCode = (short)(4095 * V_High / (fullScaleVolts * 1000));
 
 
             for (long j = 0; j < outputPoints.Length; j++)
             {
                 // Each normalised point is scaled by the voltage swing relative to V_High. With
-                // V_Low at 0 this reduces to point*APP_GAIN.
-                buffer[j] = (ushort)((outputPoints[j] * (V_High - V_Low)) * APP_GAIN / (V_High));
+                // V_Low at 0 this reduces to point*highLevelCode.
+                buffer[j] = (ushort)((outputPoints[j] * (V_High - V_Low)) * highLevelCode / (V_High));
 
                 if (V_Low != 0)
                 {
-                    ushort offSetOffset = 0;
+                    ushort lowLevelOffset = 0;
                     // The low level is added as an offset code by the same conversion as the gain,
                     // so the waveform rises from V_Low instead of from zero.
-                    offSetOffset = (ushort)(4095 * V_Low / (AG * 1000));
-                    buffer[j] += offSetOffset;
+                    lowLevelOffset = (ushort)(4095 * V_Low / (fullScaleVolts * 1000));
+                    buffer[j] += lowLevelOffset;
                 }
 
             }
@@ -204,13 +204,13 @@ namespace DraviRix.Dali
             UInt32 chunkFinished = 0;
             DaliBuster2CommStack.Instance(deviceId).ReadUInt32(DaliBuster2Device.DAC_Config, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.AWG_START, out patternFinished);
             DaliBuster2CommStack.Instance(deviceId).ReadUInt32(DaliBuster2Device.DAC_Config, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.AWG_REPEAT, out chunkFinished);
-            ushort i2cshutdown = 0;
-            DaliBuster2CommStack.Instance(deviceId).WriteUInt16(DaliBuster2Device.DAC_Config, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.CloseLoopStatus, i2cshutdown);
+            ushort openLoopStatus = 0;
+            DaliBuster2CommStack.Instance(deviceId).WriteUInt16(DaliBuster2Device.DAC_Config, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.CloseLoopStatus, openLoopStatus);
             Thread.Sleep(50);
 
             ushort patternFinishedOutLoop = 5;
 
-            byte count = 0;
+            byte restartCount = 0;
             Stopwatch checkDALITimer = new Stopwatch();
             checkDALITimer.Start();
             // The device is polled every 20 ms until the status reads 1. The loop also ends if a
@@ -220,8 +220,8 @@ namespace DraviRix.Dali
                 if (patternFinishedOutLoop == 1)
                 {
                     patternFinishedOutLoop = 0;
-                    ulong read = 0;
-                    DaliBuster2CommStack.Instance(deviceId).ReadUInt64(DaliBuster2Device.DAC_Config, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.AWG_CONTROL, out read);
+                    ulong dacTimestamp = 0;
+                    DaliBuster2CommStack.Instance(deviceId).ReadUInt64(DaliBuster2Device.DAC_Config, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.AWG_CONTROL, out dacTimestamp);
                     break;
                 }
                 Thread.Sleep(20);
@@ -229,7 +229,7 @@ namespace DraviRix.Dali
                 // later pass restarts again. After 3 restarts Write gives up and returns Fail.
                 if (checkDALITimer.ElapsedMilliseconds >= 30000)
                 {
-                    if (count < 3)
+                    if (restartCount < 3)
                     {
                         UInt32 patternFinishedI2CCheck = 0;
                         UInt32 chunkFinishedI2CCheck = 0;
@@ -238,10 +238,10 @@ namespace DraviRix.Dali
                         DaliBuster2CommStack.Instance(deviceId).WriteUInt16(DaliBuster2Device.Dali, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.DALI_BLANK_VALUE, (ushort)(4095));
                         System.Threading.Thread.Sleep(1000);
                         DaliBuster2CommStack.Instance(deviceId).WriteUInt32(DaliBuster2Device.Dali, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.AWG_START, 1);
-                        DaliBuster2CommStack.Instance(deviceId).WriteUInt16(DaliBuster2Device.DAC_Config, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.CloseLoopStatus, i2cshutdown);
+                        DaliBuster2CommStack.Instance(deviceId).WriteUInt16(DaliBuster2Device.DAC_Config, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.CloseLoopStatus, openLoopStatus);
                         System.Threading.Thread.Sleep(50);
 
-                        ++count;
+                        ++restartCount;
                     }
                     else
                     {

@@ -68,15 +68,15 @@ namespace DraviRix.Dali
 
             // The address byte comes first, followed by the data bytes, each bit-reversed before
             // bi-phase encoding.
-            byte[] actualdata = new byte[data.Length + 1];
-            actualdata[0] = Utils.SwapBits(address);
+            byte[] frameBytes = new byte[data.Length + 1];
+            frameBytes[0] = Utils.SwapBits(address);
 
             for (i = 0; i < data.Length; ++i)
             {
-                actualdata[i + 1] = Utils.SwapBits(data[i]);
+                frameBytes[i + 1] = Utils.SwapBits(data[i]);
             }
 
-            byte[] biPhasedBuffer = DaliBuster2Utils.BiPhase(actualdata);
+            byte[] biPhasedBuffer = DaliBuster2Utils.BiPhase(frameBytes);
 
 
             // The bit buffer is fixed at 40 bytes, so the encoded frame plus one trailing byte

@@ -109,18 +109,18 @@ namespace DraviRix.Dali
 				}
 				else if (resourceDesc.StartsWith(DaliMacro + "::") && (resourceDesc.Length > (DaliMacro + "::").Length))
 				{
-					IDali d = GetIDali(resourceDesc.Substring((DaliMacro + "::").Length));
-					if (d != null)
+					IDali innerDali = GetIDali(resourceDesc.Substring((DaliMacro + "::").Length));
+					if (innerDali != null)
 					{
 						// A Buster inner bus gets the wrapper that also exposes the Buster
 						// members; other inner buses get the plain macro.
-						if (d is IDaliBuster2Dali)
+						if (innerDali is IDaliBuster2Dali)
 						{
-							dali = new DaliMacroDaliBuster((IDali)d);
+							dali = new DaliMacroDaliBuster((IDali)innerDali);
 						}
 						else
 						{
-							dali = new DaliMacro((IDali)d);
+							dali = new DaliMacro((IDali)innerDali);
 						}
 					}
 				}

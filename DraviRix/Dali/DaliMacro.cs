@@ -174,7 +174,7 @@ namespace DraviRix.Dali
     {
       // With no recorded code, both DoScript bodies get a placeholder comment in place of the
       // dalifunc and answer setup.
-      bool b = TheCode.Length == 0;
+      bool noRecordedCode = TheCode.Length == 0;
       string s = "";
 
       AddString(ref s, "using System;");
@@ -197,7 +197,7 @@ namespace DraviRix.Dali
       AddString(ref s, "  public static int DoScript(IDali dali)");
       AddString(ref s, "  {");
       AddString(ref s, "    int DeviceId = (dali is IDaliBuster2Dali) ? (dali as IDaliBuster2Dali).DeviceId : 0;");
-      if (!b)
+      if (!noRecordedCode)
       {
          AddString(ref s, "    if(stop) return -1;");
          AddString(ref s, "    DaliFunctional dalifunc = new DaliFunctional(dali);");
@@ -220,7 +220,7 @@ namespace DraviRix.Dali
       AddString(ref s, "  public static int DoScript(DaliBuster2Monitor monitor)");
       AddString(ref s, "  {");
       AddString(ref s, "     int DeviceId = monitor.DeviceId;");
-      if (!b)
+      if (!noRecordedCode)
       {
         AddString(ref s, "    if(stop) return -1;");
       }
@@ -484,64 +484,64 @@ namespace DraviRix.Dali
 
       if (obj != null)
       {
-        DaliAddress myaddr = (DaliAddress)address;
+        DaliAddress daliAddress = (DaliAddress)address;
 
         // A fresh object of the same command holds the pattern defaults; each byte is compared
         // with it so that only values differing from the default are written into the generated
         // code.
-        IDaliObject def = DaliUtils.CreateDaliObjectFromName(obj.ToString());
+        IDaliObject defaultObject = DaliUtils.CreateDaliObjectFromName(obj.ToString());
 
-        bool set_address = (int)myaddr == def.Address;
+        bool addressIsDefault = (int)daliAddress == defaultObject.Address;
 
-        // myaddr is passed by ref and may be rewritten with the decoded address for the SetAddress
-        // call below.
-        bool have_addr = DaliUtils.GetDaliAddress(obj, ref myaddr);
+        // daliAddress is passed by ref and may be rewritten with the decoded address for the
+        // SetAddress call below.
+        bool have_addr = DaliUtils.GetDaliAddress(obj, ref daliAddress);
 
-        bool set_instance = false;
-        bool set_opcode = false;
-        bool set_ins_pattern = false;
-        bool set_op_pattern = false;
+        bool instanceIsDefault = false;
+        bool opcodeIsDefault = false;
+        bool instanceHasFreeBits = false;
+        bool opcodeHasFreeBits = false;
 
         string code = "";
 
         // check direct shortadress commands
         if (data.Length == 1)
         {
-          set_opcode = data[0] == def.Opcode;
+          opcodeIsDefault = data[0] == defaultObject.Opcode;
           // Only when the opcode pattern has free 'X' bits can the opcode differ from the default,
           // so SetOpcode is emitted only then.
-          set_op_pattern = obj.OpcodePattern.Contains("X");
+          opcodeHasFreeBits = obj.OpcodePattern.Contains("X");
           code = "new Dali_" + DaliUtils.ToString(obj) + "()";
         }
         // check for general command
         else
         {
           //DALI-1 command
-          set_instance = data[0] == def.Instance;
-          set_opcode = data[1] == def.Opcode;
-          set_ins_pattern = obj.InstancePattern.Contains("X");
-          set_op_pattern = obj.OpcodePattern.Contains("X");
+          instanceIsDefault = data[0] == defaultObject.Instance;
+          opcodeIsDefault = data[1] == defaultObject.Opcode;
+          instanceHasFreeBits = obj.InstancePattern.Contains("X");
+          opcodeHasFreeBits = obj.OpcodePattern.Contains("X");
 
           code = "new Dali103_" + DaliUtils.ToString(obj) + "()";
         }
 
         // adjust the address in code string, if neccessary
-        if (have_addr && !set_address)
-          code = string.Format("DaliUtils.SetAddress({0}, {1})", code, ("(byte)DaliAddress." + myaddr.ToString()));
+        if (have_addr && !addressIsDefault)
+          code = string.Format("DaliUtils.SetAddress({0}, {1})", code, ("(byte)DaliAddress." + daliAddress.ToString()));
 
         // adjust the command in code string, if neccessary
         if (data.Length == 1)
         {
-          if (set_op_pattern && !set_opcode)
+          if (opcodeHasFreeBits && !opcodeIsDefault)
             code = string.Format("DaliUtils.SetOpcode({0}, {1})", code, data[0].ToString());
         }
         else
         {
           // handle general command
-          if (set_ins_pattern && !set_instance)
+          if (instanceHasFreeBits && !instanceIsDefault)
             code = string.Format("DaliUtils.SetInstance({0}, {1})", code, data[0].ToString());
 
-          if (set_op_pattern && !set_opcode)
+          if (opcodeHasFreeBits && !opcodeIsDefault)
             code = string.Format("DaliUtils.SetOpcode({0}, {1})", code, data[1].ToString());
         }
 

@@ -74,7 +74,7 @@ namespace DraviRix.Dali
                 // byte.Parse throws for values outside 0..255 or for an empty group; nothing here
                 // catches it.
                 DaliResults readResult = (DaliResults) int.Parse(m.Groups[3].Value.ToString());
-                byte deviceType = byte.Parse(m.Groups[4].Value.ToString());
+                byte value = byte.Parse(m.Groups[4].Value.ToString());
                 DaliCommands command = (DaliCommands)int.Parse(m.Groups[5].Value.ToString());
 
                 byte address = byte.Parse(m.Groups[1].Value.ToString());
@@ -84,7 +84,7 @@ namespace DraviRix.Dali
                 if (null != result)
                 {
                     result.ReadResult = (DaliResults)readResult;
-                    result.Value = deviceType;
+                    result.Value = value;
                 }
             }
 

@@ -57,9 +57,8 @@ namespace DraviRix.Dali
             DaliResults result = DaliResults.NoDataAvail;
             
             data = 0;
-            string s;
             // Default answer offered in the input box when no expected answers are set.
-            s = s = "0";
+            string answerText = "0";
 
             // ExpectedAnswers is null until IDaliDebug.ExpectedAnswers is assigned; the default
             // answer is offered then.
@@ -68,22 +67,22 @@ namespace DraviRix.Dali
                 // Steps through the expected answers and then keeps offering the last one, e.g.
                 // {5,7} gives 5, 7, 7, ...
                 int nextAnswer = ExpectedAnswers[Math.Min(CurrentExpectedAnswer++, ExpectedAnswers.Length - 1)];
-                s = nextAnswer.ToString();
+                answerText = nextAnswer.ToString();
             }
             // Blocks the calling thread on a modal dialog, so this must run where a UI can be
             // shown.
-            DialogResult dr = DraviRix.Utilities.UserInput.InputBox("Dali read result", "What value should be returned ?", ref s);
-            if (DialogResult.OK != dr)
+            DialogResult dialogResult = DraviRix.Utilities.UserInput.InputBox("Dali read result", "What value should be returned ?", ref answerText);
+            if (DialogResult.OK != dialogResult)
             {
                 result = DaliResults.Fail;
             }
-            else if (int.Parse( s ) == -1)
+            else if (int.Parse( answerText ) == -1)
             {
                 result = DaliResults.NoDataAvail;
             }
             else
             {
-                data = byte.Parse(s);
+                data = byte.Parse(answerText);
                 result = DaliResults.Success;
             }
             Logger.Instance.Log(Severity.Verbose, ToString()

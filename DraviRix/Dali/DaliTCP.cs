@@ -25,10 +25,10 @@ namespace DraviRix.Dali
 
             // IDali
             Logger.Instance.Log(Severity.Info, ToString(), "Creating a " + GetType().ToString() + " DALI adaptor");
-            string found_string = "DALI_TCP::";
+            string prefix = "DALI_TCP::";
             // The host is the text after the last "DALI_TCP::" and must be a literal IP address;
             // IPAddress.Parse throws on a host name.
-            sHost = resourceDescription.Substring(resourceDescription.LastIndexOf(found_string) + found_string.Length);
+            sHost = resourceDescription.Substring(resourceDescription.LastIndexOf(prefix) + prefix.Length);
             iPort = 56789;
 
             System.Net.IPAddress ipAddr = System.Net.IPAddress.Parse(sHost);

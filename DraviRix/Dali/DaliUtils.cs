@@ -117,11 +117,11 @@ namespace DraviRix.Dali
         public static IDaliObject CreateDaliObjectFromName(string DaliObjectClassName)
         {
             // Only types in this assembly are found, and the name must be namespace-qualified.
-            Assembly ass = Assembly.GetExecutingAssembly();
+            Assembly assembly = Assembly.GetExecutingAssembly();
             IDaliObject result = null;
-            Type tt = ass.GetType(DaliObjectClassName);
-            if (tt != null)
-                result = (IDaliObject)Activator.CreateInstance(tt);
+            Type type = assembly.GetType(DaliObjectClassName);
+            if (type != null)
+                result = (IDaliObject)Activator.CreateInstance(type);
 
             return result;
         }
@@ -136,17 +136,17 @@ namespace DraviRix.Dali
             {
                 return "null";
             }
-            string temp;
+            string prefix;
             if (16 == daliObject.NumberBitForwardFrame)
             {
-                temp = ".Dali_";
+                prefix = ".Dali_";
             }
             else
             {
-                temp = ".Dali103_";
+                prefix = ".Dali103_";
             }
             return
-                daliObject.ToString().Substring(daliObject.ToString().LastIndexOf(temp) + temp.Length);
+                daliObject.ToString().Substring(daliObject.ToString().LastIndexOf(prefix) + prefix.Length);
         }
 
         public static string CommandToString(IDaliObject obj)
@@ -241,7 +241,7 @@ namespace DraviRix.Dali
         {
             // Address bytes 0xA0..0xFC are special-command addresses; these match only a command
             // whose Address equals the byte exactly.
-            bool isExtendedCommand = (address >= System.Convert.ToByte("10100000", 2) && address <= System.Convert.ToByte("11111100", 2));
+            bool isSpecialCommandAddress = (address >= System.Convert.ToByte("10100000", 2) && address <= System.Convert.ToByte("11111100", 2));
 
 
 
@@ -252,30 +252,30 @@ namespace DraviRix.Dali
                 // Throws a NullReferenceException below if an enum member has no matching Dali_
                 // class.
                 IDaliObject obj = Convert(command);
-                bool extendedStuff = true;
+                bool deviceTypeMatches = true;
                 // With the check on, only commands of the requested device type match, except
                 // QUERY_EXTENDED_VERSION_NUMBER, which is accepted for any type.
                 if (CheckDevicetype)
                 {
-                    extendedStuff = true;
+                    deviceTypeMatches = true;
                     if (CheckDevicetype)
                     {
                         if (DaliUtils.GetDeviceType(command) != deviceType)
                         {
-                            extendedStuff = false;
+                            deviceTypeMatches = false;
                             if (CheckDevicetype)
                             {
                                 if (obj is Dali_QUERY_EXTENDED_VERSION_NUMBER)
                                 {
-                                    extendedStuff = true;
+                                    deviceTypeMatches = true;
                                 }
                             }
                         }
                     }
                 }
-                if (isExtendedCommand)
+                if (isSpecialCommandAddress)
                 {
-                    if (obj.Address == address && Utils.TestByteAgainstPattern(obj.OpcodePattern, data) && extendedStuff)
+                    if (obj.Address == address && Utils.TestByteAgainstPattern(obj.OpcodePattern, data) && deviceTypeMatches)
                     {
                         obj.Address = address;
                         obj.Opcode = data;
@@ -286,7 +286,7 @@ namespace DraviRix.Dali
                 {
                     if (Utils.TestByteAgainstPattern(obj.AddressPattern, address) && Utils.TestByteAgainstPattern(obj.OpcodePattern, data))
                     {
-                        if (extendedStuff)
+                        if (deviceTypeMatches)
                         {
                             obj.Address = address;
                             obj.Opcode = data;
@@ -316,19 +316,19 @@ namespace DraviRix.Dali
         public static IDaliObject Convert(byte address, byte data1, byte data2, byte deviceType, bool CheckDevicetype)
         {
             // For 24 bit frames, addresses 0xC1..0xDF need an exact Address match.
-            bool isExtendedCommand = (address >= System.Convert.ToByte("11000001", 2) && address <= System.Convert.ToByte("11011111", 2));
+            bool isSpecialCommandAddress = (address >= System.Convert.ToByte("11000001", 2) && address <= System.Convert.ToByte("11011111", 2));
             foreach (DaliCommands103 command in Enum.GetValues(typeof(DaliCommands103)))
             {
                 IDaliObject obj = Convert(command);
                 // With the check on, only QUERY_EXTENDED_VERSION_NUMBER can match, whatever
                 // deviceType is.
-                bool extendedStuff = (!CheckDevicetype || CheckDevicetype && obj is Dali103_QUERY_EXTENDED_VERSION_NUMBER);
-                if (isExtendedCommand)
+                bool deviceTypeMatches = (!CheckDevicetype || CheckDevicetype && obj is Dali103_QUERY_EXTENDED_VERSION_NUMBER);
+                if (isSpecialCommandAddress)
                 {
                     if (obj.Address == address &&
                         Utils.TestByteAgainstPattern(obj.InstancePattern, data1) &&
                         Utils.TestByteAgainstPattern(obj.OpcodePattern, data2) &&
-                        extendedStuff)
+                        deviceTypeMatches)
                     {
                         obj.Address = address;
                         obj.Instance = data1;
@@ -342,7 +342,7 @@ namespace DraviRix.Dali
                         Utils.TestByteAgainstPattern(obj.InstancePattern, data1) &&
                         Utils.TestByteAgainstPattern(obj.OpcodePattern, data2))
                     {
-                        if (extendedStuff)
+                        if (deviceTypeMatches)
                         {
                             obj.Address = address;
                             obj.Instance = data1;

@@ -114,22 +114,22 @@ namespace DraviRix.Dali
                 // Add raw frame to the list for every client
                 foreach (DictionaryEntry de in clients)
                 {
-                    DataLists d = (DataLists)de.Value;
-                    d.RawList.Add(data);
+                    DataLists client = (DataLists)de.Value;
+                    client.RawList.Add(data);
                 }
             }
         }
 
         /// <summary>
         /// Callers must hold previousQueryLock because PreviousAddedObject is read and written
-        /// here. Clients with ShowAllObjects get every record. The others get only the filtered
-        /// rec: a send-twice pair or an ENABLE_DEVICE_TYPE_X prefix is held back until its partner
-        /// frame arrives.
+        /// here. Clients with ShowAllObjects get every record. The others get only filteredRecord:
+        /// a send-twice pair or an ENABLE_DEVICE_TYPE_X prefix is held back until its partner frame
+        /// arrives.
         /// </summary>
         private void AddObject(DaliObjectRecord record)
         {
             // Filter Objects
-            DaliObjectRecord rec = null;
+            DaliObjectRecord filteredRecord = null;
             // A frame that starts or completes a multi-frame sequence is buffered here instead of
             // being delivered at once.
             if (record.obj.Command == DaliCommands.ENABLE_DEVICE_TYPE_X || record.obj.ApplicationExtended || record.obj.SendTwice)
@@ -142,7 +142,7 @@ namespace DraviRix.Dali
                     // delivered. A different command is dropped and the buffered frame stays.
                     if (record.obj.Command == PreviousAddedObject.obj.Command)
                     {
-                        rec = PreviousAddedObject;
+                        filteredRecord = PreviousAddedObject;
                         PreviousAddedObject = null;
                     }
                 }
@@ -154,7 +154,7 @@ namespace DraviRix.Dali
                         PreviousAddedObject = record;
                     else
                     {
-                        rec = record;
+                        filteredRecord = record;
                         PreviousAddedObject = null;
                     }
                 }
@@ -163,7 +163,7 @@ namespace DraviRix.Dali
             {
                 // An ordinary frame clears any half-finished sequence, so a stale prefix never
                 // pairs with a later frame.
-                rec = record;
+                filteredRecord = record;
                 PreviousAddedObject = null;
             }
 
@@ -173,11 +173,11 @@ namespace DraviRix.Dali
                 // Add dali object to every client
                 foreach (DictionaryEntry de in clients)
                 {
-                    DataLists d = (DataLists)de.Value;
-                    if (d.ShowAllObjects)
-                        d.DaliObjectList.Add(record);
-                    else if (rec != null)
-                        d.DaliObjectList.Add(rec);
+                    DataLists client = (DataLists)de.Value;
+                    if (client.ShowAllObjects)
+                        client.DaliObjectList.Add(record);
+                    else if (filteredRecord != null)
+                        client.DaliObjectList.Add(filteredRecord);
                 }
             }
         }
@@ -212,11 +212,11 @@ namespace DraviRix.Dali
 
                     // A forward frame looks like "hh:mm:ss,fff  -->  $aa $cc  -  text"; groups 2
                     // and 3 are the address and command in hex.
-                    string pattern1 = @"(..:..:..,...)  -->  \$(..) \$(..)  -  (.*)";
-                    string pattern2 = @"(..:..:..,...)  <--  \$(..)";
-                    string pattern3 = @"(..:..:..,...)  Framing Error";
-                    Regex regexp1 = new Regex(pattern1);
-                    Match m = regexp1.Match(row);
+                    string forwardFramePattern = @"(..:..:..,...)  -->  \$(..) \$(..)  -  (.*)";
+                    string backwardFramePattern = @"(..:..:..,...)  <--  \$(..)";
+                    string framingErrorPattern = @"(..:..:..,...)  Framing Error";
+                    Regex forwardFrameRegex = new Regex(forwardFramePattern);
+                    Match m = forwardFrameRegex.Match(row);
                     if (m.Success)
                     {                        
                         DaliObjectRecord rec = new DaliObjectRecord();
@@ -263,10 +263,10 @@ namespace DraviRix.Dali
                     else
                     {
                         // 01:11:48,769  <--  $ff 
-                        Regex regexp2 = new Regex(pattern2);
+                        Regex backwardFrameRegex = new Regex(backwardFramePattern);
                         // A backward frame "hh:mm:ss,fff  <--  $vv" answers the pending query.
                         // With no pending query the answer is discarded.
-                        m = regexp2.Match(row);
+                        m = backwardFrameRegex.Match(row);
                         if (m.Success)
                         {
                             byte answer = Byte.Parse(m.Groups[2].Value, System.Globalization.NumberStyles.HexNumber);
@@ -283,10 +283,10 @@ namespace DraviRix.Dali
                         else
                         {
                             // 02:13:43,243  Framing Error
-                            Regex regexp3 = new Regex(pattern3);
+                            Regex framingErrorRegex = new Regex(framingErrorPattern);
                             // A framing error while a query is pending is reported as a Collision
                             // for that query.
-                            m = regexp3.Match(row);
+                            m = framingErrorRegex.Match(row);
                             if (m.Success)
                             {
                                 if (PreviousQuery != null)
@@ -314,9 +314,9 @@ namespace DraviRix.Dali
             {
                 LastHandle++;
             
-                DataLists d = new DataLists();
-                d.ShowAllObjects = showAllObjects;
-                clients.Add(LastHandle, d);
+                DataLists client = new DataLists();
+                client.ShowAllObjects = showAllObjects;
+                clients.Add(LastHandle, client);
 
                 return LastHandle;
             }

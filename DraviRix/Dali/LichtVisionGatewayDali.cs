@@ -32,10 +32,10 @@ namespace DraviRix.Dali
         {
             // IDali
             Logger.Instance.Log(Severity.Info, ToString(), "Creating a " + GetType().ToString() + " DALI adaptor");
-            string found_string = "LICHTVISION_GATEWAY::";
+            string prefix = "LICHTVISION_GATEWAY::";
             // The port name is the text after the last "LICHTVISION_GATEWAY::", e.g.
             // "LICHTVISION_GATEWAY::COM3" gives "COM3".
-            serialPort.PortName = resourceDescription.Substring(resourceDescription.LastIndexOf(found_string) + found_string.Length);
+            serialPort.PortName = resourceDescription.Substring(resourceDescription.LastIndexOf(prefix) + prefix.Length);
             serialPort.BaudRate = 19200;
             
             Probe();          
@@ -72,8 +72,8 @@ namespace DraviRix.Dali
                 // The caller did not ask for send twice, but the command needs it: a SEND_ONCE
                 // frame with address 0x00 and data 0xFF goes out first. Send-twice mode is used
                 // only if that frame succeeds; otherwise buf[0] stays 0x00, i.e. AUTO.
-                IDaliObject d = DaliUtils.Convert(address, data[0]);
-                if (d.SendTwice)
+                IDaliObject daliObject = DaliUtils.Convert(address, data[0]);
+                if (daliObject.SendTwice)
                 {
                     ret = Write(new byte[] { DALIDRV_LICHTVISION_SEND_ONCE, 0x00, 0xFF });
                     if (ret == DaliResults.Success)

@@ -20,9 +20,9 @@ namespace DraviRix.Dali
         {
             // IDali
             Logger.Instance.Log(Severity.Info, ToString(), "Creating a " + GetType().ToString() + " DALI adaptor");
-            string found_string = "DYNA_VISION_DALI::";
+            string prefix = "DYNA_VISION_DALI::";
             // The port name is the text after the last "DYNA_VISION_DALI::".
-            serialPort.PortName = resourceDescription.Substring(resourceDescription.LastIndexOf(found_string) + found_string.Length);
+            serialPort.PortName = resourceDescription.Substring(resourceDescription.LastIndexOf(prefix) + prefix.Length);
             serialPort.BaudRate = 9600;
 
             Probe();
