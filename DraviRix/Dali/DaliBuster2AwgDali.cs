@@ -80,8 +80,8 @@ namespace DraviRix.Dali
             // no match the count is 1, so the two-value form is tried.
             if (m.Groups.Count == 4)
             {
-                logDirectory = m.Groups[3].Value.ToString();
-                ok = Int32.TryParse(m.Groups[2].Value.ToString(), out dev);
+                logDirectory = m.Groups[3].Value;
+                ok = Int32.TryParse(m.Groups[2].Value, out dev);
             }
             else
             {
@@ -90,7 +90,7 @@ namespace DraviRix.Dali
                 m = r.Match(resourceDescription);
                 if (m.Groups.Count == 3)
                 {
-                    ok = Int32.TryParse(m.Groups[2].Value.ToString(), out dev);
+                    ok = Int32.TryParse(m.Groups[2].Value, out dev);
                 }
             }
             if (ok)
@@ -235,7 +235,7 @@ namespace DraviRix.Dali
                         UInt32 chunkFinishedI2CCheck = 0;
                         DaliBuster2CommStack.Instance(deviceId).ReadUInt32(DaliBuster2Device.DAC_Config, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.AWG_START, out patternFinishedI2CCheck);
                         DaliBuster2CommStack.Instance(deviceId).ReadUInt32(DaliBuster2Device.DAC_Config, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.AWG_REPEAT, out chunkFinishedI2CCheck);
-                        DaliBuster2CommStack.Instance(deviceId).WriteUInt16(DaliBuster2Device.Dali, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.DALI_BLANK_VALUE, (ushort)(4095));
+                        DaliBuster2CommStack.Instance(deviceId).WriteUInt16(DaliBuster2Device.Dali, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.DALI_BLANK_VALUE, 4095);
                         System.Threading.Thread.Sleep(1000);
                         DaliBuster2CommStack.Instance(deviceId).WriteUInt32(DaliBuster2Device.Dali, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.AWG_START, 1);
                         DaliBuster2CommStack.Instance(deviceId).WriteUInt16(DaliBuster2Device.DAC_Config, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.CloseLoopStatus, openLoopStatus);

@@ -226,8 +226,8 @@ namespace DraviRix.Dali
             Match m = r.Match(resourceDescription);
             if (m.Groups.Count == 4)
             {
-                logDirectory = m.Groups[3].Value.ToString();
-                ok = Int32.TryParse(m.Groups[2].Value.ToString(), out dev);
+                logDirectory = m.Groups[3].Value;
+                ok = Int32.TryParse(m.Groups[2].Value, out dev);
             }
             else
             {
@@ -236,7 +236,7 @@ namespace DraviRix.Dali
                 m = r.Match(resourceDescription);
                 if (m.Groups.Count == 3)
                 {
-                    ok = Int32.TryParse(m.Groups[2].Value.ToString(), out dev);
+                    ok = Int32.TryParse(m.Groups[2].Value, out dev);
                 }
             }
 

@@ -116,11 +116,11 @@ namespace DraviRix.Dali
 						// members; other inner buses get the plain macro.
 						if (innerDali is IDaliBuster2Dali)
 						{
-							dali = new DaliMacroDaliBuster((IDali)innerDali);
+							dali = new DaliMacroDaliBuster(innerDali);
 						}
 						else
 						{
-							dali = new DaliMacro((IDali)innerDali);
+							dali = new DaliMacro(innerDali);
 						}
 					}
 				}

@@ -540,7 +540,7 @@ namespace DraviRix.Dali
                                         }
                                         else
                                         {
-                                            Logger.Instance.Log(Severity.Notice, "StartCommissioning", "Successful write of short address " + ((byte)shortAddress >> 1));
+                                            Logger.Instance.Log(Severity.Notice, "StartCommissioning", "Successful write of short address " + (shortAddress >> 1));
                                             foundAddresses.Add((DaliAddress)shortAddress);
                                             success = true;
 

@@ -320,7 +320,7 @@ namespace DraviRix.Dali
         // The device type sent before an application extended command is taken from bits 16 and up
         // of the command's enum value.
         byte[] devicetype = new byte[] { (byte)(((int)Command) >> 16) };
-        DaliResults result = dali.Write((byte)new Dali_ENABLE_DEVICE_TYPE_X().Address, devicetype, false);
+        DaliResults result = dali.Write(new Dali_ENABLE_DEVICE_TYPE_X().Address, devicetype, false);
 
         // When the device type selection fails, the command itself is not sent.
         if (result != DaliResults.Success)

@@ -73,17 +73,17 @@ namespace DraviRix.Dali
             {
                 // byte.Parse throws for values outside 0..255 or for an empty group; nothing here
                 // catches it.
-                DaliResults readResult = (DaliResults) int.Parse(m.Groups[3].Value.ToString());
-                byte value = byte.Parse(m.Groups[4].Value.ToString());
-                DaliCommands command = (DaliCommands)int.Parse(m.Groups[5].Value.ToString());
+                DaliResults readResult = (DaliResults) int.Parse(m.Groups[3].Value);
+                byte value = byte.Parse(m.Groups[4].Value);
+                DaliCommands command = (DaliCommands)int.Parse(m.Groups[5].Value);
 
-                byte address = byte.Parse(m.Groups[1].Value.ToString());
-                byte data = byte.Parse(m.Groups[2].Value.ToString());
+                byte address = byte.Parse(m.Groups[1].Value);
+                byte data = byte.Parse(m.Groups[2].Value);
 
                 result = DaliUtils.Convert(address, data, DaliUtils.GetDeviceType(command), true);
                 if (null != result)
                 {
-                    result.ReadResult = (DaliResults)readResult;
+                    result.ReadResult = readResult;
                     result.Value = value;
                 }
             }

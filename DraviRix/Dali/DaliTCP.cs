@@ -68,7 +68,7 @@ namespace DraviRix.Dali
                 // answer, because the event is reset just before sending.
                 if (DataReceivedEvent.WaitOne(CommTimeout, false))
                 {
-                    lastQueryResult = (int)(receiveBuffer[0]);
+                    lastQueryResult = receiveBuffer[0];
                     res = DaliResults.Success;
                 }
                 else

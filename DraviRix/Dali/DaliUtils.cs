@@ -20,7 +20,7 @@ namespace DraviRix.Dali
             if (addressPattern.Equals("YAAAAAA1") ||
                                                                          addressPattern.Equals("YAAAAAA0"))
             {
-                Address = (DaliAddress)(obj.Address & (byte)0xFE);
+                Address = (DaliAddress)(obj.Address & 0xFE);
                 return true;
             }
             else

@@ -55,15 +55,15 @@ namespace DraviRix.Dali
             // Command byte 0xD1 is used for send twice and 0x51 for single send. Adding 4 below
             // marks a query, so 0x51 becomes 0x55.
             byte[] daliFrame = new byte[4] {
-                (byte)0x03
-                ,(byte)0xD1
+                0x03
+                ,0xD1
                 ,address
                 ,data[0]
             };
 
             if (false == sendTwice)
             {
-                daliFrame[1] = (byte)0x51;
+                daliFrame[1] = 0x51;
             }
 
             // Reads the frame without device-type checks, only to decide whether a reply is

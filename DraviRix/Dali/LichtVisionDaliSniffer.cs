@@ -223,8 +223,8 @@ namespace DraviRix.Dali
                         rec.timestamp = DateTime.Now;
                         // Byte.Parse throws on non-hex text, and that exception escapes the event
                         // handler.
-                        byte address = Byte.Parse(m.Groups[2].Value.ToString(), System.Globalization.NumberStyles.HexNumber);
-                        byte command = Byte.Parse(m.Groups[3].Value.ToString(), System.Globalization.NumberStyles.HexNumber);
+                        byte address = Byte.Parse(m.Groups[2].Value, System.Globalization.NumberStyles.HexNumber);
+                        byte command = Byte.Parse(m.Groups[3].Value, System.Globalization.NumberStyles.HexNumber);
                         IDaliObject obj = DaliUtils.Convert(address, command);
 
                         // Process 

@@ -288,8 +288,8 @@ namespace DraviRix.DaliBuster2
                 {
                     ObjAction_t obj;
                     obj.ActionSpec = (byte)Spec;
-                    obj.ActionParam = (uint)ActionParam;
-                    obj.ActionDeferTime = (uint)ActionDeferTime;
+                    obj.ActionParam = ActionParam;
+                    obj.ActionDeferTime = ActionDeferTime;
                     // Index 0 of the group holds the object count, so object Id is stored at 1 +
                     // Id.
                     return DaliBuster2CommStack.Instance(device_id).Write(NR_ACTION, DEF, (byte)(1 + Id), obj.Serialize());
@@ -1252,7 +1252,7 @@ namespace DraviRix.DaliBuster2
                         if (data.EndsWith("1"))
                             AppendIdleAWG((ulong)((2400 - obj.HighTime)));
                         else
-                            AppendIdleAWG((ulong)2400);
+                            AppendIdleAWG(2400);
                     }
                 }
 
@@ -1284,7 +1284,7 @@ namespace DraviRix.DaliBuster2
                         if (dataBytes[dataBytes.Length - 1] == 1)
                             AppendIdleAWG((ulong)(2400 - halfBitTimeHighPerByteInMicroSeconds[dataBytes.Length - 1]));
                         else
-                            AppendIdleAWG((ulong)2400);
+                            AppendIdleAWG(2400);
                     }
                 }
                 
@@ -1304,9 +1304,9 @@ namespace DraviRix.DaliBuster2
                     for (ulong i = 0; i < RampTime; ++i)
                     {
                         if (i == 0)
-                            WaveForm_AWG[OldArrayLength + i] = (double)(WaveForm_AWG[OldArrayLength + i] - (1.0 / RampTime));
+                            WaveForm_AWG[OldArrayLength + i] = WaveForm_AWG[OldArrayLength + i] - (1.0 / RampTime);
                         else
-                            WaveForm_AWG[OldArrayLength + i] = (double)(WaveForm_AWG[OldArrayLength + i - 1] - (1.0 / RampTime));
+                            WaveForm_AWG[OldArrayLength + i] = WaveForm_AWG[OldArrayLength + i - 1] - (1.0 / RampTime);
 
                     }
 
@@ -1341,9 +1341,9 @@ namespace DraviRix.DaliBuster2
                     for (ulong i = 0; i < RampTime; ++i)
                     {
                         if (i == 0)
-                            WaveForm_AWG[OldArrayLength + i] = (double)(1.0 / RampTime);
+                            WaveForm_AWG[OldArrayLength + i] = 1.0 / RampTime;
                         else
-                            WaveForm_AWG[OldArrayLength + i] = (double)(WaveForm_AWG[OldArrayLength + i - 1] + ((double)1.0 / RampTime));
+                            WaveForm_AWG[OldArrayLength + i] = WaveForm_AWG[OldArrayLength + i - 1] + (1.0 / RampTime);
 
                     }
                     IsAWGToBeUsed = true;
@@ -1376,9 +1376,9 @@ namespace DraviRix.DaliBuster2
                     for (ulong i = 0; i < RampTime; ++i)
                     {
                         if (i == 0)
-                            WaveForm_AWG[OldArrayLength + i] = (double)(1.0 / RampTime);
+                            WaveForm_AWG[OldArrayLength + i] = 1.0 / RampTime;
                         else
-                            WaveForm_AWG[OldArrayLength + i] = (double)(WaveForm_AWG[OldArrayLength + i - 1] + ((double)1.0 / RampTime));
+                            WaveForm_AWG[OldArrayLength + i] = WaveForm_AWG[OldArrayLength + i - 1] + (1.0 / RampTime);
 
                     }
                     WaveFormLength = WaveForm_AWG.Length;
@@ -1504,11 +1504,11 @@ namespace DraviRix.DaliBuster2
                 {
                     if (obj.NumberBitForwardFrame == 16)
                     {
-                        return Append(new byte[] { obj.Address, obj.Opcode }, (uint)obj.HighTime, (uint)obj.LowTime);
+                        return Append(new byte[] { obj.Address, obj.Opcode }, obj.HighTime, obj.LowTime);
                     }
                     else
                     {
-                        return Append(new byte[] { obj.Address, obj.Instance, obj.Opcode }, (uint)obj.HighTime, (uint)obj.LowTime);
+                        return Append(new byte[] { obj.Address, obj.Instance, obj.Opcode }, obj.HighTime, obj.LowTime);
                     }
                 }
                 
@@ -1594,13 +1594,13 @@ namespace DraviRix.DaliBuster2
                 public bool Append(byte[] dataBytes)
                 {
                     IDaliObject obj = new Dali_OFF();               
-                    return Append(dataBytes, true, true, (uint)obj.HighTime, (uint)obj.LowTime);
+                    return Append(dataBytes, true, true, obj.HighTime, obj.LowTime);
                 }
 
                 public bool Append(byte[] dataBytes, bool insertStartBit, bool insertStopCondition)
                 {
                     IDaliObject obj = new Dali_OFF();
-                    return Append(dataBytes, insertStartBit, insertStopCondition, (uint)obj.HighTime, (uint)obj.LowTime);
+                    return Append(dataBytes, insertStartBit, insertStopCondition, obj.HighTime, obj.LowTime);
                 }
 
                 public bool Append(byte[] dataBytes, int bitToReplace, DaliBuster2Edge[] replacementEdges)
@@ -1865,12 +1865,12 @@ namespace DraviRix.DaliBuster2
                             {
                                 // Only the first byte carries the start bit, and only the later
                                 // byte carries the stop condition.
-                                WaveFormValue[BytesToGet] = GetFreeStyleInjectorDataAWG(dataBytes[BytesToGet], 8, halfBitTimeHighInMicroSeconds[BytesToGet], halfBitTimeLowInMicroSeconds[BytesToGet], insertStartBit == true ? true : false, false, RiseTimeInMicroSeconds[BytesToGet], FallTimeInMicroSeconds[BytesToGet]);
+                                WaveFormValue[BytesToGet] = GetFreeStyleInjectorDataAWG(dataBytes[BytesToGet], 8, halfBitTimeHighInMicroSeconds[BytesToGet], halfBitTimeLowInMicroSeconds[BytesToGet], insertStartBit, false, RiseTimeInMicroSeconds[BytesToGet], FallTimeInMicroSeconds[BytesToGet]);
                             }
                             else
                             {
 
-                                WaveFormValue[BytesToGet] = GetFreeStyleInjectorDataAWG(dataBytes[BytesToGet], 8, halfBitTimeHighInMicroSeconds[BytesToGet], halfBitTimeLowInMicroSeconds[BytesToGet], false, insertStopCondition == true ? true : false, RiseTimeInMicroSeconds[BytesToGet], FallTimeInMicroSeconds[BytesToGet]);
+                                WaveFormValue[BytesToGet] = GetFreeStyleInjectorDataAWG(dataBytes[BytesToGet], 8, halfBitTimeHighInMicroSeconds[BytesToGet], halfBitTimeLowInMicroSeconds[BytesToGet], false, insertStopCondition, RiseTimeInMicroSeconds[BytesToGet], FallTimeInMicroSeconds[BytesToGet]);
 
                             }
                         }
@@ -2121,8 +2121,8 @@ namespace DraviRix.DaliBuster2
 
                     double riseSeconds = RiseTime * 1E-06;
                     double fallSeconds = FallTime * 1E-06;
-                    double halfBitHighSeconds = (double)halfBitTimeHighInMicroSecondsShort * 1E-06;
-                    double halfBitLowSeconds = (double)halfBitTimeLowInMicroSecondsShort * 1E-06;
+                    double halfBitHighSeconds = halfBitTimeHighInMicroSecondsShort * 1E-06;
+                    double halfBitLowSeconds = halfBitTimeLowInMicroSecondsShort * 1E-06;
 
                     // One sample per microsecond, so the sample counts equal the half-bit times in
                     // microseconds.
@@ -2484,7 +2484,7 @@ namespace DraviRix.DaliBuster2
                     clampAWG = value;
                     // The flag is written before the clamp value itself.
                     DaliBuster2CommStack.Instance(device).WriteByte(NR_TRIGGER_PIN, DEF, 2, 1);
-                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_REMOTE_SERVICE, DEF, 12, (UInt16)value);
+                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_REMOTE_SERVICE, DEF, 12, value);
                 }
             }
 
@@ -2503,7 +2503,7 @@ namespace DraviRix.DaliBuster2
                 set
                 {
                     voltageAWG = value;
-                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_REMOTE_SERVICE, DEF, 12, (UInt16)value);
+                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_REMOTE_SERVICE, DEF, 12, value);
                 }
             }
 
@@ -2686,7 +2686,7 @@ namespace DraviRix.DaliBuster2
                                 // The drive letter is passed to the eject call as its character
                                 // code.
                                 char letter = drive.RootDirectory.FullName.Substring(0, 1).ToCharArray()[0];
-                                DaliBuster2CommStack.Instance(device_id).EjectDrive((uint)letter);
+                                DaliBuster2CommStack.Instance(device_id).EjectDrive(letter);
                                 done = true;
                             }
                         }

@@ -533,10 +533,10 @@ namespace DraviRix.DaliBuster2Driver
 
             // 1 low + high
             // 2 high + low
-            double TR = ((double)RiseTime * 1e-6);                 // DALI rise time, unit of 1 us from 0 - 400us
-            double TF = ((double)FallTime * 1e-6);                 // DALI fall time, unit of 1 us from 0 - 400us
-            double TH = ((double)HighTime * 1e-6);
-            double TL = ((double)LowTime * 1e-6);
+            double TR = (RiseTime * 1e-6);                 // DALI rise time, unit of 1 us from 0 - 400us
+            double TF = (FallTime * 1e-6);                 // DALI fall time, unit of 1 us from 0 - 400us
+            double TH = (HighTime * 1e-6);
+            double TL = (LowTime * 1e-6);
 
             // A HighTime or LowTime of 0 makes the sample period below 0/0 (NaN), and the
             // rise/fall counts come out meaningless.
@@ -575,7 +575,7 @@ namespace DraviRix.DaliBuster2Driver
             {
                 // The gap is SendTwiceTime samples (µs) held at idle high. Each frame is copied in
                 // whole.
-                double[] newBuffer = new double[(uint)SendTwiceTime + (2 * biPhaseWaveForm.Length)];
+                double[] newBuffer = new double[SendTwiceTime + (2 * biPhaseWaveForm.Length)];
                 for (int j = 0; j < newBuffer.Length; j++)
                 {
                     newBuffer[j] = 1;
