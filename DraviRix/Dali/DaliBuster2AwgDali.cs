@@ -19,7 +19,6 @@ namespace DraviRix.Dali
         /// The last reply is kept as a byte value, or as one of the negative markers below so it
         /// can never clash with a real answer of 0 to 255.
         /// </summary>
-        private const int retry_counter = 5;
         private const int framing_error = -2;
         private int answer;
         private const int no_reply = -1;
@@ -156,8 +155,6 @@ namespace DraviRix.Dali
 
             // Samples go to the device in chunks of 20. Example: 107 points give 5 full chunks and
             // a final chunk of 7.
-            UInt32 chunkCounter = (UInt32)(outputPoints.Length) / 20;
-
             AWG_t awg = new AWG_t();
             awg.Serialize();
             awg.number_of_samples = 20;
@@ -456,8 +453,7 @@ namespace DraviRix.Dali
         {
             get
             {
-                string result = DaliBuster2CommStack.Instance(deviceId).GetVersion();
-                return result;
+                return DaliBuster2CommStack.Instance(deviceId).GetVersion();
             }
         }
 

@@ -381,8 +381,7 @@ namespace DraviRix.Dali
         {
             get
             {
-                string result = DaliBuster2CommStack.Instance(deviceId).GetVersion();
-                return result;
+                return DaliBuster2CommStack.Instance(deviceId).GetVersion();
             }
         }
 

@@ -281,7 +281,6 @@ namespace DraviRix.Dali
             uint prevSearchAddress = maxAddress + 1;
             bool singleResponse = true;
             bool withdrawnSearchAddress = false;
-            singleResponse = true;
             byte initialiseData;
             int i;
             string shortAddressText = "";
@@ -1897,8 +1896,7 @@ namespace DraviRix.Dali
         /// </summary>
         private void DaliInterfaceError(string methodName)
         {
-            string message = "ABORTED: Failed to write to the selected DALI interface.\r\nPlease check DALI adaptor and try again.";
-            Logger.Instance.Log(Severity.Error, methodName, message);
+            Logger.Instance.Log(Severity.Error, methodName, "ABORTED: Failed to write to the selected DALI interface.\r\nPlease check DALI adaptor and try again.");
         }        
     }
 }

@@ -108,8 +108,7 @@ namespace DraviRix.DaliBuster2
 
         public bool Stop()
         {
-            bool result = DaliBuster2CommStack.Instance(device_id).Stop();
-            return result;
+            return DaliBuster2CommStack.Instance(device_id).Stop();
         }
 
         public int DeviceId
@@ -904,7 +903,6 @@ namespace DraviRix.DaliBuster2
                         AWGValue.samples = new ushort[20];
                         uint samplesLeft = (uint)WaveForm_shorts_AWG.Length;
                         uint sampleCursor = (uint)WaveForm_shorts_AWG.Length;
-                        Int32 no_of_buffers = 0;
                         uint fullChunkSamples = 0;
                         // The waveform is sent in chunks of 20 samples. fullChunkSamples is the
                         // largest multiple of 20. Example: 47 samples give two full chunks followed
@@ -940,7 +938,6 @@ namespace DraviRix.DaliBuster2
                         uint tailSampleCount;
                         if ((tailSampleCount = (samplesLeft % 20)) > 0)
                         {
-                            no_of_buffers++;
                             AWGValue.sample_number = 1;
                             AWGValue.number_of_samples = (byte)tailSampleCount;
                             for (int i = 0; i < tailSampleCount; ++i)
@@ -1573,9 +1570,8 @@ namespace DraviRix.DaliBuster2
                         }
                         else
                         {
-                            double[] TempWaveform = new double[WaveForm.Length];
                             int WaveFormLength = WaveForm_AWG.Length;
-                            Array.Resize<double>(ref WaveForm_AWG, WaveForm_AWG.Length + TempWaveform.Length);
+                            Array.Resize<double>(ref WaveForm_AWG, WaveForm_AWG.Length + WaveForm.Length);
                             WaveForm.CopyTo(WaveForm_AWG, WaveFormLength);
                         }
                         return true;
@@ -1625,11 +1621,9 @@ namespace DraviRix.DaliBuster2
                         }
                     }
 
-                    byte[] tmpData = this.Data;
                     byte[] data = null;
                     var frameData = new List<byte>();
-                    frameData.AddRange(tmpData);
-                    data = null;
+                    frameData.AddRange(Data);
                     for (var index = 0; index < dataBytes.Length; index++)
                     {
                         // Bit numbering is: 0 is the start bit, 1 to 8 are the bits of the first
@@ -1909,11 +1903,9 @@ namespace DraviRix.DaliBuster2
                         AppendPulse(halfBitTimeInMicroSeconds);
                         AppendIdle(halfBitTimeInMicroSeconds);
                     }
-                    byte[] tmpData = this.Data;
                     byte[] data = null;
                     var frameData = new List<byte>();
-                    frameData.AddRange(tmpData);
-                    data = null;
+                    frameData.AddRange(Data);
                     for (int BytesToGet = 0; BytesToGet < dataBytes.Length; ++BytesToGet)
                     {
                         data = GetFreeStyleInjectorData(dataBytes[BytesToGet], 8, halfBitTimeHighPerByteInMicroSeconds[BytesToGet], halfBitTimeLowPerByteInMicroSeconds[BytesToGet]);
@@ -2148,8 +2140,7 @@ namespace DraviRix.DaliBuster2
                     int SamplesForHighFall = (int)(Math.Round((riseSeconds / lowSamplePeriod) + 1));
                     int SamplesForLowRise = (int)(Math.Round((fallSeconds / highSamplePeriod) + 1));
 
-                    double[] WaveFormValues = DaliBuster2Utils.SetupWaveFormStartBitOptional(ArrayToTransmit, TotalNoOfSamples, SamplesHighBit, SamplesLowBit, SamplesForHighFall, SamplesForLowRise, insertStartBit);
-                    return WaveFormValues;
+                    return DaliBuster2Utils.SetupWaveFormStartBitOptional(ArrayToTransmit, TotalNoOfSamples, SamplesHighBit, SamplesLowBit, SamplesForHighFall, SamplesForLowRise, insertStartBit);
                 }
 
                 private byte[] GetFreeStyleInjectorData(byte dataByte, byte nrBits, uint halfBitTimeHighInMicroSeconds, uint halfBitTimeLowInMicroSeconds)
@@ -2539,8 +2530,7 @@ namespace DraviRix.DaliBuster2
                 if ((number < 0) || (number > 29))
                     return false;
 
-                bool res = DaliBuster2CommStack.Instance(device).WriteByte(NR_RELAYS_SET, DEF, (byte)number, 0);
-                return res;
+                return DaliBuster2CommStack.Instance(device).WriteByte(NR_RELAYS_SET, DEF, (byte)number, 0);
             }
             
             /// <summary>
@@ -2571,8 +2561,7 @@ namespace DraviRix.DaliBuster2
                 if ((number < 0) || (number > 29))
                     return false;
 
-                bool res = DaliBuster2CommStack.Instance(device).WriteByte(NR_RELAYS_SET, DEF, (byte)number, 1);
-                return res;
+                return DaliBuster2CommStack.Instance(device).WriteByte(NR_RELAYS_SET, DEF, (byte)number, 1);
             }
 
             public bool IsClosed(int number)
@@ -2779,7 +2768,7 @@ namespace DraviRix.DaliBuster2
             {
                 get
                 {
-                    string info =
+                    return
                         "Application:   \t" + AppName + "\r\n" +
                         "DB2 Lite:      \t" + AppDb2Lite + "\r\n" +
                         "Version:       \t" + AppVersion + "\r\n" +
@@ -2787,7 +2776,6 @@ namespace DraviRix.DaliBuster2
                         "Modified:      \t" + AppLocallyModified.ToString() + "\r\n" +
                         "Debug:         \t" + AppDebug.ToString() + "\r\n" +
                         "Hardware rev.: \t" + AppHardwareRevision.ToString() + "\r\n";
-                    return info;
                 }
             }
 

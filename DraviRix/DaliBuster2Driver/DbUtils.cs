@@ -74,8 +74,7 @@ namespace DraviRix.DaliBuster2Driver
                 arrayList.Add(newRow);
 
             }
-            T[] data = (T[])arrayList.ToArray(typeof(T));
-            return data;
+            return (T[])arrayList.ToArray(typeof(T));
         }
 
         /// <summary>
