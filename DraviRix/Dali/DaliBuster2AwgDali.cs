@@ -214,9 +214,9 @@ namespace DraviRix.Dali
             // read fails, and in that case Write goes on to the result poll.
             while (DaliBuster2CommStack.Instance(deviceId).ReadUInt16(DaliBuster2Device.DAC_Config, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.AWG_START, out patternFinishedOutLoop))
             {
-                if (patternFinishedOutLoop == 1)
+                if (patternFinishedOutLoop == (ushort)AWGStatus.IdleWaitingForOutput)
                 {
-                    patternFinishedOutLoop = 0;
+                    patternFinishedOutLoop = (ushort)AWGStatus.Idle;
                     ulong dacTimestamp = 0;
                     DaliBuster2CommStack.Instance(deviceId).ReadUInt64(DaliBuster2Device.DAC_Config, DaliBuster2Channel.Local, (byte)DaliBuster2OBJ.AWG_CONTROL, out dacTimestamp);
                     break;

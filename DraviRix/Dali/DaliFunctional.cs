@@ -236,7 +236,7 @@ namespace DraviRix.Dali
         {
             // The read is sent to address 0xFE and starts at the location already selected through
             // DTR.
-            var readData = DaliUtils.SetAddress(new Dali_READ_MEMORY_LOCATION(), 0xFE);
+            var readData = DaliUtils.SetAddress(new Dali_READ_MEMORY_LOCATION(), (byte)DaliAddress.BROADCAST);
             if (readData.Read(Dali) != DaliResults.Success)
             {
                 Logger.Instance.Log(Severity.Informational, "ReadMembank", "Failed reading memory bank");
@@ -273,7 +273,7 @@ namespace DraviRix.Dali
             byte oldDefaultAddress = DaliObjectBase.DefaultAddress;
             // Gear-level commands in this method go to 0xFE while commissioning runs. The previous
             // value is put back when the search ends.
-            DaliObjectBase.DefaultAddress = 0xFE;
+            DaliObjectBase.DefaultAddress = (byte)DaliAddress.BROADCAST;
 
             bool success = false;
             const uint maxAddress = 0xFFFFFF;
@@ -390,7 +390,7 @@ namespace DraviRix.Dali
                     {
                         // Searching from the top of the 24-bit range makes the first COMPARE
                         // answer for any gear still in the search.
-                        searchAddress = 16777215;
+                        searchAddress = maxAddress;
                         SetSearchAddress(searchAddress);
 
                         result = new Dali_COMPARE().Read(Dali, 0);
@@ -884,7 +884,7 @@ namespace DraviRix.Dali
             var shortAddresses = new List<DaliAddress>();
 
             // The broadcast query at 0xFE only decides whether any gear is present at all.
-            var result = DaliUtils.SetAddress(new Dali_QUERY_CONTROL_GEAR(), 0xFE).Read(Dali, 0);
+            var result = DaliUtils.SetAddress(new Dali_QUERY_CONTROL_GEAR(), (byte)DaliAddress.BROADCAST).Read(Dali, 0);
             if (result == DaliResults.Fail)
             {
                 DaliInterfaceError("GetDuplicateShortAddresses");

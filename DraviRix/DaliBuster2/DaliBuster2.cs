@@ -28,34 +28,34 @@ namespace DraviRix.DaliBuster2
 
         const int MaxFreestylePackets = 30;
 
-        const byte DEF = 0;
+        const byte DEF = DaliBuster2Channel.Local;
         const byte NR_OF_OBJECTS = 0;
-        const byte NR_APP = 16;
-        const byte NR_DECODER = 17;
-        const byte NR_TRIGGER_PIN = 19;
-        const byte NR_BOOT = 20;
-        const byte NR_POWER_SUPPLY = 21;
-        const byte NR_TRIGGER_REC = 32;
-        const byte NR_TRIGGER_ENABLE = 33;
-        const byte NR_INJECTOR = 64;
-        const byte NR_FREESTYLE_INJECTOR = 65;
-        const byte NR_INJECTOR_START = 66;
-        const byte NR_RELAYS_SET = 113;
-        const byte NR_ACTION = 128;
-        const byte NR_AWG = 144;
-        const byte NR_ADC_DAC = 176;
-        const byte NR_REMOTE_SERVICE = 192;
+        const byte NR_APP = ObjectDictionary.IID_SERVICE;
+        const byte NR_DECODER = ObjectDictionary.IID_SERVICE_CONFIG;
+        const byte NR_TRIGGER_PIN = ObjectDictionary.IID_SERVICE_DIAG;
+        const byte NR_BOOT = ObjectDictionary.IID_SERVICE_FW_UPGRADE;
+        const byte NR_POWER_SUPPLY = ObjectDictionary.IID_POWER_SUPPLY;
+        const byte NR_TRIGGER_REC = ObjectDictionary.IID_TRIGGER;
+        const byte NR_TRIGGER_ENABLE = ObjectDictionary.IID_TRIGGER_ENABLE;
+        const byte NR_INJECTOR = ObjectDictionary.IID_INJECTOR;
+        const byte NR_FREESTYLE_INJECTOR = ObjectDictionary.IID_FREESTYLE_INJECTOR;
+        const byte NR_INJECTOR_START = ObjectDictionary.IID_INJECTOR_START;
+        const byte NR_RELAYS_SET = ObjectDictionary.IID_IRELAY;
+        const byte NR_ACTION = ObjectDictionary.IID_ACTION;
+        const byte NR_AWG = ObjectDictionary.IID_AWG;
+        const byte NR_ADC_DAC = ObjectDictionary.IID_ADC_DAC;
+        const byte NR_REMOTE_SERVICE = ObjectDictionary.IID_REMOTE_SERVICE;
 
-        const byte NO_APP_NAME = 0;
-        const byte NO_APP_BUILDDATE = 2;
-        const byte NO_APP_LOCALLYMODIFIED = 3;
-        const byte NO_APP_DEBUG = 4;
-        const byte NO_APP_DB2LITE = 5;
-        const byte NO_APP_HWREV = 6;
+        const byte NO_APP_NAME = ObjectDictionary.OID_APPLICATION;
+        const byte NO_APP_BUILDDATE = ObjectDictionary.OID_BUILD_DATE;
+        const byte NO_APP_LOCALLYMODIFIED = ObjectDictionary.OID_LOCALLY_MODIFIED;
+        const byte NO_APP_DEBUG = ObjectDictionary.OID_DEBUG_VERSION;
+        const byte NO_APP_DB2LITE = ObjectDictionary.OID_DALIBUSTER_LITE;
+        const byte NO_APP_HWREV = ObjectDictionary.OID_HARDWARE_REVISION;
 
-        const byte RI_DROP_ENABLE = 0;
-        const byte RI_DROP_VOLTAGE = 1;
-        const byte RI_DROP_CURRENT = 2;
+        const byte RI_DROP_ENABLE = ObjectDictionary.OID_POWER_SUPPLY_ENABLE;
+        const byte RI_DROP_VOLTAGE = ObjectDictionary.OID_POWER_SUPPLY_VOLTAGE;
+        const byte RI_DROP_CURRENT = ObjectDictionary.OID_POWER_SUPPLY_CURRENT;
 
         /// <summary>
         /// Object counts are read from index 0 of each group before the wrappers are built. Actions
@@ -411,17 +411,17 @@ namespace DraviRix.DaliBuster2
 
                 public bool Off()
                 {
-                    return DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_TRIGGER_PIN, DEF, 1, 0);
+                    return DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_TRIGGER_PIN, DEF, ObjectDictionary.OID_TRIGGER, 0);
                 }
 
                 public bool On()
                 {
-                    return DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_TRIGGER_PIN, DEF, 1, 1);
+                    return DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_TRIGGER_PIN, DEF, ObjectDictionary.OID_TRIGGER, 1);
                 }
 
                 public bool Toggle()
                 {
-                    return DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_TRIGGER_PIN, DEF, 1, 2);
+                    return DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_TRIGGER_PIN, DEF, ObjectDictionary.OID_TRIGGER, 2);
                 }
             }
 
@@ -441,12 +441,12 @@ namespace DraviRix.DaliBuster2
                         ushort value;
                         // The DAC value shares the trigger-pin group at index 0. The pin command
                         // is at index 1.
-                        DaliBuster2CommStack.Instance(device_id).ReadUInt16(NR_TRIGGER_PIN, DEF, 0, out value);
+                        DaliBuster2CommStack.Instance(device_id).ReadUInt16(NR_TRIGGER_PIN, DEF, ObjectDictionary.OID_DAC, out value);
                         return value;
                     }
                     set
                     {
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_TRIGGER_PIN, DEF, 0, value);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_TRIGGER_PIN, DEF, ObjectDictionary.OID_DAC, value);
                     }
                 }
             }
@@ -468,12 +468,12 @@ namespace DraviRix.DaliBuster2
                         UInt32 value;
                         // Decoder and encoder settings are numbered indices 2 to 9 of the decoder
                         // group. Index 8 is not exposed here.
-                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, 2, out value);
+                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, ObjectDictionary.OID_DECODER_TE, out value);
                         return value;
                     }
                     set
                     {
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, 2, value);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, ObjectDictionary.OID_DECODER_TE, value);
                     }
                 }
 
@@ -482,12 +482,12 @@ namespace DraviRix.DaliBuster2
                     get
                     {
                         UInt32 value;
-                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, 3, out value);
+                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, ObjectDictionary.OID_DECODER_MIN_TE, out value);
                         return value;
                     }
                     set
                     {
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, 3, value);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, ObjectDictionary.OID_DECODER_MIN_TE, value);
                     }
                 }
 
@@ -496,12 +496,12 @@ namespace DraviRix.DaliBuster2
                     get
                     {
                         UInt32 value;
-                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, 4, out value);
+                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, ObjectDictionary.OID_DECODER_MAX_TE, out value);
                         return value;
                     }
                     set
                     {
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, 4, value);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, ObjectDictionary.OID_DECODER_MAX_TE, value);
                     }
                 }
 
@@ -510,12 +510,12 @@ namespace DraviRix.DaliBuster2
                     get
                     {
                         UInt32 value;
-                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, 5, out value);
+                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, ObjectDictionary.OID_DECODER_MIN_2TE, out value);
                         return value;
                     }
                     set
                     {
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, 5, value);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, ObjectDictionary.OID_DECODER_MIN_2TE, value);
                     }
                 }
             
@@ -524,12 +524,12 @@ namespace DraviRix.DaliBuster2
                     get
                     {
                         UInt32 value;
-                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, 6, out value);
+                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, ObjectDictionary.OID_DECODER_MAX_2TE, out value);
                         return value;
                     }
                     set
                     {
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, 6, value);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, ObjectDictionary.OID_DECODER_MAX_2TE, value);
                     }
                 }
            
@@ -538,12 +538,12 @@ namespace DraviRix.DaliBuster2
                     get
                     {
                         UInt32 value;
-                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, 7, out value);
+                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, ObjectDictionary.OID_ENCODER_TE, out value);
                         return value;
                     }
                     set
                     {
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, 7, value);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, ObjectDictionary.OID_ENCODER_TE, value);
                     }
                 }
            
@@ -552,12 +552,12 @@ namespace DraviRix.DaliBuster2
                     get
                     {
                         UInt32 value;
-                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, 9, out value);
+                        DaliBuster2CommStack.Instance(device_id).ReadUInt32(NR_DECODER, DEF, ObjectDictionary.OID_DECODER_STOP_DETECTION_TE, out value);
                         return value;
                     }
                     set
                     {
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, 9, value);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_DECODER, DEF, ObjectDictionary.OID_DECODER_STOP_DETECTION_TE, value);
                     }
                 }
             }
@@ -753,7 +753,7 @@ namespace DraviRix.DaliBuster2
                             obj.StartOfFrame = BackWardFrames[FrameNumber, 1];
                             obj.EndOfFrame = BackWardFrames[FrameNumber, 2];
                            
-                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, 3, obj.Serialize());
+                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, ObjectDictionary.OID_MARK_BACKWARDFRAME1, obj.Serialize());
                         }
                         else if (FrameNumber == 1)
                         {
@@ -761,7 +761,7 @@ namespace DraviRix.DaliBuster2
                             obj.StartOfFrame = BackWardFrames[FrameNumber, 1];
                             obj.EndOfFrame = BackWardFrames[FrameNumber, 2];
 
-                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, 4, obj.Serialize());
+                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, ObjectDictionary.OID_MARK_BACKWARDFRAME2, obj.Serialize());
                         }
                         else if (FrameNumber == 2)
                         {
@@ -769,7 +769,7 @@ namespace DraviRix.DaliBuster2
                             obj.StartOfFrame = BackWardFrames[FrameNumber, 1];
                             obj.EndOfFrame = BackWardFrames[FrameNumber, 2];
 
-                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, 5, obj.Serialize());
+                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, ObjectDictionary.OID_MARK_BACKWARDFRAME3, obj.Serialize());
                         }
                         else if (FrameNumber == 3)
                         {
@@ -777,7 +777,7 @@ namespace DraviRix.DaliBuster2
                             obj.StartOfFrame = BackWardFrames[FrameNumber, 1];
                             obj.EndOfFrame = BackWardFrames[FrameNumber, 2];
 
-                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, 6, obj.Serialize());
+                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, ObjectDictionary.OID_MARK_BACKWARDFRAME4, obj.Serialize());
                         }
                         else if (FrameNumber == 4)
                         {
@@ -785,7 +785,7 @@ namespace DraviRix.DaliBuster2
                             obj.StartOfFrame = BackWardFrames[FrameNumber, 1];
                             obj.EndOfFrame = BackWardFrames[FrameNumber, 2];
 
-                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, 7, obj.Serialize());
+                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, ObjectDictionary.OID_MARK_BACKWARDFRAME5, obj.Serialize());
                         }
                         else
                         {
@@ -807,9 +807,9 @@ namespace DraviRix.DaliBuster2
                     // Waveform start sequence: set the pin, clear the status, then poll until the
                     // output is reported. The DAC path is switched off on both exits.
                     uint dacEnable = 1;
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 9, dacEnable);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, ObjectDictionary.OID_REMOTE_DAC_ENABLE, dacEnable);
                     ushort AWG_Status = 0;
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 0, AWG_Status);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, ObjectDictionary.OID_TRIGGER_DAC_ADC, AWG_Status);
 
                     ushort Status = (ushort)AWGStatus.IdleWaitingForOutput;
                     Int32 rearmCount = 0;
@@ -818,13 +818,13 @@ namespace DraviRix.DaliBuster2
                     watch.Start();
 
                     
-                    while (DaliBuster2CommStack.Instance(device_id).ReadUInt16(NR_ADC_DAC, DEF, 1, out Status))
+                    while (DaliBuster2CommStack.Instance(device_id).ReadUInt16(NR_ADC_DAC, DEF, ObjectDictionary.OID_TRIGGER_DAC_OUTPUT_DONE, out Status))
                     {
                         if (Status == (ushort)AWGStatus.IdleWaitingForOutput)
                         {
                             Status = (ushort)AWGStatus.Idle;
                             UInt64 Timestamp = 0;
-                            DaliBuster2CommStack.Instance(device_id).ReadUInt64(NR_ADC_DAC, DEF, 3, out Timestamp);
+                            DaliBuster2CommStack.Instance(device_id).ReadUInt64(NR_ADC_DAC, DEF, ObjectDictionary.OID_TRIGER_GET_DAC_TIMESTAMP, out Timestamp);
                             break;
                            
                         }
@@ -836,22 +836,22 @@ namespace DraviRix.DaliBuster2
                         if ((watch.ElapsedMilliseconds >= 60000) && (rearmCount < 3))
                         {
                             
-                            DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_REMOTE_SERVICE, DEF, 12, 0xFFF);
+                            DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_REMOTE_SERVICE, DEF, ObjectDictionary.OID_REMOTE_DAC_DIAGNOSTIC, 0xFFF);
                             Thread.Sleep(20);
-                            DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 9, dacEnable);
-                            DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 0, AWG_Status);
+                            DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, ObjectDictionary.OID_REMOTE_DAC_ENABLE, dacEnable);
+                            DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, ObjectDictionary.OID_TRIGGER_DAC_ADC, AWG_Status);
                             Thread.Sleep(50);
                             rearmCount++;
                            
                         }
                         else if(rearmCount >= 3)
                         {
-                            DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 6, 0);
+                            DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, ObjectDictionary.OID_AWG_AS_IDALI, 0);
                             return false;
                         }
                     }
                   
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 6, 0);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, ObjectDictionary.OID_AWG_AS_IDALI, 0);
                     return true;
                 }
 
@@ -898,8 +898,8 @@ namespace DraviRix.DaliBuster2
                         AWGValue.Serialize();
 
                         AWGValue.number_of_samples = 20;
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_AWG, DEF, 1, writeIndex);
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_AWG, DEF, 2, readIndex);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_AWG, DEF, ObjectDictionary.OID_AWG_WRITE_INDEX, writeIndex);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_AWG, DEF, ObjectDictionary.OID_AWG_READ_INDEX, readIndex);
                         AWGValue.samples = new ushort[20];
                         uint samplesLeft = (uint)WaveForm_shorts_AWG.Length;
                         uint sampleCursor = (uint)WaveForm_shorts_AWG.Length;
@@ -930,7 +930,7 @@ namespace DraviRix.DaliBuster2
                                 fullChunkSamples = 0;
                             }
                          
-                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, 0, AWGValue.Serialize());
+                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, ObjectDictionary.OID_AWG, AWGValue.Serialize());
                             samplesLeft = samplesLeft - 20;
                             
                         }
@@ -946,7 +946,7 @@ namespace DraviRix.DaliBuster2
                                 sampleCursor += 1;
                             }
                            
-                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, 0, AWGValue.Serialize());
+                            DaliBuster2CommStack.Instance(device_id).Write(NR_AWG, DEF, ObjectDictionary.OID_AWG, AWGValue.Serialize());
                          
 
                         }
@@ -1022,7 +1022,7 @@ namespace DraviRix.DaliBuster2
                         WaveForm_shorts_AWG = new ushort[0];
                         EnableDACForAWGCommunication();
                         ushort AWG_Status = 0;
-                        DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 0, AWG_Status);
+                        DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, ObjectDictionary.OID_TRIGGER_DAC_ADC, AWG_Status);
                         ushort Status = 5;
                         Int32 rearmCount = 0;
 
@@ -1030,16 +1030,16 @@ namespace DraviRix.DaliBuster2
                         watch.Start();
 
 
-                        while (DaliBuster2CommStack.Instance(device_id).ReadUInt16(NR_ADC_DAC, DEF, 1, out Status))
+                        while (DaliBuster2CommStack.Instance(device_id).ReadUInt16(NR_ADC_DAC, DEF, ObjectDictionary.OID_TRIGGER_DAC_OUTPUT_DONE, out Status))
                         {
                             // Poll for status 1 every 20 ms; after 60 s the device is re-armed, at
                             // most three times, before giving up. The loop also ends when a status
                             // read fails.
-                            if (Status == 1)
+                            if (Status == (ushort)AWGStatus.IdleWaitingForOutput)
                             {
-                                Status = 0;
+                                Status = (ushort)AWGStatus.Idle;
                                 UInt64 Timestamp = 0;
-                                DaliBuster2CommStack.Instance(device_id).ReadUInt64(NR_ADC_DAC, DEF, 3, out Timestamp);
+                                DaliBuster2CommStack.Instance(device_id).ReadUInt64(NR_ADC_DAC, DEF, ObjectDictionary.OID_TRIGER_GET_DAC_TIMESTAMP, out Timestamp);
                                 
                                 break;
 
@@ -1048,11 +1048,11 @@ namespace DraviRix.DaliBuster2
                             Thread.Sleep(20);
                             if ((watch.ElapsedMilliseconds >= 60000) && (rearmCount < 3))
                             {
-                                DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_REMOTE_SERVICE, DEF, 12, 0xFFF);
+                                DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_REMOTE_SERVICE, DEF, ObjectDictionary.OID_REMOTE_DAC_DIAGNOSTIC, 0xFFF);
                                 Thread.Sleep(20);
                                 uint dacEnable = 1;
-                                DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 9, dacEnable);
-                                DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 0, AWG_Status);
+                                DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, ObjectDictionary.OID_REMOTE_DAC_ENABLE, dacEnable);
+                                DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, ObjectDictionary.OID_TRIGGER_DAC_ADC, AWG_Status);
                                 Thread.Sleep(50);
                                 rearmCount++;
 
@@ -1121,17 +1121,17 @@ namespace DraviRix.DaliBuster2
 
                 public void EnableDACForAWGCommunication()
                 {
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 6, 1);
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 9, 1);
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 14, 1);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, ObjectDictionary.OID_AWG_AS_IDALI, 1);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, ObjectDictionary.OID_REMOTE_DAC_ENABLE, 1);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, ObjectDictionary.OID_REMOTE_FREESTYLETRIGGER_DAC_ENABLE, 1);
 
                 }
 
                 public void DisableDACForAWGCommunication()
                 {
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 9, 0);
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, 14, 0);
-                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, 6, 0);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, ObjectDictionary.OID_REMOTE_DAC_ENABLE, 0);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt32(NR_REMOTE_SERVICE, DEF, ObjectDictionary.OID_REMOTE_FREESTYLETRIGGER_DAC_ENABLE, 0);
+                    DaliBuster2CommStack.Instance(device_id).WriteUInt16(NR_ADC_DAC, DEF, ObjectDictionary.OID_AWG_AS_IDALI, 0);
                 }
 
                 /// <summary>
@@ -1143,7 +1143,7 @@ namespace DraviRix.DaliBuster2
                 {
                     bool res;
                     string appName = "?";
-                    DaliBuster2CommStack.Instance(device_id).ReadString(NR_APP, DEF, 0, out appName);
+                    DaliBuster2CommStack.Instance(device_id).ReadString(NR_APP, DEF, NO_APP_NAME, out appName);
                     if (appName != "DaliBuster2")
                         return false;
                    
@@ -1159,7 +1159,7 @@ namespace DraviRix.DaliBuster2
                     else
                     {
                         byte liteFlag;
-                        DaliBuster2CommStack.Instance(device_id).ReadByte(NR_APP, DEF, 5, out liteFlag);
+                        DaliBuster2CommStack.Instance(device_id).ReadByte(NR_APP, DEF, NO_APP_DB2LITE, out liteFlag);
                         res = (liteFlag == 0);
                     }
                     return res;
@@ -1809,7 +1809,7 @@ namespace DraviRix.DaliBuster2
                     {
                         bool res;
                         string appName = "?";
-                        DaliBuster2CommStack.Instance(device_id).ReadString(NR_APP, DEF, 0, out appName);
+                        DaliBuster2CommStack.Instance(device_id).ReadString(NR_APP, DEF, NO_APP_NAME, out appName);
                         if (appName != "DaliBuster2")
                             return false;
 
@@ -1825,7 +1825,7 @@ namespace DraviRix.DaliBuster2
                         else
                         {
                             byte liteFlag;
-                            DaliBuster2CommStack.Instance(device_id).ReadByte(NR_APP, DEF, 5, out liteFlag);
+                            DaliBuster2CommStack.Instance(device_id).ReadByte(NR_APP, DEF, NO_APP_DB2LITE, out liteFlag);
                             res = (liteFlag == 0);
                         }
                         // Custom edges are used only when the adapter passes the same application,
@@ -2474,8 +2474,8 @@ namespace DraviRix.DaliBuster2
                 {
                     clampAWG = value;
                     // The flag is written before the clamp value itself.
-                    DaliBuster2CommStack.Instance(device).WriteByte(NR_TRIGGER_PIN, DEF, 2, 1);
-                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_REMOTE_SERVICE, DEF, 12, value);
+                    DaliBuster2CommStack.Instance(device).WriteByte(NR_TRIGGER_PIN, DEF, ObjectDictionary.OID_SLAVE_DAC_ENABLE, 1);
+                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_REMOTE_SERVICE, DEF, ObjectDictionary.OID_REMOTE_DAC_DIAGNOSTIC, value);
                 }
             }
 
@@ -2494,7 +2494,7 @@ namespace DraviRix.DaliBuster2
                 set
                 {
                     voltageAWG = value;
-                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_REMOTE_SERVICE, DEF, 12, value);
+                    DaliBuster2CommStack.Instance(device).WriteUInt16(NR_REMOTE_SERVICE, DEF, ObjectDictionary.OID_REMOTE_DAC_DIAGNOSTIC, value);
                 }
             }
 

@@ -19,7 +19,7 @@ namespace DraviRix.DaliBuster2Driver
         /// <summary>
         /// Marshalled as exactly 8 inline bytes, matching DataLength.
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = DataLength)]
         public byte[] Data;			// 2 bytes for data, 1 for additional 4 bits if those are used
     }
 }
