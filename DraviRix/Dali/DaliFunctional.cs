@@ -116,8 +116,9 @@ namespace DraviRix.Dali
 
         public void SelectMembankAndUnlock(byte membankID)
         {
-            // Location 0x02 of the selected bank is written with 0x55 to unlock, and with 0x00 at
-            // 128 to lock. The overloads that take an address then move DTR to that address.
+            // Location 0x02 of the selected bank is written with 0x55 to unlock, and with 0x00 in
+            // SelectMembankAndLock to lock. The overloads that take an address then move DTR to
+            // that address.
             SelectMembank(membankID, 0x02);
             WriteMembankVerified(0x55);
         }
@@ -305,9 +306,9 @@ namespace DraviRix.Dali
             {
                 if (clearDevices)
                 {
-                    // INITIALISE with 0x00 lets every gear take part. 0xFF at 303 lets only gear
-                    // without a short address take part, so already addressed gear keeps its
-                    // address.
+                    // INITIALISE with 0x00 lets every gear take part. 0xFF, set in the else
+                    // branch below, lets only gear without a short address take part, so already
+                    // addressed gear keeps its address.
                     initialiseData = 0x00;
                     if (extraSafe)
                     {
@@ -413,7 +414,7 @@ namespace DraviRix.Dali
                                 // bit 23 down. Each bit is cleared and COMPARE is sent. A reply
                                 // means some gear has a random address at or below the search
                                 // address, so the bit stays cleared. No reply means none does, so
-                                // the bit is restored at 384. After 24 rounds searchAddress holds
+                                // the bit is restored below. After 24 rounds searchAddress holds
                                 // the lowest random address still taking part. For example, a lone
                                 // gear at 0x400000: clearing bit 23 (0x7FFFFF) still gets a reply,
                                 // and clearing bit 22 (0x3FFFFF) gets none, so bit 22 is set back.
@@ -664,7 +665,8 @@ namespace DraviRix.Dali
                 }
             }
             // On every path that reaches here, shortAddressList holds the addresses written and
-            // verified in this run. The early returns leave it empty, as set at 273.
+            // verified in this run. The early returns leave it empty, as set at the start of the
+            // method.
             shortAddressList = foundAddresses.ToArray();
             Logger.Instance.Log(Severity.Notice, "StartCommissioning", shortAddressList.Length + " control gears received short address.");
             return success;
@@ -743,8 +745,8 @@ namespace DraviRix.Dali
             if(success)
             {
                 // The three random-address bytes of the first gear are read here and later written
-                // as the search address. This makes PROGRAM SHORT ADDRESS at 711 act only on that
-                // gear.
+                // as the search address. This makes the PROGRAM SHORT ADDRESS below act only on
+                // that gear.
                 var qra = new Dali_QUERY_RANDOM_ADDRESS_H();
                 result = DaliUtils.SetAddress(qra, (byte)firstShortAddress).Read(Dali, 0);
                 if (result == DaliResults.Fail)
