@@ -15,11 +15,11 @@ namespace DraviRix.Dali
     /// </summary>
     public class DaliBuster2AwgDali : IDaliBuster2Dali
     {
-        /// <summary>
-        /// The last reply is kept as a byte value, or as one of the negative markers below so it
-        /// can never clash with a real answer of 0 to 255.
-        /// </summary>
         private const int framing_error = -2;
+        /// <summary>
+        /// The last reply is kept as a byte value, or as one of the negative markers framing_error
+        /// and no_reply, so it can never clash with a real answer of 0 to 255.
+        /// </summary>
         private int answer;
         private const int no_reply = -1;
         private string resourceDescription;
@@ -127,7 +127,7 @@ namespace DraviRix.Dali
 
             ushort[] buffer = new ushort[outputPoints.Length];
 
-            // Calculate Application Gain (PATIENT_APP_GAIN)
+            // DAC code for V_High (in mV): the DAC gives its full scale code 4095 at 25.1 V.
             short highLevelCode = 0;
             double fullScaleVolts = 25.1;
             highLevelCode = (short)(4095 * V_High / (fullScaleVolts * 1000));

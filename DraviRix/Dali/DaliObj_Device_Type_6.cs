@@ -11,9 +11,8 @@ namespace DraviRix.Dali
     public class Dali_DEVICE_TYPE_6_STORE_DTR_AS_FAST_FADE_TIME : DaliObjectBase
     {
         /// <summary>
-        /// This is the only device type 6 class with the first flag set, and the first flag is set
-        /// only on Configuration entries in these files. The second flag is false because the
-        /// device gives no answer.
+        /// This is the only class in this file with the first flag set. The second flag is false
+        /// because the device gives no answer.
         /// </summary>
         public Dali_DEVICE_TYPE_6_STORE_DTR_AS_FAST_FADE_TIME() :
             base(DaliCommands.DEVICE_TYPE_6_STORE_DTR_AS_FAST_FADE_TIME,

@@ -8,8 +8,8 @@ using DraviRix.Utilities;
 namespace DraviRix.Dali
 {
   /// <summary>
-  /// This class handles those commands, which are normal forward frames
-  /// without any device address (broadcast and special commands).
+  /// Base class of every DALI command class, addressed commands as well as broadcast and
+  /// special commands.
   /// </summary>
   public abstract class DaliObjectBase : IDaliObject
   {
@@ -168,7 +168,7 @@ namespace DraviRix.Dali
     /// <summary>
     /// Only if the frame is dali-1
     /// Gets/sets the instance byte.
-    /// Note: It is checked against the address pattern.
+    /// Note: It is checked against the instance pattern.
     /// </summary>
     public byte Instance
     {
@@ -184,7 +184,7 @@ namespace DraviRix.Dali
 
     /// <summary>
     /// Gets/sets the opcode byte.
-    /// Note: It is checked against the address pattern.
+    /// Note: It is checked against the opcode pattern.
     /// </summary>
     public byte Opcode
     {
@@ -287,7 +287,7 @@ namespace DraviRix.Dali
 
     /// <summary>
     /// Gets flag if the command is causing a response or not.
-    /// Defined by the pattern.
+    /// Set by the Query argument of the constructor.
     /// </summary>
     public bool Query
     {

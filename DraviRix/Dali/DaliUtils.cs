@@ -235,7 +235,7 @@ namespace DraviRix.Dali
         /// second byte of the frame
         /// </param>
         /// <param name="deviceType">
-        /// type of the device to determine the command to be used (e.g. BLAST_FLUORESCENT or BLAST_MOTOR or BLAST_LED)
+        /// type of the device to determine the command to be used: the DALI device type number (e.g. 1 emergency, 6 LED, 8 colour control)
         /// </param>
         public static IDaliObject Convert(byte address, byte data, byte deviceType, bool CheckDevicetype)
         {
@@ -311,7 +311,7 @@ namespace DraviRix.Dali
         /// third byte of the frame
         /// </param>
         /// <param name="deviceType">
-        /// type of the device to determine the command to be used (e.g. BLAST_FLUORESCENT or BLAST_MOTOR or BLAST_LED)
+        /// type of the device to determine the command to be used: the DALI device type number (e.g. 1 emergency, 6 LED, 8 colour control)
         /// </param>
         public static IDaliObject Convert(byte address, byte data1, byte data2, byte deviceType, bool CheckDevicetype)
         {

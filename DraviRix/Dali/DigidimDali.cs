@@ -14,9 +14,8 @@ namespace DraviRix.Dali
         SerialBus,
         IDali
     {
-        // 300 miliseconds nominal
-        // 20 miliseconds minimum
-        // 1000 miliseconds maximum
+        // Reply time: 300 ms nominal, 20 ms minimum, 1000 ms maximum. The timeout of 3000 ms
+        // is three times that maximum.
         private const int CommTimeout = 3000;
 
         public DigidimDali(string resourceDescription, int busId)

@@ -604,7 +604,7 @@ namespace DraviRix.Dali
 		/// <param name="handle">Handle of sniffer object</param>
 		/// <param name="obj">DALI Object</param>
 		/// <param name="QueueSize">Size of the queue of captured objects</param>
-		/// <returns>Returns true, if no object is available</returns>
+		/// <returns>Returns true, if an object was taken from the queue; false, if none is available</returns>
 		bool GetNextObject(int handle, ref DaliObjectRecord obj, ref int QueueSize);
 
 		/// <summary>
@@ -613,7 +613,7 @@ namespace DraviRix.Dali
 		/// <param name="handle">Handle of sniffer object</param>
 		/// <param name="rawData">Raw data string</param>
 		/// <param name="QueueSize">Size of raw data queue</param>
-		/// <returns>Returns true, if no raw data string is available</returns>
+		/// <returns>Returns true, if a raw data string was taken from the queue; false, if none is available</returns>
 		bool GetNextRawData( int handle, ref string rawData, ref int QueueSize);
 
 		/// <summary>
@@ -636,7 +636,7 @@ namespace DraviRix.Dali
 		/// </summary>
 		DaliCommands Command {get; }
 		/// <summary>
-		/// The same opcode seen through the DALI 103 table, used when ApplicationExtended is true.
+		/// The same opcode seen through the DALI 103 table, used for 24 bit frames (NumberBitForwardFrame 24).
 		/// </summary>
 		DaliCommands103 Command103 {get; }
 
@@ -666,7 +666,7 @@ namespace DraviRix.Dali
 		byte Opcode {get; set;	}
 
 		/// <summary>
-		/// Get/Set Pattern
+		/// Get/Set the value for write commands, or get the answer of a query after Read
 		/// </summary>
 		byte Value {get; set;	}
 
@@ -692,15 +692,12 @@ namespace DraviRix.Dali
 
 		/// <summary>
 		/// Get the forward frame as string pattern.
-		/// This string is generally set with the Value, Address and Opcode pattern getter/setter
+		/// The command class sets it; only the InstancePattern and OpcodePattern setters change it.
 		/// For devices type >= 103 this pattern is constructed with the Opcode, Instance and address Pattern.
 		/// 
-		/// Example to transmit forward frame to all ballasts using pattern 255:
-		/// MyDaliObject.Pattern="000000001111111100000101" as in IEC/EN62386 (P70, table 7)
-		/// This is same as:
-		/// MyDaliObject.AddressPattern="00000000";
-		/// MyDaliObject.OpcodePattern="11111111";
-		/// MyDaliObject.ValuePattern="00000101";
+		/// Example: Dali_OFF has the pattern "YAAAAAA1:00000000", the address pattern and the
+		/// opcode pattern separated by ':'. Its AddressPattern is "YAAAAAA1" and its
+		/// OpcodePattern is "00000000".
 		/// 
 		/// For Devices type >= 103 it's generally as follow
 		/// "AAAAAA SN TTTT OOOOOOOO"
@@ -867,25 +864,26 @@ namespace DraviRix.Dali
 		DaliResults Read(IDali dali);
 
 		/// <summary>
-		/// Query bus for a Backward Frame and compare it with an expected answer
-		/// 
+		/// Query bus for a Backward Frame. ExpectedResult is not compared with the answer; it is
+		/// only handed to an IDaliDebug stub as the answer to give.
 		/// </summary>
 		/// <param name="dali"></param>
 		/// <param name="ExpectedResult"></param>
 		/// <returns>
-		/// DaliResult.Success: The device answered the expected result
+		/// DaliResult.Success: The device answered
 		/// DaliResults.Collision: The bus sent a wrong byte or the device answered 0x00
 		/// </returns>
 		DaliResults Read(IDali dali, int ExpectedResult);
 
 		/// <summary>
-		/// Query bus for a Backward Frame and compare it with an expected answer
+		/// Query bus for a Backward Frame. ExpectedResult is not compared with the answer; it is
+		/// only handed to an IDaliDebug stub as the answer to give.
 		/// </summary>
 		/// <param name="dali"></param>
 		/// <param name="ExpectedResult"></param>
 		/// <param name="SetDaliParamsFromObject"></param>
 		/// <returns>
-		/// DaliResult.Success: The device answered the expected result
+		/// DaliResult.Success: The device answered
 		/// DaliResults.Collision: The bus sent a wrong byte or the device answered 0x00
 		/// </returns>
 		DaliResults Read(IDali dali, int ExpectedResult, bool SetDaliParamsFromObject);

@@ -9,10 +9,10 @@ namespace DraviRix.DaliBuster2
     public interface IInjector
     {
         int Id { get; }
+        ushort timeTE { get; set; }
         /// <summary>
         /// numBits is a byte, so one injector frame holds at most 255 bits.
         /// </summary>
-        ushort timeTE { get; set; }
         byte numBits { get; set; }
         byte[] Data { get; set; }
         uint inter_inj_time { get; set; }         //!< time in ms between two injections.

@@ -151,7 +151,7 @@ namespace DraviRix.DaliBuster2Driver
                         connection.Open();
                     }
 
-                    // execte the query and get the nummber of affected rows
+                    // execute the query and get the rowid of the inserted row
                     newRowId = long.Parse(command.ExecuteScalar().ToString());
 
                 }

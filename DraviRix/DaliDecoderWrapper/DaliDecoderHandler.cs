@@ -200,7 +200,7 @@ namespace DraviRix.DaliDecoderWrapper
             return true;
         }
 
-        // rising == 1: rising edge; rising == 0: falling edge
+        // rising true: rising edge; rising false: falling edge
         public void Edge(uint DecoderId, bool rising, ulong timestamp)
         {
             if (DecoderId < decoders.Count())
