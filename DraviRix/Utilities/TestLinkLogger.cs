@@ -26,17 +26,17 @@ namespace DraviRix.Utilities
 		
 		public void InitXmlMode(string xmlFileName)
 		{
-			xmlFileString = xmlFileName;
+			this.xmlFileName = xmlFileName;
 			xmlMode = true;
 			
 			// An existing file is kept, so results accumulate across runs. A new file gets an
 			// empty TestLinkLogs root that SendResult appends to.
-			if(File.Exists(xmlFileString) == false)
+			if(File.Exists(xmlFileName) == false)
 			{
 				XmlDocument doc = new XmlDocument();
 				XmlNode rootNode = doc.CreateElement("TestLinkLogs");
 				doc.AppendChild(rootNode);
-				doc.Save(xmlFileString);
+				doc.Save(xmlFileName);
 			}
 		}
 
@@ -98,7 +98,7 @@ namespace DraviRix.Utilities
 			// succeeded. Nothing switches back to database mode.
 			if(xmlMode == true)
 			{		
-				XmlTextReader xmlIn = new XmlTextReader(xmlFileString);
+				XmlTextReader xmlIn = new XmlTextReader(xmlFileName);
 				// With the resolver set to null, the reader does not resolve external resources
 				// while loading.
 				xmlIn.XmlResolver = null;
@@ -138,9 +138,9 @@ namespace DraviRix.Utilities
 				executionNode.Attributes.Append(notes_Attrib);
 				
 				executionsNode.AppendChild(executionNode);
-				doc.Save(xmlFileString);
+				doc.Save(xmlFileName);
 				
-				DraviRix.Generic.Logger.Instance.Log(DraviRix.Generic.Severity.INFO , typeof(TestLinkLogger).ToString() , "Test result written to " + xmlFileString);
+				DraviRix.Generic.Logger.Instance.Log(DraviRix.Generic.Severity.INFO , typeof(TestLinkLogger).ToString() , "Test result written to " + xmlFileName);
 			}
 			else 
 			{
@@ -207,7 +207,7 @@ namespace DraviRix.Utilities
 		private string testPlanName;
 		private string buildName;
 		private bool xmlMode = false;
-		private string xmlFileString = "";
+		private string xmlFileName = "";
 		private string TemperatureVal;
 	}
 }

@@ -138,9 +138,9 @@ namespace DraviRix.Utilities
         /// <returns>string the name of the test project</returns>
         public static string GetTestProjectNameByID(int testProjectID)
         {
-            string foundTestPlanName = null;
-            TestLinkMySQL.Instance.GetStringFromQuery ("SELECT `name` FROM `nodes_hierarchy` WHERE id=" + testProjectID.ToString(),ref foundTestPlanName);
-            return foundTestPlanName;
+            string foundTestProjectName = null;
+            TestLinkMySQL.Instance.GetStringFromQuery ("SELECT `name` FROM `nodes_hierarchy` WHERE id=" + testProjectID.ToString(),ref foundTestProjectName);
+            return foundTestProjectName;
         }
 
         /// <summary>
@@ -246,25 +246,25 @@ namespace DraviRix.Utilities
         public static TestCase[] GetTestCaseArrayByTestPlanAndBuildID(int testPlanID, int buildID)
         {
             TestCase[] outPut = null;
-            List<TestCase> tempList = new List<TestCase>();
-            string filterResultsNotExecuted = TestLinkMySQL.Instance.CreateCommaSeparatedFromIntArray(TestLinkMySQL.Instance.GetLatestExecutionIDs(testPlanID, buildID));
-            string filterResultsExecuted = TestLinkMySQL.Instance.CreateCommaSeparatedFromIntArray(TestLinkMySQL.Instance.GetNotExecutedTcVersionIDs(buildID));
+            List<TestCase> testCases = new List<TestCase>();
+            string latestExecutionIds = TestLinkMySQL.Instance.CreateCommaSeparatedFromIntArray(TestLinkMySQL.Instance.GetLatestExecutionIDs(testPlanID, buildID));
+            string notExecutedVersionIds = TestLinkMySQL.Instance.CreateCommaSeparatedFromIntArray(TestLinkMySQL.Instance.GetNotExecutedTcVersionIDs(buildID));
             string filterQueryExecutions = string.Empty;
 
             // Two id lists feed the filter: latest execution ids, and version ids with no
             // execution in this build. When both are present they are ORed. When one is empty,
             // only the other is used.
-            if (!string.IsNullOrEmpty(filterResultsNotExecuted) && !string.IsNullOrEmpty(filterResultsExecuted))
+            if (!string.IsNullOrEmpty(latestExecutionIds) && !string.IsNullOrEmpty(notExecutedVersionIds))
             {
-                filterQueryExecutions = "(tcversionNodes.node_type_id = 4 AND testplan_tcversions.testplan_id=" + testPlanID.ToString() + " AND executions.id IN (" + filterResultsNotExecuted + ")) OR (tcversionNodes.node_type_id = 4 AND testplan_tcversions.testplan_id=" + testPlanID.ToString() + " AND tcversionNodes.id IN (" + filterResultsExecuted + "))";
+                filterQueryExecutions = "(tcversionNodes.node_type_id = 4 AND testplan_tcversions.testplan_id=" + testPlanID.ToString() + " AND executions.id IN (" + latestExecutionIds + ")) OR (tcversionNodes.node_type_id = 4 AND testplan_tcversions.testplan_id=" + testPlanID.ToString() + " AND tcversionNodes.id IN (" + notExecutedVersionIds + "))";
             }
-            else if (!string.IsNullOrEmpty(filterResultsExecuted))
+            else if (!string.IsNullOrEmpty(notExecutedVersionIds))
             {
-                filterQueryExecutions = "(tcversionNodes.node_type_id = 4 AND testplan_tcversions.testplan_id=" + testPlanID.ToString() + " AND tcversionNodes.id IN (" + filterResultsExecuted + "))";
+                filterQueryExecutions = "(tcversionNodes.node_type_id = 4 AND testplan_tcversions.testplan_id=" + testPlanID.ToString() + " AND tcversionNodes.id IN (" + notExecutedVersionIds + "))";
             }
-            else if (!string.IsNullOrEmpty(filterResultsNotExecuted))
+            else if (!string.IsNullOrEmpty(latestExecutionIds))
             {
-                filterQueryExecutions = "(tcversionNodes.node_type_id = 4 AND testplan_tcversions.testplan_id=" + testPlanID.ToString() + " AND executions.id IN (" + filterResultsNotExecuted + "))";
+                filterQueryExecutions = "(tcversionNodes.node_type_id = 4 AND testplan_tcversions.testplan_id=" + testPlanID.ToString() + " AND executions.id IN (" + latestExecutionIds + "))";
             }
             else
             {
@@ -277,19 +277,19 @@ namespace DraviRix.Utilities
             // fills IOSuite. The executions join is limited to the given build and the row's plan,
             // so unexecuted versions still come back, with NULL execution columns.
             string query = "SELECT testCaseNodes.name,tcversionNodes.id,tcversions.version,parent3TestSuiteNodes.name,parentTestSuiteNodes.id,parentTestSuiteNodes.name,executions.id,executions.status FROM `testplan_tcversions` LEFT JOIN `nodes_hierarchy` tcversionNodes ON testplan_tcversions.tcversion_id = tcversionNodes.id LEFT JOIN `nodes_hierarchy` testCaseNodes ON tcversionNodes.parent_id = testCaseNodes.id LEFT JOIN `tcversions` ON tcversions.id = tcversionNodes.id LEFT JOIN `nodes_hierarchy` parentTestSuiteNodes ON testCaseNodes.parent_id = parentTestSuiteNodes.id LEFT JOIN `nodes_hierarchy` parent2TestSuiteNodes ON parentTestSuiteNodes.parent_id = parent2TestSuiteNodes.id LEFT JOIN `nodes_hierarchy` parent3TestSuiteNodes ON parent2TestSuiteNodes.parent_id = parent3TestSuiteNodes.id LEFT JOIN `executions` ON (executions.tcversion_id = tcversionNodes.id AND executions.testplan_id = testplan_tcversions.testplan_id AND executions.build_id=" + buildID.ToString() + ") WHERE (" + filterQueryExecutions + ") ORDER BY testCaseNodes.name";
-            string[] inPut = new string[0];
-            if (TestLinkMySQL.Instance.GetStringListFromQuery(query, ref inPut))
+            string[] cells = new string[0];
+            if (TestLinkMySQL.Instance.GetStringListFromQuery(query, ref cells))
             {
                 // The query returns one flat array with 8 strings per row, in SELECT column order.
                 // Example: 16 strings give 2 test cases. Offset 6 (executions.id) is read but not
                 // passed on; offset 7 is the status.
-                for (int i = 0; i < inPut.Length; i += 8)
+                for (int i = 0; i < cells.Length; i += 8)
                 {
                     // The DLL name comes from the test case name through the prefix rules in
                     // GetTestCaseDllNameByTestName. It is not read from the database.
-                    tempList.Add(new TestCase(inPut[i], inPut[i + 1], inPut[i + 2], inPut[i + 3], GetTestCaseDllNameByTestName(inPut[i]), inPut[i + 4], inPut[i + 5], inPut[i + 7]));
+                    testCases.Add(new TestCase(cells[i], cells[i + 1], cells[i + 2], cells[i + 3], GetTestCaseDllNameByTestName(cells[i]), cells[i + 4], cells[i + 5], cells[i + 7]));
                 }
-                outPut = tempList.ToArray();
+                outPut = testCases.ToArray();
             }
             return outPut;
         }
@@ -434,23 +434,23 @@ namespace DraviRix.Utilities
         /// True only when none of the listed keywords is attached. The first one found ends the
         /// querying.
         /// </summary>
-        public static bool TestCaseHasShallNotHaveKeywords(int testCaseID, string mustHaveKeywordsFilter)
+        public static bool TestCaseHasShallNotHaveKeywords(int testCaseID, string shallNotHaveKeywordsFilter)
         {
-            bool hasKeywords = true;
+            bool hasNone = true;
             string foundTestKeyword = null;
-            foreach (string keyword in mustHaveKeywordsFilter.Split(','))
+            foreach (string keyword in shallNotHaveKeywordsFilter.Split(','))
             {
-                if (hasKeywords)
+                if (hasNone)
                 {
                     foundTestKeyword = null;
                     TestLinkMySQL.Instance.GetStringFromQuery("SELECT DISTINCT testCaseNodes.id FROM `nodes_hierarchy` tcversionNodes LEFT JOIN `nodes_hierarchy` testCaseNodes ON tcversionNodes.parent_id = testCaseNodes.id  JOIN `testcase_keywords`  ON testCaseNodes.id = testcase_keywords.testcase_id JOIN `keywords` ON testcase_keywords.keyword_id = keywords.id WHERE tcversionNodes.id=" + testCaseID.ToString() + " AND keywords.keyword=\"" + MySqlHelper.EscapeString(keyword) + "\"", ref foundTestKeyword);
                     if (foundTestKeyword != null)
                     {
-                        hasKeywords = false;
+                        hasNone = false;
                     }
                 }
             }
-            return hasKeywords;
+            return hasNone;
         }
 
 
@@ -488,23 +488,23 @@ namespace DraviRix.Utilities
         /// </summary>
         public static bool TestCaseHasShallNotHaveCustomFields(int testCaseID, string shallNotHaveCustomFieldsFilter)
         {
-            bool hasCustomField = true;
+            bool hasNone = true;
             string foundTestCustomField = null;
             foreach (string customFieldAndValueString in shallNotHaveCustomFieldsFilter.Split(','))
             {
                 string key = Regex.Replace(customFieldAndValueString, @"(.*)<->.*", "$1");
                 string value = Regex.Replace(customFieldAndValueString, @".*<->(.*)", "$1");
-                if (hasCustomField)
+                if (hasNone)
                 {
                     foundTestCustomField = null;
                     TestLinkMySQL.Instance.GetStringFromQuery("SELECT DISTINCT testCaseNodes.id FROM `nodes_hierarchy` tcversionNodes LEFT JOIN `nodes_hierarchy` testCaseNodes ON tcversionNodes.parent_id = testCaseNodes.id  LEFT JOIN `cfield_design_values`  ON testCaseNodes.id = cfield_design_values.node_id LEFT JOIN `custom_fields`  ON cfield_design_values.field_id = custom_fields.id  WHERE tcversionNodes.id=" + testCaseID.ToString() + " AND custom_fields.name = \"" + MySqlHelper.EscapeString(key) + "\" AND cfield_design_values.value = \"" + MySqlHelper.EscapeString(value) + "\" ", ref foundTestCustomField);
                     if (foundTestCustomField != null)
                     {
-                        hasCustomField = false;
+                        hasNone = false;
                     }
                 }
             }
-            return hasCustomField;
+            return hasNone;
         }
 
         /// <summary>

@@ -70,10 +70,10 @@ namespace DraviRix.Utilities
                 found_version_sw = XRAYApiResponse.GetString(parsedJson["fields"]["customfield_11201"]);
                 if (parsedJson["fields"]["components"] != null)
                 {
-                    JToken javacomponent = parsedJson["fields"]["components"];
-                    foreach (JToken cArray in javacomponent)                
+                    JToken components = parsedJson["fields"]["components"];
+                    foreach (JToken componentToken in components)                
                     {
-                        component =XRAYApiResponse.GetString(cArray["name"]);
+                        component =XRAYApiResponse.GetString(componentToken["name"]);
                     }
                 }
             } 

@@ -21,7 +21,7 @@ namespace DraviRix.Utilities
         private String testPlanName = "";
         private String buildName = "";
         private Boolean xmlMode = false;
-        private string xmlFileString = "";
+        private string xmlFileName = "";
         private string TemperatureVal = "";
         private XRAYLogger() {
         }
@@ -32,16 +32,16 @@ namespace DraviRix.Utilities
         /// </summary>
         public void InitXmlMode(string xmlFileName)
         {
-            xmlFileString = xmlFileName;
+            this.xmlFileName = xmlFileName;
             xmlMode = true;
-            if (!File.Exists(xmlFileString))
+            if (!File.Exists(xmlFileName))
             {
                 // Create an XML document object
                 XmlDocument xmlDoc = new XmlDocument();
                 // Create the root(parent) node element
                 System.Xml.XmlNode root = xmlDoc.CreateElement("XRAYLogs");
                 xmlDoc.AppendChild(root);
-                xmlDoc.Save(xmlFileString);
+                xmlDoc.Save(xmlFileName);
             }
         }
 
@@ -127,7 +127,7 @@ namespace DraviRix.Utilities
             if (xmlMode)
             {
                 // Loads a local xml document in C#
-                XmlTextReader xReader = new XmlTextReader(xmlFileString);
+                XmlTextReader xReader = new XmlTextReader(xmlFileName);
                 xReader.XmlResolver = null;
                 XmlDocument xmlDoc = new XmlDocument();
 
@@ -168,8 +168,8 @@ namespace DraviRix.Utilities
 
                 root.AppendChild(XRAYLogNew);
 
-                xmlDoc.Save(xmlFileString);
-                Logger.Instance.Log(Severity.Trace, typeof(XRAYLogger).ToString(), "Test result written to " + xmlFileString);
+                xmlDoc.Save(xmlFileName);
+                Logger.Instance.Log(Severity.Trace, typeof(XRAYLogger).ToString(), "Test result written to " + xmlFileName);
             }
         }
 

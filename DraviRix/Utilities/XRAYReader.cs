@@ -112,14 +112,14 @@ namespace DraviRix.Utilities
         {
             List<XRAYNameIdPair> testExecutionsList = new List<XRAYNameIdPair>();
 
-            string uriOpenOnly = XRAYRestApi.Instance.Server + "rest/api/2/search?jql=project=" + XRAYRestApi.Instance.ProjectKey + "%20AND%20%22Test%20Plan%22=" + testPlanKey + "%20AND%20status=%22Open%22&maxResults=250&fields=summary";
+            string uri = XRAYRestApi.Instance.Server + "rest/api/2/search?jql=project=" + XRAYRestApi.Instance.ProjectKey + "%20AND%20%22Test%20Plan%22=" + testPlanKey + "%20AND%20status=%22Open%22&maxResults=250&fields=summary";
             string uriAll = XRAYRestApi.Instance.Server + "rest/api/2/search?jql=project=" + XRAYRestApi.Instance.ProjectKey + "%20AND%20%22Test%20Plan%22=" + testPlanKey + "&maxResults=250&fields=summary";
 
             if (showAllBuilds == true)
-                uriOpenOnly = uriAll;
+                uri = uriAll;
             try
             {
-                return await XRAYRestApi.Instance.XRAYGetTestExecutionsList("" + uriOpenOnly);
+                return await XRAYRestApi.Instance.XRAYGetTestExecutionsList(uri);
             }
             catch (Exception ex)
             {

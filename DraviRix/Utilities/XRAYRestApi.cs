@@ -156,14 +156,14 @@ namespace DraviRix.Utilities
                     {
                         string responseString = await httpResponseMessage.Content.ReadAsStringAsync();
                         JObject jObject = JObject.Parse(responseString);
-                        JToken jTokenIssueName = jObject["issues"];
+                        JToken issues = jObject["issues"];
 
                         // A missing "issues" array or an empty one both lead to the "no test
                         // plans" message. Casting a non-array "issues" value throws, which the
                         // catch below reports.
-                        if ((jTokenIssueName != null) && (((JArray)jTokenIssueName).Count > 0))
+                        if ((issues != null) && (((JArray)issues).Count > 0))
                         {
-                            foreach (JToken jToken in jTokenIssueName)
+                            foreach (JToken jToken in issues)
                             {
                                 JObject obj = (JObject)jToken;
 
@@ -234,11 +234,11 @@ namespace DraviRix.Utilities
                         string responseString = await httpResponseMessage.Content.ReadAsStringAsync();
 
                         JObject jObject = JObject.Parse(responseString);
-                        JToken jTokenIssueName = jObject["issues"];
+                        JToken issues = jObject["issues"];
 
-                        if ((jTokenIssueName != null) && (((JArray)jTokenIssueName).Count > 0))
+                        if ((issues != null) && (((JArray)issues).Count > 0))
                         {
-                            foreach (JToken jToken in jTokenIssueName)
+                            foreach (JToken jToken in issues)
                             {
                                 JObject obj = (JObject)jToken;
 
@@ -350,13 +350,13 @@ namespace DraviRix.Utilities
             // client. The header ends up the same no matter which page writes it last.
             HttpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", loginDataBase64String);
 
-            var httpResponseMessage1 = await HttpClient.GetAsync(apiEndpointForGettingTestCases);
+            var pageResponse = await HttpClient.GetAsync(apiEndpointForGettingTestCases);
 
-            if (httpResponseMessage1.IsSuccessStatusCode)
+            if (pageResponse.IsSuccessStatusCode)
             {
-                if (XRAYApiResponse.IsJsonContentType(httpResponseMessage1))
+                if (XRAYApiResponse.IsJsonContentType(pageResponse))
                 {
-                    string responseString = await httpResponseMessage1.Content.ReadAsStringAsync();
+                    string responseString = await pageResponse.Content.ReadAsStringAsync();
                     JArray jArray = JArray.Parse(responseString);
 
                     List<XRAYTestCase> testCaseList = new List<XRAYTestCase>();
@@ -382,9 +382,9 @@ namespace DraviRix.Utilities
 
                             // One extra request is made per test case, one after another inside
                             // the page. A page of 150 test cases therefore costs 151 requests.
-                            var httpResponseMessage2 = await HttpClient.GetAsync(apiEndpoint);
+                            var issueResponse = await HttpClient.GetAsync(apiEndpoint);
 
-                            string responseString2 = await httpResponseMessage2.Content.ReadAsStringAsync();
+                            string issueJson = await issueResponse.Content.ReadAsStringAsync();
 
                             try
                             {
@@ -393,7 +393,7 @@ namespace DraviRix.Utilities
                                 // case is skipped and the rest of the page continues.
                                 var fetchDetails = Task.Run(() =>
                                 {
-                                    JObject jObjectResult = JObject.Parse(responseString2);
+                                    JObject jObjectResult = JObject.Parse(issueJson);
 
                                     // The folder path is split on '/' with empty parts removed.
                                     // "/A/B/C" and "A/B/C/" both give the parts A, B and C.
@@ -404,9 +404,9 @@ namespace DraviRix.Utilities
 
                                     if (keywordsArray != null)
                                     {
-                                        foreach (JToken jToken1 in keywordsArray)
+                                        foreach (JToken keywordToken in keywordsArray)
                                         {
-                                            string keyword = (string)jToken1;
+                                            string keyword = (string)keywordToken;
                                             keywords.Add(keyword);
                                             // KeywordsList collects every keyword seen across all
                                             // test cases. This runs inside Task.Run while other
@@ -432,35 +432,35 @@ namespace DraviRix.Utilities
                                     entireTestCaseName = entireTestCaseName.Substring(pos + 1);
                                     // The last '-' splits the name in two. For example,
                                     // "X:Dali_Ab_Run-Smoke" becomes "Dali_Ab_Run-Smoke". The text
-                                    // after the dash, "Smoke", becomes testcasename and the text
+                                    // after the dash, "Smoke", becomes testCaseVersion and the text
                                     // before it, "Dali_Ab_Run", becomes the test case name.
                                     int lastIndex = entireTestCaseName.LastIndexOf("-");
-                                    string stringAfterLastIndex = "";
+                                    string textAfterLastDash = "";
                                     if (lastIndex != -1)
                                     {
-                                        // A name that ends in '-' leaves testcasename empty
+                                        // A name that ends in '-' leaves testCaseVersion empty
                                         // instead of calling Substring with an index past the end.
                                         if (lastIndex < (entireTestCaseName.Length - 1))
                                         {
-                                            stringAfterLastIndex = entireTestCaseName.Substring(lastIndex + 1);
+                                            textAfterLastDash = entireTestCaseName.Substring(lastIndex + 1);
 
                                         }
                                     }
-                                    string testcasename = stringAfterLastIndex.TrimStart().TrimEnd() as string;
+                                    string testCaseVersion = textAfterLastDash.TrimStart().TrimEnd();
 
-                                    string entireTestCaseNameS = "";
+                                    string nameBeforeLastDash = "";
                                     // When the name has no '-', the test case name becomes empty.
                                     // The DLL lookup below then matches no rule and returns null.
                                     if (lastIndex != -1)
                                     {
-                                        entireTestCaseNameS = entireTestCaseName.Substring(0, lastIndex);
+                                        nameBeforeLastDash = entireTestCaseName.Substring(0, lastIndex);
                                     }
-                                    entireTestCaseName = entireTestCaseNameS;
+                                    entireTestCaseName = nameBeforeLastDash;
 
 
                                     // fetching details from subfoldertree
                                     string testSubFolderName = subFolderTree.Length - 1 >= 0 ? subFolderTree[subFolderTree.Length - 1] : "";
-                                    string testFolderName1 = subFolderTree.Length - 3 >= 0 ? subFolderTree[subFolderTree.Length - 3] : "";
+                                    string ioSuiteFolderName = subFolderTree.Length - 3 >= 0 ? subFolderTree[subFolderTree.Length - 3] : "";
                                     string testDLLName;
                                     string testCaseName;
 
@@ -469,7 +469,7 @@ namespace DraviRix.Utilities
                                     testDLLName = XRAYGetTestCaseDllNameByTestName(entireTestCaseName);
                                     testCaseName = entireTestCaseName;
 
-                                    return new XRAYTestCase(testCaseName, key, testFolderName1, testcasename, testDLLName, testSubFolderName, status, keywordsList);
+                                    return new XRAYTestCase(testCaseName, key, ioSuiteFolderName, testCaseVersion, testDLLName, testSubFolderName, status, keywordsList);
                                 });
 
 
@@ -506,8 +506,8 @@ namespace DraviRix.Utilities
             }
             else
             {
-                MessageBox.Show("Error fetching test cases from XRAY, HTTP Failure: " + httpResponseMessage1.StatusCode, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                Logger.Instance.Log(Severity.Info, this.ToString(), "Error fetching test cases from XRAY, HTTP Failure: " + httpResponseMessage1.StatusCode);
+                MessageBox.Show("Error fetching test cases from XRAY, HTTP Failure: " + pageResponse.StatusCode, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Logger.Instance.Log(Severity.Info, this.ToString(), "Error fetching test cases from XRAY, HTTP Failure: " + pageResponse.StatusCode);
                 return new List<XRAYTestCase>();
             }
         }
@@ -827,22 +827,22 @@ namespace DraviRix.Utilities
         /// </summary>
         public string[] GetLatestExecutionsRelatedStatus()
         {
-            List<string> arrayList = new List<string>();
+            List<string> statuses = new List<string>();
             foreach (string status in StatusList)
             {
-                arrayList.Add(status);
+                statuses.Add(status);
             }
-            return arrayList.ToArray();
+            return statuses.ToArray();
         }
 
         public string[] GetRelatedKeywords()
         {
-            List<string> arrayList = new List<string>();
+            List<string> keywords = new List<string>();
             foreach (string keyword in KeywordsList)
             {
-                arrayList.Add(keyword);
+                keywords.Add(keyword);
             }
-            return arrayList.ToArray();
+            return keywords.ToArray();
         }
 
 
@@ -957,8 +957,7 @@ namespace DraviRix.Utilities
 
 
             string preCondition = "";
-            string testSummary;
-            string testDescription;
+            string issueDescription;
             string postCondition = "";
             List<string> tickets = new List<string>();
             List<string> reqsList = new List<string>();
@@ -1021,10 +1020,9 @@ namespace DraviRix.Utilities
                                 testExecutionStepsResults += XRAYApiResponse.GetString(stepObj["step"]["rendered"]);
                             }
                         }
-                        testSummary = testExecutionStepsResults;
 
                         // fetching test case description
-                        testDescription = XRAYApiResponse.GetString(jObjectResult2["fields"]["description"]);
+                        issueDescription = XRAYApiResponse.GetString(jObjectResult2["fields"]["description"]);
 
 
                         // fetching requirements
@@ -1050,7 +1048,7 @@ namespace DraviRix.Utilities
                             reqsList.Add(req);
                         }
 
-                        XRAYExecutionDetails executionDetails = new XRAYExecutionDetails(testName, testStatus, additionalComments, preCondition, testSummary, postCondition, testDescription, reqsList.ToArray(), tickets.ToArray());
+                        XRAYExecutionDetails executionDetails = new XRAYExecutionDetails(testName, testStatus, additionalComments, preCondition, testExecutionStepsResults, postCondition, issueDescription, reqsList.ToArray(), tickets.ToArray());
 
                         tcs.SetResult(executionDetails);
                         return await tcs.Task;
@@ -1105,10 +1103,10 @@ namespace DraviRix.Utilities
 
                         // The summary is cut before its first colon and trimmed. "REQ-A: long
                         // text" becomes "REQ-A". A summary without a colon is kept unchanged.
-                        int reqSummarySlashPos = reqSummary.IndexOf(':');
-                        if (reqSummarySlashPos != -1)
+                        int colonPos = reqSummary.IndexOf(':');
+                        if (colonPos != -1)
                         {
-                            reqSummary = reqSummary.Substring(0, reqSummarySlashPos).Trim();
+                            reqSummary = reqSummary.Substring(0, colonPos).Trim();
                         }
 
                         // Only the text after the second colon is kept. "x:y:DALI core" becomes
@@ -1173,7 +1171,7 @@ namespace DraviRix.Utilities
             List<string> reqStrings = new List<string>();
 
 
-            HashSet<string> reqstrgs = new HashSet<string>();
+            HashSet<string> uniqueRequirements = new HashSet<string>();
 
 
             // A new HttpClient replaces the shared one. The GetRequirementDetails calls inside the
@@ -1198,24 +1196,24 @@ namespace DraviRix.Utilities
                         JObject jObjectResult = JObject.Parse(responseString);
 
                         // fetching requirements
-                        JArray reqsArrayy = jObjectResult["fields"]["issuelinks"] as JArray;
+                        JArray issueLinks = jObjectResult["fields"]["issuelinks"] as JArray;
 
-                        if (reqsArrayy != null)
+                        if (issueLinks != null)
                         {
-                            foreach (JToken reqTokenn in reqsArrayy)
+                            foreach (JToken link in issueLinks)
                             {
-                                if (reqTokenn["type"]["name"].ToString() == "Tests")
+                                if (link["type"]["name"].ToString() == "Tests")
                                 {
-                                    string reqKeyy = reqTokenn["outwardIssue"]["key"].ToString();
+                                    string requirementKey = link["outwardIssue"]["key"].ToString();
                                     // Each "Tests" link costs one blocking request, made one after
                                     // another.
-                                    XRAYRequirement requirementt = GetRequirementDetails(reqKeyy).Result;
+                                    XRAYRequirement requirement = GetRequirementDetails(requirementKey).Result;
                                     // Requirements are removed as duplicates by the combined
                                     // "FolderName->Name" text, which is also the string returned
                                     // to the caller.
-                                    if (requirementt != null && !reqstrgs.Contains(requirementt.FolderName + "->" + requirementt.Name))
+                                    if (requirement != null && !uniqueRequirements.Contains(requirement.FolderName + "->" + requirement.Name))
                                     {
-                                        reqstrgs.Add(requirementt.FolderName + "->" + requirementt.Name);
+                                        uniqueRequirements.Add(requirement.FolderName + "->" + requirement.Name);
                                     }
                                 }
                             }
@@ -1223,7 +1221,7 @@ namespace DraviRix.Utilities
 
 
 
-                        foreach (string str in reqstrgs)
+                        foreach (string str in uniqueRequirements)
                         {
                             reqStrings.Add(str);
 
@@ -1268,25 +1266,25 @@ namespace DraviRix.Utilities
         {
             var tcs = new TaskCompletionSource<Dictionary<string, Dictionary<string, List<string>>>>();
             Dictionary<string, Dictionary<string, List<string>>> reqsTestsMap = new Dictionary<string, Dictionary<string, List<string>>>();
-            Dictionary<string, List<string>> sslOuts = new Dictionary<string, List<string>>();
-            Dictionary<string, List<string>> daliOuts = new Dictionary<string, List<string>>();
-            Dictionary<string, List<string>> otherOuts = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> passReqs = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> failReqs = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> otherReqs = new Dictionary<string, List<string>>();
             // TestCasesList is only filled by XRAYGetTestCases, so that method must have run
             // first.
             foreach (XRAYTestCase tc in this.TestCasesList)
             {
-                string outro;
+                string bucket;
                 if ((tc.Status == "PASS") || (tc.Status == "PASS_WITH_WARNINGS"))
                 {
-                    outro = "PASS";
+                    bucket = "PASS";
                 }
                 else if (tc.Status == "FAIL")
                 {
-                    outro = "FAIL";
+                    bucket = "FAIL";
                 }
                 else
                 {
-                    outro = "OTHERS";
+                    bucket = "OTHERS";
                 }
 
 
@@ -1294,48 +1292,48 @@ namespace DraviRix.Utilities
                 // links and requirement details.
                 string[] reqStrings = GetRequirement(tc, build).Result;
 
-                if (outro == "PASS")
+                if (bucket == "PASS")
                 {
                     foreach (string s in reqStrings)
                     {
-                        if (!(sslOuts.ContainsKey(s)))
+                        if (!(passReqs.ContainsKey(s)))
                         {
-                            sslOuts.Add(s, new List<string>());
-                            sslOuts[s].Add(tc.Name + " [" + tc.Status + "]");
+                            passReqs.Add(s, new List<string>());
+                            passReqs[s].Add(tc.Name + " [" + tc.Status + "]");
                         }
                         else
                         {
-                            sslOuts[s].Add(tc.Name + " [" + tc.Status + "]");
+                            passReqs[s].Add(tc.Name + " [" + tc.Status + "]");
                         }
                     }
                 }
-                else if (outro == "FAIL")
+                else if (bucket == "FAIL")
                 {
                     foreach (string s in reqStrings)
                     {
-                        if (!(daliOuts.ContainsKey(s)))
+                        if (!(failReqs.ContainsKey(s)))
                         {
-                            daliOuts.Add(s, new List<string>());
-                            daliOuts[s].Add(tc.Name + " [" + tc.Status + "]");
+                            failReqs.Add(s, new List<string>());
+                            failReqs[s].Add(tc.Name + " [" + tc.Status + "]");
                         }
                         else
                         {
-                            daliOuts[s].Add(tc.Name + " [" + tc.Status + "]");
+                            failReqs[s].Add(tc.Name + " [" + tc.Status + "]");
                         }
                     }
                 }
-                else if (outro == "OTHERS")
+                else if (bucket == "OTHERS")
                 {
                     foreach (string s in reqStrings)
                     {
-                        if (!(otherOuts.ContainsKey(s)))
+                        if (!(otherReqs.ContainsKey(s)))
                         {
-                            otherOuts.Add(s, new List<string>());
-                            otherOuts[s].Add(tc.Name + " [" + tc.Status + "]");
+                            otherReqs.Add(s, new List<string>());
+                            otherReqs[s].Add(tc.Name + " [" + tc.Status + "]");
                         }
                         else
                         {
-                            otherOuts[s].Add(tc.Name + " [" + tc.Status + "]");
+                            otherReqs[s].Add(tc.Name + " [" + tc.Status + "]");
                         }
                     }
                 }
@@ -1343,9 +1341,9 @@ namespace DraviRix.Utilities
 
             // The map always holds exactly the three keys PASS, FAIL and OTHERS. A key with no
             // test cases maps to an empty dictionary.
-            reqsTestsMap.Add("PASS", sslOuts);
-            reqsTestsMap.Add("FAIL", daliOuts);
-            reqsTestsMap.Add("OTHERS", otherOuts);
+            reqsTestsMap.Add("PASS", passReqs);
+            reqsTestsMap.Add("FAIL", failReqs);
+            reqsTestsMap.Add("OTHERS", otherReqs);
 
             tcs.SetResult(reqsTestsMap);
 

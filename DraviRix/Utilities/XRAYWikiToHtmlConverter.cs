@@ -50,14 +50,14 @@ namespace DraviRix.Utilities
                         }
                         else if (row.IndexOf("|") != -1 && row.IndexOf("[")  != -1)
                         {
-                            string[] cells = row.Trim().Split('[');
-                            string textBeforeLink = cells[0];
+                            string[] partsAroundLink = row.Trim().Split('[');
+                            string textBeforeLink = partsAroundLink[0];
 
-                            string[] linkParts = cells[1].Trim().Split('|');
-                            string tmp = linkParts[0].TrimEnd().TrimStart();
-                            string tmp1 = linkParts.Length > 1 ? linkParts[1].TrimEnd().TrimStart().Trim().Split(']')[0] : string.Empty;
+                            string[] linkParts = partsAroundLink[1].Trim().Split('|');
+                            string linkText = linkParts[0].TrimEnd().TrimStart();
+                            string linkTarget = linkParts.Length > 1 ? linkParts[1].TrimEnd().TrimStart().Trim().Split(']')[0] : string.Empty;
 
-                            string linkedText = textBeforeLink + "<a href=\"" + SafeLinkTarget(tmp1) + "\">" + tmp + "</a>";
+                            string linkedText = textBeforeLink + "<a href=\"" + SafeLinkTarget(linkTarget) + "\">" + linkText + "</a>";
                             // Regular expression block for "*" special case
                             string convertedText = Regex.Replace(linkedText, @"\*([^\*]+)\*", @"<strong>$1</strong>");
                             // Set up result
