@@ -606,7 +606,7 @@ namespace DraviRix.Utilities
             Match m = re.Match(TestCaseName);
             if (m.Success)
             {
-                return m.Groups[1].Value.ToString() + ".dll";
+                return m.Groups[1].Value + ".dll";
             }
             else
             {

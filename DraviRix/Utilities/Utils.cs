@@ -54,7 +54,7 @@ namespace DraviRix.Utilities
                 char c = pattern[7 - i];
                 // 'X', 'Y' and 'A' match any bit value; every other character that is not '0' or
                 // '1' fails the whole test.
-                pass &= (((c == 'X' || c == 'Y' || c == 'A') || (c == '0' && (data & (1 << i)) == 0) || (c == '1' && (data & (1 << i)) != 0)) ? true : false);
+                pass &= ((c == 'X' || c == 'Y' || c == 'A') || (c == '0' && (data & (1 << i)) == 0) || (c == '1' && (data & (1 << i)) != 0));
             }
            
             return pass;
@@ -73,7 +73,7 @@ namespace DraviRix.Utilities
             {
                 char c = pattern[7 - i];
                 char testChar = testPattern[7 - i];
-               pass &= (((c == 'X' || c == 'Y' || c == 'A') || (c == '0' && testChar == '0') || (c == '1' && testChar == '1')) ? true : false);
+               pass &= ((c == 'X' || c == 'Y' || c == 'A') || (c == '0' && testChar == '0') || (c == '1' && testChar == '1'));
             }
 
             return pass;
@@ -145,8 +145,7 @@ namespace DraviRix.Utilities
             {
                 if (parent is Form)
                 {
-                    var parentForm = parent as Form;
-                    form = parentForm;
+                    form = parent as Form;
                     break;
                 }
                 parent = parent.Parent;

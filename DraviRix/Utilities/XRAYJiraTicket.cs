@@ -53,7 +53,6 @@ namespace DraviRix.Utilities
             HttpWebRequest request =(HttpWebRequest) HttpWebRequest.Create(XRAYRestApi.Instance.Server + "/rest/api/latest/issue/" + key);
             request.Method = "GET";
             string cred = XRAYRestApi.Instance.UserID + ":" + XRAYRestApi.Instance.Password;
-            var credentials = new CredentialCache();
             request.Headers["Authorization"] = "Basic " + Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(cred));
 
             try 
@@ -65,8 +64,7 @@ namespace DraviRix.Utilities
                 JObject parsedJson = JObject.Parse(responseString);
                 status = XRAYApiResponse.GetString(parsedJson["fields"]["status"]["name"]);	
                 summary = XRAYApiResponse.GetString(parsedJson["fields"]["summary"]);
-                string desc = XRAYApiResponse.GetString(parsedJson["fields"]["description"]);
-                description = WikiToHTML(desc);
+                description = WikiToHTML(XRAYApiResponse.GetString(parsedJson["fields"]["description"]));
                 found_version_sw = XRAYApiResponse.GetString(parsedJson["fields"]["customfield_11201"]);
                 if (parsedJson["fields"]["components"] != null)
                 {

@@ -95,7 +95,7 @@ namespace DraviRix.Utilities
             string uri  = XRAYRestApi.Instance.Server + "rest/api/2/search?jql=project%20%3D%20"+ XRAYRestApi.Instance.ProjectKey + "%20AND%20issuetype=11806&maxResults=750&fields=summary";
             try
             {
-                return await XRAYRestApi.Instance.XRAYGetTestPlansList("" + uri);
+                return await XRAYRestApi.Instance.XRAYGetTestPlansList(uri);
             }
             catch (Exception ex)
             {

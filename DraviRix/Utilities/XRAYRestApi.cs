@@ -660,7 +660,7 @@ namespace DraviRix.Utilities
                 System.Text.RegularExpressions.Match match = TestCaseNameRegEx.Match(TestCaseName);
                 if (match.Success)
                 {
-                    return match.Groups[1].Value.ToString() + ".dll";
+                    return match.Groups[1].Value + ".dll";
                 }
                 else
                 {
@@ -1227,9 +1227,7 @@ namespace DraviRix.Utilities
 
                         }
 
-                        string[] reqstrings = reqStrings.ToArray();
-
-                        tcs.SetResult(reqstrings);
+                        tcs.SetResult(reqStrings.ToArray());
                         return await tcs.Task;
                     }
                     else
@@ -1414,7 +1412,6 @@ namespace DraviRix.Utilities
         public async Task<string> XRAYGetTestEnvironmentDetailsAsHTML(string buildID)
         {
             string apiEndpoint = Server + "rest/api/2/issue/" + buildID;
-            string testEnvDetails = "";
             try
             {
                 HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Get, apiEndpoint);
@@ -1430,8 +1427,7 @@ namespace DraviRix.Utilities
                         string description = XRAYApiResponse.GetString(jObjectResult["fields"]["description"]);
                         // The description is passed to XRAYWikiToHtmlConverter.ConvertToHtmlTable.
                         // Only this successful path returns converted HTML.
-                        testEnvDetails = XRAYWikiToHtmlConverter.ConvertToHtmlTable(description);
-                        return testEnvDetails;
+                        return XRAYWikiToHtmlConverter.ConvertToHtmlTable(description);
                     }
 
                     else
