@@ -1,5 +1,3 @@
-using System.Security.Cryptography;
-
 namespace DraviRix.Utilities
 {
     /// <summary>
