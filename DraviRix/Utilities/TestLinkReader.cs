@@ -600,7 +600,7 @@ namespace DraviRix.Utilities
             }
 
             // Fallback for names like "Dali_102_Foo", which give "Dali_102.dll". The part between
-            // "Dali_" and the next underscore must be non-empty of underscores. Names such as
+            // "Dali_" and the next underscore may be empty but holds no underscore. Names such as
             // "DaliEd2_103_x" do not match and give null.
             Regex re = new Regex(@"^(Dali_[^_]*)_.*");
             Match m = re.Match(TestCaseName);
