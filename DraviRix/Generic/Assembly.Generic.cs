@@ -20,9 +20,9 @@ namespace DraviRix.Generic
     {
       if (this.sink != null)
       {
-        foreach (LogSink Delegate in this.sink.GetInvocationList())
+        foreach (LogSink registered in this.sink.GetInvocationList())
         {
-          if (Delegate == sink)
+          if (registered == sink)
           {
             return;
           }
@@ -43,9 +43,9 @@ namespace DraviRix.Generic
     {
       if (this.sink != null)
       {
-        foreach (LogSink Delegate in this.sink.GetInvocationList())
+        foreach (LogSink registered in this.sink.GetInvocationList())
         {
-          this.sink -= Delegate;
+          this.sink -= registered;
         }
       }
     }

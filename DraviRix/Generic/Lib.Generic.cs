@@ -79,7 +79,7 @@ namespace DraviRix.Generic
     {
       if (severityFilters.Contains(severity.ToString()))
       {
-        String Log = BaseLogger.MakeLogString(severity, logMessage);
+        String line = BaseLogger.MakeLogString(severity, logMessage);
         if (severity == Severity.Fatal || severity == Severity.Error || severity == Severity.Halt)
         {
           System.Console.Error.WriteLine(Log);
