@@ -44,8 +44,7 @@ namespace DraviRix.Generic
     /// </summary>
     public static string StripNamespace(String origin)
     {
-      return origin.ToString(CultureInfo.InvariantCulture).
-                    Substring(origin.ToString().LastIndexOf(".", StringComparison.Ordinal) + ".".Length);
+      return origin.Substring(origin.LastIndexOf(".", StringComparison.Ordinal) + ".".Length);
     }
 
     private static bool SeverityLenghtDetermined = false;
@@ -427,7 +426,7 @@ namespace DraviRix.Generic
           System.Collections.Generic.List<T> BusQueue = (System.Collections.Generic.List<T>)clients[handle];
           if (BusQueue.Count > 0)
           {
-            data.AddRange(((System.Collections.Generic.List<T>)clients[handle]));
+            data.AddRange(BusQueue);
             BusQueue.Clear();
           }
         }
