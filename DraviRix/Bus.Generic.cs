@@ -27,7 +27,8 @@ namespace DraviRix
   public enum BusStatus
   {
     /// <summary>
-    /// Error is the only negative status; the other values rise as the bus moves toward Running.
+    /// Error is the only negative status; 0 to 3 rise as the bus moves toward Running, and the
+    /// values after Running (4 to 10) are further states, not later steps.
     /// </summary>
     Error = -1,
     UnInitialized = 0,

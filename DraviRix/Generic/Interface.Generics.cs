@@ -24,7 +24,7 @@ namespace DraviRix.Generic
     /// </summary>
     void Start();
     /// <summary>
-    /// Stops the driver, once all tokens are released
+    /// Stops the driver, once every Start has been matched by a Stop
     /// </summary>
     void Stop();
     /// <summary>

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 namespace DraviRix.Generic
 {
   /// <summary>
-  /// Base Class for use by all Sinks
+  /// Static helpers shared by the console and debug-log sinks
   /// </summary>
   class BaseLogger
   {
@@ -33,7 +33,7 @@ namespace DraviRix.Generic
     public static string MakeLogString(Severity severity, string logMessage)
     {
       // Pads the severity name to one more than the longest name, so messages line up in a column;
-      // with "Warning" as the longest (7), every name is padded to 8.
+      // with "CriticalError" and "Informational" as the longest (13), every name is padded to 14.
       return String.Format(CultureInfo.InvariantCulture, "{0,-" + (GetMaxSeverityLength() + 1).ToString(CultureInfo.InvariantCulture) + "}",
                           severity.ToString()) + " : " + logMessage;
     }
@@ -81,9 +81,9 @@ namespace DraviRix.Generic
         String line = BaseLogger.MakeLogString(severity, logMessage);
         if (severity == Severity.Fatal || severity == Severity.Error || severity == Severity.Halt)
         {
-          System.Console.Error.WriteLine(Log);
+          System.Console.Error.WriteLine(line);
         }
-        System.Console.WriteLine(Log);
+        System.Console.WriteLine(line);
       }
     }
 
