@@ -325,11 +325,11 @@ namespace DraviRix.Measurements
                         }
 
                         string trigSlope = "C1:TRIG_SLOPE NEG";
-                        bool scopeError;
+                        bool legacyCommandAccepted;
                         // The result of the slope write also decides further down whether the
                         // trigger level is resent through vbs.
-                        scopeError = dso.WriteString(trigSlope, true);
-                        if (!scopeError)
+                        legacyCommandAccepted = dso.WriteString(trigSlope, true);
+                        if (!legacyCommandAccepted)
                         {
                             trigSlope = "VBS? 'app.Acquisition.Trigger.Edge.Slope  = \"Negative\"'";
                             dso.WriteString(trigSlope, true);
@@ -340,7 +340,7 @@ namespace DraviRix.Measurements
                         string voltageLevel = "C1:TRIG_LEVEL 8.0";
 
                         dso.WriteString(voltageLevel, true);
-                        if (!scopeError)
+                        if (!legacyCommandAccepted)
                         {
                             voltageLevel = "VBS? 'app.Acquisition.Trigger.Edge.Level  = \"" + scopeVoltage + "\"'";
                             dso.WriteString(voltageLevel, true);
@@ -403,11 +403,11 @@ namespace DraviRix.Measurements
             dso.WriteString("TRMD NORMAL", true);
             
             trigSelect = "C1:TRig_SElect WIDTH";
-            bool scopeError;
+            bool legacyCommandAccepted;
             // The legacy trigger command's result picks between it and the vbs fallback. The same
             // result is reused for the level further down.
-            scopeError = dso.WriteString(trigSelect, true);
-            if (!scopeError)
+            legacyCommandAccepted = dso.WriteString(trigSelect, true);
+            if (!legacyCommandAccepted)
             {
                 trigSelect = "VBS? 'app.Acquisition.Trigger.Type  = \"Width\"'";
                 dso.WriteString(trigSelect, true);
@@ -429,7 +429,7 @@ namespace DraviRix.Measurements
             string voltageLevel = "C1:TRIG_LEVEL 8.0";
 
             dso.WriteString(voltageLevel, true);
-            if (!scopeError)
+            if (!legacyCommandAccepted)
             {
                 voltageLevel = "VBS? 'app.Acquisition.Trigger.Width.Level  = \"" + scopeVoltage + "\"'";
                 dso.WriteString(voltageLevel, true);
@@ -574,7 +574,7 @@ namespace DraviRix.Measurements
                 int paraEngine = 17;// 17/18/19  Engine for Q1/2/3
 
                 //define  threshold
-                int id = 0;// absolute values
+                int levelType = 0;// absolute values
 
                 double absLevel = 8.0;
                 int Slope = 2;// Both
@@ -599,7 +599,7 @@ namespace DraviRix.Measurements
                 dso.WriteString("vbs? 'app.Measure.P1.ParamEngine =  " + paraEngine.ToString() + "'", true);
                 Thread.Sleep(100);
 
-                dso.WriteString("vbs? 'app.Measure.P1.Operator.LevelType = " + id.ToString() + "' ", true);
+                dso.WriteString("vbs? 'app.Measure.P1.Operator.LevelType = " + levelType.ToString() + "' ", true);
                 Thread.Sleep(100);
 
                 dso.WriteString("vbs? 'app.Measure.P1.Operator.AbsLevel = " + absLevel.ToString() + "' ", true);
@@ -842,15 +842,15 @@ namespace DraviRix.Measurements
             // If the fractional part is 0.9 or more, the value is rounded up. For example, 11.93
             // splits into "93", padded to ".93" and parsed as 0.93, so the result becomes 12. A
             // value of 11.85 stays as it is.
-            String[] input1 = (Vhigh.ToString() + ".0").Split('.');
-            decimal testInput;
-            int intchechk = input1[1].Length;
-            string tempStr = input1[1].PadLeft(intchechk + 1, '.');
-            Decimal.TryParse(Convert.ToString(tempStr), out testInput);
-            Decimal.Round(testInput, 2);
-            Decimal.TryParse(tempStr, out testInput);
-            // Only the second TryParse sets testInput. The Round result is not kept.
-            if (testInput >= 0.9m)
+            String[] integerAndFraction = (Vhigh.ToString() + ".0").Split('.');
+            decimal fraction;
+            int fractionDigits = integerAndFraction[1].Length;
+            string fractionText = integerAndFraction[1].PadLeft(fractionDigits + 1, '.');
+            Decimal.TryParse(Convert.ToString(fractionText), out fraction);
+            Decimal.Round(fraction, 2);
+            Decimal.TryParse(fractionText, out fraction);
+            // Only the second TryParse sets fraction. The Round result is not kept.
+            if (fraction >= 0.9m)
             {
                 Vhigh = Math.Ceiling(Vhigh);
             }
@@ -915,8 +915,8 @@ namespace DraviRix.Measurements
             string[] FFTevalue = { "" };
             System.DateTime startTime;
             startTime = System.DateTime.Now;
-            double Phasecurrentone = 0.0;
-            double Phasecurrenttwo = 0.0;
+            double p1Mean = 0.0;
+            double p2Mean = 0.0;
             if (!Connect(dso, this.IPorHostName))
             {
                 return false;
@@ -928,18 +928,18 @@ namespace DraviRix.Measurements
             }
 
             //to get folderpath from config file
-            string execDir = Assembly.GetAssembly(typeof(DraviRix.Test.TestRunner)).Location;
-            string temp = Path.ChangeExtension(execDir, ".dll.config");
-            string d_directory;
-            Configuration myAssemblyConfig = ConfigurationManager.OpenExeConfiguration(execDir);
+            string assemblyPath = Assembly.GetAssembly(typeof(DraviRix.Test.TestRunner)).Location;
+            string temp = Path.ChangeExtension(assemblyPath, ".dll.config");
+            string logDirectory;
+            Configuration myAssemblyConfig = ConfigurationManager.OpenExeConfiguration(assemblyPath);
 
             if (myAssemblyConfig.AppSettings.Settings["LOG_DIR"] != null)
             {
-                d_directory = myAssemblyConfig.AppSettings.Settings["LOG_DIR"].Value;
+                logDirectory = myAssemblyConfig.AppSettings.Settings["LOG_DIR"].Value;
             }
             else
             {
-                d_directory = Path.GetTempPath();
+                logDirectory = Path.GetTempPath();
             }
 
             // The model decides the waiting time (6 s or 10 s), whether acquisition is stopped,
@@ -962,7 +962,7 @@ namespace DraviRix.Measurements
                 {
                     return false;
                 }
-                imageName = d_directory + "\\DaliEd2_101_12_4_03_Impl";
+                imageName = logDirectory + "\\DaliEd2_101_12_4_03_Impl";
                 // HTTP screen capture must be enabled on the scope before
                 // CopyScopePictureToFileOnPC downloads the screenshot.
                 dso.WriteString("vbs 'app.Utility.Remote.HTTPScreenCapture = true'", true);
@@ -1000,7 +1000,7 @@ namespace DraviRix.Measurements
                 {
                     return false;
                 }
-                imageName = d_directory + "\\DaliEd2_101_12_4_03_Impl";
+                imageName = logDirectory + "\\DaliEd2_101_12_4_03_Impl";
                 dso.WriteString("vbs 'app.Utility.Remote.HTTPScreenCapture = true'", true);
                 string stampstring = GetTimestamp(DateTime.Now);
                 string imgscopePathphase = imageName + stampstring + "_Phasecurrent.png";
@@ -1022,24 +1022,24 @@ namespace DraviRix.Measurements
                 }
             }
 
-            Phasecurrentone = Convert.ToDouble(P1Value[0]);
-            Phasecurrenttwo = Convert.ToDouble(P2Value[0]);
+            p1Mean = Convert.ToDouble(P1Value[0]);
+            p2Mean = Convert.ToDouble(P2Value[0]);
             // The result is the difference of the absolute P1 and P2 means, times 1000. For
             // example, P1 = -0.012 and P2 = 0.045 give |0.045 - 0.012| × 1000 = 33. Both branches
             // produce the same non-negative value.
-            Phasecurrentone = Math.Abs(Phasecurrentone);
-            Phasecurrenttwo = Math.Abs(Phasecurrenttwo);
-            if (Phasecurrenttwo > Phasecurrentone)
+            p1Mean = Math.Abs(p1Mean);
+            p2Mean = Math.Abs(p2Mean);
+            if (p2Mean > p1Mean)
             {
-                Phasecurrentone = Convert.ToDouble(Phasecurrenttwo - Phasecurrentone);
-                Phasecurrentone = Math.Abs(Phasecurrentone);
-                ivalue = Phasecurrentone * 1000;
+                p1Mean = Convert.ToDouble(p2Mean - p1Mean);
+                p1Mean = Math.Abs(p1Mean);
+                ivalue = p1Mean * 1000;
             }
             else
             {
-                Phasecurrenttwo = Convert.ToDouble(Phasecurrenttwo - Phasecurrentone);
-                Phasecurrenttwo = Math.Abs(Phasecurrenttwo);
-                ivalue = Phasecurrenttwo * 1000;
+                p2Mean = Convert.ToDouble(p2Mean - p1Mean);
+                p2Mean = Math.Abs(p2Mean);
+                ivalue = p2Mean * 1000;
             }
             // The scope is armed for single acquisition again before disconnecting.
             dso.WriteString("TRMD SINGLE", true);
@@ -1057,8 +1057,8 @@ namespace DraviRix.Measurements
         /// <returns></returns>
         bool IElectricalMeter.GetPoint(ref double value)
         {
-            string[] TDIV_one = { "" };
-            string[] TDIV_two = { "" };
+            string[] startCell = { "" };
+            string[] endCell = { "" };
 
             //Point Value count
             System.DateTime startTime, endTime;
@@ -1066,9 +1066,9 @@ namespace DraviRix.Measurements
             endTime = startTime;
 
             //for double differance holding purpose
-            double oneValue, TdivValue;
-            oneValue = 0;
-            TdivValue = 0;
+            double startMs, endMs;
+            startMs = 0;
+            endMs = 0;
 
             if (!Connect(dso, this.IPorHostName))
             {
@@ -1078,18 +1078,18 @@ namespace DraviRix.Measurements
             // Acquisition is stopped first so that the WaveScan table cannot change between the
             // two reads.
             dso.WriteString("TRMD STOP", true);
-            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + 1 + ",2)'", ref TDIV_one))
+            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + 1 + ",2)'", ref startCell))
             {
                 return false;
             }
-            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + 1 + ",3)'", ref TDIV_two))
+            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + 1 + ",3)'", ref endCell))
             {
                 return false;
             }
 
             // Only the number text is compared. The same number with different units also counts
             // as equal.
-            if (TDIV_one[0] == TDIV_two[0])//edge pres
+            if (startCell[0] == endCell[0])//edge pres
             {
                 value = 0;
                 return true;
@@ -1099,47 +1099,47 @@ namespace DraviRix.Measurements
                 // Times are brought to ms. For example, "250 µs" gives 0.25 and "4 ns" gives
                 // 0.000004. Any other unit, or a reply without a unit, leaves 0 or throws on index
                 // 1.
-                switch (TDIV_one[1])
+                switch (startCell[1])
                 {
                     case "ns":
-                        oneValue = Convert.ToDouble(TDIV_one[0]) / 1000000;
+                        startMs = Convert.ToDouble(startCell[0]) / 1000000;
                         break;
                     case "µs":
-                        oneValue = Convert.ToDouble(TDIV_one[0]) / 1000;
+                        startMs = Convert.ToDouble(startCell[0]) / 1000;
                         break;
                     case "ms":
-                        oneValue = Convert.ToDouble(TDIV_one[0]);
+                        startMs = Convert.ToDouble(startCell[0]);
                         break;
                 }
 
-                switch (TDIV_two[1])
+                switch (endCell[1])
                 {
                     case "ns":
-                        TdivValue = Convert.ToDouble(TDIV_two[0]) / 1000000;
+                        endMs = Convert.ToDouble(endCell[0]) / 1000000;
                         break;
                     case "µs":
-                        TdivValue = Convert.ToDouble(TDIV_two[0]) / 1000;
+                        endMs = Convert.ToDouble(endCell[0]) / 1000;
                         break;
                     case "ms":
-                        TdivValue = Convert.ToDouble(TDIV_two[0]);
+                        endMs = Convert.ToDouble(endCell[0]);
                         break;
                 }
-                value = Convert.ToDouble(TdivValue - oneValue);
+                value = Convert.ToDouble(endMs - startMs);
                 // ".0" gives a result with no decimal point an element 1 after the split.
-                String[] input1 = (value.ToString() + ".0").Split('.');
-                int intchechk;
-                intchechk = input1[1].Length;
-                string tempStr = input1[1].PadLeft(intchechk + 1, '.');
-                decimal testInput;
-                Decimal.TryParse(Convert.ToString(tempStr), out testInput);
-                Decimal.Round(testInput, 3);
-                Decimal.TryParse(tempStr, out testInput);
+                String[] integerAndFraction = (value.ToString() + ".0").Split('.');
+                int fractionDigits;
+                fractionDigits = integerAndFraction[1].Length;
+                string fractionText = integerAndFraction[1].PadLeft(fractionDigits + 1, '.');
+                decimal fraction;
+                Decimal.TryParse(Convert.ToString(fractionText), out fraction);
+                Decimal.Round(fraction, 3);
+                Decimal.TryParse(fractionText, out fraction);
                 // The value is rounded to 0.1 first. The fraction test further down uses the
                 // digits from before that rounding.
                 value = Math.Round(value, 1);
 
                 //Done because the restart time needs to be rounded off to 0.1 msec(100 usec) point as required by the test rule for restart
-                if (testInput >= 0.9m)
+                if (fraction >= 0.9m)
                 {
                     value = Math.Ceiling(value);
                 }
@@ -1160,8 +1160,8 @@ namespace DraviRix.Measurements
         /// </summary>
         bool IElectricalMeter.GetVRise(ref double Vrise)
         {
-            string[] TDIV_one = { "" };
-            string[] TDIV_two = { "" };
+            string[] startCell = { "" };
+            string[] endCell = { "" };
 
             //Point Value count
             System.DateTime startTime, endTime;
@@ -1169,9 +1169,9 @@ namespace DraviRix.Measurements
             endTime = startTime;
 
             //for double differance holding purpose
-            double oneValue, TdivValue;
-            oneValue = 0;
-            TdivValue = 0;
+            double startUs, endUs;
+            startUs = 0;
+            endUs = 0;
 
             if (!Connect(dso, this.IPorHostName))
             {
@@ -1193,42 +1193,42 @@ namespace DraviRix.Measurements
             Thread.Sleep(100);
             dso.WriteString("TRMD STOP", true);
 
-            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + 1 + ",2)'", ref TDIV_one))
+            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + 1 + ",2)'", ref startCell))
             {
                 return false;
             }
-            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + 1 + ",3)'", ref TDIV_two))
+            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + 1 + ",3)'", ref endCell))
             {
                 return false;
             }
             // Units are brought to µs. Here ns are divided by 1000, while GetPoint divides ns by
             // 1000000 because it works in ms.
-            switch (TDIV_one[1])
+            switch (startCell[1])
             {
                 case "ns":
-                    oneValue = Convert.ToDouble(TDIV_one[0]) / 1000;
+                    startUs = Convert.ToDouble(startCell[0]) / 1000;
                     break;
                 case "µs":
-                    oneValue = Convert.ToDouble(TDIV_one[0]);
+                    startUs = Convert.ToDouble(startCell[0]);
                     break;
                 case "ms":
-                    oneValue = Convert.ToDouble(TDIV_one[0]) * 1000;
+                    startUs = Convert.ToDouble(startCell[0]) * 1000;
                     break;
             }
 
-            switch (TDIV_two[1])
+            switch (endCell[1])
             {
                 case "ns":
-                    TdivValue = Convert.ToDouble(TDIV_two[0]) / 1000;
+                    endUs = Convert.ToDouble(endCell[0]) / 1000;
                     break;
                 case "µs":
-                    TdivValue = Convert.ToDouble(TDIV_two[0]) / 1;
+                    endUs = Convert.ToDouble(endCell[0]) / 1;
                     break;
                 case "ms":
-                    TdivValue = Convert.ToDouble(TDIV_two[0]) * 1000;
+                    endUs = Convert.ToDouble(endCell[0]) * 1000;
                     break;
             }
-            Vrise = TdivValue - oneValue;
+            Vrise = endUs - startUs;
             Generic.Logger.Instance.Log(Severity.Error, this.ToString(), "Measured rise time of voltage is: " + Vrise.ToString("0.00") + "usec");
             if (!Disconnect(dso))
             {
@@ -1273,12 +1273,12 @@ namespace DraviRix.Measurements
             dso.WriteString("vbs? 'app.Cursors.Type = 4'", true);
             // The cursor positions are written as one tenth of the values given. For example, Y1 =
             // 8 gives YPos1 = 0.8.
-            double voltageolCursor1 = Y1 / 10;
-            double voltageolCursor2 = Y2 / 10;
-            string cursolCursor1 = "VBS? 'app.Cursors.YPos1 =" + voltageolCursor1.ToString() + "'";
-            string cursolCursor2 = "VBS? 'app.Cursors.YPos2 =" + voltageolCursor2.ToString() + "'";
-            dso.WriteString(cursolCursor1, true);
-            dso.WriteString(cursolCursor2, true);
+            double cursor1Position = Y1 / 10;
+            double cursor2Position = Y2 / 10;
+            string cursor1Command = "VBS? 'app.Cursors.YPos1 =" + cursor1Position.ToString() + "'";
+            string cursor2Command = "VBS? 'app.Cursors.YPos2 =" + cursor2Position.ToString() + "'";
+            dso.WriteString(cursor1Command, true);
+            dso.WriteString(cursor2Command, true);
 
             // The cursors stay on screen for 6 s before the disconnect.
             System.Threading.Thread.Sleep(6000);
@@ -1357,8 +1357,8 @@ namespace DraviRix.Measurements
         {
             int slope;
             string sHighLow;
-            String[] TDIV_one = { "" };
-            String[] TDIV_two = { "" };
+            String[] startCell = { "" };
+            String[] endCell = { "" };
             System.DateTime startTime, endTime;
 
             //Point Value count
@@ -1366,9 +1366,9 @@ namespace DraviRix.Measurements
             endTime = startTime;
 
             //for double differance holding purpose
-            double oneValue, twoValue;
-            oneValue = 0;
-            twoValue = 0;
+            double startUs, endUs;
+            startUs = 0;
+            endUs = 0;
             //Negative and postive for low and high pulse detections
             if (highPulse)
             {
@@ -1390,11 +1390,11 @@ namespace DraviRix.Measurements
             // before the first read.
             dso.WriteString("vbs? 'app.WaveScan.MeasureProc.slope = " + slope.ToString() + "'", true);
             Thread.Sleep(200);
-            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + pulseNumber.ToString() + ",3)'", ref TDIV_two))
+            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + pulseNumber.ToString() + ",3)'", ref endCell))
             {
                 return false;
             }
-            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + pulseNumber.ToString() + ",2)'", ref TDIV_one))
+            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + pulseNumber.ToString() + ",2)'", ref startCell))
             {
                 return false;
             }
@@ -1404,36 +1404,36 @@ namespace DraviRix.Measurements
             // 1000, so 0.12 to 0.52 gives 400 µs.
             if (pulseNumber == 1 || pulseNumber == 2 || pulseNumber == 3 || pulseNumber == 4)
             {
-                switch (TDIV_one[1])
+                switch (startCell[1])
                 {
                     case "ns":
-                        oneValue = Convert.ToDouble(TDIV_one[0]) / 1000;
+                        startUs = Convert.ToDouble(startCell[0]) / 1000;
                         break;
                     case "µs":
-                        oneValue = Convert.ToDouble(TDIV_one[0]);
+                        startUs = Convert.ToDouble(startCell[0]);
                         break;
                     case "ms":
-                        oneValue = Convert.ToDouble(TDIV_one[0]) * 1000;
+                        startUs = Convert.ToDouble(startCell[0]) * 1000;
                         break;
                 }
-                switch (TDIV_two[1])
+                switch (endCell[1])
                 {
                     case "ns":
-                        twoValue = Convert.ToDouble(TDIV_two[0]) / 1000;
+                        endUs = Convert.ToDouble(endCell[0]) / 1000;
                         break;
                     case "µs":
-                        twoValue = Convert.ToDouble(TDIV_two[0]);
+                        endUs = Convert.ToDouble(endCell[0]);
                         break;
                     case "ms":
-                        twoValue = Convert.ToDouble(TDIV_two[0]) * 1000;
+                        endUs = Convert.ToDouble(endCell[0]) * 1000;
                         break;
 
                 }
-                measuredValue = Convert.ToDouble(twoValue - oneValue);
+                measuredValue = Convert.ToDouble(endUs - startUs);
             }
             else
             {
-                measuredValue = Convert.ToDouble(TDIV_two[0]) - Convert.ToDouble(TDIV_one[0]);
+                measuredValue = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
                 measuredValue = Convert.ToDouble(measuredValue * 1000);
             }
             Generic.Logger.Instance.Log(Severity.Error, this.ToString(), "Width of pulse number " + pulseNumber.ToString() + " which is a " + sHighLow + " is: " + measuredValue.ToString("0.00") + "usecs");
@@ -1452,11 +1452,11 @@ namespace DraviRix.Measurements
         /// </summary>
         private bool GetPulseWidthSamplesAtLevel(int[] LowHighPulseArray, int value1, ref int[] ErrorNumPul, ref double[] ErrPulWidthVal, ref double[] halfBitValAry, ref double[] doubleHalfBitValAry, ref int halfBitCnt, ref int doubleHalfBitCnt)
         {
-            double selectwidth;
+            double widthUs;
             ErrorNumPul = new int[LowHighPulseArray.Length];
             ErrPulWidthVal = new double[LowHighPulseArray.Length];
-            String[] TDIV_one = { "" };
-            String[] TDIV_two = { "" };
+            String[] startCell = { "" };
+            String[] endCell = { "" };
             System.DateTime startTime, endTime;
 
             //Point Value count
@@ -1464,124 +1464,124 @@ namespace DraviRix.Measurements
             endTime = startTime;
 
             //for double differance holding purpose
-            double oneValue, twoValue;
-            oneValue = 0;
-            twoValue = 0;
-            int j = 0;
-            int k = 0;
+            double startUs, endUs;
+            startUs = 0;
+            endUs = 0;
+            int pulseCount = 0;
+            int errorCount = 0;
             int i = 0;
             // A half-bit width is accepted from 366.7 µs to 466.7 µs and a double-half-bit width
             // from 733.4 µs to 933.4 µs. Only widths outside these ranges are recorded as errors.
-            double halfBitWVmax = 366.7;
-            double halfBitWVmin = 466.7;
-            double doubleHalfBitWVmax = 733.4;
-            double doubleHalfBitWVmin = 933.4;
+            double halfBitWidthMin = 366.7;
+            double halfBitWidthMax = 466.7;
+            double doubleHalfBitWidthMin = 733.4;
+            double doubleHalfBitWidthMax = 933.4;
             double[] halfBitArray = new double[halfBitCnt];
-            int k1 = 0;
+            int halfBitCount = 0;
             // A pulse array of length 10 with halfBitCnt 6 on entry leaves room for 4
             // double-half-bit widths.
             double[] doubleHalfBitArray = new double[LowHighPulseArray.Length - halfBitCnt];
-            int k2 = 0;
+            int doubleHalfBitCount = 0;
 
 
 
-            int k3 = 0;
-            j = LowHighPulseArray.Length;
+            int row = 0;
+            pulseCount = LowHighPulseArray.Length;
             int[] LowHighPul = LowHighPulseArray;
-            for (i = 0; i < j; i++)
+            for (i = 0; i < pulseCount; i++)
             {
-                k3 = (i + 1);
+                row = (i + 1);
 
                 // The shorter retry pause (100 ms) keeps a long pulse array from taking many
                 // seconds to read.
-                if (!ReadFromScope_BitViolation(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + k3.ToString() + ",3)'", ref TDIV_two))
+                if (!ReadFromScope_BitViolation(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + row.ToString() + ",3)'", ref endCell))
                 {
                     return false;
                 }
-                if (!ReadFromScope_BitViolation(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + k3.ToString() + ",2)'", ref TDIV_one))
+                if (!ReadFromScope_BitViolation(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + row.ToString() + ",2)'", ref startCell))
                 {
                     return false;
                 }
 
-                if (k3 == 1 || k3 == 2 || k3 == 3 || k3 == 4)
+                if (row == 1 || row == 2 || row == 3 || row == 4)
                 {
-                    switch (TDIV_one[1])
+                    switch (startCell[1])
                     {
                         case "ns":
-                            oneValue = Convert.ToDouble(TDIV_one[0]) / 1000;
+                            startUs = Convert.ToDouble(startCell[0]) / 1000;
                             break;
                         case "µs":
-                            oneValue = Convert.ToDouble(TDIV_one[0]);
+                            startUs = Convert.ToDouble(startCell[0]);
                             break;
                         case "ms":
-                            oneValue = Convert.ToDouble(TDIV_one[0]) * 1000;
+                            startUs = Convert.ToDouble(startCell[0]) * 1000;
                             break;
                     }
-                    switch (TDIV_two[1])
+                    switch (endCell[1])
                     {
                         case "ns":
-                            twoValue = Convert.ToDouble(TDIV_two[0]) / 1000;
+                            endUs = Convert.ToDouble(endCell[0]) / 1000;
                             break;
                         case "µs":
-                            twoValue = Convert.ToDouble(TDIV_two[0]);
+                            endUs = Convert.ToDouble(endCell[0]);
                             break;
                         case "ms":
-                            twoValue = Convert.ToDouble(TDIV_two[0]) * 1000;
+                            endUs = Convert.ToDouble(endCell[0]) * 1000;
                             break;
 
                     }
-                    selectwidth = Convert.ToDouble(twoValue - oneValue);
+                    widthUs = Convert.ToDouble(endUs - startUs);
                 }
                 else
                 {
-                    selectwidth = Convert.ToDouble(TDIV_two[0]) - Convert.ToDouble(TDIV_one[0]);
-                    selectwidth = Convert.ToDouble(selectwidth * 1000);
+                    widthUs = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
+                    widthUs = Convert.ToDouble(widthUs * 1000);
                 }
                 if (LowHighPul[i] == 1)
                 {
                     // For example, 470.0 µs on a pulse marked 1 is recorded as an error with its
                     // 1-based row number. 400.0 µs is only printed.
-                    if (selectwidth < halfBitWVmax || selectwidth > halfBitWVmin)
+                    if (widthUs < halfBitWidthMin || widthUs > halfBitWidthMax)
                     {
-                        Console.WriteLine(" Width :  " + k3.ToString() + "-----  :--ERROR -- Half Bit VIOLATION-----: " + selectwidth.ToString("0.000") + " usecs");
-                        // k counts errors across both kinds, so the error arrays fill from index 0
-                        // in row order. Unused slots stay 0.
-                        ErrorNumPul[k] = k3;
-                        ErrPulWidthVal[k] = selectwidth;
-                        k = k + 1;
-                        halfBitArray[k1] = selectwidth;
-                        k1 = k1 + 1;
+                        Console.WriteLine(" Width :  " + row.ToString() + "-----  :--ERROR -- Half Bit VIOLATION-----: " + widthUs.ToString("0.000") + " usecs");
+                        // errorCount counts errors across both kinds, so the error arrays fill from
+                        // index 0 in row order. Unused slots stay 0.
+                        ErrorNumPul[errorCount] = row;
+                        ErrPulWidthVal[errorCount] = widthUs;
+                        errorCount = errorCount + 1;
+                        halfBitArray[halfBitCount] = widthUs;
+                        halfBitCount = halfBitCount + 1;
                     }
                     else
                     {
-                        Console.WriteLine(" Width :  " + k3.ToString() + " -----  : " + selectwidth.ToString("0.000") + " usecs");
-                        halfBitArray[k1] = selectwidth;
-                        k1 = k1 + 1;
+                        Console.WriteLine(" Width :  " + row.ToString() + " -----  : " + widthUs.ToString("0.000") + " usecs");
+                        halfBitArray[halfBitCount] = widthUs;
+                        halfBitCount = halfBitCount + 1;
                     }
                 }
                 if (LowHighPul[i] == 2)
                 {
-                    if (selectwidth < doubleHalfBitWVmax || selectwidth > doubleHalfBitWVmin)
+                    if (widthUs < doubleHalfBitWidthMin || widthUs > doubleHalfBitWidthMax)
                     {
-                        Console.WriteLine(" Width :  " + k3.ToString() + "-----  :--ERROR -- Double Half Bit VIOLATION-----: " + selectwidth.ToString("0.000") + " usecs");
-                        ErrorNumPul[k] = k3;
-                        ErrPulWidthVal[k] = selectwidth;
-                        k = k + 1;
-                        doubleHalfBitArray[k2] = selectwidth;
-                        k2 = k2 + 1;
+                        Console.WriteLine(" Width :  " + row.ToString() + "-----  :--ERROR -- Double Half Bit VIOLATION-----: " + widthUs.ToString("0.000") + " usecs");
+                        ErrorNumPul[errorCount] = row;
+                        ErrPulWidthVal[errorCount] = widthUs;
+                        errorCount = errorCount + 1;
+                        doubleHalfBitArray[doubleHalfBitCount] = widthUs;
+                        doubleHalfBitCount = doubleHalfBitCount + 1;
                     }
                     else
                     {
-                        Console.WriteLine(" Width :  " + k3.ToString() + " -----  : " + selectwidth.ToString("0.000") + " usecs");
-                        doubleHalfBitArray[k2] = selectwidth;
-                        k2 = k2 + 1;
+                        Console.WriteLine(" Width :  " + row.ToString() + " -----  : " + widthUs.ToString("0.000") + " usecs");
+                        doubleHalfBitArray[doubleHalfBitCount] = widthUs;
+                        doubleHalfBitCount = doubleHalfBitCount + 1;
                     }
                 }
             }
             halfBitValAry = halfBitArray;
-            halfBitCnt = k1;
+            halfBitCnt = halfBitCount;
             doubleHalfBitValAry = doubleHalfBitArray;
-            doubleHalfBitCnt = k2;
+            doubleHalfBitCnt = doubleHalfBitCount;
             Console.WriteLine(" HBcnt =  ---  " + halfBitCnt.ToString());
             Console.WriteLine(" DHBcnt =  ---  " + doubleHalfBitCnt.ToString());
 
@@ -1598,13 +1598,13 @@ namespace DraviRix.Measurements
         /// </summary>
         private bool GetPulseWidthAtLevel(int[] LowHighPulseArray, int value1, ref int[] ErrorNumPul, ref double[] ErrPulWidthVal)
         {
-            double selectwidth;
+            double widthUs;
             // The error arrays are sized to the whole pulse array, so trailing zeros mark the end
             // of the errors.
             ErrorNumPul = new int[LowHighPulseArray.Length];
             ErrPulWidthVal = new double[LowHighPulseArray.Length];
-            String[] TDIV_one = { "" };
-            String[] TDIV_two = { "" };
+            String[] startCell = { "" };
+            String[] endCell = { "" };
             System.DateTime startTime, endTime;
 
             //Point Value count
@@ -1612,93 +1612,93 @@ namespace DraviRix.Measurements
             endTime = startTime;
 
             //for double differance holding purpose
-            double oneValue, twoValue;
-            oneValue = 0;
-            twoValue = 0;
-            int j = 0;
-            int k = 0;
+            double startUs, endUs;
+            startUs = 0;
+            endUs = 0;
+            int pulseCount = 0;
+            int errorCount = 0;
             int i = 0;
-            double halfBitWVmax = 366.7;
-            double halfBitWVmin = 466.7;
-            double doubleHalfBitWVmax = 733.4;
-            double doubleHalfBitWVmin = 933.4;
+            double halfBitWidthMin = 366.7;
+            double halfBitWidthMax = 466.7;
+            double doubleHalfBitWidthMin = 733.4;
+            double doubleHalfBitWidthMax = 933.4;
 
-            int k3 = 0;
-            j = LowHighPulseArray.Length;
+            int row = 0;
+            pulseCount = LowHighPulseArray.Length;
             int[] LowHighPul = LowHighPulseArray;
-            for (i = 0; i < j; i++)
+            for (i = 0; i < pulseCount; i++)
             {
-                k3 = (i + 1);
+                row = (i + 1);
 
-                if (!ReadFromScope_BitViolation(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + k3.ToString() + ",3)'", ref TDIV_two))
+                if (!ReadFromScope_BitViolation(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + row.ToString() + ",3)'", ref endCell))
                 {
                     return false;
                 }
-                if (!ReadFromScope_BitViolation(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + k3.ToString() + ",2)'", ref TDIV_one))
+                if (!ReadFromScope_BitViolation(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + row.ToString() + ",2)'", ref startCell))
                 {
                     return false;
                 }
 
-                if (k3 == 1 || k3 == 2 || k3 == 3 || k3 == 4)
+                if (row == 1 || row == 2 || row == 3 || row == 4)
                 {
-                    switch (TDIV_one[1])
+                    switch (startCell[1])
                     {
                         case "ns":
-                            oneValue = Convert.ToDouble(TDIV_one[0]) / 1000;
+                            startUs = Convert.ToDouble(startCell[0]) / 1000;
                             break;
                         case "µs":
-                            oneValue = Convert.ToDouble(TDIV_one[0]);
+                            startUs = Convert.ToDouble(startCell[0]);
                             break;
                         case "ms":
-                            oneValue = Convert.ToDouble(TDIV_one[0]) * 1000;
+                            startUs = Convert.ToDouble(startCell[0]) * 1000;
                             break;
                     }
-                    switch (TDIV_two[1])
+                    switch (endCell[1])
                     {
                         case "ns":
-                            twoValue = Convert.ToDouble(TDIV_two[0]) / 1000;
+                            endUs = Convert.ToDouble(endCell[0]) / 1000;
                             break;
                         case "µs":
-                            twoValue = Convert.ToDouble(TDIV_two[0]);
+                            endUs = Convert.ToDouble(endCell[0]);
                             break;
                         case "ms":
-                            twoValue = Convert.ToDouble(TDIV_two[0]) * 1000;
+                            endUs = Convert.ToDouble(endCell[0]) * 1000;
                             break;
 
                     }
-                    selectwidth = Convert.ToDouble(twoValue - oneValue);
+                    widthUs = Convert.ToDouble(endUs - startUs);
                 }
                 else
                 {
-                    selectwidth = Convert.ToDouble(TDIV_two[0]) - Convert.ToDouble(TDIV_one[0]);
-                    selectwidth = Convert.ToDouble(selectwidth * 1000);
+                    widthUs = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
+                    widthUs = Convert.ToDouble(widthUs * 1000);
                 }
                 if (LowHighPul[i] == 1)
                 {
-                    if (selectwidth < halfBitWVmax || selectwidth > halfBitWVmin)
+                    if (widthUs < halfBitWidthMin || widthUs > halfBitWidthMax)
                     {
-                        Console.WriteLine(" Width :  " + k3.ToString() + "-----  :--ERROR -- Half Bit VIOLATION-----: " + selectwidth.ToString("0.000") + " usecs");
-                        ErrorNumPul[k] = k3;
-                        ErrPulWidthVal[k] = selectwidth;
-                        k = k + 1;
+                        Console.WriteLine(" Width :  " + row.ToString() + "-----  :--ERROR -- Half Bit VIOLATION-----: " + widthUs.ToString("0.000") + " usecs");
+                        ErrorNumPul[errorCount] = row;
+                        ErrPulWidthVal[errorCount] = widthUs;
+                        errorCount = errorCount + 1;
                     }
                     else
                     {
-                        Console.WriteLine(" Width :  " + k3.ToString() + " -----  : " + selectwidth.ToString("0.000") + " usecs");
+                        Console.WriteLine(" Width :  " + row.ToString() + " -----  : " + widthUs.ToString("0.000") + " usecs");
                     }
                 }
                 if (LowHighPul[i] == 2)
                 {
-                    if (selectwidth < doubleHalfBitWVmax || selectwidth > doubleHalfBitWVmin)
+                    if (widthUs < doubleHalfBitWidthMin || widthUs > doubleHalfBitWidthMax)
                     {
-                        Console.WriteLine(" Width :  " + k3.ToString() + "-----  :--ERROR -- Double Half Bit VIOLATION-----: " + selectwidth.ToString("0.000") + " usecs");
-                        ErrorNumPul[k] = k3;
-                        ErrPulWidthVal[k] = selectwidth;
-                        k = k + 1;
+                        Console.WriteLine(" Width :  " + row.ToString() + "-----  :--ERROR -- Double Half Bit VIOLATION-----: " + widthUs.ToString("0.000") + " usecs");
+                        ErrorNumPul[errorCount] = row;
+                        ErrPulWidthVal[errorCount] = widthUs;
+                        errorCount = errorCount + 1;
                     }
                     else
                     {
-                        Console.WriteLine(" Width :  " + k3.ToString() + " -----  : " + selectwidth.ToString("0.000") + " usecs");
+                        Console.WriteLine(" Width :  " + row.ToString() + " -----  : " + widthUs.ToString("0.000") + " usecs");
                     }
                 }
 
@@ -1718,8 +1718,8 @@ namespace DraviRix.Measurements
         {
             string sRiseFall;
             string measurementType;
-            String[] TDIV_one = { "" };
-            String[] TDIV_two = { "" };
+            String[] startCell = { "" };
+            String[] endCell = { "" };
 
             //Point Value count
             System.DateTime startTime, endTime;
@@ -1727,9 +1727,9 @@ namespace DraviRix.Measurements
             endTime = startTime;
 
             //for double differance holding purpose
-            double oneValue, twoValue;
-            oneValue = 0;
-            twoValue = 0;
+            double startUs, endUs;
+            startUs = 0;
+            endUs = 0;
 
             if (!Connect(dso, this.IPorHostName))
             {
@@ -1753,47 +1753,47 @@ namespace DraviRix.Measurements
 
             dso.WriteString("", true);
 
-            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + edgeNumber.ToString() + ",3)'", ref TDIV_two))
+            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + edgeNumber.ToString() + ",3)'", ref endCell))
             {
                 return false;
             }
-            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + edgeNumber.ToString() + ",2)'", ref TDIV_one))
+            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + edgeNumber.ToString() + ",2)'", ref startCell))
             {
                 return false;
             }
 
             if (edgeNumber == 1 || edgeNumber == 2)
             {
-                switch (TDIV_one[1])
+                switch (startCell[1])
                 {
                     case "ns":
-                        oneValue = Convert.ToDouble(TDIV_one[0]) / 1000;
+                        startUs = Convert.ToDouble(startCell[0]) / 1000;
                         break;
                     case "µs":
-                        oneValue = Convert.ToDouble(TDIV_one[0]);
+                        startUs = Convert.ToDouble(startCell[0]);
                         break;
                     case "ms":
-                        oneValue = Convert.ToDouble(TDIV_one[0]) * 1000;
+                        startUs = Convert.ToDouble(startCell[0]) * 1000;
                         break;
                 }
-                switch (TDIV_two[1])
+                switch (endCell[1])
                 {
                     case "ns":
-                        twoValue = Convert.ToDouble(TDIV_two[0]) / 1000;
+                        endUs = Convert.ToDouble(endCell[0]) / 1000;
                         break;
                     case "µs":
-                        twoValue = Convert.ToDouble(TDIV_two[0]);
+                        endUs = Convert.ToDouble(endCell[0]);
                         break;
                     case "ms":
-                        twoValue = Convert.ToDouble(TDIV_two[0]) * 1000;
+                        endUs = Convert.ToDouble(endCell[0]) * 1000;
                         break;
 
                 }
-                timeValue = Convert.ToDouble(twoValue - oneValue);
+                timeValue = Convert.ToDouble(endUs - startUs);
             }
             else
             {
-                timeValue = Convert.ToDouble(TDIV_two[0]) - Convert.ToDouble(TDIV_one[0]);
+                timeValue = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
                 timeValue = Convert.ToDouble(timeValue * 1000);
             }
 
@@ -1820,8 +1820,8 @@ namespace DraviRix.Measurements
         private bool GetFallRiseTimeAbsolute(bool riseTime, int edgeNumber, double Vlow, double Vhigh, ref double timeValue)
         {
             string sRiseFall;
-            String[] TDIV_one = { "" };
-            String[] TDIV_two = { "" };
+            String[] startCell = { "" };
+            String[] endCell = { "" };
 
             //Point Value count
             System.DateTime startTime, endTime;
@@ -1829,9 +1829,9 @@ namespace DraviRix.Measurements
             endTime = startTime;
 
             //for double differance holding purpose
-            double oneValue, twoValue;
-            oneValue = 0;
-            twoValue = 0;
+            double endUs, startUs;
+            endUs = 0;
+            startUs = 0;
 
             if (!Connect(dso, this.IPorHostName))
             {
@@ -1858,49 +1858,49 @@ namespace DraviRix.Measurements
             dso.WriteString("vbs 'app.WaveScan.MeasureProc.LowAbs = " + Vlow.ToString() + "'", true);
 
             Thread.Sleep(500);
-            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + edgeNumber.ToString() + ",3)'", ref TDIV_two))
+            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + edgeNumber.ToString() + ",3)'", ref endCell))
             {
                 return false;
             }
-            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + edgeNumber.ToString() + ",2)'", ref TDIV_one))
+            if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + edgeNumber.ToString() + ",2)'", ref startCell))
             {
                 return false;
             }
 
             if (edgeNumber == 1 || edgeNumber == 2)
             {
-                // Here the column 2 value goes into twoValue and column 3 into oneValue, so
-                // oneValue minus twoValue is still the end minus the start.
-                switch (TDIV_one[1])
+                // Here the column 2 value goes into startUs and column 3 into endUs, so
+                // endUs minus startUs is still the end minus the start.
+                switch (startCell[1])
                 {
                     case "ns":
-                        twoValue = Convert.ToDouble(TDIV_one[0]) / 1000;
+                        startUs = Convert.ToDouble(startCell[0]) / 1000;
                         break;
                     case "µs":
-                        twoValue = Convert.ToDouble(TDIV_one[0]);
+                        startUs = Convert.ToDouble(startCell[0]);
                         break;
                     case "ms":
-                        twoValue = Convert.ToDouble(TDIV_one[0]) * 1000;
+                        startUs = Convert.ToDouble(startCell[0]) * 1000;
                         break;
                 }
-                switch (TDIV_two[1])
+                switch (endCell[1])
                 {
                     case "ns":
-                        oneValue = Convert.ToDouble(TDIV_two[0]) / 1000;
+                        endUs = Convert.ToDouble(endCell[0]) / 1000;
                         break;
                     case "µs":
-                        oneValue = Convert.ToDouble(TDIV_two[0]);
+                        endUs = Convert.ToDouble(endCell[0]);
                         break;
                     case "ms":
-                        oneValue = Convert.ToDouble(TDIV_two[0]) * 1000;
+                        endUs = Convert.ToDouble(endCell[0]) * 1000;
                         break;
 
                 }
-                timeValue = Convert.ToDouble(oneValue - twoValue);
+                timeValue = Convert.ToDouble(endUs - startUs);
             }
             else
             {
-                timeValue = Convert.ToDouble(TDIV_two[0]) - Convert.ToDouble(TDIV_one[0]);
+                timeValue = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
                 timeValue = Convert.ToDouble(timeValue * 1000);
             }
 
