@@ -42,7 +42,7 @@ namespace DraviRix.Measurements
             {
                 // Only the host is taken. The prefix before "::" and the logDirectory argument are
                 // not used.
-                IPHostName = match.Groups[2].Value.ToString();
+                IPHostName = match.Groups[2].Value;
                 return true;
             }
             return false;
@@ -56,7 +56,7 @@ namespace DraviRix.Measurements
         /// One ActiveDSO instance is shared by every call on this object, so calls must not overlap
         /// on different threads.
         /// </summary>
-        ActiveDSO dso = new ActiveDSO() as ActiveDSO;
+        ActiveDSO dso = new ActiveDSO();
 
         public ElectricalMeterLeCroyWaveRunner(String resourceDescription)
         {
@@ -119,8 +119,7 @@ namespace DraviRix.Measurements
                         dso.WriteString("RCPN DISK, HDD, FILE, " + sourceFileName, true);
                         // The trigger level is written after the recall, because recalling the
                         // stored setup would otherwise overwrite it.
-                        string voltageLevel = "C1:TRIG_LEVEL 8.0";
-                        dso.WriteString(voltageLevel, true);
+                        dso.WriteString("C1:TRIG_LEVEL 8.0", true);
                         dso.WaitForOPC();
                         break;
                     }
@@ -253,8 +252,7 @@ namespace DraviRix.Measurements
                         dso.WriteString("TDIV 0.5S", true);
                         dso.WriteString("vbs? 'app.WaveScan.Enable = True'", true);
                         //width_at_level mode.
-                        string measurementType = "VBS? 'app.WaveScan.Measurement = \"WidthAtlevel\"'";
-                        dso.WriteString(measurementType, true);
+                        dso.WriteString("VBS? 'app.WaveScan.Measurement = \"WidthAtlevel\"'", true);
                         Thread.Sleep(100);
                         dso.WriteString("vbs  'app.WaveScan.ShowTimes = True'", true);
                         dso.WriteString("vbs  'app.Zoom.Z1.View = False'", true);
@@ -528,8 +526,7 @@ namespace DraviRix.Measurements
             dso.WriteString("vbs? 'app.WaveScan.Mode = 3'", true);
             Thread.Sleep(100);
             //width_at_level mode.
-            string measurementType = "VBS? 'app.WaveScan.Measurement = \"WidthAtlevel\"'";
-            dso.WriteString(measurementType, true);
+            dso.WriteString("VBS? 'app.WaveScan.Measurement = \"WidthAtlevel\"'", true);
             Thread.Sleep(100);
 
             dso.WriteString("vbs? 'app.WaveScan.MeasureProc.LevelType = 0'", true);
@@ -846,10 +843,7 @@ namespace DraviRix.Measurements
             decimal fraction;
             int fractionDigits = integerAndFraction[1].Length;
             string fractionText = integerAndFraction[1].PadLeft(fractionDigits + 1, '.');
-            Decimal.TryParse(Convert.ToString(fractionText), out fraction);
-            Decimal.Round(fraction, 2);
             Decimal.TryParse(fractionText, out fraction);
-            // Only the second TryParse sets fraction. The Round result is not kept.
             if (fraction >= 0.9m)
             {
                 Vhigh = Math.Ceiling(Vhigh);
@@ -874,8 +868,6 @@ namespace DraviRix.Measurements
         {
 
             String[] PointsValue = { "" };
-            System.DateTime startTime;
-            startTime = System.DateTime.Now;
             if (!Connect(dso, this.IPorHostName))
             {
                 return false;
@@ -912,9 +904,6 @@ namespace DraviRix.Measurements
             string[] modelname = { "" };
             string[] P1Value = { "" };
             string[] P2Value = { "" };
-            string[] FFTevalue = { "" };
-            System.DateTime startTime;
-            startTime = System.DateTime.Now;
             double p1Mean = 0.0;
             double p2Mean = 0.0;
             if (!Connect(dso, this.IPorHostName))
@@ -929,7 +918,6 @@ namespace DraviRix.Measurements
 
             //to get folderpath from config file
             string assemblyPath = Assembly.GetAssembly(typeof(DraviRix.Test.TestRunner)).Location;
-            string temp = Path.ChangeExtension(assemblyPath, ".dll.config");
             string logDirectory;
             Configuration myAssemblyConfig = ConfigurationManager.OpenExeConfiguration(assemblyPath);
 
@@ -1031,13 +1019,13 @@ namespace DraviRix.Measurements
             p2Mean = Math.Abs(p2Mean);
             if (p2Mean > p1Mean)
             {
-                p1Mean = Convert.ToDouble(p2Mean - p1Mean);
+                p1Mean = p2Mean - p1Mean;
                 p1Mean = Math.Abs(p1Mean);
                 ivalue = p1Mean * 1000;
             }
             else
             {
-                p2Mean = Convert.ToDouble(p2Mean - p1Mean);
+                p2Mean = p2Mean - p1Mean;
                 p2Mean = Math.Abs(p2Mean);
                 ivalue = p2Mean * 1000;
             }
@@ -1059,11 +1047,6 @@ namespace DraviRix.Measurements
         {
             string[] startCell = { "" };
             string[] endCell = { "" };
-
-            //Point Value count
-            System.DateTime startTime, endTime;
-            startTime = System.DateTime.Now;
-            endTime = startTime;
 
             //for double differance holding purpose
             double startMs, endMs;
@@ -1124,15 +1107,13 @@ namespace DraviRix.Measurements
                         endMs = Convert.ToDouble(endCell[0]);
                         break;
                 }
-                value = Convert.ToDouble(endMs - startMs);
+                value = endMs - startMs;
                 // ".0" gives a result with no decimal point an element 1 after the split.
                 String[] integerAndFraction = (value.ToString() + ".0").Split('.');
                 int fractionDigits;
                 fractionDigits = integerAndFraction[1].Length;
                 string fractionText = integerAndFraction[1].PadLeft(fractionDigits + 1, '.');
                 decimal fraction;
-                Decimal.TryParse(Convert.ToString(fractionText), out fraction);
-                Decimal.Round(fraction, 3);
                 Decimal.TryParse(fractionText, out fraction);
                 // The value is rounded to 0.1 first. The fraction test further down uses the
                 // digits from before that rounding.
@@ -1162,11 +1143,6 @@ namespace DraviRix.Measurements
         {
             string[] startCell = { "" };
             string[] endCell = { "" };
-
-            //Point Value count
-            System.DateTime startTime, endTime;
-            startTime = System.DateTime.Now;
-            endTime = startTime;
 
             //for double differance holding purpose
             double startUs, endUs;
@@ -1222,7 +1198,7 @@ namespace DraviRix.Measurements
                     endUs = Convert.ToDouble(endCell[0]) / 1000;
                     break;
                 case "µs":
-                    endUs = Convert.ToDouble(endCell[0]) / 1;
+                    endUs = Convert.ToDouble(endCell[0]);
                     break;
                 case "ms":
                     endUs = Convert.ToDouble(endCell[0]) * 1000;
@@ -1359,11 +1335,6 @@ namespace DraviRix.Measurements
             string sHighLow;
             String[] startCell = { "" };
             String[] endCell = { "" };
-            System.DateTime startTime, endTime;
-
-            //Point Value count
-            startTime = System.DateTime.Now;
-            endTime = startTime;
 
             //for double differance holding purpose
             double startUs, endUs;
@@ -1429,12 +1400,12 @@ namespace DraviRix.Measurements
                         break;
 
                 }
-                measuredValue = Convert.ToDouble(endUs - startUs);
+                measuredValue = endUs - startUs;
             }
             else
             {
                 measuredValue = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
-                measuredValue = Convert.ToDouble(measuredValue * 1000);
+                measuredValue = measuredValue * 1000;
             }
             Generic.Logger.Instance.Log(Severity.Error, this.ToString(), "Width of pulse number " + pulseNumber.ToString() + " which is a " + sHighLow + " is: " + measuredValue.ToString("0.00") + "usecs");
             if (!Disconnect(dso))
@@ -1457,11 +1428,6 @@ namespace DraviRix.Measurements
             ErrPulWidthVal = new double[LowHighPulseArray.Length];
             String[] startCell = { "" };
             String[] endCell = { "" };
-            System.DateTime startTime, endTime;
-
-            //Point Value count
-            startTime = System.DateTime.Now;
-            endTime = startTime;
 
             //for double differance holding purpose
             double startUs, endUs;
@@ -1487,7 +1453,6 @@ namespace DraviRix.Measurements
 
             int row = 0;
             pulseCount = LowHighPulseArray.Length;
-            int[] LowHighPul = LowHighPulseArray;
             for (i = 0; i < pulseCount; i++)
             {
                 row = (i + 1);
@@ -1530,14 +1495,14 @@ namespace DraviRix.Measurements
                             break;
 
                     }
-                    widthUs = Convert.ToDouble(endUs - startUs);
+                    widthUs = endUs - startUs;
                 }
                 else
                 {
                     widthUs = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
-                    widthUs = Convert.ToDouble(widthUs * 1000);
+                    widthUs = widthUs * 1000;
                 }
-                if (LowHighPul[i] == 1)
+                if (LowHighPulseArray[i] == 1)
                 {
                     // For example, 470.0 µs on a pulse marked 1 is recorded as an error with its
                     // 1-based row number. 400.0 µs is only printed.
@@ -1559,7 +1524,7 @@ namespace DraviRix.Measurements
                         halfBitCount = halfBitCount + 1;
                     }
                 }
-                if (LowHighPul[i] == 2)
+                if (LowHighPulseArray[i] == 2)
                 {
                     if (widthUs < doubleHalfBitWidthMin || widthUs > doubleHalfBitWidthMax)
                     {
@@ -1605,11 +1570,6 @@ namespace DraviRix.Measurements
             ErrPulWidthVal = new double[LowHighPulseArray.Length];
             String[] startCell = { "" };
             String[] endCell = { "" };
-            System.DateTime startTime, endTime;
-
-            //Point Value count
-            startTime = System.DateTime.Now;
-            endTime = startTime;
 
             //for double differance holding purpose
             double startUs, endUs;
@@ -1625,7 +1585,6 @@ namespace DraviRix.Measurements
 
             int row = 0;
             pulseCount = LowHighPulseArray.Length;
-            int[] LowHighPul = LowHighPulseArray;
             for (i = 0; i < pulseCount; i++)
             {
                 row = (i + 1);
@@ -1666,14 +1625,14 @@ namespace DraviRix.Measurements
                             break;
 
                     }
-                    widthUs = Convert.ToDouble(endUs - startUs);
+                    widthUs = endUs - startUs;
                 }
                 else
                 {
                     widthUs = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
-                    widthUs = Convert.ToDouble(widthUs * 1000);
+                    widthUs = widthUs * 1000;
                 }
-                if (LowHighPul[i] == 1)
+                if (LowHighPulseArray[i] == 1)
                 {
                     if (widthUs < halfBitWidthMin || widthUs > halfBitWidthMax)
                     {
@@ -1687,7 +1646,7 @@ namespace DraviRix.Measurements
                         Console.WriteLine(" Width :  " + row.ToString() + " -----  : " + widthUs.ToString("0.000") + " usecs");
                     }
                 }
-                if (LowHighPul[i] == 2)
+                if (LowHighPulseArray[i] == 2)
                 {
                     if (widthUs < doubleHalfBitWidthMin || widthUs > doubleHalfBitWidthMax)
                     {
@@ -1720,11 +1679,6 @@ namespace DraviRix.Measurements
             string measurementType;
             String[] startCell = { "" };
             String[] endCell = { "" };
-
-            //Point Value count
-            System.DateTime startTime, endTime;
-            startTime = System.DateTime.Now;
-            endTime = startTime;
 
             //for double differance holding purpose
             double startUs, endUs;
@@ -1789,12 +1743,12 @@ namespace DraviRix.Measurements
                         break;
 
                 }
-                timeValue = Convert.ToDouble(endUs - startUs);
+                timeValue = endUs - startUs;
             }
             else
             {
                 timeValue = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
-                timeValue = Convert.ToDouble(timeValue * 1000);
+                timeValue = timeValue * 1000;
             }
 
             if (riseTime)
@@ -1822,11 +1776,6 @@ namespace DraviRix.Measurements
             string sRiseFall;
             String[] startCell = { "" };
             String[] endCell = { "" };
-
-            //Point Value count
-            System.DateTime startTime, endTime;
-            startTime = System.DateTime.Now;
-            endTime = startTime;
 
             //for double differance holding purpose
             double endUs, startUs;
@@ -1896,12 +1845,12 @@ namespace DraviRix.Measurements
                         break;
 
                 }
-                timeValue = Convert.ToDouble(endUs - startUs);
+                timeValue = endUs - startUs;
             }
             else
             {
                 timeValue = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
-                timeValue = Convert.ToDouble(timeValue * 1000);
+                timeValue = timeValue * 1000;
             }
 
             //To get output from the wavescans
