@@ -1991,7 +1991,7 @@ namespace DraviRix.Measurements
         }
 
         /// <summary>
-        /// This method uses the DateTime.Now to return a string that will be used to identify the generated scope image.
+        /// Formats the given time as a string that will be used to identify the generated scope image.
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
