@@ -39,7 +39,7 @@ namespace DraviRix.Measurements
 			if ( !Started )
 			{
 				// assume success
-				bool retVal=false; 
+				bool failed=false; 
 
 				// reset nr measurements
 				nrMeasurements=0;
@@ -66,7 +66,7 @@ namespace DraviRix.Measurements
 				catch (Exception e)
 				{
 					// flag failure...somewhere exception occured
-					retVal=true;
+					failed=true;
 					// Other exception types also mark a failed start but are not logged.
 					if ( e is System.IO.IOException )
 					{
@@ -74,7 +74,7 @@ namespace DraviRix.Measurements
 					}
 				}
 				// done
-				Started = !retVal;
+				Started = !failed;
 			}
 			return Started;
 		}

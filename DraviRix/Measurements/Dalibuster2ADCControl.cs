@@ -38,7 +38,7 @@ namespace DraviRix.Measurements
 		/// </summary>
 		public ushort ReadADC()
 		{
-			byte[] readDataArrHigh = new byte[11];
+			byte[] readBuffer = new byte[11];
 			ushort[] readVal  = new ushort[10];
 			ushort readValueTotal =0;
 			byte i=0;
@@ -56,12 +56,12 @@ namespace DraviRix.Measurements
 					do
 					{
                         
-						if (DaliBuster2CommStack.Instance(device).Read((byte) DaliBuster2CommStackBase.RegBase.PI32Reg_AsyncADCLow_R,0x00,(byte)DaliBuster2CommStackBase.ResourceName_AsynADC_Resource_t.ADCBitNumLow_Asynchronous,ref readDataArrHigh))
+						if (DaliBuster2CommStack.Instance(device).Read((byte) DaliBuster2CommStackBase.RegBase.PI32Reg_AsyncADCLow_R,0x00,(byte)DaliBuster2CommStackBase.ResourceName_AsynADC_Resource_t.ADCBitNumLow_Asynchronous,ref readBuffer))
 						{
 							ushort readdata;
-							readdata = readDataArrHigh[0];
+							readdata = readBuffer[0];
 							readdata = (ushort)(readdata<<8);
-							readdata |= (ushort)readDataArrHigh[1];//ADC data higher bits
+							readdata |= (ushort)readBuffer[1];//ADC data higher bits
 							// Keeps 12 bits: high nibble of byte 0 and all of byte 1; for example
 							// 0x12 0x34 becomes 0x0234.
 							readVal[i] = (ushort) (readdata & 0x0f00);//00001111 00000000 masking the lower 8 bits of ADC data

@@ -92,11 +92,11 @@ namespace DraviRix.Measurements
 						// Opening is gated on the ZCD DUT line sense; when it reads false nothing
 						// is written and success is reported anyway.
 						daliBuster2inputControlInst.SetInputSwitchToBeReadStatus = Dalibuster2inputControl.InputSwitches_t.ZCDDUT_Lines;
-						bool readInputSwitchStatus_1,readInputSwitchStatus_2;
+						bool zcdDutSensed,readInputSwitchStatus_2;
 						
-						readInputSwitchStatus_1 = daliBuster2inputControlInst.InputswitchTobeRead();
+						zcdDutSensed = daliBuster2inputControlInst.InputswitchTobeRead();
                         //d2m-131 new changes start here
-						if(readInputSwitchStatus_1 == true)
+						if(zcdDutSensed == true)
 						{
 							
 							Dalibuster2outputControl daliBuster2outputControlInst = new Dalibuster2outputControl(device);
@@ -257,11 +257,11 @@ namespace DraviRix.Measurements
 					
 					Dalibuster2inputControl daliBuster2inputControlInst = new Dalibuster2inputControl(device);
 					daliBuster2inputControlInst.SetInputSwitchToBeReadStatus = Dalibuster2inputControl.InputSwitches_t.ZCDDUT_Lines;
-					bool readInputSwitchStatus_1,readInputSwitchStatus_2;
+					bool zcdDutSensed,readInputSwitchStatus_2;
 					
-					readInputSwitchStatus_1 = daliBuster2inputControlInst.InputswitchTobeRead();
+					zcdDutSensed = daliBuster2inputControlInst.InputswitchTobeRead();
 					//d2m-131 new changes start here					
-					if(readInputSwitchStatus_1 == true)
+					if(zcdDutSensed == true)
 					{
 						 
 						Dalibuster2outputControl daliBuster2outputControlInst = new Dalibuster2outputControl(device);

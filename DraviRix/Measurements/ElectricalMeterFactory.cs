@@ -208,15 +208,15 @@ namespace DraviRix.Measurements
         private bool GetPulseWidthAtLevel(bool highPulse, double voltageLevel, int pulseNumber, ref double measuredValue)
         {
             bool result = false;
-            string msg; string val=""; 
+            string pulseKind; string val=""; 
             if (highPulse)
-                msg = "high";
+                pulseKind = "high";
             else
-                msg = "low";
+                pulseKind = "low";
             
             // voltageLevel is formatted with the current culture. That affects only the prompt
             // text, not the parsing.
-            if (DraviRix.Utilities.UserInput.InputBox("Pulse width measurement ", "Measure the " + msg + " time of the pulse " + pulseNumber.ToString() + " at " + voltageLevel.ToString() + "V [in us]:", ref val) == DialogResult.OK)
+            if (DraviRix.Utilities.UserInput.InputBox("Pulse width measurement ", "Measure the " + pulseKind + " time of the pulse " + pulseNumber.ToString() + " at " + voltageLevel.ToString() + "V [in us]:", ref val) == DialogResult.OK)
             {
                 if (val.Length > 0)
                 {

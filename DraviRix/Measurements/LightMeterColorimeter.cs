@@ -120,8 +120,8 @@ namespace DraviRix.Measurements
         #region Private constants
         private const int MTCS_NO_ERROR = 0;
         private const int MTCS_ERROR_NO_DEVICE = -5;
-        private const int MTCS_INIT_MODE = 5418;
-        private const int MTCS_INIT_OPTIONS = 33312;
+        private const int MTCS_USB_VENDOR_ID = 5418;
+        private const int MTCS_USB_PRODUCT_ID = 33312;
         private const int MTCS_CALGEN = 90;
         #endregion Private constants
 
@@ -196,7 +196,7 @@ namespace DraviRix.Measurements
             // stops initialisation with Initialised left false.
             if (Started && !Initialised)
             {
-                int retVal = MTCSApi.MTCSInitSystem(0, MTCS_INIT_MODE, MTCS_INIT_OPTIONS);
+                int retVal = MTCSApi.MTCSInitSystem(0, MTCS_USB_VENDOR_ID, MTCS_USB_PRODUCT_ID);
                 if (retVal != MTCS_NO_ERROR)
                 {
                     if (retVal == MTCS_ERROR_NO_DEVICE)
@@ -256,16 +256,16 @@ namespace DraviRix.Measurements
                     }
                     if (status == MTCS_NO_ERROR)
                     {
-                        double tpr = 0;
+                        double uvDenominator = 0;
                         double yr = 0;
                         double fy = 0, fz = 0, fx = 0;
                         double X0 = 95.03, Y0 = 100, Z0 = 108.88;
                         double eps = 0;
                         double kx = 903;
                         double X_X0, Y_Y0, Z_Z0;
-                        double pow1 = 1.0 / 3.0;
+                        double oneThird = 1.0 / 3.0;
 
-                        ulong ovlspr, corrspr;
+                        ulong overflowCount, channelTotal;
 
                         // All results are reset before computing so a failed colour-temperature
                         // fit leaves cct at 0 rather than a previous value.
@@ -286,13 +286,13 @@ namespace DraviRix.Measurements
                         {
                             // The shifts act on int values before the cast; a zero overflow count
                             // would throw DivideByZeroException.
-                            ovlspr = sum[8] + (ulong)(sum[9] << 8);
-                            corrspr = sum[2] + (ulong)(sum[3] << 16);
-                            sum[1] = (ushort)(corrspr / ovlspr);
-                            corrspr = sum[4] + (ulong)(sum[5] << 16);
-                            sum[2] = (ushort)(corrspr / ovlspr);
-                            corrspr = sum[6] + (ulong)(sum[7] << 16);
-                            sum[3] = (ushort)(corrspr / ovlspr);
+                            overflowCount = sum[8] + (ulong)(sum[9] << 8);
+                            channelTotal = sum[2] + (ulong)(sum[3] << 16);
+                            sum[1] = (ushort)(channelTotal / overflowCount);
+                            channelTotal = sum[4] + (ulong)(sum[5] << 16);
+                            sum[2] = (ushort)(channelTotal / overflowCount);
+                            channelTotal = sum[6] + (ulong)(sum[7] << 16);
+                            sum[3] = (ushort)(channelTotal / overflowCount);
                         }
                         XYZpp[0] = sum[1];
                         XYZpp[1] = sum[2];
@@ -321,13 +321,13 @@ namespace DraviRix.Measurements
                         z = XYZ[2] / (XYZ[0] + XYZ[1] + XYZ[2]);//Z/(X+Y+Z
 
                         //Calculate L u v
-                        tpr = (-2.0 * x) + (12.0 * y) + 3.0;
-                        // u' and v' from x and y; e.g. x=0.3127, y=0.329 gives tpr 6.3226,
-                        // u'=0.1978, v'=0.4683.
-                        if (tpr != 0)
+                        uvDenominator = (-2.0 * x) + (12.0 * y) + 3.0;
+                        // u' and v' from x and y; e.g. x=0.3127, y=0.329 gives uvDenominator
+                        // 6.3226, u'=0.1978, v'=0.4683.
+                        if (uvDenominator != 0)
                         {
-                            up = (4.0 * x) / tpr;//up = 4x/(-2x+12y+3)
-                            vp = (9.0 * y) / tpr;//vp = 9y/(-2x+12y+3)
+                            up = (4.0 * x) / uvDenominator;//up = 4x/(-2x+12y+3)
+                            vp = (9.0 * y) / uvDenominator;//vp = 9y/(-2x+12y+3)
                         }
                         else
                         {
@@ -343,7 +343,7 @@ namespace DraviRix.Measurements
                         // linear branch is used only for zero or negative values.
                         if (X_X0 > eps)
                         {
-                            fx = Math.Pow(X_X0, pow1);
+                            fx = Math.Pow(X_X0, oneThird);
                         }
                         else
                         {
@@ -352,7 +352,7 @@ namespace DraviRix.Measurements
 
                         if (Y_Y0 > eps)
                         {
-                            fy = Math.Pow(Y_Y0, pow1);
+                            fy = Math.Pow(Y_Y0, oneThird);
                         }
                         else
                         {
@@ -361,7 +361,7 @@ namespace DraviRix.Measurements
 
                         if (Z_Z0 > eps)
                         {
-                            fz = Math.Pow(Z_Z0, pow1);
+                            fz = Math.Pow(Z_Z0, oneThird);
                         }
                         else
                         {
@@ -422,7 +422,7 @@ namespace DraviRix.Measurements
         private Boolean CCTHernandez_Andres__Lee__Romero(double x, double y, ref double cct)
         {
             Boolean res = true;
-            double[] cort_2 = new double[2];
+            double[] cctEstimates = new double[2];
             double n;
             int i;
 
@@ -431,26 +431,26 @@ namespace DraviRix.Measurements
             for (i = 0; i < 2; i++)
             {
                 n = (x - xe[i]) / (y - ye[i]);
-                cort_2[i] = A0[i] + A1[i] * Math.Exp(-1.0 * n / t1[i]) + A2[i] * Math.Exp(-1.0 * n / t2[i]);
+                cctEstimates[i] = A0[i] + A1[i] * Math.Exp(-1.0 * n / t1[i]) + A2[i] * Math.Exp(-1.0 * n / t2[i]);
                 if (i == 0)
                 {
-                    cort_2[i] += A3 * Math.Exp(-1.0 * n / t3);
+                    cctEstimates[i] += A3 * Math.Exp(-1.0 * n / t3);
                 }
             }
             // Rejects the result when the low-range estimate is under 3000 K or the high-range one
             // exceeds 800000 K.
-            if (cort_2[0] < 3000 || cort_2[1] > 800000)
+            if (cctEstimates[0] < 3000 || cctEstimates[1] > 800000)
             {
                 res = false;
                 cct = 0;
             }
-            else if (cort_2[0] < 50000)
+            else if (cctEstimates[0] < 50000)
             {
-                cct = cort_2[0];
+                cct = cctEstimates[0];
             }
             else
             {
-                cct = cort_2[1];
+                cct = cctEstimates[1];
             }
             return res;
         }

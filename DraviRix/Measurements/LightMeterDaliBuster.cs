@@ -115,8 +115,8 @@ namespace DraviRix.Measurements
         {
             bool boReturn = true;
 
-            boReturn = IsLightSensorOverloaded();
-            if (boReturn == true)
+            bool overloaded = IsLightSensorOverloaded();
+            if (overloaded == true)
             {
                 boReturn = false;
                 Logger.Instance.Log(Severity.Error, ToString(), "Light sensor is in overload condition");
@@ -338,22 +338,22 @@ namespace DraviRix.Measurements
             RemoveStabilisedLightLevels(ref final_data, dimmingDirection);
 
             // Plot the data
-            LightOutputGraphPlotter.dataForPlotting[] myData = new LightOutputGraphPlotter.dataForPlotting[3];
-            myData[0].values = LightOutputValues;
-            myData[0].labelData = "Raw data";
-            myData[0].colourData = Color.Red;
-            myData[0].symbolTypeData = SymbolType.Diamond;
+            LightOutputGraphPlotter.dataForPlotting[] series = new LightOutputGraphPlotter.dataForPlotting[3];
+            series[0].values = LightOutputValues;
+            series[0].labelData = "Raw data";
+            series[0].colourData = Color.Red;
+            series[0].symbolTypeData = SymbolType.Diamond;
 
 
-            myData[1].values = filter_data;
-            myData[1].labelData = "Filter data";
-            myData[1].colourData = Color.Green;
-            myData[1].symbolTypeData = SymbolType.Plus;
+            series[1].values = filter_data;
+            series[1].labelData = "Filter data";
+            series[1].colourData = Color.Green;
+            series[1].symbolTypeData = SymbolType.Plus;
 
-            myData[2].values = final_data;
-            myData[2].labelData = "Final data";
-            myData[2].colourData = Color.Blue;
-            myData[2].symbolTypeData = SymbolType.Star;
+            series[2].values = final_data;
+            series[2].labelData = "Final data";
+            series[2].colourData = Color.Blue;
+            series[2].symbolTypeData = SymbolType.Star;
 
             // Only steps that move in the checked direction are inspected. Steps the other way are
             // never flagged.
@@ -367,7 +367,7 @@ namespace DraviRix.Measurements
                             boReturn = CheckDimmingCurve(final_data, i);
                             if (!boReturn)
                             {
-                                PlotData(fileName, myData);
+                                PlotData(fileName, series);
                                 break;
                             }
                         }
@@ -381,7 +381,7 @@ namespace DraviRix.Measurements
                             boReturn = CheckDimmingCurve(final_data, i);
                             if (!boReturn)
                             {
-                                PlotData(fileName, myData);
+                                PlotData(fileName, series);
                                 break;
                             }
                         }
@@ -391,13 +391,13 @@ namespace DraviRix.Measurements
                     Logger.Instance.Log(Severity.Fatal, typeof(LightMeterDaliBuster).ToString(), "Incorect test implementation !");
                     break;
             }
-            PlotData(fileName, myData);
+            PlotData(fileName, series);
             return boReturn;
         }
 
         /// <summary>
         /// Fails when the step at i is larger than 2*Tolerance (10), or when at least
-        /// FlatLightTolerance (14) neighbouring samples lie within ±Tolerance of finalValues[i].
+        /// flatSampleCount (14) neighbouring samples lie within ±Tolerance of finalValues[i].
         /// </summary>
         private bool CheckDimmingCurve(List<double> finalValues, int i)
         {
@@ -408,7 +408,7 @@ namespace DraviRix.Measurements
             double minLimit;
             double maxLimit;
             int FlatLightCount = 10;
-            int FlatLightTolerance = 14;
+            int flatSampleCount = 14;
             int SamplesToVerify;
             currentIndex = 0;
 
@@ -439,16 +439,16 @@ namespace DraviRix.Measurements
                     // found.
                     currentIndex = finalValues.FindIndex(currentIndex, x => ((x > minLimit) && (x < maxLimit)));
                     // Check where the stabilisation occured, in order to make sure that the last points of the final list are read
-                    if (currentIndex + FlatLightTolerance < finalValues.Count)
+                    if (currentIndex + flatSampleCount < finalValues.Count)
                     {
-                        SamplesToVerify = currentIndex + FlatLightTolerance;
+                        SamplesToVerify = currentIndex + flatSampleCount;
                     }
                     else
                     {
                         SamplesToVerify = finalValues.Count;
                     }
 
-                    // This loop runs at most FlatLightTolerance (14) times, so the flat-output
+                    // This loop runs at most flatSampleCount (14) times, so the flat-output
                     // failure is raised only when every inspected sample lies in range.
                     for (int j = currentIndex; j < SamplesToVerify; j++)
                     {
@@ -458,7 +458,7 @@ namespace DraviRix.Measurements
                         }
                     }
 
-                    if (NoOfValuesInDirection >= FlatLightTolerance)
+                    if (NoOfValuesInDirection >= flatSampleCount)
                     {
                         Logger.Instance.Log(Severity.Error, typeof(LightMeterDaliBuster).ToString(), "Flat light output seen ");
                         boReturn = false;
@@ -478,8 +478,8 @@ namespace DraviRix.Measurements
 
         private void PlotData(string fileName, LightOutputGraphPlotter.dataForPlotting[] myData)
         {
-            LightOutputGraphPlotter test = new LightOutputGraphPlotter();
-            test.Form1_Load(fileName, myData);
+            LightOutputGraphPlotter plotter = new LightOutputGraphPlotter();
+            plotter.Form1_Load(fileName, myData);
         }
 
         /// <summary>
@@ -533,29 +533,29 @@ namespace DraviRix.Measurements
             List<double> filter_data = new List<double>();           
             FilterNoise(LightOutputValues, ref filter_data, 1, 3);
 
-            LightOutputGraphPlotter.dataForPlotting[] myData = new LightOutputGraphPlotter.dataForPlotting[2];
-            myData[0].values = LightOutputValues;
-            myData[0].labelData = "Raw data";
-            myData[0].colourData = Color.Red;
-            myData[0].symbolTypeData = SymbolType.Diamond;
+            LightOutputGraphPlotter.dataForPlotting[] series = new LightOutputGraphPlotter.dataForPlotting[2];
+            series[0].values = LightOutputValues;
+            series[0].labelData = "Raw data";
+            series[0].colourData = Color.Red;
+            series[0].symbolTypeData = SymbolType.Diamond;
 
-            myData[1].values = filter_data;
-            myData[1].labelData = "Filter data";
-            myData[1].colourData = Color.Blue;
-            myData[1].symbolTypeData = SymbolType.Plus;
+            series[1].values = filter_data;
+            series[1].labelData = "Filter data";
+            series[1].colourData = Color.Blue;
+            series[1].symbolTypeData = SymbolType.Plus;
 
             //If the two successive values differ by 20 light output values or more, then the test fails
             for (int i = 1; i < filter_data.Count-1; i++)
             {
                if (Math.Abs(filter_data[i-1] - filter_data[i]) >= 2 * Tolerance)
                 {
-                    PlotData(fileName, myData);
+                    PlotData(fileName, series);
                     Logger.Instance.Log(Severity.Error, typeof(LightMeterDaliBuster).ToString(), "Flickering of light output observed at samples " + filter_data[i].ToString() + " at index " + 
                     filter_data.IndexOf(filter_data[i]).ToString() + " and sample" + filter_data[i-1].ToString() + " at index " + filter_data.IndexOf(filter_data[i-1]).ToString());
                     return true;
                 }
             }
-            PlotData(fileName, myData);
+            PlotData(fileName, series);
             return false;
         }
 
