@@ -92,7 +92,7 @@ namespace DraviRix.Measurements
 						// Opening is gated on the ZCD DUT line sense; when it reads false nothing
 						// is written and success is reported anyway.
 						daliBuster2inputControlInst.SetInputSwitchToBeReadStatus = Dalibuster2inputControl.InputSwitches_t.ZCDDUT_Lines;
-						bool zcdDutSensed,readInputSwitchStatus_2;
+						bool zcdDutSensed;
 						
 						zcdDutSensed = daliBuster2inputControlInst.InputswitchTobeRead();
                         //d2m-131 new changes start here
@@ -101,8 +101,7 @@ namespace DraviRix.Measurements
 							
 							Dalibuster2outputControl daliBuster2outputControlInst = new Dalibuster2outputControl(device);
 							daliBuster2outputControlInst.OutPutSwitchToBeContolled = Dalibuster2outputControl.OutputSwitches_t.DUT_WithSSRSwitch;//d2m-131
-							readInputSwitchStatus_2 = daliBuster2outputControlInst.ChangeStateofOutputSwitch(0);
-							retval = readInputSwitchStatus_2;
+							retval = daliBuster2outputControlInst.ChangeStateofOutputSwitch(0);
 						}
 						else
 						{
@@ -167,9 +166,7 @@ namespace DraviRix.Measurements
 						// IsOpen reads the DUT mains live sense, while Open and Close gate on the
 						// ZCD DUT lines sense.
 						daliBuster2inputControlInst.SetInputSwitchToBeReadStatus = Dalibuster2inputControl.InputSwitches_t.DUTMAINS_Live;
-						bool readInputSwitchStatus;
-						readInputSwitchStatus = daliBuster2inputControlInst.InputswitchTobeRead();
-						return readInputSwitchStatus;
+						return daliBuster2inputControlInst.InputswitchTobeRead();
 					case (int)RelayNumber.OpenCircuit_Relay:
 						// Read result is ignored; actual stays 0x00 on failure and so reports
 						// open.
@@ -257,7 +254,7 @@ namespace DraviRix.Measurements
 					
 					Dalibuster2inputControl daliBuster2inputControlInst = new Dalibuster2inputControl(device);
 					daliBuster2inputControlInst.SetInputSwitchToBeReadStatus = Dalibuster2inputControl.InputSwitches_t.ZCDDUT_Lines;
-					bool zcdDutSensed,readInputSwitchStatus_2;
+					bool zcdDutSensed;
 					
 					zcdDutSensed = daliBuster2inputControlInst.InputswitchTobeRead();
 					//d2m-131 new changes start here					
@@ -268,8 +265,7 @@ namespace DraviRix.Measurements
 						daliBuster2outputControlInst.OutPutSwitchToBeContolled = Dalibuster2outputControl.OutputSwitches_t.DUT_WithSSRSwitch;//d2m-131
 						// Same gate as Open: the SSR is driven only when the ZCD DUT lines sense
 						// reads true.
-						readInputSwitchStatus_2 = daliBuster2outputControlInst.ChangeStateofOutputSwitch(0x01);
-						retval = readInputSwitchStatus_2;
+						retval = daliBuster2outputControlInst.ChangeStateofOutputSwitch(0x01);
 					}
 					else
 					{

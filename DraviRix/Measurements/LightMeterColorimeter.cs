@@ -311,7 +311,7 @@ namespace DraviRix.Measurements
                         // corrected channels.
                         for (int i = 0; i < 3; i++)
                         {
-                            XYZ[i] = ((double)XYZpp[0] * matrix[i, 0] + (double)XYZpp[1] * matrix[i, 1] + (double)XYZpp[2] * matrix[i, 2]);
+                            XYZ[i] = (XYZpp[0] * matrix[i, 0] + XYZpp[1] * matrix[i, 1] + XYZpp[2] * matrix[i, 2]);
                         }
 
                         // Chromaticity; if X+Y+Z is 0 these become NaN, which then flows into

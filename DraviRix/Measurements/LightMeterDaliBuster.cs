@@ -31,8 +31,8 @@ namespace DraviRix.Measurements
             // the match failed; success is not checked here.
             if (match.Groups.Count == 4)
             {
-                device = int.Parse(match.Groups[2].Value.ToString());
-                logDirectory = match.Groups[3].Value.ToString();
+                device = int.Parse(match.Groups[2].Value);
+                logDirectory = match.Groups[3].Value;
                 return true;
             }
             else
@@ -41,7 +41,7 @@ namespace DraviRix.Measurements
                 match = regex2.Match(resourceDescription);
                 if (match.Groups.Count == 3)
                 {
-                    device = int.Parse(match.Groups[2].Value.ToString());
+                    device = int.Parse(match.Groups[2].Value);
                     return true;
                 }
             }
@@ -253,17 +253,16 @@ namespace DraviRix.Measurements
         /// </summary>
         private static void FilterNoise(List<double> light_values, ref List<double> light_values_out, int grid, int width)
         {
-            List<double> data = light_values;
             List<double> filteredData = new List<double>();
             int i = 0;
-            while ((i < data.Count - width))
+            while ((i < light_values.Count - width))
             {
                 double sum = 0;
                 double filter = 0;
                 int j = 0;
-                for (j = 0; (j < width) && (i < data.Count); j++)
+                for (j = 0; (j < width) && (i < light_values.Count); j++)
                 {
-                    sum += data[(i + j)];
+                    sum += light_values[(i + j)];
                 }
                 filter = (sum / j);
                 i += grid;
@@ -295,16 +294,14 @@ namespace DraviRix.Measurements
         {
             Logger.Instance.Log(Severity.Information, typeof(LightMeterDaliBuster).ToString(), message);
 
-            bool boReturn = IsDimmingCurveStrictlyMonotonic(fileName, "decreasing");
-            return boReturn;
+            return IsDimmingCurveStrictlyMonotonic(fileName, "decreasing");
         }
 
         bool ILightMeter.IsDimmingCurveStrictlyMonotonicallyNonDecreasing(string message, string fileName)
         {
             Logger.Instance.Log(Severity.Information, typeof(LightMeterDaliBuster).ToString(), message);
 
-            bool boReturn = IsDimmingCurveStrictlyMonotonic(fileName, "increasing");
-            return boReturn;
+            return IsDimmingCurveStrictlyMonotonic(fileName, "increasing");
         }
 
         /// <summary>
@@ -407,7 +404,6 @@ namespace DraviRix.Measurements
             int currentIndex;
             double minLimit;
             double maxLimit;
-            int FlatLightCount = 10;
             int flatSampleCount = 14;
             int SamplesToVerify;
             currentIndex = 0;

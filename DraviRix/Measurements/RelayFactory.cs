@@ -59,22 +59,12 @@ namespace DraviRix.Measurements
                     string[] tokens = regex.Split(ResourceDescription);
                     if (tokens.Length > 0)
                     {
-                        string inputConfigString = "";
-                        inputConfigString = tokens[0];
                         if (tokens.Length > 2)
                         {
-                            for (int i = 1; i < tokens.Length - 2; i++)
-                            {
-                                inputConfigString += "::" + tokens[i];
-                            }
                             relay = new Dalibuster2Relay(Int32.Parse(tokens[tokens.Length - 2].TrimEnd(']').TrimStart('[').Split(',')[0]));
                         }
                         else
                         {
-                            for (int i = 1; i < tokens.Length - 1; i++)
-                            {
-                                inputConfigString += "::" + tokens[i];
-                            }
                             relay = new Dalibuster2Relay(Int32.Parse(tokens[tokens.Length - 1].TrimEnd(']').TrimStart('[').Split(',')[0]));
                         }
                     }

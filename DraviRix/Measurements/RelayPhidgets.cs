@@ -26,9 +26,9 @@ namespace DraviRix.Measurements
 
             Regex regex = new Regex("::");
             
-            System.Collections.IList list = regex.Split(ResourceDescription);
+            string[] tokens = regex.Split(ResourceDescription);
 
-            this.serialNumber = int.Parse(((string[])list)[1]);
+            this.serialNumber = int.Parse(tokens[1]);
             
         }
 

@@ -96,7 +96,7 @@ namespace DraviRix.Measurements
             DraviRix.Generic.Logger.Instance.Log(Severity.LOG_INFO, ToString(), message);
             if (K8061.Connected(GetCardNumberOfRelay(number)) == 0) return false;
 
-            K8061.ClearDigitalChannel(GetCardNumberOfRelay(number), (byte) GetChannelNumberOfRelay(number));
+            K8061.ClearDigitalChannel(GetCardNumberOfRelay(number), GetChannelNumberOfRelay(number));
             Stabilize();
             return true;
         }
@@ -109,7 +109,6 @@ namespace DraviRix.Measurements
         bool IRelay.Close(int number, string message)
         {
             Generic.Logger.Instance.Log(Severity.LOG_INFO, ToString(), message);
-            byte channel = GetChannelNumberOfRelay(number);
             if (K8061.Connected(GetCardNumberOfRelay(number)) == 0) return false;
 
             K8061.SetDigitalChannel(GetCardNumberOfRelay(number), GetChannelNumberOfRelay(number));
