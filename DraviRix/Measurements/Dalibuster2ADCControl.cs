@@ -160,7 +160,7 @@ namespace DraviRix.Measurements
 		{
 			uint currentFromADC = 0;
             // The read result is ignored; on failure 0 is returned.
-            DaliBuster2CommStack.Instance(device).ReadUInt32((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_PDataH_R,0x00,(byte)14,out currentFromADC);
+            DaliBuster2CommStack.Instance(device).ReadUInt32((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_PDataH_R,0x00,(byte)ObjectDictionary.OID_ADC_CHANNEL_READ,out currentFromADC);
 			return (currentFromADC);
 		}
 
@@ -169,7 +169,7 @@ namespace DraviRix.Measurements
 			ushort currentFromADC;
 			// The read result is not checked, so on failure the returned value depends solely on
 			// what the call sets.
-			DaliBuster2CommStack.Instance(device).ReadUInt16((byte)DaliBuster2CommStackBase.RegBase.PI55Reg_ADC_QData_R,0x00,0x01,out currentFromADC);
+			DaliBuster2CommStack.Instance(device).ReadUInt16((byte)DaliBuster2CommStackBase.RegBase.PI55Reg_ADC_QData_R,0x00,(byte)ObjectDictionary.OID_READ_ON_CONVERSION_REGISTER,out currentFromADC);
 
 			return currentFromADC ;
 		}

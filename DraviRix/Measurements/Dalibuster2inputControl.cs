@@ -111,7 +111,7 @@ namespace DraviRix.Measurements
 						byte isolatedInput1SenseData;
                         // Isolated inputs 1 to 4 are read back from latch indices 24 to 27, not
                         // from the buffered register.
-                        DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)24,out isolatedInput1SenseData);
+                        DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)ObjectDictionary.OID_IRELAY_RELAYS_2_A4,out isolatedInput1SenseData);
 						if(isolatedInput1SenseData == 0x00)//d2m-131
 						{
 							readvalue = false;
@@ -124,7 +124,7 @@ namespace DraviRix.Measurements
 
 				case	InputSwitches_t.Isolated_Input_2:
 						byte isolatedInput2SenseData;
-						DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)25,out isolatedInput2SenseData);
+						DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)ObjectDictionary.OID_IRELAY_RELAYS_2_A5,out isolatedInput2SenseData);
 						if(isolatedInput2SenseData == 0x00)//d2m-131
 						{
 							readvalue = false;
@@ -136,7 +136,7 @@ namespace DraviRix.Measurements
 						break;
 				case	InputSwitches_t.Isolated_Input_3:
 						byte isolatedInput3SenseData;
-                        DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)26,out isolatedInput3SenseData);
+                        DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)ObjectDictionary.OID_IRELAY_RELAYS_2_A6,out isolatedInput3SenseData);
 						if(isolatedInput3SenseData == 0x00)//d2m-131
 						{
 							readvalue = false;
@@ -148,7 +148,7 @@ namespace DraviRix.Measurements
 						break;
 				case	InputSwitches_t.Isolated_Input_4:
 						byte isolatedInput4SenseData;
-                        DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)27,out isolatedInput4SenseData);
+                        DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)ObjectDictionary.OID_IRELAY_RELAYS_2_A7,out isolatedInput4SenseData);
 						if(isolatedInput4SenseData == 0x00)//d2m-131
 						{
 							readvalue = false;
@@ -204,7 +204,7 @@ namespace DraviRix.Measurements
 						byte lampRelaySenseData;
                         // Latch index 7 is also Lamp_Disconnect_Relay in Dalibuster2Relay, so both
                         // classes act on the same bit.
-                        DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)7,out lampRelaySenseData);
+                        DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)ObjectDictionary.OID_IRELAY_RELAYS_A7,out lampRelaySenseData);
 						if(lampRelaySenseData == 0x00)//d2m-154
 						{
 							readvalue = false;

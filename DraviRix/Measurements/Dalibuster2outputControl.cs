@@ -96,7 +96,7 @@ namespace DraviRix.Measurements
 					break;
 
 				case OutputSwitches_t.LampDisconnect:
-					DaliBuster2CommStack.Instance(device).WriteByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)7,state);
+					DaliBuster2CommStack.Instance(device).WriteByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)ObjectDictionary.OID_IRELAY_RELAYS_A7,state);
 					readvalue = true;
 
 					break;
@@ -104,7 +104,7 @@ namespace DraviRix.Measurements
 
 				case OutputSwitches_t.TestRunningLED:
                     // TestRunningLED follows LampDisconnect, so its value is 9.
-                    DaliBuster2CommStack.Instance(device).WriteByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Mirror_W,0x00,(byte)11,state);
+                    DaliBuster2CommStack.Instance(device).WriteByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Mirror_W,0x00,(byte)ObjectDictionary.OID_TEST_RUNNING_LED_ON_OFF,state);
 					readvalue = true;
 
 					break;

@@ -633,7 +633,7 @@ namespace DraviRix.Measurements
 
                     // If the firmware read fails, only the driver version is returned.
                     int retVal = MTCSApi.MTCSReadVersion(ref version[0]);
-                    if (retVal == 0)
+                    if (retVal == MTCS_NO_ERROR)
                     {
                         firmwareVersion = String.Format("\r\nFirmware version: {0}", System.Text.Encoding.ASCII.GetString(Array.ConvertAll(version, (sbyte a) => (Byte)a), 0, 4));
                     }
