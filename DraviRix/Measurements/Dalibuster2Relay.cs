@@ -80,7 +80,7 @@ namespace DraviRix.Measurements
 			// writes 0x01 to the same index.
 			if((number>=0)&&(number<=29))
 			{
-				retval = DaliBuster2CommStack.Instance(device).WriteByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)number,0x00);//d2m-131 changes
+				retval = DaliBuster2CommStack.Instance(device).WriteByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)number,0x00);
 			}
 			else
 			{
@@ -95,12 +95,11 @@ namespace DraviRix.Measurements
 						bool zcdDutSensed;
 						
 						zcdDutSensed = daliBuster2inputControlInst.InputswitchTobeRead();
-                        //d2m-131 new changes start here
 						if(zcdDutSensed == true)
 						{
 							
 							Dalibuster2outputControl daliBuster2outputControlInst = new Dalibuster2outputControl(device);
-							daliBuster2outputControlInst.OutPutSwitchToBeContolled = Dalibuster2outputControl.OutputSwitches_t.DUT_WithSSRSwitch;//d2m-131
+							daliBuster2outputControlInst.OutPutSwitchToBeContolled = Dalibuster2outputControl.OutputSwitches_t.DUT_WithSSRSwitch;
 							retval = daliBuster2outputControlInst.ChangeStateofOutputSwitch(0);
 						}
 						else
@@ -170,7 +169,7 @@ namespace DraviRix.Measurements
 					case (int)RelayNumber.OpenCircuit_Relay:
 						// Read result is ignored; actual stays 0x00 on failure and so reports
 						// open.
-						DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)DaliBuster2CommStackBase.ResourceName_PI32Reg_Bus_Latch_Resource_t.GPB1_2ndIOExpander,out actual);//d2m-131
+						DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)DaliBuster2CommStackBase.ResourceName_PI32Reg_Bus_Latch_Resource_t.GPB1_2ndIOExpander,out actual);
 						// For these shared bits 0x00 counts as open, as in the 0..29 range.
 						if(actual == 0x00)
 						{
@@ -244,7 +243,7 @@ namespace DraviRix.Measurements
 			if((number>=0)&&(number<=29))
 			{
 				// 0x01 closes; this pairs with the 0x00 written by Open.
-				retval = DaliBuster2CommStack.Instance(device).WriteByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)number,0x01);//d2m-131 changes
+				retval = DaliBuster2CommStack.Instance(device).WriteByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)number,0x01);
 			}
 				else
 				{
@@ -257,12 +256,11 @@ namespace DraviRix.Measurements
 					bool zcdDutSensed;
 					
 					zcdDutSensed = daliBuster2inputControlInst.InputswitchTobeRead();
-					//d2m-131 new changes start here					
 					if(zcdDutSensed == true)
 					{
 						 
 						Dalibuster2outputControl daliBuster2outputControlInst = new Dalibuster2outputControl(device);
-						daliBuster2outputControlInst.OutPutSwitchToBeContolled = Dalibuster2outputControl.OutputSwitches_t.DUT_WithSSRSwitch;//d2m-131
+						daliBuster2outputControlInst.OutPutSwitchToBeContolled = Dalibuster2outputControl.OutputSwitches_t.DUT_WithSSRSwitch;
 						// Same gate as Open: the SSR is driven only when the ZCD DUT lines sense
 						// reads true.
 						retval = daliBuster2outputControlInst.ChangeStateofOutputSwitch(0x01);

@@ -96,7 +96,7 @@ namespace DraviRix.Measurements
 				case InputSwitches_t.LightOverFeedSensor:	
 						byte lightOverFeedSenseData;
                         DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Bufferd_R,0x00,(byte)DaliBuster2CommStackBase.ResourceName_PI32Reg_Buffered_Resource_t.GPA4_SENSE,out lightOverFeedSenseData);
-						//d2m147 correction in the sense value
+						// Active low: 0x01 means no overfeed.
 						if(lightOverFeedSenseData == 0x01)
 						{
 							readvalue = false;
@@ -112,7 +112,7 @@ namespace DraviRix.Measurements
                         // Isolated inputs 1 to 4 are read back from latch indices 24 to 27, not
                         // from the buffered register.
                         DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)ObjectDictionary.OID_IRELAY_RELAYS_2_A4,out isolatedInput1SenseData);
-						if(isolatedInput1SenseData == 0x00)//d2m-131
+						if(isolatedInput1SenseData == 0x00)
 						{
 							readvalue = false;
 						}
@@ -125,7 +125,7 @@ namespace DraviRix.Measurements
 				case	InputSwitches_t.Isolated_Input_2:
 						byte isolatedInput2SenseData;
 						DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)ObjectDictionary.OID_IRELAY_RELAYS_2_A5,out isolatedInput2SenseData);
-						if(isolatedInput2SenseData == 0x00)//d2m-131
+						if(isolatedInput2SenseData == 0x00)
 						{
 							readvalue = false;
 						}
@@ -137,7 +137,7 @@ namespace DraviRix.Measurements
 				case	InputSwitches_t.Isolated_Input_3:
 						byte isolatedInput3SenseData;
                         DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)ObjectDictionary.OID_IRELAY_RELAYS_2_A6,out isolatedInput3SenseData);
-						if(isolatedInput3SenseData == 0x00)//d2m-131
+						if(isolatedInput3SenseData == 0x00)
 						{
 							readvalue = false;
 						}
@@ -149,7 +149,7 @@ namespace DraviRix.Measurements
 				case	InputSwitches_t.Isolated_Input_4:
 						byte isolatedInput4SenseData;
                         DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)ObjectDictionary.OID_IRELAY_RELAYS_2_A7,out isolatedInput4SenseData);
-						if(isolatedInput4SenseData == 0x00)//d2m-131
+						if(isolatedInput4SenseData == 0x00)
 						{
 							readvalue = false;
 						}
@@ -177,7 +177,7 @@ namespace DraviRix.Measurements
 				case	InputSwitches_t.Isolated_Output_2:
 						byte isolatedOutput2SenseData;
                         DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)DaliBuster2CommStackBase.ResourceName_PI32Reg_Bus_Latch_Resource_t.GPB3_2ndIOExpander,out isolatedOutput2SenseData);
-						if(isolatedOutput2SenseData == 0x00)//d2m-131
+						if(isolatedOutput2SenseData == 0x00)
 						{
 							readvalue = false;
 						}
@@ -190,7 +190,7 @@ namespace DraviRix.Measurements
 				case	InputSwitches_t.Isolated_Output_3:
 						byte isolatedOutput3SenseData;
                         DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)DaliBuster2CommStackBase.ResourceName_PI32Reg_Bus_Latch_Resource_t.GPB2_2ndIOExpander,out isolatedOutput3SenseData);
-						if(isolatedOutput3SenseData == 0x00)//d2m-131
+						if(isolatedOutput3SenseData == 0x00)
 						{
 							readvalue = false;
 						}
@@ -205,7 +205,7 @@ namespace DraviRix.Measurements
                         // Latch index 7 is also Lamp_Disconnect_Relay in Dalibuster2Relay, so both
                         // classes act on the same bit.
                         DaliBuster2CommStack.Instance(device).ReadByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Latch_W,0x00,(byte)ObjectDictionary.OID_IRELAY_RELAYS_A7,out lampRelaySenseData);
-						if(lampRelaySenseData == 0x00)//d2m-154
+						if(lampRelaySenseData == 0x00)
 						{
 							readvalue = false;
 						}

@@ -66,7 +66,7 @@ namespace DraviRix.Measurements
 				case OutputSwitches_t.DUT_WithSSRSwitch:
 					// States 0 to 2 go to GPF9 and larger ones to GPF4; Dalibuster2Relay only ever
 					// passes 0 or 1.
-					if(state <= 2)//d2m-310
+					if(state <= 2)
 					{
 						DaliBuster2CommStack.Instance(device).WriteByte((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_Mirror_W,0x00,(byte)DaliBuster2CommStackBase.ResourceName_PI32Reg_Mirror_Resource_t.GPF9,state);
 					}
