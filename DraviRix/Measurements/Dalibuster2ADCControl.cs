@@ -3,7 +3,7 @@ using DraviRix.DaliBuster2Driver;
 namespace DraviRix.Measurements
 {
 	/// <summary>
-	/// Summary description for DalibusterADCControl.
+	/// Summary description for Dalibuster2ADCControl.
 	/// </summary>
 	public class Dalibuster2ADCControl
 	{
@@ -61,8 +61,8 @@ namespace DraviRix.Measurements
 							ushort readdata;
 							readdata = readBuffer[0];
 							readdata = (ushort)(readdata<<8);
-							readdata |= (ushort)readBuffer[1];//ADC data higher bits
-							// Keeps 12 bits: high nibble of byte 0 and all of byte 1; for example
+							readdata |= (ushort)readBuffer[1];//ADC data lower bits
+							// Keeps 12 bits: low nibble of byte 0 and all of byte 1; for example
 							// 0x12 0x34 becomes 0x0234.
 							readVal[i] = (ushort) (readdata & 0x0f00);//00001111 00000000 masking the lower 8 bits of ADC data
 							readVal[i] = (ushort) (readVal[i] | (readdata & 0x00ff)); //masking the zero to 8 bits of ADC data

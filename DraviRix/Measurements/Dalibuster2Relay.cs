@@ -5,15 +5,15 @@ using DraviRix.DaliBuster2Driver;
 namespace DraviRix.Measurements
 {
 	/// <summary>
-	/// Summary description for DalibusterRelay.
+	/// Summary description for Dalibuster2Relay.
 	/// </summary>
 	internal class Dalibuster2Relay: IRelay 
 	{
         private int device; // The subnetdevice for which the connecton has been made
 
 		/// <summary>
-		/// Values 0 to 7 and 17 to 27 fall inside the 0..29 direct range and are written as latch
-		/// indices; only members after GPBA7_2ndIOExpander (28 onward) reach the switch cases.
+		/// Values 0 to 7 and 17 to 29 fall inside the 0..29 direct range and are written as latch
+		/// indices; only members from ZCD_Based_DUT_MAINS_Relay (30) onward reach the switch cases.
 		/// </summary>
 		public enum RelayNumber
 		{

@@ -3,7 +3,7 @@ using DraviRix.DaliBuster2Driver;
 namespace DraviRix.Measurements
 {
 	/// <summary>
-	/// Summary description for DalibusterInputControl.
+	/// Summary description for Dalibuster2inputControl.
 	/// </summary>
 	public class Dalibuster2inputControl
 	{

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace DraviRix.Measurements
 {
     /// <summary>
-    /// Summary description for IRelayRemote.
+    /// Summary description for IRelayCOMInterface.
     /// </summary>
     [ComVisible(true)]
     [Guid("D4660088-308E-49fb-AB1A-77224F3FF851")]

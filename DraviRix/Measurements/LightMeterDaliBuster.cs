@@ -12,7 +12,7 @@ using DraviRix.DaliBuster2Driver;
 namespace DraviRix.Measurements
 {
 	/// <summary>
-	/// Summary description for LightMeter.
+	/// Summary description for LightMeterDaliBuster.
 	/// </summary>
 	internal class LightMeterDaliBuster : ILightMeter
     {

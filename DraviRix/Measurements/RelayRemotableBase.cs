@@ -13,7 +13,7 @@ namespace DraviRix.Measurements
 
 
     /// <summary>
-    /// Summary description for RemoteRelayBase.
+    /// Summary description for RelayRemotableBase.
     /// </summary>
     public abstract class RelayRemotableBase : IRelay
     {
