@@ -88,7 +88,7 @@ namespace DraviRix
             /// <summary>
             /// Both ids hold UInt32.MaxValue until the first decoder starts.
             /// </summary>
-            private uint previous_offline_decoder_id = UInt32.MaxValue;
+            private uint new_offline_decoder_id = UInt32.MaxValue;
 
             // Filtered data objects
             // Valid same as filtered!
@@ -522,19 +522,19 @@ namespace DraviRix
 
                 // Restart offline decoder
                 DisableOfflineDecoder();
-                // StartNewDecoder writes the new id into previous_offline_decoder_id. If the id is
+                // StartNewDecoder writes the new id into new_offline_decoder_id. If the id is
                 // new, the settings control is pointed at it and first reads that decoder's
                 // parameters. In every case, the settings shown are then written back to the
                 // running decoder.
-                if (DaliDecoderHandler.Instance.StartNewDecoder(ref previous_offline_decoder_id, 10, new DaliDecoderHandler.DataHandler(this.OfflineDecoderDataHandler), new DaliDecoderHandler.ErrorHandler(this.OfflineDecoderErrorHandler)))
+                if (DaliDecoderHandler.Instance.StartNewDecoder(ref new_offline_decoder_id, 10, new DaliDecoderHandler.DataHandler(this.OfflineDecoderDataHandler), new DaliDecoderHandler.ErrorHandler(this.OfflineDecoderErrorHandler)))
                 {
-                    if (offline_decoder_id != previous_offline_decoder_id)
+                    if (offline_decoder_id != new_offline_decoder_id)
                     {
-                        ucDecoderParams1.DecoderId = previous_offline_decoder_id;
+                        ucDecoderParams1.DecoderId = new_offline_decoder_id;
                         ucDecoderParams1.TickInterval = 10;
                         ucDecoderParams1.GetDaliDecoderParams();
                     }
-                    offline_decoder_id = previous_offline_decoder_id;
+                    offline_decoder_id = new_offline_decoder_id;
                     ucDecoderParams1.SetDaliDecoderParams();
                 }
 
@@ -619,10 +619,10 @@ namespace DraviRix
 
             private bool zg_MouseDownEvent(ZedGraphControl sender, MouseEventArgs e)
             {
-                // This tests Alt, despite the variable name. Returning true tells ZedGraph the
-                // event is handled, so its own panning and zooming are skipped while Alt is held.
-                bool control = (Control.ModifierKeys & Keys.Alt) == Keys.Alt;
-                if (control)
+                // Returning true tells ZedGraph the event is handled, so its own panning and
+                // zooming are skipped while Alt is held.
+                bool altHeld = (Control.ModifierKeys & Keys.Alt) == Keys.Alt;
+                if (altHeld)
                 {
                     zg.Cursor = Cursors.UpArrow;
                 }
@@ -640,13 +640,13 @@ namespace DraviRix
                     lastMouseXPosValid = true;
                 }
 
-                return control;
+                return altHeld;
             }
 
             private bool zg_MouseMoveEvent(ZedGraphControl sender, MouseEventArgs e)
             {
-                bool control = (Control.ModifierKeys & Keys.Alt) == Keys.Alt;
-                if (control)
+                bool altHeld = (Control.ModifierKeys & Keys.Alt) == Keys.Alt;
+                if (altHeld)
                 {
                     zg.Cursor = Cursors.UpArrow;
                 }
@@ -681,19 +681,19 @@ namespace DraviRix
                     labelTicks.Text = string.Empty;
                     labelDelta.Text = string.Empty;
                 }
-                return control;
+                return altHeld;
             }
 
             private bool zg_MouseUpEvent(ZedGraphControl sender, MouseEventArgs e)
             {
-                bool control = (Control.ModifierKeys & Keys.Alt) == Keys.Alt;
-                if (control)
+                bool altHeld = (Control.ModifierKeys & Keys.Alt) == Keys.Alt;
+                if (altHeld)
                 {
                     zg.Cursor = Cursors.UpArrow;
                 }
                 lastMouseDownXPos = 0;
                 labelDelta.Text = string.Empty;
-                return control;
+                return altHeld;
             }
 
             private void zg_DoubleClick(object sender, EventArgs e)
@@ -1205,8 +1205,8 @@ namespace DraviRix
                     {
                         // The difference is start to start, using integer division that truncates.
                         // Example: 100,000 and 125,400 give 25,400 / 1000 = "25".
-                        String delay_us = ((frame.Timestamp - prevFrame.Timestamp) / 1000).ToString();
-                        text += "    Delay(" + delay_us + ");\r\n";
+                        String delay_ms = ((frame.Timestamp - prevFrame.Timestamp) / 1000).ToString();
+                        text += "    Delay(" + delay_ms + ");\r\n";
                     }
 
                     text += captured + "\r\n";
@@ -1431,9 +1431,9 @@ namespace DraviRix
                 {
                     // This holds half the width. Example: a view of 0..10,000 and a bar at 25,000
                     // give 20,000..30,000.
-                    double width = (zg.GraphPane.XAxis.Scale.Max - zg.GraphPane.XAxis.Scale.Min)/2;
-                    zg.GraphPane.XAxis.Scale.Min = x_pos - width;
-                    zg.GraphPane.XAxis.Scale.Max = zg.GraphPane.XAxis.Scale.Min + (2 * width);
+                    double halfWidth = (zg.GraphPane.XAxis.Scale.Max - zg.GraphPane.XAxis.Scale.Min)/2;
+                    zg.GraphPane.XAxis.Scale.Min = x_pos - halfWidth;
+                    zg.GraphPane.XAxis.Scale.Max = zg.GraphPane.XAxis.Scale.Min + (2 * halfWidth);
 
                     // Update zoom 
                     zg.AxisChange();

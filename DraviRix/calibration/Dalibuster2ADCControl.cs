@@ -17,8 +17,8 @@ namespace calibration
         public ushort ReadADC()
         {
             byte[] buffer = new byte[11];
-            ushort[] numArray = new ushort[10];
-            ushort num = 0;
+            ushort[] samples = new ushort[10];
+            ushort total = 0;
             ushort index = 0;
             int failures = 0;
             switch (channelname)
@@ -37,16 +37,16 @@ namespace calibration
             {
                 if (DaliBuster2CommStack.Instance(device).Read((byte)192, (byte)0, (byte)11, ref buffer))
                 {
-                    ushort num3 = buffer[0];
-                    num3 = (ushort)(num3 << 8);
-                    num3 = (ushort)(num3 | buffer[1]);
+                    ushort sample = buffer[0];
+                    sample = (ushort)(sample << 8);
+                    sample = (ushort)(sample | buffer[1]);
                     // Keeps the low 12 bits of the big-endian word in the first two bytes. For
                     // example, 0xAB, 0xCD gives 0xABCD and stores 0x0BCD.
-                    numArray[index] = (ushort)(num3 & 0xf00);
-                    numArray[index] = (ushort)(numArray[index] | (num3 & 0xff));
+                    samples[index] = (ushort)(sample & 0xf00);
+                    samples[index] = (ushort)(samples[index] | (sample & 0xff));
                     index = (ushort)(index + 1);
                 }
-                else if (++failures >= numArray.Length)
+                else if (++failures >= samples.Length)
                 {
                     return 0x1000;
                 }
@@ -56,11 +56,11 @@ namespace calibration
             {
                 // Ten samples of at most 0xFFF add up to at most 40950, which still fits in a
                 // ushort.
-                num = (ushort)(num + numArray[index]);
+                total = (ushort)(total + samples[index]);
             }
             // Integer division drops the remainder, so sums of 40 to 49 give 4.
-            num = (ushort)(num / 10);
-            return num;
+            total = (ushort)(total / 10);
+            return total;
         }
 
         /// <summary>
@@ -142,15 +142,15 @@ namespace calibration
         }
         public uint ReadOnBoardADC()
         {
-            uint pDst = 0;
-            DaliBuster2CommStack.Instance(this.device).ReadUInt32((byte)19, (byte)0, (byte)14, out pDst);
-            return pDst;
+            uint value = 0;
+            DaliBuster2CommStack.Instance(this.device).ReadUInt32((byte)19, (byte)0, (byte)14, out value);
+            return value;
         }
         public ushort ReadSlowADC()
         {
-            ushort pDst = 0;
-            DaliBuster2CommStack.Instance(this.device).ReadUInt16((byte)208, (byte)0, (byte)1, out pDst);
-            return pDst;
+            ushort value = 0;
+            DaliBuster2CommStack.Instance(this.device).ReadUInt16((byte)208, (byte)0, (byte)1, out value);
+            return value;
         }
         public enum dalibuster2ADCControls_t
         {

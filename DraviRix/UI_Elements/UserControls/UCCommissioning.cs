@@ -48,18 +48,18 @@ namespace DraviRix.UI_Elements.UserControls
         {
             // The adaptor list is read from a file next to the executable with the extension
             // changed, e.g. App.exe gives App.xml.
-            string dalidll = System.IO.Path.ChangeExtension(Application.ExecutablePath, "xml");
+            string adaptorListFile = System.IO.Path.ChangeExtension(Application.ExecutablePath, "xml");
 
-            IDali idali = null;
+            IDali selectedDali = null;
 
-            if (Dialogs.DaliSelectionDialog(dalidll, ref idali) == DialogResult.OK)
+            if (Dialogs.DaliSelectionDialog(adaptorListFile, ref selectedDali) == DialogResult.OK)
             {
                 // If the chosen adaptor uses the same resource as the current one, the existing
                 // dali instance is reused rather than the new one.
-                if (dali != null && idali.ResourceDescription == dali.ResourceDescription)
+                if (dali != null && selectedDali.ResourceDescription == dali.ResourceDescription)
                     AddAdaptor(dali);
                 else
-                    AddAdaptor(idali);
+                    AddAdaptor(selectedDali);
                 
             }
         }
@@ -102,13 +102,13 @@ namespace DraviRix.UI_Elements.UserControls
 
 
 
-            Control newBall = new UCDaliBallast(dali,this, address);
-            newBall.Visible = true;
+            Control newBallast = new UCDaliBallast(dali,this, address);
+            newBallast.Visible = true;
 
-            panelDali.Controls.Add(newBall);
-            newBall.BringToFront();
+            panelDali.Controls.Add(newBallast);
+            newBallast.BringToFront();
 
-            return newBall as IDaliBallast;
+            return newBallast as IDaliBallast;
         }
         /// <summary>
         /// Groups are matched by group address alone, not by adaptor resource. A match gets the
@@ -144,13 +144,13 @@ namespace DraviRix.UI_Elements.UserControls
             if (dali !=null)
             {
                 dali.Start();
-                Control newAdapt = new UCDaliAdaptor(dali,this);
-                newAdapt.Visible = true;
+                Control newAdaptor = new UCDaliAdaptor(dali,this);
+                newAdaptor.Visible = true;
 
-                panelDali.Controls.Add(newAdapt);
-                newAdapt.BringToFront();
+                panelDali.Controls.Add(newAdaptor);
+                newAdaptor.BringToFront();
 
-                return newAdapt as IDaliAdaptor;
+                return newAdaptor as IDaliAdaptor;
             }
             return null;
         }
@@ -383,19 +383,19 @@ namespace DraviRix.UI_Elements.UserControls
 
 
 
-            List<Adaptor> adios = new List<Adaptor>();
-            foreach (IDaliAdaptor adapt in Adaptors) adios.Add(new Adaptor(adapt.Position, adapt.Name, adapt.Dali.ResourceDescription));
+            List<Adaptor> adaptors = new List<Adaptor>();
+            foreach (IDaliAdaptor adaptor in Adaptors) adaptors.Add(new Adaptor(adaptor.Position, adaptor.Name, adaptor.Dali.ResourceDescription));
 
-            List<Ballast> ballos = new List<Ballast>();
-            foreach (IDaliBallast ballo in Ballasts) ballos.Add(new Ballast(ballo.Position, ballo.Name, ballo.Address, ballo.Dali.ResourceDescription));
+            List<Ballast> ballasts = new List<Ballast>();
+            foreach (IDaliBallast ballast in Ballasts) ballasts.Add(new Ballast(ballast.Position, ballast.Name, ballast.Address, ballast.Dali.ResourceDescription));
 
-            List<Group> groupos = new List<Group>();
-            foreach (IDaliGroup groupo in Groups) groupos.Add(new Group(groupo.Position, groupo.Name, groupo.GroupAddress, groupo.Dali.ResourceDescription, groupo.Ballasts));
+            List<Group> groups = new List<Group>();
+            foreach (IDaliGroup group in Groups) groups.Add(new Group(group.Position, group.Name, group.GroupAddress, group.Dali.ResourceDescription, group.Ballasts));
 
            
 
 
-            XmlStreamer<Sys>.ToXmlFile(new Sys(adios.ToArray(),ballos.ToArray(),groupos.ToArray()), filename);
+            XmlStreamer<Sys>.ToXmlFile(new Sys(adaptors.ToArray(),ballasts.ToArray(),groups.ToArray()), filename);
         }
         /// <summary>
         /// Loaded devices are added to the tiles already shown; nothing is cleared first. A ballast
@@ -417,9 +417,9 @@ namespace DraviRix.UI_Elements.UserControls
                 
                 if (sys.Ballasts != null)
                 {
-                    foreach (Ballast ballo in sys.Ballasts)
+                    foreach (Ballast ballast in sys.Ballasts)
                     {
-                        AddBallast(DaliFactory.Instance.GetIDali(ballo.DaliResource), ballo.Address).Position = ballo.position;
+                        AddBallast(DaliFactory.Instance.GetIDali(ballast.DaliResource), ballast.Address).Position = ballast.position;
                     }
                 }
 
@@ -428,13 +428,13 @@ namespace DraviRix.UI_Elements.UserControls
                     foreach (Group group in sys.Groups)
                     {
 
-                        foreach (Ballast ballo in group.ballasts)
+                        foreach (Ballast ballast in group.ballasts)
                         {
                             // The ballast is found or created first so it can be attached to the
                             // group. A group with an empty ballast list creates no tile at all.
                             // Its position is set again for each ballast, always to the same
                             // value.
-                            AddGroup(DaliFactory.Instance.GetIDali(group.DaliResource), AddBallast(DaliFactory.Instance.GetIDali(ballo.DaliResource), ballo.Address), group.GroupAddress).Position = group.position;
+                            AddGroup(DaliFactory.Instance.GetIDali(group.DaliResource), AddBallast(DaliFactory.Instance.GetIDali(ballast.DaliResource), ballast.Address), group.GroupAddress).Position = group.position;
                         }
                     }
                 }
@@ -499,12 +499,12 @@ namespace DraviRix.UI_Elements.UserControls
                 // The command class is looked up by name, e.g. "SCENE_3" gives
                 // "DraviRix.Dali.Dali_STORE_DTR_AS_SCENE_3". An unknown name gives null and that
                 // ballast is skipped silently.
-                IDaliObject dalitostrato = DaliUtils.CreateDaliObjectFromName("DraviRix.Dali.Dali_STORE_DTR_AS_" + comboBoxScene.Text);
+                IDaliObject storeSceneCommand = DaliUtils.CreateDaliObjectFromName("DraviRix.Dali.Dali_STORE_DTR_AS_" + comboBoxScene.Text);
                 
-                if (dalitostrato != null)
+                if (storeSceneCommand != null)
                 {
-                    dalitostrato.Address = (byte)ballast.Address;
-                    dalitostrato.Write(ballast.Dali);
+                    storeSceneCommand.Address = (byte)ballast.Address;
+                    storeSceneCommand.Write(ballast.Dali);
                 }
             }
             
@@ -525,9 +525,9 @@ namespace DraviRix.UI_Elements.UserControls
             // call, so bus messages show up as message boxes.
             if (new DaliFunctional(ballasts[0].Dali).SwitchShortAddresses(ballasts[0].Address, ballasts[1].Address))
             {
-                System.Drawing.Point pom = ballasts[0].Position;
+                System.Drawing.Point firstPosition = ballasts[0].Position;
                 ballasts[0].Position = ballasts[1].Position;
-                ballasts[1].Position = pom;
+                ballasts[1].Position = firstPosition;
 
             }
             Logger.Instance.RemoveSink(new LogSink(Log));
@@ -546,7 +546,7 @@ namespace DraviRix.UI_Elements.UserControls
         {
             
                 DaliAddress addr;
-                byte temp;
+                byte newShortAddress;
 
                 IDaliBallast[] ballasts = GetSelectedDaliBallasts();
                 if (ballasts.Length == 0)
@@ -572,16 +572,16 @@ namespace DraviRix.UI_Elements.UserControls
                     // The combo items must match DaliAddress member names for Enum.Parse to
                     // succeed.
                     addr = (DaliAddress)(Enum.Parse(typeof(DraviRix.Dali.DaliAddress), comboBoxShortAddress.SelectedItem.ToString()));
-                    temp = (byte)addr;
+                    newShortAddress = (byte)addr;
 
                     // Any read result other than -1 is taken as a device already answering at the
                     // target address.
-                    if (((int)DaliUtils.SetAddress(new Dali_QUERY_CONTROL_GEAR(), temp).Read(ballast.Dali, 0)) != -1)
+                    if (((int)DaliUtils.SetAddress(new Dali_QUERY_CONTROL_GEAR(), newShortAddress).Read(ballast.Dali, 0)) != -1)
                     if (!UserInput.YesNoBox("User Choice","Duplicate at selected short address found. Do you want to continue?")) return; 
                     
                     // The register must hold the new value before the store command is sent to the
                     // ballast's current address, which reads it.
-                    DaliUtils.SetOpcode(new Dali_DATA_TRANSFER_REGISTER(), (byte)(temp + 1)).Write(ballast.Dali);
+                    DaliUtils.SetOpcode(new Dali_DATA_TRANSFER_REGISTER(), (byte)(newShortAddress + 1)).Write(ballast.Dali);
                     DaliUtils.SetAddress(new Dali_STORE_DTR_AS_SHORT_ADDRESS(), (byte)ballast.Address).Write(ballast.Dali);
 
                     // Only one ballast can be selected at this point, so only its tile takes the
@@ -613,12 +613,12 @@ namespace DraviRix.UI_Elements.UserControls
             {
                 // The same name lookup, e.g. "GROUP_2" gives "DraviRix.Dali.Dali_ADD_TO_GROUP_2".
                 // This only sends commands; no group tile is created or changed.
-                IDaliObject dalitostrato = DaliUtils.CreateDaliObjectFromName("DraviRix.Dali.Dali_ADD_TO_" + comboBoxGroup.Text);
+                IDaliObject addToGroupCommand = DaliUtils.CreateDaliObjectFromName("DraviRix.Dali.Dali_ADD_TO_" + comboBoxGroup.Text);
 
-                if (dalitostrato != null)
+                if (addToGroupCommand != null)
                 {
-                    dalitostrato.Address = (byte)ballast.Address;
-                    dalitostrato.Write(ballast.Dali);
+                    addToGroupCommand.Address = (byte)ballast.Address;
+                    addToGroupCommand.Write(ballast.Dali);
                 }
             }
         }

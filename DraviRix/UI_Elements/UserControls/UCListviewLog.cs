@@ -17,26 +17,26 @@ namespace DraviRix.UI_Elements.UserControls
             this.DoubleClick += DoubleClickEvent;
         }
 
-        public void Notify(DaliBuster2Log[] frames)
+        public void Notify(DaliBuster2Log[] logs)
         {
             this.Items.Clear();
-            this.Items.AddRange(frames);
+            this.Items.AddRange(logs);
         }
 
-        public void SelectLog(DaliBuster2Log SelectedFrame)
+        public void SelectLog(DaliBuster2Log selectedLog)
         {
             // Only an entry equal to a listed item gets selected; otherwise the selection is
             // cleared.
-            this.SelectedItem = (object)SelectedFrame;
+            this.SelectedItem = (object)selectedLog;
         }
 
         private void DoubleClickEvent(object sender, EventArgs e)
         {
             // With no selection this passes null on to the controller.
-            DaliBuster2Log selectedFrame = (DaliBuster2Log)this.SelectedItem;
+            DaliBuster2Log selectedLog = (DaliBuster2Log)this.SelectedItem;
             if(this.ViewPortController != null)
             {
-                this.ViewPortController.SelectLog(selectedFrame);
+                this.ViewPortController.SelectLog(selectedLog);
             }
         }
 
