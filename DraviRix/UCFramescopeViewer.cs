@@ -262,8 +262,6 @@ namespace DraviRix
 
             private void DataHandler(DaliFrame frame)
             {
-                GraphPane myPane = zg.GraphPane;
-
                 PointPair bitscopePoint = new PointPair();
                 bitscopePoint.X             =   frame.Timestamp;
 
@@ -275,7 +273,7 @@ namespace DraviRix
                 {
                     if (i < frame.Data.Length)
                     {
-                        frame_data_as_string += string.Format("0x{0:x2} ", (byte)frame.Data[i]);
+                        frame_data_as_string += string.Format("0x{0:x2} ", frame.Data[i]);
                     }
                 }
                 // Decoding to a DALI object is tried only for error-free frames of 2 or 3 bytes.

@@ -81,8 +81,7 @@ namespace calibration
                 // The selector codes sent to the device (Dali 2, current 1, AWG 3, light 4) do not
                 // follow the enum order. Any other value leaves both the field and the device
                 // unchanged.
-                dalibuster2ADCControls_t controls = value;
-                switch (controls)
+                switch (value)
                 {
                     case dalibuster2ADCControls_t.ReadDaliChannel:
                         this.channelname = dalibuster2ADCControls_t.ReadDaliChannel;

@@ -25,7 +25,6 @@ namespace DraviRix.UI_Elements.UserControls
             buttonCurrentAdaptor.Visible = false;
             // This remembers the button's designed top so the Dali setter can restore it.
             buttonNewAdaptorTop = buttonNewAdaptor.Top;
-            buttonCurrentAdaptor.Top = buttonCurrentAdaptor.Top;
         }
 
         public IDali Dali

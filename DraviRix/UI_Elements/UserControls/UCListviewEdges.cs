@@ -27,7 +27,7 @@ namespace DraviRix.UI_Elements.UserControls
         {
             // Selection matches by Equals against the listed items; an edge not in the list leaves
             // nothing selected.
-            this.SelectedItem = (object)SelectedEdge;
+            this.SelectedItem = SelectedEdge;
         }
 
         private void DoubleClickEvent(object sender, EventArgs e)

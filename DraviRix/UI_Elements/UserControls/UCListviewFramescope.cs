@@ -26,7 +26,7 @@ namespace DraviRix.UI_Elements.UserControls
         {
             // Only a frame equal to a listed item gets selected; otherwise the selection is
             // cleared.
-            this.SelectedItem = (object)SelectedFrame;
+            this.SelectedItem = SelectedFrame;
         }
 
         private void DoubleClickEvent(object sender, EventArgs e)

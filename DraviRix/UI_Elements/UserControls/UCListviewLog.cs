@@ -27,7 +27,7 @@ namespace DraviRix.UI_Elements.UserControls
         {
             // Only an entry equal to a listed item gets selected; otherwise the selection is
             // cleared.
-            this.SelectedItem = (object)selectedLog;
+            this.SelectedItem = selectedLog;
         }
 
         private void DoubleClickEvent(object sender, EventArgs e)

@@ -29,7 +29,7 @@ namespace DraviRix.UI_Elements.UserControls
 
         public void SelectMarker(Marker selectedMarker)
         {
-            this.SelectedItem = (object)selectedMarker;
+            this.SelectedItem = selectedMarker;
         }
 
         private void DoubleClickEvent(object sender, EventArgs e)

@@ -60,7 +60,7 @@ namespace DraviRix.UI_Elements.UserControls
             // Frames with an error or a partial last byte are not decoded and fall back to the
             // frame's own text.
             if (frame.ErrorCode != 0 || frame.NumberOfBitsInLastByte != 8)
-                return String.Format(frame.ToString());
+                return frame.ToString();
 
             if (frame.NumberOfBytes == 2)
             {
@@ -85,7 +85,7 @@ namespace DraviRix.UI_Elements.UserControls
                 return string.Format("{0}, {1}, {2}, Answer: {3}", frame.Id, frame.Time, frame.Timestamp, frame.Data0);
             }
 
-            return String.Format(frame.ToString());
+            return frame.ToString();
         }
     }
 }
