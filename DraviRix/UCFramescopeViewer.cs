@@ -763,7 +763,7 @@ namespace DraviRix
                 }
                 // Drawn vertically at the frame start. The previous text object was removed above,
                 // so only one exists.
-                SelectedFrameTxtObj = new TextObj("< frame " + frame.Id.ToString(), (double)frame.Timestamp, 0.8, CoordType.AxisXYScale, AlignH.Left, AlignV.Center);
+                SelectedFrameTxtObj = new TextObj("< frame " + frame.Id.ToString(), (double)frame.Timestamp, MarkerVerticalPosition, CoordType.AxisXYScale, AlignH.Left, AlignV.Center);
                 SelectedFrameTxtObj.FontSpec.Fill = new Fill(SelectedFrameBgColor, GraphBgColor, 45.0F);
                 SelectedFrameTxtObj.FontSpec.FontColor = this.SelectedFrameFgColor;
                 SelectedFrameTxtObj.FontSpec.IsDropShadow = false;
@@ -827,7 +827,7 @@ namespace DraviRix
                 {
                     zg.GraphPane.GraphObjList.Remove(SelectedEdgeTxtObj);
                 }
-                SelectedEdgeTxtObj = new TextObj("< edge", (double)selectedEdge.Timestamp, 0.8, CoordType.AxisXYScale, AlignH.Left, AlignV.Center);
+                SelectedEdgeTxtObj = new TextObj("< edge", (double)selectedEdge.Timestamp, MarkerVerticalPosition, CoordType.AxisXYScale, AlignH.Left, AlignV.Center);
                 SelectedEdgeTxtObj.FontSpec.Fill = new Fill(SelectedEdgeBgColor, GraphBgColor, 45.0F);
                 SelectedEdgeTxtObj.FontSpec.FontColor = this.SelectedEdgeFgColor;
                 SelectedEdgeTxtObj.FontSpec.IsDropShadow = false;
@@ -865,7 +865,7 @@ namespace DraviRix
                 {
                     zg.GraphPane.GraphObjList.Remove(SelectedLogEventTxtObj);
                 }
-                SelectedLogEventTxtObj = new TextObj("< Log event", (double)SelectedLogEntry.Timestamp, 0.8, CoordType.AxisXYScale, AlignH.Left, AlignV.Center);
+                SelectedLogEventTxtObj = new TextObj("< Log event", (double)SelectedLogEntry.Timestamp, MarkerVerticalPosition, CoordType.AxisXYScale, AlignH.Left, AlignV.Center);
                 SelectedLogEventTxtObj.ZOrder = ZOrder.A_InFront;
                 SelectedLogEventTxtObj.FontSpec.Angle = 270.0F;
                 zg.GraphPane.GraphObjList.Add(SelectedLogEventTxtObj);
@@ -1357,7 +1357,7 @@ namespace DraviRix
                 }
 
                 A_Bar_X_pos = x_pos;
-                A_Bar = new TextObj("< A BAR ", x_pos, 0.8, CoordType.AxisXYScale, AlignH.Left, AlignV.Center);
+                A_Bar = new TextObj("< A BAR ", x_pos, MarkerVerticalPosition, CoordType.AxisXYScale, AlignH.Left, AlignV.Center);
                 A_Bar.FontSpec.Fill = new Fill(BarBgColor, GraphBgColor, 45.0F);
                 A_Bar.FontSpec.FontColor = this.BarFgColor;
                 A_Bar.FontSpec.IsDropShadow = false;
@@ -1382,7 +1382,7 @@ namespace DraviRix
                 }
 
                 B_Bar_X_pos = x_pos;
-                B_Bar = new TextObj("< B BAR ", x_pos, 0.8, CoordType.AxisXYScale, AlignH.Left, AlignV.Center);
+                B_Bar = new TextObj("< B BAR ", x_pos, MarkerVerticalPosition, CoordType.AxisXYScale, AlignH.Left, AlignV.Center);
                 B_Bar.FontSpec.Fill = new Fill(BarBgColor, GraphBgColor, 45.0F);
                 B_Bar.FontSpec.FontColor = this.BarFgColor;
                 B_Bar.FontSpec.IsDropShadow = false;

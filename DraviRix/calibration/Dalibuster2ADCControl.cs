@@ -35,7 +35,7 @@ namespace calibration
             // as many failed reads as there are samples, the call gives up and returns 0x1000.
             while (index < 10)
             {
-                if (DaliBuster2CommStack.Instance(device).Read((byte)192, (byte)0, (byte)11, ref buffer))
+                if (DaliBuster2CommStack.Instance(device).Read((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_AsyncADCLow_R, (byte)0, (byte)DaliBuster2CommStackBase.ResourceName_AsynADC_Resource_t.ADCBitNumLow_Asynchronous, ref buffer))
                 {
                     ushort sample = buffer[0];
                     sample = (ushort)(sample << 8);
@@ -85,21 +85,21 @@ namespace calibration
                 {
                     case dalibuster2ADCControls_t.ReadDaliChannel:
                         this.channelname = dalibuster2ADCControls_t.ReadDaliChannel;
-                        DaliBuster2CommStack.Instance(this.device).WriteUInt16((byte)192, (byte)0, (byte)6, (ushort)2);
+                        DaliBuster2CommStack.Instance(this.device).WriteUInt16((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_AsyncADCRate_W, (byte)0, (byte)DaliBuster2CommStackBase.ResourceName_AsynADC_Resource_t.ADCSamplingRate_Asynchronous, (ushort)2);
                         break;
 
                     case dalibuster2ADCControls_t.ReadCurrentChannel:
                         this.channelname = dalibuster2ADCControls_t.ReadCurrentChannel;
-                        DaliBuster2CommStack.Instance(this.device).WriteUInt16((byte)192, (byte)0, (byte)6, (ushort)1);
+                        DaliBuster2CommStack.Instance(this.device).WriteUInt16((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_AsyncADCRate_W, (byte)0, (byte)DaliBuster2CommStackBase.ResourceName_AsynADC_Resource_t.ADCSamplingRate_Asynchronous, (ushort)1);
                         break;
 
                     case dalibuster2ADCControls_t.ReadCurrentOnAWGChannel:
                         this.channelname = dalibuster2ADCControls_t.ReadCurrentOnAWGChannel;
-                        DaliBuster2CommStack.Instance(this.device).WriteUInt16((byte)192, (byte)0, (byte)6, (ushort)3);
+                        DaliBuster2CommStack.Instance(this.device).WriteUInt16((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_AsyncADCRate_W, (byte)0, (byte)DaliBuster2CommStackBase.ResourceName_AsynADC_Resource_t.ADCSamplingRate_Asynchronous, (ushort)3);
                         break;
                     case dalibuster2ADCControls_t.ReadLightSensorChannel:
                         this.channelname = dalibuster2ADCControls_t.ReadLightSensorChannel;
-                        DaliBuster2CommStack.Instance(this.device).WriteUInt16((byte)192, (byte)0, (byte)6, (ushort)4);
+                        DaliBuster2CommStack.Instance(this.device).WriteUInt16((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_AsyncADCRate_W, (byte)0, (byte)DaliBuster2CommStackBase.ResourceName_AsynADC_Resource_t.ADCSamplingRate_Asynchronous, (ushort)4);
                         break;
                 }
             }
@@ -114,12 +114,12 @@ namespace calibration
                 if (value == dalibuster2SlowADCControls_t.ReadCurrentChannel)
                 {
                     this.channelnameslow = dalibuster2SlowADCControls_t.ReadCurrentChannel;
-                    DaliBuster2CommStack.Instance(this.device).WriteByte((byte)208, (byte)0, (byte)0, (byte)1);
+                    DaliBuster2CommStack.Instance(this.device).WriteByte((byte)DaliBuster2CommStackBase.RegBase.PI55Reg_ADC_Ctrl_R, (byte)0, (byte)DaliBuster2CommStackBase.ResourceName_SpA_SLOW_ADC_Resource_t.SLOWADC_Control, (byte)1);
                 }
                 else
                 {
                     this.channelnameslow = dalibuster2SlowADCControls_t.ReadCurrentChannel;
-                    DaliBuster2CommStack.Instance(this.device).WriteByte((byte)208, (byte)0, (byte)0, (byte)1);
+                    DaliBuster2CommStack.Instance(this.device).WriteByte((byte)DaliBuster2CommStackBase.RegBase.PI55Reg_ADC_Ctrl_R, (byte)0, (byte)DaliBuster2CommStackBase.ResourceName_SpA_SLOW_ADC_Resource_t.SLOWADC_Control, (byte)1);
                 }
             }
         }
@@ -142,13 +142,13 @@ namespace calibration
         public uint ReadOnBoardADC()
         {
             uint value = 0;
-            DaliBuster2CommStack.Instance(this.device).ReadUInt32((byte)19, (byte)0, (byte)14, out value);
+            DaliBuster2CommStack.Instance(this.device).ReadUInt32((byte)DaliBuster2CommStackBase.RegBase.PI32Reg_PDataH_R, (byte)0, (byte)ObjectDictionary.OID_ADC_CHANNEL_READ, out value);
             return value;
         }
         public ushort ReadSlowADC()
         {
             ushort value = 0;
-            DaliBuster2CommStack.Instance(this.device).ReadUInt16((byte)208, (byte)0, (byte)1, out value);
+            DaliBuster2CommStack.Instance(this.device).ReadUInt16((byte)DaliBuster2CommStackBase.RegBase.PI55Reg_ADC_QData_R, (byte)0, (byte)ObjectDictionary.OID_READ_ON_CONVERSION_REGISTER, out value);
             return value;
         }
         public enum dalibuster2ADCControls_t

@@ -11,7 +11,7 @@ namespace DraviRix.UI_Elements.UserControls
     public partial class UCCommissioning : System.Windows.Forms.UserControl,IDaliSystem
     {
         
-        private uint MaxX=5;
+        private uint MaxX=max_x;
         private const uint max_x = 5;
 
 
