@@ -229,7 +229,7 @@ namespace DraviRix.UI_Elements
                 ushort i_CalVal_DAC_StageSlope = 0;
                 ushort i_CalVal_DAC_StageIndex = 0;
                 ushort i_CalVal_DAC_StageCorrection = 0;
-                ushort i_CalVal_DAC_StageIntercept = 0;
+                ushort i_CalVal_DAC_StageCorrectionIndex = 0;
                 i_s_CalibrationAddress.Address = (AddressSegmentOnEEPROM_t)(Segment01_NonCriticalParameters_t.ID_DALIVoltageMeasurement);
                 DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, (ushort)i_s_CalibrationAddress.Address);
                 DaliBuster2CommStack.Instance(deviceId).ReadByte((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Status, out i_Status);
@@ -268,7 +268,7 @@ namespace DraviRix.UI_Elements
                     DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, out i_AddressReadBack);
                     if (i_AddressReadBack == (ushort)i_s_CalibrationAddress.Address)
                     {//read the data
-                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_DAC_StageIntercept);
+                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_DAC_StageCorrectionIndex);
                     }
                     // The stored value is a 16-bit mantissa divided by 10 to the power of a stored
                     // exponent. The division is done in double, so there is no integer truncation.
@@ -277,7 +277,7 @@ namespace DraviRix.UI_Elements
                     // negative. Index 0 leaves the mantissa unchanged. An index above 308 makes
                     // the power infinite and the factor 0.
                     slopereadfromEEPROM_DAC_Voltage = (i_CalVal_DAC_StageSlope / Math.Pow(10.0, (double)i_CalVal_DAC_StageIndex));
-                    CorrectionreadfromEEPROM_DAC_Voltage = (i_CalVal_DAC_StageCorrection / Math.Pow(10.0, (double)i_CalVal_DAC_StageIntercept));
+                    CorrectionreadfromEEPROM_DAC_Voltage = (i_CalVal_DAC_StageCorrection / Math.Pow(10.0, (double)i_CalVal_DAC_StageCorrectionIndex));
                 }
                 else
                 {
@@ -287,7 +287,7 @@ namespace DraviRix.UI_Elements
                 ushort i_CalVal_DAC_CurrentSlope = 0;
                 ushort i_CalVal_DAC_CurrentIndex = 0;
                 ushort i_CalVal_DAC_CurrentCorrection = 0;
-                ushort i_CalVal_DAC_CurrentIntercept = 0;
+                ushort i_CalVal_DAC_CurrentCorrectionIndex = 0;
                 i_s_CalibrationAddress.Address = (AddressSegmentOnEEPROM_t)(Segment01_NonCriticalParameters_t.ID_OutputCurrentMeasurement);
                 DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, (ushort)i_s_CalibrationAddress.Address);
                 DaliBuster2CommStack.Instance(deviceId).ReadByte((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Status, out i_Status);
@@ -319,10 +319,10 @@ namespace DraviRix.UI_Elements
                     DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, out i_AddressReadBack);
                     if (i_AddressReadBack == (ushort)i_s_CalibrationAddress.Address)
                     {//read the data
-                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_DAC_CurrentIntercept);
+                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_DAC_CurrentCorrectionIndex);
                     }
                     slopereadfromEEPROM_DAC_Current = (i_CalVal_DAC_CurrentSlope / Math.Pow(10.0, (double)i_CalVal_DAC_CurrentIndex));
-                    CorrectionreadfromEEPROM_DAC_Current = (i_CalVal_DAC_CurrentCorrection / Math.Pow(10.0, (double)i_CalVal_DAC_CurrentIntercept));
+                    CorrectionreadfromEEPROM_DAC_Current = (i_CalVal_DAC_CurrentCorrection / Math.Pow(10.0, (double)i_CalVal_DAC_CurrentCorrectionIndex));
                 }
                 else
                 {
@@ -332,7 +332,7 @@ namespace DraviRix.UI_Elements
                 ushort i_CalVal_MainsFastADC_CurrentSlope = 0;
                 ushort i_CalVal_MainsFastADC_CurrentIndex = 0;
                 ushort i_CalVal_MainsFastADC_CurrentCorrection = 0;
-                ushort i_CalVal_MainsFastADC_CurrentIntercept = 0;
+                ushort i_CalVal_MainsFastADC_CurrentCorrectionIndex = 0;
                 i_s_CalibrationAddress.Address = (AddressSegmentOnEEPROM_t)(Segment01_NonCriticalParameters_t.ID_ADCOutputCurrent);
                 DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, (ushort)i_s_CalibrationAddress.Address);
                 DaliBuster2CommStack.Instance(deviceId).ReadByte((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Status, out i_Status);
@@ -364,10 +364,10 @@ namespace DraviRix.UI_Elements
                     DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, out i_AddressReadBack);
                     if (i_AddressReadBack == (ushort)i_s_CalibrationAddress.Address)
                     {//read the data
-                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_MainsFastADC_CurrentIntercept);
+                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_MainsFastADC_CurrentCorrectionIndex);
                     }
                     slopereadfromEEPROM_ADC_CurrentPowerSupply = (i_CalVal_MainsFastADC_CurrentSlope / Math.Pow(10.0, (double)i_CalVal_MainsFastADC_CurrentIndex));
-                    CorrectionreadfromEEPROM_ADC_CurrentPowerSupply = (i_CalVal_MainsFastADC_CurrentCorrection / Math.Pow(10.0, (double)i_CalVal_MainsFastADC_CurrentIntercept));
+                    CorrectionreadfromEEPROM_ADC_CurrentPowerSupply = (i_CalVal_MainsFastADC_CurrentCorrection / Math.Pow(10.0, (double)i_CalVal_MainsFastADC_CurrentCorrectionIndex));
                 }
                 else
                 {
@@ -377,7 +377,7 @@ namespace DraviRix.UI_Elements
                 ushort i_CalVal_ADCAWGCurrentSlope = 0;
                 ushort i_CalVal_ADCAWG_CurrentIndex = 0;
                 ushort i_CalVal_ADCAWG_CurrentCorrection = 0;
-                ushort i_CalVal_ADCAWG_CurrentIntercept = 0;
+                ushort i_CalVal_ADCAWG_CurrentCorrectionIndex = 0;
                 i_s_CalibrationAddress.Address = (AddressSegmentOnEEPROM_t)(Segment01_NonCriticalParameters_t.ID_ADCOutputCurrentAWG);
                 DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, (ushort)i_s_CalibrationAddress.Address);
                 DaliBuster2CommStack.Instance(deviceId).ReadByte((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Status, out i_Status);
@@ -409,10 +409,10 @@ namespace DraviRix.UI_Elements
                     DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, out i_AddressReadBack);
                     if (i_AddressReadBack == (ushort)i_s_CalibrationAddress.Address)
                     {//read the data
-                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_ADCAWG_CurrentIntercept);
+                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_ADCAWG_CurrentCorrectionIndex);
                     }
                     slopereadfromEEPROM_ADC_CurrentAWG = (i_CalVal_ADCAWGCurrentSlope / Math.Pow(10.0, (double)i_CalVal_ADCAWG_CurrentIndex));
-                    CorrectionreadfromEEPROM_ADC_CurrentAWG = (i_CalVal_ADCAWG_CurrentCorrection / Math.Pow(10.0, (double)i_CalVal_ADCAWG_CurrentIntercept));
+                    CorrectionreadfromEEPROM_ADC_CurrentAWG = (i_CalVal_ADCAWG_CurrentCorrection / Math.Pow(10.0, (double)i_CalVal_ADCAWG_CurrentCorrectionIndex));
                 }
                 else
                 {
@@ -424,7 +424,7 @@ namespace DraviRix.UI_Elements
                 ushort i_CalVal_ADC0_100uACurrentSlope = 0;
                 ushort i_CalVal_ADC0_100uACurrent_Index = 0;
                 ushort i_CalVal_ADC0_100uACurrentCorrection = 0;
-                ushort i_CalVal_ADC0_100uACurrentIntercept = 0;
+                ushort i_CalVal_ADC0_100uACurrentCorrectionIndex = 0;
                 i_s_CalibrationAddress.Address = (AddressSegmentOnEEPROM_t)(Segment01_NonCriticalParameters_t.ID_ADCLowCurrent_0_100uA);
                 DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, (ushort)i_s_CalibrationAddress.Address);
                 DaliBuster2CommStack.Instance(deviceId).ReadByte((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Status, out i_Status);
@@ -456,10 +456,10 @@ namespace DraviRix.UI_Elements
                     DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, out i_AddressReadBack);
                     if (i_AddressReadBack == (ushort)i_s_CalibrationAddress.Address)
                     {//read the data
-                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_ADC0_100uACurrentIntercept);
+                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_ADC0_100uACurrentCorrectionIndex);
                     }
                     slopereadfromEEPROM_ADC_LowCurrent_0_100uA = (i_CalVal_ADC0_100uACurrentSlope / Math.Pow(10.0, (double)i_CalVal_ADC0_100uACurrent_Index));
-                    CorrectionreadfromEEPROM_ADC_LowCurrent_0_100uA = (i_CalVal_ADC0_100uACurrentCorrection / Math.Pow(10.0, (double)i_CalVal_ADC0_100uACurrentIntercept));
+                    CorrectionreadfromEEPROM_ADC_LowCurrent_0_100uA = (i_CalVal_ADC0_100uACurrentCorrection / Math.Pow(10.0, (double)i_CalVal_ADC0_100uACurrentCorrectionIndex));
                 }
                 else
                 {
@@ -470,7 +470,7 @@ namespace DraviRix.UI_Elements
                 ushort i_CalVal_ADC0_12mACurrentSlope = 0;
                 ushort i_CalVal_ADC0_12mACurrent_Index = 0;
                 ushort i_CalVal_ADC0_12mACurrentCorrection = 0;
-                ushort i_CalVal_ADC0_12mACurrentIntercept = 0;
+                ushort i_CalVal_ADC0_12mACurrentCorrectionIndex = 0;
                 i_s_CalibrationAddress.Address = (AddressSegmentOnEEPROM_t)(Segment01_NonCriticalParameters_t.ID_ADCLowCurrent_0_12mA);
                 DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, (ushort)i_s_CalibrationAddress.Address);
                 DaliBuster2CommStack.Instance(deviceId).ReadByte((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Status, out i_Status);
@@ -502,7 +502,7 @@ namespace DraviRix.UI_Elements
                     DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, out i_AddressReadBack);
                     if (i_AddressReadBack == (ushort)i_s_CalibrationAddress.Address)
                     {//read the data
-                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_ADC0_12mACurrentIntercept);
+                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_ADC0_12mACurrentCorrectionIndex);
                     }
                     // This group alone reselects its group ID and writes 1 to the status register
                     // after its values are read. The other groups only read the status.
@@ -512,7 +512,7 @@ namespace DraviRix.UI_Elements
 
 
                     slopereadfromEEPROM_ADC_LowCurrent_0_12mA = (i_CalVal_ADC0_12mACurrentSlope / Math.Pow(10.0, (double)i_CalVal_ADC0_12mACurrent_Index));
-                    CorrectionreadfromEEPROM_ADC_LowCurrent_0_12mA = (i_CalVal_ADC0_12mACurrentCorrection / Math.Pow(10.0, (double)i_CalVal_ADC0_12mACurrentIntercept));
+                    CorrectionreadfromEEPROM_ADC_LowCurrent_0_12mA = (i_CalVal_ADC0_12mACurrentCorrection / Math.Pow(10.0, (double)i_CalVal_ADC0_12mACurrentCorrectionIndex));
                 }
                 else
                 {
@@ -524,7 +524,7 @@ namespace DraviRix.UI_Elements
                 ushort i_CalVal_Temp_ONboardADCSlope = 0;
                 ushort i_CalVal_Temp_ONboardADC_Index = 0;
                 ushort i_CalVal_Temp_ONboardADCCorrection = 0;
-                ushort i_CalVal_Temp_ONboardADCIntercept = 0;
+                ushort i_CalVal_Temp_ONboardADCCorrectionIndex = 0;
                 i_s_CalibrationAddress.Address = (AddressSegmentOnEEPROM_t)(Segment01_NonCriticalParameters_t.ID_TemperatureMeasurement);
                 DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, (ushort)i_s_CalibrationAddress.Address);
                 DaliBuster2CommStack.Instance(deviceId).ReadByte((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Status, out i_Status);
@@ -556,10 +556,10 @@ namespace DraviRix.UI_Elements
                     DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, out i_AddressReadBack);
                     if (i_AddressReadBack == (ushort)i_s_CalibrationAddress.Address)
                     {//read the data
-                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_Temp_ONboardADCIntercept);
+                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_Temp_ONboardADCCorrectionIndex);
                     }
                     slopereadfromEEPROM_Temperature_ONboardADC = (i_CalVal_Temp_ONboardADCSlope / Math.Pow(10.0, (double)i_CalVal_Temp_ONboardADC_Index));
-                    CorrectionreadfromEEPROM_Temperature_ONboardADC = (i_CalVal_Temp_ONboardADCCorrection / Math.Pow(10.0, (double)i_CalVal_Temp_ONboardADCIntercept));
+                    CorrectionreadfromEEPROM_Temperature_ONboardADC = (i_CalVal_Temp_ONboardADCCorrection / Math.Pow(10.0, (double)i_CalVal_Temp_ONboardADCCorrectionIndex));
                 }
                 else
                 {
@@ -571,7 +571,7 @@ namespace DraviRix.UI_Elements
                 ushort i_CalVal_LightSensor_FastADCSlope = 0;
                 ushort i_CalVal_LightSensor_FastADC_Index = 0;
                 ushort i_CalVal_LightSensor_FastADCCorrection = 0;
-                ushort i_CalVal_LightSensor_FastADCIntercept = 0;
+                ushort i_CalVal_LightSensor_FastADCCorrectionIndex = 0;
                 i_s_CalibrationAddress.Address = (AddressSegmentOnEEPROM_t)(Segment01_NonCriticalParameters_t.ID_LightSensor);
                 DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, (ushort)i_s_CalibrationAddress.Address);
                 DaliBuster2CommStack.Instance(deviceId).ReadByte((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Status, out i_Status);
@@ -603,10 +603,10 @@ namespace DraviRix.UI_Elements
                     DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, out i_AddressReadBack);
                     if (i_AddressReadBack == (ushort)i_s_CalibrationAddress.Address)
                     {//read the data
-                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_LightSensor_FastADCIntercept);
+                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out i_CalVal_LightSensor_FastADCCorrectionIndex);
                     }
                     slopereadfromEEPROM_LightSensor_FastADC = (i_CalVal_LightSensor_FastADCSlope / Math.Pow(10.0, (double)i_CalVal_LightSensor_FastADC_Index));
-                    CorrectionreadfromEEPROM_LightSensor_FastADC = (i_CalVal_LightSensor_FastADCCorrection / Math.Pow(10.0, (double)i_CalVal_LightSensor_FastADCIntercept));
+                    CorrectionreadfromEEPROM_LightSensor_FastADC = (i_CalVal_LightSensor_FastADCCorrection / Math.Pow(10.0, (double)i_CalVal_LightSensor_FastADCCorrectionIndex));
                 }
                 else
                 {
@@ -620,7 +620,7 @@ namespace DraviRix.UI_Elements
                 ushort DALIVoltageFastADCSlope = 0;
                 ushort DALIVoltageFastADCIndex = 0;
                 ushort DALIVoltageFastADCCorrection = 0;
-                ushort DALIVoltageFastADCIntercept = 0;
+                ushort DALIVoltageFastADCCorrectionIndex = 0;
                 i_s_CalibrationAddress.Address = (AddressSegmentOnEEPROM_t)(Segment01_NonCriticalParameters_t.ID_DALIVoltageMeasurementADC);
                 i_Status = 0;
                 DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, (ushort)i_s_CalibrationAddress.Address);
@@ -653,10 +653,10 @@ namespace DraviRix.UI_Elements
                     DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, out i_AddressReadBack);
                     if (i_AddressReadBack == (ushort)i_s_CalibrationAddress.Address)
                     {//read the data
-                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out DALIVoltageFastADCIntercept);
+                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out DALIVoltageFastADCCorrectionIndex);
                     }
                     slopereadfromEEPROM_DALI_Voltage_FastADC = (DALIVoltageFastADCSlope / Math.Pow(10.0, (double)DALIVoltageFastADCIndex));
-                    CorrectionreadfromEEPROM_DALI_Voltage_FastADC = (DALIVoltageFastADCCorrection / Math.Pow(10.0, (double)DALIVoltageFastADCIntercept));
+                    CorrectionreadfromEEPROM_DALI_Voltage_FastADC = (DALIVoltageFastADCCorrection / Math.Pow(10.0, (double)DALIVoltageFastADCCorrectionIndex));
                 }
                 else
                 {
@@ -668,7 +668,7 @@ namespace DraviRix.UI_Elements
                 ushort DALIVoltageFastDAC_AWGSlope = 0;
                 ushort DALIVoltageFastDAC_AWGIndex = 0;
                 ushort DALIVoltageFastDAC_AWGCorrection = 0;
-                ushort DALIVoltageFastDAC_AWGIntercept = 0;
+                ushort DALIVoltageFastDAC_AWGCorrectionIndex = 0;
                 i_s_CalibrationAddress.Address = (AddressSegmentOnEEPROM_t)(Segment01_NonCriticalParameters_t.ID_DALIVoltageMeasurementDAC_ADC);
                 i_Status = 0;
                 DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, (ushort)i_s_CalibrationAddress.Address);
@@ -701,10 +701,10 @@ namespace DraviRix.UI_Elements
                     DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Address, out i_AddressReadBack);
                     if (i_AddressReadBack == (ushort)i_s_CalibrationAddress.Address)
                     {//read the data
-                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out DALIVoltageFastDAC_AWGIntercept);
+                        DaliBuster2CommStack.Instance(deviceId).ReadUInt16((byte)ModuleAddresses_t.EEPROM, (byte)0, (byte)REG_EEPROM_Index_AlternateRegister, out DALIVoltageFastDAC_AWGCorrectionIndex);
                     }
                     slopereadfromEEPROM_DALI_Voltage_FastDAC_AWG = (DALIVoltageFastDAC_AWGSlope / Math.Pow(10.0, (double)DALIVoltageFastDAC_AWGIndex));
-                    CorrectionreadfromEEPROM_DALI_Voltage_FastDAC_AWG = (DALIVoltageFastDAC_AWGCorrection / Math.Pow(10.0, (double)DALIVoltageFastDAC_AWGIntercept));
+                    CorrectionreadfromEEPROM_DALI_Voltage_FastDAC_AWG = (DALIVoltageFastDAC_AWGCorrection / Math.Pow(10.0, (double)DALIVoltageFastDAC_AWGCorrectionIndex));
                 }
                 else
                 {
@@ -727,8 +727,8 @@ namespace DraviRix.UI_Elements
         /// </summary>
         private DB2_SpecificErrors SetDefaultVoltageAndCurrent(double volts, double milliamps)
         {
-            double SetVoltage = 0;
-            double Setcurrent = 0;
+            double voltageDacCode = 0;
+            double currentDacCode = 0;
             try
             {
                 // The single | evaluates both comparisons, but on bools the result is the same as
@@ -746,12 +746,12 @@ namespace DraviRix.UI_Elements
                 // give (−15.5) / 0.01 = −1550, and Abs makes that 1550. The sign is carried by the
                 // polarity relay, not the code. The factors must be loaded first: while the slope
                 // is still 0, the division gives infinity or NaN.
-                SetVoltage = ((volts + CorrectionreadfromEEPROM_DAC_Voltage) / (slopereadfromEEPROM_DAC_Voltage));
-                SetVoltage = Math.Abs(SetVoltage);
+                voltageDacCode = ((volts + CorrectionreadfromEEPROM_DAC_Voltage) / (slopereadfromEEPROM_DAC_Voltage));
+                voltageDacCode = Math.Abs(voltageDacCode);
                 // The current line uses minus the correction, where the voltage line uses plus.
                 // Example: slope 0.2 and correction 2 give (250 − 2) / 0.2 = 1240.
-                Setcurrent = ((milliamps - CorrectionreadfromEEPROM_DAC_Current) / (slopereadfromEEPROM_DAC_Current));
-                Setcurrent = Math.Abs(Setcurrent);
+                currentDacCode = ((milliamps - CorrectionreadfromEEPROM_DAC_Current) / (slopereadfromEEPROM_DAC_Current));
+                currentDacCode = Math.Abs(currentDacCode);
                 // The order is: internal supply relay, polarity relay, reference relay, voltage,
                 // then current, with 1 s between each step. The call blocks for about 4 s.
                 ConnectRelay(DaliBuster2_relays.RelayInternalPowerSupply);
@@ -769,9 +769,9 @@ namespace DraviRix.UI_Elements
                 ConnectRelay(DaliBuster2_relays.RelayDALIReference);
                 Wait(1000);
                 // The cast to ushort truncates toward zero, so 1650.9 becomes code 1650.
-                buster.DaliPowerSupply.Voltage = (ushort)SetVoltage;
+                buster.DaliPowerSupply.Voltage = (ushort)voltageDacCode;
                 Wait(1000);
-                buster.DaliPowerSupply.Current = (ushort)Setcurrent;
+                buster.DaliPowerSupply.Current = (ushort)currentDacCode;
             }
             catch (Exception ex)
             {
@@ -789,7 +789,7 @@ namespace DraviRix.UI_Elements
         /// </summary>
         private DB2_SpecificErrors SetVoltage(double volts, out ushort DACCodeOutputted)
         {
-            double SetVoltage = 0;
+            double voltageDacCode = 0;
 
             if (volts < -25 || volts > 25)
             {
@@ -798,9 +798,9 @@ namespace DraviRix.UI_Elements
                 return DB2_SpecificErrors.OUTOFRANGE_INPUT_VALUE;
             }
 
-            SetVoltage = ((volts + CorrectionreadfromEEPROM_DAC_Voltage) / (slopereadfromEEPROM_DAC_Voltage));
-            SetVoltage = Math.Abs(SetVoltage);
-            DACCodeOutputted = (ushort)SetVoltage;
+            voltageDacCode = ((volts + CorrectionreadfromEEPROM_DAC_Voltage) / (slopereadfromEEPROM_DAC_Voltage));
+            voltageDacCode = Math.Abs(voltageDacCode);
+            DACCodeOutputted = (ushort)voltageDacCode;
             DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)ModuleAddresses_t.dac_stage_1, (byte)0, (byte)DaliBuster2Driver.ExternalDACRegistermap_t.OutputControlRegister, DACCodeOutputted);
             return DB2_SpecificErrors.ALL_OK_SET;
         }
@@ -819,12 +819,12 @@ namespace DraviRix.UI_Elements
             {
                 return DB2_SpecificErrors.OUTOFRANGE_INPUT_VALUE;
             }
-            double SetCurrent = 0;
+            double currentDacCode = 0;
 
             try
             {
-                SetCurrent = ((miliAmps - CorrectionreadfromEEPROM_DAC_Current) / (slopereadfromEEPROM_DAC_Current));
-                SetCurrent = Math.Abs(SetCurrent);
+                currentDacCode = ((miliAmps - CorrectionreadfromEEPROM_DAC_Current) / (slopereadfromEEPROM_DAC_Current));
+                currentDacCode = Math.Abs(currentDacCode);
                 ConnectRelay(DaliBuster2_relays.RelayInternalPowerSupply);
                 Wait(1000);
                 // A negative current selects reversed polarity; the code itself is always the
@@ -840,8 +840,8 @@ namespace DraviRix.UI_Elements
                 Wait(1000);
                 ConnectRelay(DaliBuster2_relays.RelayDALIReference);
                 Wait(1000);
-                buster.DaliPowerSupply.Current = (ushort)SetCurrent;
-                DACCodeOutputted = (ushort)SetCurrent;
+                buster.DaliPowerSupply.Current = (ushort)currentDacCode;
+                DACCodeOutputted = (ushort)currentDacCode;
 
 
 
@@ -866,15 +866,15 @@ namespace DraviRix.UI_Elements
             {
                 return DB2_SpecificErrors.OUTOFRANGE_INPUT_VALUE;
             }
-            double SetVoltageAWG = 0;
+            double awgDacCode = 0;
             try
             {
-                SetVoltageAWG = (((volts * slopereadfromEEPROM_DALI_Voltage_FastDAC_AWG) + CorrectionreadfromEEPROM_DALI_Voltage_FastDAC_AWG));
+                awgDacCode = (((volts * slopereadfromEEPROM_DALI_Voltage_FastDAC_AWG) + CorrectionreadfromEEPROM_DALI_Voltage_FastDAC_AWG));
                 // The signed code is reported before Abs, so callers get the sign for the fit
                 // while the hardware gets the magnitude (750 in the example). The short cast
                 // truncates toward zero.
-                dacoutputtedcode = (short)SetVoltageAWG;
-                SetVoltageAWG = Math.Abs(SetVoltageAWG);
+                dacoutputtedcode = (short)awgDacCode;
+                awgDacCode = Math.Abs(awgDacCode);
                 ConnectRelay(DaliBuster2_relays.RelayInternalPowerSupply);
                 Wait(1000);
 
@@ -894,7 +894,7 @@ namespace DraviRix.UI_Elements
                 buster.DaliPowerSupply.Voltage = (ushort)4095;
                 ConnectRelay(DaliBuster2_relays.RelayDALIArbitraryWaveformGenerator);
                 Wait(1000);
-                buster.DaliPowerSupply.VoltageAWG = (ushort)SetVoltageAWG;
+                buster.DaliPowerSupply.VoltageAWG = (ushort)awgDacCode;
             }
             catch (Exception ex)
             {
@@ -916,9 +916,9 @@ namespace DraviRix.UI_Elements
             {
                 ConnectRelay(DaliBuster2_relays.RelayDALIMeasureVoltage);
                 Wait(1000);
-                calibration.Dalibuster2ADCControl adcControlpowerSupply = new calibration.Dalibuster2ADCControl(deviceId);
-                adcControlpowerSupply.channel = calibration.Dalibuster2ADCControl.dalibuster2ADCControls_t.ReadCurrentOnAWGChannel;
-                ushort tempADCValue = adcControlpowerSupply.ReadADC();
+                calibration.Dalibuster2ADCControl adcControl = new calibration.Dalibuster2ADCControl(deviceId);
+                adcControl.channel = calibration.Dalibuster2ADCControl.dalibuster2ADCControls_t.ReadCurrentOnAWGChannel;
+                ushort tempADCValue = adcControl.ReadADC();
                 // A raw value of 4096 is treated as a failed read. volts is also set to 4096, so a
                 // caller that looks only at volts still sees the out-of-range marker.
                 if (4096 == tempADCValue)
@@ -948,9 +948,9 @@ namespace DraviRix.UI_Elements
             {
                 // No relays are switched here. The caller must route the current through the
                 // power-supply channel before reading. The result is slope × code − correction.
-                calibration.Dalibuster2ADCControl adcControlpowerSupply = new calibration.Dalibuster2ADCControl(deviceId);
-                adcControlpowerSupply.channel = calibration.Dalibuster2ADCControl.dalibuster2ADCControls_t.ReadCurrentChannel;
-                AdccodeRead = adcControlpowerSupply.ReadADC();
+                calibration.Dalibuster2ADCControl adcControl = new calibration.Dalibuster2ADCControl(deviceId);
+                adcControl.channel = calibration.Dalibuster2ADCControl.dalibuster2ADCControls_t.ReadCurrentChannel;
+                AdccodeRead = adcControl.ReadADC();
                 currentRead = ((slopereadfromEEPROM_ADC_CurrentPowerSupply * AdccodeRead) - CorrectionreadfromEEPROM_ADC_CurrentPowerSupply);
             }
             catch (Exception ex)
@@ -972,9 +972,9 @@ namespace DraviRix.UI_Elements
             currentRead = 0;
             try
             {
-                calibration.Dalibuster2ADCControl adcControlpowerSupply = new calibration.Dalibuster2ADCControl(deviceId);
-                adcControlpowerSupply.channelSlow = calibration.Dalibuster2ADCControl.dalibuster2SlowADCControls_t.ReadCurrentChannel;
-                ushort readADC = adcControlpowerSupply.ReadSlowADC();
+                calibration.Dalibuster2ADCControl adcControl = new calibration.Dalibuster2ADCControl(deviceId);
+                adcControl.channelSlow = calibration.Dalibuster2ADCControl.dalibuster2SlowADCControls_t.ReadCurrentChannel;
+                ushort readADC = adcControl.ReadSlowADC();
                 currentRead = ((slopereadfromEEPROM_ADC_LowCurrent_0_12mA * readADC) + CorrectionreadfromEEPROM_ADC_LowCurrent_0_12mA);
                 // The code is only reported when the computed current is in [0, 125). Outside that
                 // window the status is still ALL_OK_SET, the code stays 0 and currentRead still
@@ -1005,9 +1005,9 @@ namespace DraviRix.UI_Elements
             currentRead = 0;
             try
             {
-                calibration.Dalibuster2ADCControl adcControlpowerSupply = new calibration.Dalibuster2ADCControl(deviceId);
-                adcControlpowerSupply.channelSlow = calibration.Dalibuster2ADCControl.dalibuster2SlowADCControls_t.ReadCurrentChannel;
-                ushort readADC = adcControlpowerSupply.ReadSlowADC();
+                calibration.Dalibuster2ADCControl adcControl = new calibration.Dalibuster2ADCControl(deviceId);
+                adcControl.channelSlow = calibration.Dalibuster2ADCControl.dalibuster2SlowADCControls_t.ReadCurrentChannel;
+                ushort readADC = adcControl.ReadSlowADC();
                 // The 0–100 µA factors from memory convert the code here.
                 currentRead = ((slopereadfromEEPROM_ADC_LowCurrent_0_100uA * readADC) + CorrectionreadfromEEPROM_ADC_LowCurrent_0_100uA);
                 if (currentRead >= 0 && currentRead < 125)
@@ -1032,9 +1032,9 @@ namespace DraviRix.UI_Elements
             AdccodeRead = AdccodeRead = (ushort)(currentRead = 0);
             try
             {
-                calibration.Dalibuster2ADCControl adcControlpowerSupply = new calibration.Dalibuster2ADCControl(deviceId);
-                adcControlpowerSupply.channel = calibration.Dalibuster2ADCControl.dalibuster2ADCControls_t.ReadCurrentOnAWGChannel;
-                AdccodeRead = adcControlpowerSupply.ReadADC();
+                calibration.Dalibuster2ADCControl adcControl = new calibration.Dalibuster2ADCControl(deviceId);
+                adcControl.channel = calibration.Dalibuster2ADCControl.dalibuster2ADCControls_t.ReadCurrentOnAWGChannel;
+                AdccodeRead = adcControl.ReadADC();
                 currentRead = ((slopereadfromEEPROM_ADC_CurrentAWG * AdccodeRead) - CorrectionreadfromEEPROM_ADC_CurrentAWG);
             }
             catch (Exception ex)
@@ -1132,72 +1132,72 @@ namespace DraviRix.UI_Elements
                 //               SEE OUTPUT                 //
                 //////////////////////////////////////////////
                 int i;
-                List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> mylist = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>();
+                List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> points = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>();
                 
                 for (i = 0; i < 12; i++)
                 {
                     // PowerSupplyCurrentMeasurementCalibrationDataAndResults is a struct, so Add
-                    // stores a copy. Every field must be set before mylist.Add; changing temp
+                    // stores a copy. Every field must be set before points.Add; changing point
                     // afterwards does not reach the list.
-                    PowerSupplyCurrentMeasurementCalibrationDataAndResults temp = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
+                    PowerSupplyCurrentMeasurementCalibrationDataAndResults point = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
                     if (i < 6)
                     {
-                        temp.IsPolarity = false;
+                        point.IsPolarity = false;
                     }
                     else
                     {
-                        temp.IsPolarity = true;
+                        point.IsPolarity = true;
                     }
                     if (DB2_SpecificErrors.ALL_OK_SET != SetCurrent(CurrentToBeSet[i], out DacCodeForthisCurrent))
                     {
-                        temp.DacCodeForthisCurrent = DacCodeForthisCurrent;
+                        point.DacCodeForthisCurrent = DacCodeForthisCurrent;
                         return false;
                     }
                     // A 300 ms settle after SetCurrent's own 3 s of relay waits, before the
                     // operator reads the meter.
                     Wait(300);
-                    ushort Adc1CodeForthisCurrentFastADCSlow = 0;
-                    double Current1MeasuredbyFastADCslow = 0;
+                    ushort psAdcCode = 0;
+                    double psCurrent = 0;
   
-                    String p3 = "";
-                    double p4 = 0;
-                    if (DialogResult.OK != UserInput.InputBox("MeasureCurrent", "please enter the current as show in the mulitimeter with atleast 2 decimal points", ref p3))
+                    String userEntry = "";
+                    double userValue = 0;
+                    if (DialogResult.OK != UserInput.InputBox("MeasureCurrent", "please enter the current as show in the mulitimeter with atleast 2 decimal points", ref userEntry))
                     {
                         return false;
                     }
                     // double.Parse uses the current culture and throws FormatException on an empty
                     // or non-numeric entry. Nothing in this method catches it, so it propagates to
                     // the combo-box handler.
-                    p4 = double.Parse(p3);
+                    userValue = double.Parse(userEntry);
                     // For reversed-polarity points, the operator's reading is forced negative,
                     // because the multimeter sign may not follow the relay. A value typed as
                     // negative is kept; a positive one is multiplied by −1.
-                    if (temp.IsPolarity == true)
+                    if (point.IsPolarity == true)
                     {
-                        if (p4 >= 0)
+                        if (userValue >= 0)
                         {
-                            p4 *= -1;
+                            userValue *= -1;
                         }
                     }
-                    temp.CurrentMeasuredbyUser = p4;
+                    point.CurrentMeasuredbyUser = userValue;
                    
                     
                     ////////////////////////////////
                     //   Current using Fast ADC   //
                     ///////////////////////////////
-                    if(DB2_SpecificErrors.ALL_OK_SET !=   MeasurePowerSupplyCurrentusingFastADC(out Current1MeasuredbyFastADCslow, out Adc1CodeForthisCurrentFastADCSlow))
+                    if(DB2_SpecificErrors.ALL_OK_SET !=   MeasurePowerSupplyCurrentusingFastADC(out psCurrent, out psAdcCode))
                     {
-                        temp.CurrentMeasuredbyFastADC = Current1MeasuredbyFastADCslow;
-                        temp.AdcCodeForthisCurrent = Adc1CodeForthisCurrentFastADCSlow;
+                        point.CurrentMeasuredbyFastADC = psCurrent;
+                        point.AdcCodeForthisCurrent = psAdcCode;
                         return false;
                     }
-                    temp.DacCodeForthisCurrent = DacCodeForthisCurrent;
-                    temp.CurrentMeasuredbyFastADC = Current1MeasuredbyFastADCslow;
-                    temp.AdcCodeForthisCurrent = Adc1CodeForthisCurrentFastADCSlow;
-                    mylist.Add(temp);
+                    point.DacCodeForthisCurrent = DacCodeForthisCurrent;
+                    point.CurrentMeasuredbyFastADC = psCurrent;
+                    point.AdcCodeForthisCurrent = psAdcCode;
+                    points.Add(point);
                 }
-                this.CalculateSlopeCurrent(mylist);
-                mylist.Clear();
+                this.CalculateSlopeCurrent(points);
+                points.Clear();
                 ////////////////////////////
                 //     AWG CURRENT        //
                 ////////////////////////////
@@ -1208,40 +1208,40 @@ namespace DraviRix.UI_Elements
                 DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)192, (byte)0, (byte)12, (ushort)0);
                 for (i = 0; i < 6; i++)
                 {
-                    PowerSupplyCurrentMeasurementCalibrationDataAndResults temp = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
+                    PowerSupplyCurrentMeasurementCalibrationDataAndResults point = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
                     
                     if(DB2_SpecificErrors.ALL_OK_SET != SetCurrent(CurrentToBeSet[i], out DacCodeForthisCurrent))
                     {
                         return false;
                     }
                     Wait(300);
-                    ushort Adc1CodeForthisCurrentOnAWGFastADCSlow = 0;
-                    double Current1MeasuredbyFastADConAWGslow = 0;
-                    ushort Adc1CodeForthisCurrentFastADCSlow = 0;
-                    double Current1MeasuredbyFastADCslow = 0;
+                    ushort awgAdcCode = 0;
+                    double awgCurrent = 0;
+                    ushort psAdcCode = 0;
+                    double psCurrent = 0;
                     ////////////////////////////////////////
                     //   Current using Fast ADC on AWG    //
                     ////////////////////////////////////////
-                    if(DB2_SpecificErrors.ALL_OK_SET !=    MeasureAWGCurrentUsingFastADC(out Current1MeasuredbyFastADConAWGslow, out Adc1CodeForthisCurrentOnAWGFastADCSlow))
+                    if(DB2_SpecificErrors.ALL_OK_SET !=    MeasureAWGCurrentUsingFastADC(out awgCurrent, out awgAdcCode))
                     {
-                        temp.AdcCodeForthisCurrentOnAWG = Adc1CodeForthisCurrentOnAWGFastADCSlow;
-                        temp.CurrentMeasuredByFastADConAWG = Current1MeasuredbyFastADConAWGslow;
+                        point.AdcCodeForthisCurrentOnAWG = awgAdcCode;
+                        point.CurrentMeasuredByFastADConAWG = awgCurrent;
                         return false;
                     }
                     ////////////////////////////////
                     //   Current using Fast ADC   //
                     ///////////////////////////////
-                    if(DB2_SpecificErrors.ALL_OK_SET !=   MeasurePowerSupplyCurrentusingFastADC(out Current1MeasuredbyFastADCslow, out Adc1CodeForthisCurrentFastADCSlow))
+                    if(DB2_SpecificErrors.ALL_OK_SET !=   MeasurePowerSupplyCurrentusingFastADC(out psCurrent, out psAdcCode))
                     {
-                        temp.CurrentMeasuredbyFastADC = Current1MeasuredbyFastADCslow;
+                        point.CurrentMeasuredbyFastADC = psCurrent;
                         return false;
                     }
-                    temp.CurrentToBeSet = CurrentToBeSet[i];
-                    temp.AdcCodeForthisCurrentOnAWG = Adc1CodeForthisCurrentOnAWGFastADCSlow;
-                    mylist.Add(temp);
+                    point.CurrentToBeSet = CurrentToBeSet[i];
+                    point.AdcCodeForthisCurrentOnAWG = awgAdcCode;
+                    points.Add(point);
                 }
-                this.CalculateSlopeCurrentAWG(mylist);
-                mylist.Clear();
+                this.CalculateSlopeCurrentAWG(points);
+                points.Clear();
                 //////////////////////////////////
                 //low current measurement       //
                 //////////////////////////////////
@@ -1265,9 +1265,9 @@ namespace DraviRix.UI_Elements
                 // Voltages applied across the resistor. The expected current is computed from them
                 // with Ohm's law below, not from the operator's entry.
                 double[] LowCurrent = new double[]{0.0,1.0,2.0,5.0,10.0};
-                String p3_2 = "";
-                double p4_2 = 0;
-                double lowcurrentmeasuredbyFastADC = 0;
+                String lowCurrentEntry = "";
+                double lowCurrentValue = 0;
+                double lowCurrentMeasured = 0;
                 ushort lowcurrentMeasuredByADCCode = 0;
                 List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> lowcurrent = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>();
                 
@@ -1275,18 +1275,18 @@ namespace DraviRix.UI_Elements
                 {
                     PowerSupplyCurrentMeasurementCalibrationDataAndResults lowcurrent_0_12mA = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
                     this.SetVoltage(LowCurrent[i], out DACcodeoutput);
-                    if (DialogResult.OK != UserInput.InputBox("MeasureCurrent", "please enter the current as show in the mulitimeter with atleast 2 decimal points", ref p3_2))
+                    if (DialogResult.OK != UserInput.InputBox("MeasureCurrent", "please enter the current as show in the mulitimeter with atleast 2 decimal points", ref lowCurrentEntry))
                     {
                         return false;
                     }
-                    p4_2 = double.Parse(p3_2);
+                    lowCurrentValue = double.Parse(lowCurrentEntry);
                     // Abs gives the same result as the if test, since it leaves values ≥ 0
                     // unchanged.
-                    if(p4_2 < 0)
+                    if(lowCurrentValue < 0)
                     {
-                        p4_2 = Math.Abs(p4_2);
+                        lowCurrentValue = Math.Abs(lowCurrentValue);
                     }
-                    if(this.MeasureLowCurrent0_12mAUsingSlowADC(out lowcurrentmeasuredbyFastADC,out lowcurrentMeasuredByADCCode) != DB2_SpecificErrors.ALL_OK_SET)
+                    if(this.MeasureLowCurrent0_12mAUsingSlowADC(out lowCurrentMeasured,out lowcurrentMeasuredByADCCode) != DB2_SpecificErrors.ALL_OK_SET)
                     {
                         return false;
                     }
@@ -1319,16 +1319,16 @@ namespace DraviRix.UI_Elements
                 {
                     PowerSupplyCurrentMeasurementCalibrationDataAndResults lowcurrent_120uA = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
                     this.SetVoltage(LowCurrent[i], out DACcodeoutput);
-                    if (DialogResult.OK != UserInput.InputBox("MeasureCurrent", "please enter the current as show in the mulitimeter with atleast 2 decimal points", ref p3_2))
+                    if (DialogResult.OK != UserInput.InputBox("MeasureCurrent", "please enter the current as show in the mulitimeter with atleast 2 decimal points", ref lowCurrentEntry))
                     {
                         return false;
                     }
-                    p4_2 = double.Parse(p3_2);
-                    if (p4_2 < 0)
+                    lowCurrentValue = double.Parse(lowCurrentEntry);
+                    if (lowCurrentValue < 0)
                     {
-                        p4_2 = Math.Abs(p4_2);
+                        lowCurrentValue = Math.Abs(lowCurrentValue);
                     }
-                    if (this.MeasureLowCurrent0_120uAUsingSlowADC(out lowcurrentmeasuredbyFastADC, out lowcurrentMeasuredByADCCode) != DB2_SpecificErrors.ALL_OK_SET)
+                    if (this.MeasureLowCurrent0_120uAUsingSlowADC(out lowCurrentMeasured, out lowcurrentMeasuredByADCCode) != DB2_SpecificErrors.ALL_OK_SET)
                     {
                         return false;
                     }
@@ -1418,8 +1418,8 @@ namespace DraviRix.UI_Elements
             ///////////////
             //AWG voltage//
             ///////////////
-            String p3 = "";
-            double p4 = 0;
+            String userEntry = "";
+            double userValue = 0;
             int i_ = 0;
             ushort DacCodeForthisVoltageSet = 0;
             // Presets 24 V and 250 mA before the AWG sweep. Both return values are checked, so a
@@ -1450,25 +1450,25 @@ namespace DraviRix.UI_Elements
             for (i_ = 0; i_ < 8; i_++)
             {
                 short dacoutputtedcode = 0;
-                AutoAWGDACCalibrationDataAndResults temp = new AutoAWGDACCalibrationDataAndResults();
+                AutoAWGDACCalibrationDataAndResults point = new AutoAWGDACCalibrationDataAndResults();
                 this.SetDALIVoltageWithAWGCircuit(VoltageToBeSet[i_], out dacoutputtedcode);
                 if (i_ < 4)
                 {
-                    temp.IsPolarity = false;
+                    point.IsPolarity = false;
                 }
                 else
                 {
-                    temp.IsPolarity = true;
+                    point.IsPolarity = true;
                 }
                 ushort ADCValueToBeReportedBack = 0;
                 if (DB2_SpecificErrors.ALL_OK_SET != MeasureDALIVoltageUsingFastADC(out VoltageMeasuredbyFastADC, out  ADCValueToBeReportedBack))
                 {
                     return false;
                 }
-                temp.VoltageMeasuredbyFastADC = VoltageMeasuredbyFastADC;
-                temp.DacCodeforthisVoltage = dacoutputtedcode;
-                temp.VoltageTobeMeasured = VoltageToBeSet[i_];
-                AutoAWGDacMeasurementresults.Add(temp);
+                point.VoltageMeasuredbyFastADC = VoltageMeasuredbyFastADC;
+                point.DacCodeforthisVoltage = dacoutputtedcode;
+                point.VoltageTobeMeasured = VoltageToBeSet[i_];
+                AutoAWGDacMeasurementresults.Add(point);
             }
             // CalculateSlope empties AutoAWGDacMeasurementresults and returns a single element
             // holding the fit.
@@ -1477,7 +1477,7 @@ namespace DraviRix.UI_Elements
             
 //////////////////////////////////////////////
             //Connect to voltage measurmen
-            List<VoltageCalibrationDataandResults> mylist = new List<VoltageCalibrationDataandResults>();
+            List<VoltageCalibrationDataandResults> points = new List<VoltageCalibrationDataandResults>();
             if (DialogResult.OK == MessageBox.Show("connect a Multimeter(recently calibrated itself) @ voltage measure to the DALI outputs and turn it ON", "voltage measurement", MessageBoxButtons.OK, MessageBoxIcon.Information))
             {
                 string i_devicetype;
@@ -1507,11 +1507,11 @@ namespace DraviRix.UI_Elements
              
                 for (i_ = 0; i_ < 8; i_++)
                 {
-                    VoltageCalibrationDataandResults temp = new VoltageCalibrationDataandResults();
-                    temp.VoltageTobeMeasured = 0.0;
+                    VoltageCalibrationDataandResults point = new VoltageCalibrationDataandResults();
+                    point.VoltageTobeMeasured = 0.0;
                     if (i_ < 4)
                     {
-                        temp.IsPolarityRelay = false;
+                        point.IsPolarityRelay = false;
                     }
                     else
                     {
@@ -1519,23 +1519,23 @@ namespace DraviRix.UI_Elements
                         // only the DAC register. Once connected at i_ = 4, it stays connected for
                         // the remaining negative points until DisconnectAllRelays at the end.
                         ConnectRelay(DaliBuster2_relays.RelayDALIPolarity);
-                        temp.IsPolarityRelay = true;
+                        point.IsPolarityRelay = true;
                     }
                     if (DB2_SpecificErrors.ALL_OK_SET != this.SetVoltage(VoltageToBeSet[i_], out DacCodeForthisVoltage))
                     {
                         return false;
                     }
-                     if (temp.IsPolarityRelay)
+                     if (point.IsPolarityRelay)
                     {
                         // Negates the code. The ushort is promoted to int before the subtraction,
                         // so it does not wrap. Example: 1550 − 3100 = −1550. This gives
                         // reversed-polarity points negative x values, so the fit sees one line
                         // through both polarities.
-                        temp.DacCodeforthisVoltage = (short)(DacCodeForthisVoltage - (2 * DacCodeForthisVoltage));
+                        point.DacCodeforthisVoltage = (short)(DacCodeForthisVoltage - (2 * DacCodeForthisVoltage));
                     }
                     else
                      {
-                         temp.DacCodeforthisVoltage = (short)DacCodeForthisVoltage;
+                         point.DacCodeforthisVoltage = (short)DacCodeForthisVoltage;
                      }
                      ushort ADCValueToBeReportedBack = 0;
                     if (DB2_SpecificErrors.ALL_OK_SET != MeasureDALIVoltageUsingFastADC(out VoltageMeasuredbyFastADC,out  ADCValueToBeReportedBack))
@@ -1543,35 +1543,35 @@ namespace DraviRix.UI_Elements
                         return false;
                     }
 
-                    temp.VoltageMeasuredbyFastADC = VoltageMeasuredbyFastADC;
-                    temp.AdcCodeForDaliVoltage = ADCValueToBeReportedBack;
+                    point.VoltageMeasuredbyFastADC = VoltageMeasuredbyFastADC;
+                    point.AdcCodeForDaliVoltage = ADCValueToBeReportedBack;
                     // The operator's reading is parsed with the current culture. A non-numeric
                     // entry throws out of this method.
-                    if (DialogResult.OK != UserInput.InputBox("MeasureVoltage", "please enter the voltage as show in the mulitimeter with atleast 2 decimal points", ref p3))
+                    if (DialogResult.OK != UserInput.InputBox("MeasureVoltage", "please enter the voltage as show in the mulitimeter with atleast 2 decimal points", ref userEntry))
                     {
                         return false;
                     }
-                    p4 = double.Parse(p3);
-                    temp.VoltageMeasuredbyUser = p4;
+                    userValue = double.Parse(userEntry);
+                    point.VoltageMeasuredbyUser = userValue;
                     
-                    if (temp.IsPolarityRelay == true)
+                    if (point.IsPolarityRelay == true)
                     {
-                        if (p4 >= 0)
+                        if (userValue >= 0)
                         {
                             // Same negation as for the DAC code: 12.34 becomes −12.34. It only
                             // runs when the operator typed a non-negative value, so an entry
                             // already typed as negative is kept as it is.
-                            p4 -= (2 * p4);
-                            temp.VoltageMeasuredbyUser = p4;
+                            userValue -= (2 * userValue);
+                            point.VoltageMeasuredbyUser = userValue;
                         }
                     }
                     
-                    mylist.Add(temp);
+                    points.Add(point);
                 }
-                // mylist is emptied by CalculateSlope. Only out_mylist holds data after this call.
-                List<VoltageCalibrationDataandResults> out_mylist = this.CalculateSlope(mylist);
-                MessageBox.Show("slopeDacOutput = " + out_mylist.ElementAt(0).SlopeforDacOutVoltage.ToString() + "CorrectionFactorDacOutput = " + out_mylist.ElementAt(0).InterceptionpointforDacOutVoltage.ToString());
-                MessageBox.Show("slopeFastADCDaliVoltage = " + out_mylist.ElementAt(0).SlopeforFastADCDaliVoltage.ToString() + "CorrectionFactorFastADCDaliVoltage = " + out_mylist.ElementAt(0).InterceptionpointforslopeforFastADCDaliVoltage.ToString());
+                // points is emptied by CalculateSlope. Only fit holds data after this call.
+                List<VoltageCalibrationDataandResults> fit = this.CalculateSlope(points);
+                MessageBox.Show("slopeDacOutput = " + fit.ElementAt(0).SlopeforDacOutVoltage.ToString() + "CorrectionFactorDacOutput = " + fit.ElementAt(0).InterceptionpointforDacOutVoltage.ToString());
+                MessageBox.Show("slopeFastADCDaliVoltage = " + fit.ElementAt(0).SlopeforFastADCDaliVoltage.ToString() + "CorrectionFactorFastADCDaliVoltage = " + fit.ElementAt(0).InterceptionpointforslopeforFastADCDaliVoltage.ToString());
                 DisconnectAllRelays();
                 
             }
@@ -1627,9 +1627,9 @@ namespace DraviRix.UI_Elements
         /// <returns></returns>
         public List<T> CalculateSlope<T>(List<T> inputlist)
         {
-            double num1 = 0, num2 = 0, num3 = 0;
+            double sumXY = 0, sumX = 0, sumY = 0;
             int count = 0;
-            double num5 = 0; double num6 = 0;
+            double sumXSquared = 0; double num6 = 0;
             // Picks the fit by the runtime type of the list. Generic lists are invariant, so a
             // List<object> holding these structs fails both tests and gets an empty list back.
             // Both branches compute the least-squares slope (Σxy − ΣxΣy/n) / (Σx² − (Σx)²/n).
@@ -1638,69 +1638,69 @@ namespace DraviRix.UI_Elements
             // − 19200) / (320 − 192) = 12800 / 128 = 100 codes per volt.
             if (inputlist is List<AutoAWGDACCalibrationDataAndResults>)
             {
-                List<AutoAWGDACCalibrationDataAndResults> yourList = new List<AutoAWGDACCalibrationDataAndResults>(inputlist.Cast<AutoAWGDACCalibrationDataAndResults>());
+                List<AutoAWGDACCalibrationDataAndResults> points = new List<AutoAWGDACCalibrationDataAndResults>(inputlist.Cast<AutoAWGDACCalibrationDataAndResults>());
                 count = inputlist.Count;
-                foreach (AutoAWGDACCalibrationDataAndResults data in yourList)
+                foreach (AutoAWGDACCalibrationDataAndResults data in points)
                 {
-                    num1 = num1 + (data.VoltageTobeMeasured * data.DacCodeforthisVoltage);
-                    num2 = num2 + data.VoltageTobeMeasured;
-                    num3 = num3 + data.DacCodeforthisVoltage;
-                    num5 = num5 + (Math.Pow(data.VoltageTobeMeasured, 2));
+                    sumXY = sumXY + (data.VoltageTobeMeasured * data.DacCodeforthisVoltage);
+                    sumX = sumX + data.VoltageTobeMeasured;
+                    sumY = sumY + data.DacCodeforthisVoltage;
+                    sumXSquared = sumXSquared + (Math.Pow(data.VoltageTobeMeasured, 2));
                 }
-                AutoAWGDACCalibrationDataAndResults ab = new AutoAWGDACCalibrationDataAndResults();
+                AutoAWGDACCalibrationDataAndResults fit = new AutoAWGDACCalibrationDataAndResults();
                 // The sums are doubles, so an empty list gives 0/0 = NaN rather than an exception.
                 // If every x value is the same, the denominator is zero and the slope is NaN or
                 // infinity.
-                ab.SlopeforAWGFastDAC = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                ab.InterceptionpointforAWGFastDAC = ((num3 / count) - (ab.SlopeforAWGFastDAC * (num2 / count)));
+                fit.SlopeforAWGFastDAC = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                fit.InterceptionpointforAWGFastDAC = ((sumY / count) - (fit.SlopeforAWGFastDAC * (sumX / count)));
                 // This empties the caller's list as a side effect. The returned list holds exactly
                 // one element carrying the fit, which is why callers read it with ElementAt(0).
                 inputlist.Clear();
-                yourList.Clear();
-                yourList.Add(ab);
-                List<T> tlist = new List<T>(yourList.Cast<T>());
-                return tlist;
+                points.Clear();
+                points.Add(fit);
+                List<T> result = new List<T>(points.Cast<T>());
+                return result;
             }
             if (inputlist is List<VoltageCalibrationDataandResults>)
             {
-                List<VoltageCalibrationDataandResults> yourList = new List<VoltageCalibrationDataandResults>(inputlist.Cast<VoltageCalibrationDataandResults>());
+                List<VoltageCalibrationDataandResults> points = new List<VoltageCalibrationDataandResults>(inputlist.Cast<VoltageCalibrationDataandResults>());
                 count = inputlist.Count;
-                foreach (VoltageCalibrationDataandResults data in yourList)
+                foreach (VoltageCalibrationDataandResults data in points)
                 {
                     // First fit: x is the signed DAC code (already negated for the
                     // reversed-polarity points) and y is the multimeter reading.
-                    num1 += (data.DacCodeforthisVoltage * data.VoltageMeasuredbyUser);
-                    num2 += data.DacCodeforthisVoltage;
-                    num3 += data.VoltageMeasuredbyUser;
-                    num5 += Math.Pow(data.DacCodeforthisVoltage, 2);
+                    sumXY += (data.DacCodeforthisVoltage * data.VoltageMeasuredbyUser);
+                    sumX += data.DacCodeforthisVoltage;
+                    sumY += data.VoltageMeasuredbyUser;
+                    sumXSquared += Math.Pow(data.DacCodeforthisVoltage, 2);
                 }
-                VoltageCalibrationDataandResults ab = new VoltageCalibrationDataandResults();
-                ab.SlopeforDacOutVoltage = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                ab.InterceptionpointforDacOutVoltage = ((num3 / count) - (ab.SlopeforDacOutVoltage * (num2 / count)));
+                VoltageCalibrationDataandResults fit = new VoltageCalibrationDataandResults();
+                fit.SlopeforDacOutVoltage = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                fit.InterceptionpointforDacOutVoltage = ((sumY / count) - (fit.SlopeforDacOutVoltage * (sumX / count)));
                 // The sums are reset so the second fit starts from zero. Count is kept, since both
                 // fits use the same points.
-                num1 = num2 = num3 = 0;
-                num6 = num5 = 0;
-                foreach (VoltageCalibrationDataandResults data in yourList)
+                sumXY = sumX = sumY = 0;
+                num6 = sumXSquared = 0;
+                foreach (VoltageCalibrationDataandResults data in points)
                 {
                     // Second fit: x is the raw fast-ADC code and y is again the multimeter
                     // reading. This gives volts per ADC count for the DALI voltage measurement.
-                    num1 += (data.AdcCodeForDaliVoltage * data.VoltageMeasuredbyUser);
-                    num2 += data.AdcCodeForDaliVoltage;
-                    num3 += data.VoltageMeasuredbyUser;
-                    num5 += Math.Pow(data.AdcCodeForDaliVoltage, 2);
+                    sumXY += (data.AdcCodeForDaliVoltage * data.VoltageMeasuredbyUser);
+                    sumX += data.AdcCodeForDaliVoltage;
+                    sumY += data.VoltageMeasuredbyUser;
+                    sumXSquared += Math.Pow(data.AdcCodeForDaliVoltage, 2);
                 }
-                ab.SlopeforFastADCDaliVoltage = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                ab.InterceptionpointforslopeforFastADCDaliVoltage = ((num3 / count) - (ab.SlopeforFastADCDaliVoltage * (num2 / count)));
+                fit.SlopeforFastADCDaliVoltage = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                fit.InterceptionpointforslopeforFastADCDaliVoltage = ((sumY / count) - (fit.SlopeforFastADCDaliVoltage * (sumX / count)));
                 //clear all the values entered.
                 inputlist.Clear();
-                yourList.Clear();
-                yourList.Add(ab);
-                List<T> tlist = new List<T>(yourList.Cast<T>());
-                return tlist;
+                points.Clear();
+                points.Add(fit);
+                List<T> result = new List<T>(points.Cast<T>());
+                return result;
             }
-            List<T> tlist2 = new List<T>();
-            return tlist2;
+            List<T> empty = new List<T>();
+            return empty;
         }
         /// <summary>
         /// we assume that all the values entered are in chronological order depending on the observation
@@ -1712,52 +1712,52 @@ namespace DraviRix.UI_Elements
             // Two fits over the same points: DAC code against the operator's reading, then
             // fast-ADC code against the operator's reading. The caller's list is cleared, and one
             // element with both results is returned.
-            double num1 = 0, num2 = 0, num3 = 0;
+            double sumXY = 0, sumX = 0, sumY = 0;
             int count = 0;
-            double num5 = 0; double num6 = 0;
+            double sumXSquared = 0; double num6 = 0;
             if (inputlist is List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>)
             {
                 //for setting current
                 {
-                    List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> yourList = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>(inputlist.Cast<PowerSupplyCurrentMeasurementCalibrationDataAndResults>());
+                    List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> points = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>(inputlist.Cast<PowerSupplyCurrentMeasurementCalibrationDataAndResults>());
                     
                     count = inputlist.Count;
-                    foreach (PowerSupplyCurrentMeasurementCalibrationDataAndResults data in yourList)
+                    foreach (PowerSupplyCurrentMeasurementCalibrationDataAndResults data in points)
                     {
                         // x is the DAC code and y is the multimeter current in mA.
-                        num1 += (data.DacCodeForthisCurrent * data.CurrentMeasuredbyUser);
-                        num2 += data.DacCodeForthisCurrent;
-                        num3 += data.CurrentMeasuredbyUser;
-                        num5 += Math.Pow(data.DacCodeForthisCurrent, 2);
+                        sumXY += (data.DacCodeForthisCurrent * data.CurrentMeasuredbyUser);
+                        sumX += data.DacCodeForthisCurrent;
+                        sumY += data.CurrentMeasuredbyUser;
+                        sumXSquared += Math.Pow(data.DacCodeForthisCurrent, 2);
                     }
-                    PowerSupplyCurrentMeasurementCalibrationDataAndResults ab = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
-                    ab.SlopeForCurrentOutputUsingSlowDAC = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                    ab.InterceptionpointForCurrentOutputUsingSlowDAC = ((num3 / count) - (ab.SlopeForCurrentOutputUsingSlowDAC * (num2 / count)));
-                    num1 = num2 = num3 = 0;
-                    num6 = num5 = 0;
+                    PowerSupplyCurrentMeasurementCalibrationDataAndResults fit = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
+                    fit.SlopeForCurrentOutputUsingSlowDAC = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                    fit.InterceptionpointForCurrentOutputUsingSlowDAC = ((sumY / count) - (fit.SlopeForCurrentOutputUsingSlowDAC * (sumX / count)));
+                    sumXY = sumX = sumY = 0;
+                    num6 = sumXSquared = 0;
 
-                    foreach (PowerSupplyCurrentMeasurementCalibrationDataAndResults data in yourList)
+                    foreach (PowerSupplyCurrentMeasurementCalibrationDataAndResults data in points)
                     {
                         // x is the raw fast-ADC code and y is the multimeter current in mA.
-                        num1 += (data.AdcCodeForthisCurrent * data.CurrentMeasuredbyUser);
-                        num2 += data.AdcCodeForthisCurrent;
-                        num3 += data.CurrentMeasuredbyUser;
-                        num5 += Math.Pow(data.AdcCodeForthisCurrent, 2);
+                        sumXY += (data.AdcCodeForthisCurrent * data.CurrentMeasuredbyUser);
+                        sumX += data.AdcCodeForthisCurrent;
+                        sumY += data.CurrentMeasuredbyUser;
+                        sumXSquared += Math.Pow(data.AdcCodeForthisCurrent, 2);
                     }
-                    ab.SlopeforPowerSupplyCurrentMeasurementFastADC = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                    ab.InterceptionpointforPowerSupplyCurrentMeasurementFastADC = ((num3 / count) - (ab.SlopeforPowerSupplyCurrentMeasurementFastADC * (num2 / count)));
-                    num1 = num2 = num3 = 0;
-                    num6 = num5 = 0;
+                    fit.SlopeforPowerSupplyCurrentMeasurementFastADC = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                    fit.InterceptionpointforPowerSupplyCurrentMeasurementFastADC = ((sumY / count) - (fit.SlopeforPowerSupplyCurrentMeasurementFastADC * (sumX / count)));
+                    sumXY = sumX = sumY = 0;
+                    num6 = sumXSquared = 0;
                     //clear all the values entered.
                     inputlist.Clear();
-                    yourList.Clear();
-                    yourList.Add(ab);
-                    List<T> tlist = new List<T>(yourList.Cast<T>());
-                    return tlist;
+                    points.Clear();
+                    points.Add(fit);
+                    List<T> result = new List<T>(points.Cast<T>());
+                    return result;
                 }
             }
-            List<T> tlist2 = new List<T>();
-            return tlist2;
+            List<T> empty = new List<T>();
+            return empty;
         }
         /// <summary>
         /// Fits the AWG-channel ADC code (x) against the requested current (y). An empty list gives
@@ -1765,35 +1765,35 @@ namespace DraviRix.UI_Elements
         /// </summary>
         public List<T> CalculateSlopeCurrentAWG<T>(List<T> inputlist)
         {
-            double num1 = 0, num2 = 0, num3 = 0;
+            double sumXY = 0, sumX = 0, sumY = 0;
             int count = 0;
-            double num5 = 0; double num6 = 0;
+            double sumXSquared = 0; double num6 = 0;
             if (inputlist is List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>)
             {
-                List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> yourList = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>(inputlist.Cast<PowerSupplyCurrentMeasurementCalibrationDataAndResults>());
+                List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> points = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>(inputlist.Cast<PowerSupplyCurrentMeasurementCalibrationDataAndResults>());
 
                 count = inputlist.Count;
-                foreach (PowerSupplyCurrentMeasurementCalibrationDataAndResults data in yourList)
+                foreach (PowerSupplyCurrentMeasurementCalibrationDataAndResults data in points)
                 {
-                    num1 += (data.AdcCodeForthisCurrentOnAWG * data.CurrentToBeSet);
-                    num2 += data.AdcCodeForthisCurrentOnAWG;
-                    num3 += data.CurrentToBeSet;
-                    num5 += Math.Pow(data.AdcCodeForthisCurrentOnAWG, 2);
+                    sumXY += (data.AdcCodeForthisCurrentOnAWG * data.CurrentToBeSet);
+                    sumX += data.AdcCodeForthisCurrentOnAWG;
+                    sumY += data.CurrentToBeSet;
+                    sumXSquared += Math.Pow(data.AdcCodeForthisCurrentOnAWG, 2);
                 }
-                PowerSupplyCurrentMeasurementCalibrationDataAndResults ab = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
-                ab.SlopeforPowerSupplyCurrentMeasurementFastADC = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                ab.InterceptionpointForAWGCurrentMeasurement = ((num3 / count) - (ab.SlopeforPowerSupplyCurrentMeasurementFastADC * (num2 / count)));
-                num1 = num2 = num3 = 0;
-                num6 = num5 = 0;
+                PowerSupplyCurrentMeasurementCalibrationDataAndResults fit = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
+                fit.SlopeforPowerSupplyCurrentMeasurementFastADC = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                fit.InterceptionpointForAWGCurrentMeasurement = ((sumY / count) - (fit.SlopeforPowerSupplyCurrentMeasurementFastADC * (sumX / count)));
+                sumXY = sumX = sumY = 0;
+                num6 = sumXSquared = 0;
                 //clear all the values entered.
                 inputlist.Clear();
-                yourList.Clear();
-                yourList.Add(ab);
-                List<T> tlist = new List<T>(yourList.Cast<T>());
-                return tlist;
+                points.Clear();
+                points.Add(fit);
+                List<T> result = new List<T>(points.Cast<T>());
+                return result;
             }
-            List<T> tlist2 = new List<T>();
-            return tlist2;
+            List<T> empty = new List<T>();
+            return empty;
         }
         /// <summary>
         /// Fits the slow-ADC code (x) against the expected current in amperes (y). With the five
@@ -1801,37 +1801,37 @@ namespace DraviRix.UI_Elements
         /// </summary>
         public List<T> CalculateSlopeLowCurrent0_12mA<T>(List<T> inputlist)
         {
-            double num1 = 0, num2 = 0, num3 = 0;
+            double sumXY = 0, sumX = 0, sumY = 0;
             int count = 0;
-            double num5 = 0; double num6 = 0;
+            double sumXSquared = 0; double num6 = 0;
             if (inputlist is List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>)
             {
-                List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> yourList = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>(inputlist.Cast<PowerSupplyCurrentMeasurementCalibrationDataAndResults>());
+                List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> points = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>(inputlist.Cast<PowerSupplyCurrentMeasurementCalibrationDataAndResults>());
 
                 count = inputlist.Count;
-                foreach (PowerSupplyCurrentMeasurementCalibrationDataAndResults data in yourList)
+                foreach (PowerSupplyCurrentMeasurementCalibrationDataAndResults data in points)
                 {
                     // The current is in amperes here, so the slope is amperes per ADC count and
                     // much smaller than the stored factors shown in mA.
-                    num1 += (data.LowCurrentADCvalueFromSlowADC_0_12mA * data.LowCurrentToBeMeasured_0_12mA);
-                    num2 += data.LowCurrentADCvalueFromSlowADC_0_12mA;
-                    num3 += data.LowCurrentToBeMeasured_0_12mA;
-                    num5 += Math.Pow(data.LowCurrentADCvalueFromSlowADC_0_12mA, 2);
+                    sumXY += (data.LowCurrentADCvalueFromSlowADC_0_12mA * data.LowCurrentToBeMeasured_0_12mA);
+                    sumX += data.LowCurrentADCvalueFromSlowADC_0_12mA;
+                    sumY += data.LowCurrentToBeMeasured_0_12mA;
+                    sumXSquared += Math.Pow(data.LowCurrentADCvalueFromSlowADC_0_12mA, 2);
                 }
-                PowerSupplyCurrentMeasurementCalibrationDataAndResults ab = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
-                ab.SlopeforLowCurrent_0_12mA = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                ab.InterceptionPointLowCurrent_0_12mA = ((num3 / count) - (ab.SlopeforLowCurrent_0_12mA * (num2 / count)));
-                num1 = num2 = num3 = 0;
-                num6 = num5 = 0;
+                PowerSupplyCurrentMeasurementCalibrationDataAndResults fit = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
+                fit.SlopeforLowCurrent_0_12mA = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                fit.InterceptionPointLowCurrent_0_12mA = ((sumY / count) - (fit.SlopeforLowCurrent_0_12mA * (sumX / count)));
+                sumXY = sumX = sumY = 0;
+                num6 = sumXSquared = 0;
                 //clear all the values entered.
                 inputlist.Clear();
-                yourList.Clear();
-                yourList.Add(ab);
-                List<T> tlist = new List<T>(yourList.Cast<T>());
-                return tlist;
+                points.Clear();
+                points.Add(fit);
+                List<T> result = new List<T>(points.Cast<T>());
+                return result;
             }
-            List<T> tlist2 = new List<T>();
-            return tlist2;
+            List<T> empty = new List<T>();
+            return empty;
         }
         /// <summary>
         /// The 0–120 µA counterpart of the 0–12 mA fit, with the same formula. The expected
@@ -1839,37 +1839,37 @@ namespace DraviRix.UI_Elements
         /// </summary>
         public List<T> CalculateSlopeLowCurrent0_120uA<T>(List<T> inputlist)
         {
-            double num1 = 0, num2 = 0, num3 = 0;
+            double sumXY = 0, sumX = 0, sumY = 0;
             int count = 0;
-            double num5 = 0; double num6 = 0;
+            double sumXSquared = 0; double num6 = 0;
             if (inputlist is List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>)
             {
-                List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> yourList = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>(inputlist.Cast<PowerSupplyCurrentMeasurementCalibrationDataAndResults>());
+                List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> points = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>(inputlist.Cast<PowerSupplyCurrentMeasurementCalibrationDataAndResults>());
 
                 count = inputlist.Count;
-                foreach (PowerSupplyCurrentMeasurementCalibrationDataAndResults data in yourList)
+                foreach (PowerSupplyCurrentMeasurementCalibrationDataAndResults data in points)
                 {
                     // y values here are at most 0.0001 A, so rounding in the sums matters more
                     // than in the other fits.
-                    num1 += (data.LowCurrentADCvalueFromSlowADC_0_120uA * data.LowCurrentToBeMeasured_0_120uA);
-                    num2 += data.LowCurrentADCvalueFromSlowADC_0_120uA;
-                    num3 += data.LowCurrentToBeMeasured_0_120uA;
-                    num5 += Math.Pow(data.LowCurrentADCvalueFromSlowADC_0_120uA, 2);
+                    sumXY += (data.LowCurrentADCvalueFromSlowADC_0_120uA * data.LowCurrentToBeMeasured_0_120uA);
+                    sumX += data.LowCurrentADCvalueFromSlowADC_0_120uA;
+                    sumY += data.LowCurrentToBeMeasured_0_120uA;
+                    sumXSquared += Math.Pow(data.LowCurrentADCvalueFromSlowADC_0_120uA, 2);
                 }
-                PowerSupplyCurrentMeasurementCalibrationDataAndResults ab = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
-                ab.SlopeforLowCurrent_0_120uA = num6 = ((num1 - ((num2 * num3) / count)) / (num5 - (Math.Pow(num2, 2) / count)));
-                ab.InterceptionPointLowCurrent_0_120uA = ((num3 / count) - (ab.SlopeforLowCurrent_0_120uA * (num2 / count)));
-                num1 = num2 = num3 = 0;
-                num6 = num5 = 0;
+                PowerSupplyCurrentMeasurementCalibrationDataAndResults fit = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
+                fit.SlopeforLowCurrent_0_120uA = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                fit.InterceptionPointLowCurrent_0_120uA = ((sumY / count) - (fit.SlopeforLowCurrent_0_120uA * (sumX / count)));
+                sumXY = sumX = sumY = 0;
+                num6 = sumXSquared = 0;
                 //clear all the values entered.
                 inputlist.Clear();
-                yourList.Clear();
-                yourList.Add(ab);
-                List<T> tlist = new List<T>(yourList.Cast<T>());
-                return tlist;
+                points.Clear();
+                points.Add(fit);
+                List<T> result = new List<T>(points.Cast<T>());
+                return result;
             }
-            List<T> tlist2 = new List<T>();
-            return tlist2;
+            List<T> empty = new List<T>();
+            return empty;
         }
         #endregion
 
