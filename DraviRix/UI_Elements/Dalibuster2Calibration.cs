@@ -941,9 +941,8 @@ namespace DraviRix.UI_Elements
         /// </summary>
         private DB2_SpecificErrors MeasurePowerSupplyCurrentusingFastADC(out double currentRead, out ushort AdccodeRead)
         {
-            // The chained assignment sets currentRead to 0 and then AdccodeRead to 0, so both outs
-            // are assigned before anything can throw.
-            AdccodeRead = AdccodeRead = (ushort)(currentRead = 0);
+            currentRead = 0;
+            AdccodeRead = 0;
             try
             {
                 // No relays are switched here. The caller must route the current through the
@@ -1029,7 +1028,8 @@ namespace DraviRix.UI_Elements
         {
             // Same zeroing as in the power-supply read. The read uses the AWG current channel and
             // subtracts the correction.
-            AdccodeRead = AdccodeRead = (ushort)(currentRead = 0);
+            currentRead = 0;
+            AdccodeRead = 0;
             try
             {
                 calibration.Dalibuster2ADCControl adcControl = new calibration.Dalibuster2ADCControl(deviceId);
@@ -1629,7 +1629,7 @@ namespace DraviRix.UI_Elements
         {
             double sumXY = 0, sumX = 0, sumY = 0;
             int count = 0;
-            double sumXSquared = 0; double num6 = 0;
+            double sumXSquared = 0;
             // Picks the fit by the runtime type of the list. Generic lists are invariant, so a
             // List<object> holding these structs fails both tests and gets an empty list back.
             // Both branches compute the least-squares slope (Σxy − ΣxΣy/n) / (Σx² − (Σx)²/n).
@@ -1651,7 +1651,7 @@ namespace DraviRix.UI_Elements
                 // The sums are doubles, so an empty list gives 0/0 = NaN rather than an exception.
                 // If every x value is the same, the denominator is zero and the slope is NaN or
                 // infinity.
-                fit.SlopeforAWGFastDAC = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                fit.SlopeforAWGFastDAC = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
                 fit.InterceptionpointforAWGFastDAC = ((sumY / count) - (fit.SlopeforAWGFastDAC * (sumX / count)));
                 // This empties the caller's list as a side effect. The returned list holds exactly
                 // one element carrying the fit, which is why callers read it with ElementAt(0).
@@ -1675,12 +1675,12 @@ namespace DraviRix.UI_Elements
                     sumXSquared += Math.Pow(data.DacCodeforthisVoltage, 2);
                 }
                 VoltageCalibrationDataandResults fit = new VoltageCalibrationDataandResults();
-                fit.SlopeforDacOutVoltage = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                fit.SlopeforDacOutVoltage = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
                 fit.InterceptionpointforDacOutVoltage = ((sumY / count) - (fit.SlopeforDacOutVoltage * (sumX / count)));
                 // The sums are reset so the second fit starts from zero. Count is kept, since both
                 // fits use the same points.
                 sumXY = sumX = sumY = 0;
-                num6 = sumXSquared = 0;
+                sumXSquared = 0;
                 foreach (VoltageCalibrationDataandResults data in points)
                 {
                     // Second fit: x is the raw fast-ADC code and y is again the multimeter
@@ -1690,7 +1690,7 @@ namespace DraviRix.UI_Elements
                     sumY += data.VoltageMeasuredbyUser;
                     sumXSquared += Math.Pow(data.AdcCodeForDaliVoltage, 2);
                 }
-                fit.SlopeforFastADCDaliVoltage = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                fit.SlopeforFastADCDaliVoltage = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
                 fit.InterceptionpointforslopeforFastADCDaliVoltage = ((sumY / count) - (fit.SlopeforFastADCDaliVoltage * (sumX / count)));
                 //clear all the values entered.
                 inputlist.Clear();
@@ -1714,7 +1714,7 @@ namespace DraviRix.UI_Elements
             // element with both results is returned.
             double sumXY = 0, sumX = 0, sumY = 0;
             int count = 0;
-            double sumXSquared = 0; double num6 = 0;
+            double sumXSquared = 0;
             if (inputlist is List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>)
             {
                 //for setting current
@@ -1731,10 +1731,10 @@ namespace DraviRix.UI_Elements
                         sumXSquared += Math.Pow(data.DacCodeForthisCurrent, 2);
                     }
                     PowerSupplyCurrentMeasurementCalibrationDataAndResults fit = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
-                    fit.SlopeForCurrentOutputUsingSlowDAC = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                    fit.SlopeForCurrentOutputUsingSlowDAC = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
                     fit.InterceptionpointForCurrentOutputUsingSlowDAC = ((sumY / count) - (fit.SlopeForCurrentOutputUsingSlowDAC * (sumX / count)));
                     sumXY = sumX = sumY = 0;
-                    num6 = sumXSquared = 0;
+                    sumXSquared = 0;
 
                     foreach (PowerSupplyCurrentMeasurementCalibrationDataAndResults data in points)
                     {
@@ -1744,10 +1744,10 @@ namespace DraviRix.UI_Elements
                         sumY += data.CurrentMeasuredbyUser;
                         sumXSquared += Math.Pow(data.AdcCodeForthisCurrent, 2);
                     }
-                    fit.SlopeforPowerSupplyCurrentMeasurementFastADC = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                    fit.SlopeforPowerSupplyCurrentMeasurementFastADC = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
                     fit.InterceptionpointforPowerSupplyCurrentMeasurementFastADC = ((sumY / count) - (fit.SlopeforPowerSupplyCurrentMeasurementFastADC * (sumX / count)));
                     sumXY = sumX = sumY = 0;
-                    num6 = sumXSquared = 0;
+                    sumXSquared = 0;
                     //clear all the values entered.
                     inputlist.Clear();
                     points.Clear();
@@ -1767,7 +1767,7 @@ namespace DraviRix.UI_Elements
         {
             double sumXY = 0, sumX = 0, sumY = 0;
             int count = 0;
-            double sumXSquared = 0; double num6 = 0;
+            double sumXSquared = 0;
             if (inputlist is List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>)
             {
                 List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> points = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>(inputlist.Cast<PowerSupplyCurrentMeasurementCalibrationDataAndResults>());
@@ -1781,10 +1781,10 @@ namespace DraviRix.UI_Elements
                     sumXSquared += Math.Pow(data.AdcCodeForthisCurrentOnAWG, 2);
                 }
                 PowerSupplyCurrentMeasurementCalibrationDataAndResults fit = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
-                fit.SlopeforPowerSupplyCurrentMeasurementFastADC = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                fit.SlopeforPowerSupplyCurrentMeasurementFastADC = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
                 fit.InterceptionpointForAWGCurrentMeasurement = ((sumY / count) - (fit.SlopeforPowerSupplyCurrentMeasurementFastADC * (sumX / count)));
                 sumXY = sumX = sumY = 0;
-                num6 = sumXSquared = 0;
+                sumXSquared = 0;
                 //clear all the values entered.
                 inputlist.Clear();
                 points.Clear();
@@ -1803,7 +1803,7 @@ namespace DraviRix.UI_Elements
         {
             double sumXY = 0, sumX = 0, sumY = 0;
             int count = 0;
-            double sumXSquared = 0; double num6 = 0;
+            double sumXSquared = 0;
             if (inputlist is List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>)
             {
                 List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> points = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>(inputlist.Cast<PowerSupplyCurrentMeasurementCalibrationDataAndResults>());
@@ -1819,10 +1819,10 @@ namespace DraviRix.UI_Elements
                     sumXSquared += Math.Pow(data.LowCurrentADCvalueFromSlowADC_0_12mA, 2);
                 }
                 PowerSupplyCurrentMeasurementCalibrationDataAndResults fit = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
-                fit.SlopeforLowCurrent_0_12mA = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                fit.SlopeforLowCurrent_0_12mA = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
                 fit.InterceptionPointLowCurrent_0_12mA = ((sumY / count) - (fit.SlopeforLowCurrent_0_12mA * (sumX / count)));
                 sumXY = sumX = sumY = 0;
-                num6 = sumXSquared = 0;
+                sumXSquared = 0;
                 //clear all the values entered.
                 inputlist.Clear();
                 points.Clear();
@@ -1841,7 +1841,7 @@ namespace DraviRix.UI_Elements
         {
             double sumXY = 0, sumX = 0, sumY = 0;
             int count = 0;
-            double sumXSquared = 0; double num6 = 0;
+            double sumXSquared = 0;
             if (inputlist is List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>)
             {
                 List<PowerSupplyCurrentMeasurementCalibrationDataAndResults> points = new List<PowerSupplyCurrentMeasurementCalibrationDataAndResults>(inputlist.Cast<PowerSupplyCurrentMeasurementCalibrationDataAndResults>());
@@ -1857,10 +1857,10 @@ namespace DraviRix.UI_Elements
                     sumXSquared += Math.Pow(data.LowCurrentADCvalueFromSlowADC_0_120uA, 2);
                 }
                 PowerSupplyCurrentMeasurementCalibrationDataAndResults fit = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
-                fit.SlopeforLowCurrent_0_120uA = num6 = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
+                fit.SlopeforLowCurrent_0_120uA = ((sumXY - ((sumX * sumY) / count)) / (sumXSquared - (Math.Pow(sumX, 2) / count)));
                 fit.InterceptionPointLowCurrent_0_120uA = ((sumY / count) - (fit.SlopeforLowCurrent_0_120uA * (sumX / count)));
                 sumXY = sumX = sumY = 0;
-                num6 = sumXSquared = 0;
+                sumXSquared = 0;
                 //clear all the values entered.
                 inputlist.Clear();
                 points.Clear();
