@@ -153,23 +153,23 @@ namespace DraviRix.UI_Elements
             // block for about 3.5 s.
             DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.ao_dali, (byte)0, (byte)ArbitraryVoltageGeneratorRegistermap_t.ControlSignalsAddress, (byte)0);
             Wait(250);
-            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)2, (byte)0);
+            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)DaliBuster2_relays.RelayDALIArbitraryWaveformGenerator, (byte)0);
             Wait(250);
-            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)3, (byte)0);
+            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)DaliBuster2_relays.RelayDALIMeasureVoltage, (byte)0);
             Wait(250);
-            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)5, (byte)0);
+            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)DaliBuster2_relays.RelayDALIPolarity, (byte)0);
             Wait(250);
-            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)1, (byte)0);
+            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)DaliBuster2_relays.RelayDALIReference, (byte)0);
             Wait(250);
-            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)4, (byte)0);
+            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)DaliBuster2_relays.RelayInternalPowerSupply, (byte)0);
             Wait(250);
-            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)7, (byte)0);
+            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)DaliBuster2_relays.RelayLampDisconnect, (byte)0);
             Wait(250);
-            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)28, (byte)0);
+            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)DaliBuster2_relays.RelayLowCurrentMeasure, (byte)0);
             Wait(250);
-            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)29, (byte)0);
+            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)DaliBuster2_relays.RelayLowCurrentMeasureRange, (byte)0);
             Wait(250);
-            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)0, (byte)0);
+            DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.DigitalOutputIC, (byte)0, (byte)DaliBuster2_relays.RelayMAINS_ON_DALI, (byte)0);
             Wait(250);
             // The supply voltage, current and AWG output are zeroed after the relays are open,
             // with 500 ms between the steps.
@@ -1205,7 +1205,7 @@ namespace DraviRix.UI_Elements
                 DisconnectRelay(DaliBuster2_relays.RelayInternalPowerSupply);
                 DisconnectRelay(DaliBuster2_relays.RelayDALIArbitraryWaveformGenerator);
                 DaliBuster2CommStack.Instance(deviceId).WriteByte((byte)DaliBuster2Driver.ModuleAddresses_t.ao_dali, (byte)0, (byte)ArbitraryVoltageGeneratorRegistermap_t.ControlSignalsAddress, (byte)0);
-                DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)192, (byte)0, (byte)12, (ushort)0);
+                DaliBuster2CommStack.Instance(deviceId).WriteUInt16((byte)ObjectDictionary.IID_REMOTE_SERVICE, (byte)0, (byte)ObjectDictionary.OID_REMOTE_DAC_DIAGNOSTIC, (ushort)0);
                 for (i = 0; i < 6; i++)
                 {
                     PowerSupplyCurrentMeasurementCalibrationDataAndResults point = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
