@@ -17,22 +17,22 @@ internal class ArgumentParser
     private const string VERBOSITY_ERROR = "error";
     private const string VERBOSITY_FATAL = "fatal";
 
-    private const string FLAG_FEATURE_FILE = "/f";
+    private const string FLAG_SCHEDULER_FILE = "/f";
     private const string FLAG_PROTOCOL = "/p";
     private const string FLAG_INTERFACE = "/i";
     private const string FLAG_VERBOSITY = "/v";
-    private const string FLAG_WORKFLOW_FILE = "/w";
+    private const string FLAG_LABEL_DATA_LOCATION = "/w";
     private const string FLAG_CONTINUE_ON_WARNINGS = "/c";
-    private const string FLAG_SCHEDULER = "/s";
-    private const string FLAG_SUPPORTED_DEVICES_FILE = "/d";
-    private const string FLAG_GENERATE_AND_EXPORT_LABEL_DATA = "/l";
-    private const string FLAG_INCLUDE_UNIQUE_ID_OF_DEVICE_IN_LABEL_DATA = "/lu";
+    private const string FLAG_FEATURE_FILE = "/s";
+    private const string FLAG_WORKFLOW_CONFIGURATION_FILE = "/d";
+    private const string FLAG_CTC_SERIALIZE_VIEWMODELS = "/l";
+    private const string FLAG_SCHEDULE_OUTPUT_TO_CONSOLE = "/lu";
     private const string FLAG_GET_AVAILABLE_COMMUNICATION_INTERFACES = "/il";
     private const string FLAG_COMMUNICATION_INTERFACE = "/id";
     private const string FLAG_COMMUNICATION_ADDRESS = "/addr";
     private const string FLAG_DATALOGGING_FILE_LOCATION = "/dll";
     private const string FLAG_DATALOGGING_GENERATION_FREQUENCY = "/dlf";
-    private const string FLAG_DATALOGGING_READ_DEVICE_PROPERTIES = "/dldp";
+    private const string FLAG_IDENTIFY_ONLY = "/dldp";
 
     private const string PROTOCOL_DALI = "d";
     private const string PROTOCOL_NFC = "s";
@@ -42,46 +42,46 @@ internal class ArgumentParser
     private const string DATALOGGING_GENERATION_FREQUENCY_WEEK = "week";
     private const string DATALOGGING_GENERATION_FREQUENCY_MONTH = "month";
 
-    private const string FLAG_SELECTED_DEVICE_INFO = "/identifyonly";
-    private const string FLAG_CTC_SERIALIZE_VIEWMODELS = "/ctc";
+    private const string FLAG_INCLUDE_UNIQUE_ID_OF_DEVICE_IN_LABEL_DATA = "/identifyonly";
+    private const string FLAG_DATALOGGING_READ_DEVICE_PROPERTIES = "/ctc";
 
     internal const string PARAMETER_ALL = "all";
 
-    private const string PRINT_SCHEDULER_OUTPUT_TO_CONSOLE = "/so";
+    private const string FLAG_SUPPORTED_DEVICES_FILE = "/so";
 
     internal bool ShowHelp { get; private set; }
     internal Verbosity LogVerbosity { get; private set; }
-    internal bool HasProtocol { get; private set; }
-    internal string Protocol { get; private set; }
-    internal bool HasAddress { get; private set; }
-    internal string Address { get; private set; }
-    internal bool HasInterface { get; private set; }
-    internal string Interface { get; private set; }
+    internal bool HasFeatureFile { get; private set; }
+    internal string FeatureFile { get; private set; }
+    internal bool HasSupportedDevicesFile { get; private set; }
+    internal string SupportedDevicesFile { get; private set; }
+    internal bool HasWorkflowConfigurationFile { get; private set; }
+    internal string WorkflowConfigurationFile { get; private set; }
     internal bool IsInteractive { get; private set; }
     internal bool HasCommType { get; private set; }
     internal CommType SelectedCommType { get; private set; }
-    internal bool HasFeatureFile { get; private set; }
-    internal string FeatureFile { get; private set; }
-    internal bool HasWorkflowFile { get; private set; }
-    internal string WorkflowFile { get; private set; }
-    internal bool IsDefaultCommType { get; private set; }
-    internal bool UsesDaliProtocol { get; private set; }
-    internal CommType ProtocolCommType { get; private set; }
+    internal bool HasSchedulerFile { get; private set; }
+    internal string SchedulerFile { get; private set; }
+    internal bool HasLabelDataLocation { get; private set; }
+    internal string LabelDataLocation { get; private set; }
+    internal bool IsPortListRequested { get; private set; }
+    internal bool IsPortListProtocolKnown { get; private set; }
+    internal CommType PortListCommType { get; private set; }
     internal bool HasCommAddress { get; private set; }
     internal string CommAddress { get; private set; }
-    internal string LabelDataFile { get; private set; }
-    internal bool HasLabelDataFile { get; private set; }
+    internal string CityTouchViewmodelsFile { get; private set; }
+    internal bool HasCityTouchViewmodelsFile { get; private set; }
     internal bool HasCommunicationInterfaceId { get; private set; }
     internal byte? CommunicationInterfaceId { get; private set; }
-    internal bool IdentifyOnly { get; private set; }
+    internal bool IncludeUniqueIdOfDevice { get; private set; }
     internal bool ContinueOnWarnings { get; private set; }
     internal bool DataLoggingEnabled { get; private set; }
     internal string DataLoggingFile { get; private set; }
     internal DataLoggingFileGenerationFrequency DataLoggingFrequency { get; private set; }
-    internal bool HasDataLoggingFile { get; private set; }
-    internal bool HasDataLoggingFileGeneration { get; private set; }
-    internal bool HasDataLoggingReadDeviceProperties { get; private set; }
     internal bool DataLoggingReadDeviceProperties { get; private set; }
+    internal bool ScheduleOutputToConsole { get; private set; }
+    internal bool HasIdentifyOnly { get; private set; }
+    internal bool IdentifyOnly { get; private set; }
     internal bool HasArgumentConflicts { get; private set; }
     internal bool HasDuplicateArgument { get; private set; }
     internal bool HasParseError { get; private set; }
@@ -95,28 +95,28 @@ internal class ArgumentParser
     internal bool Parse(string[] args, ILogging logger)
     {
         // Resets state so that calling Parse again on the same instance starts from defaults.
-        // LogVerbosity, Protocol, Address, Interface, the file names, IdentifyOnly,
-        // UsesDaliProtocol, HasCommType, CommunicationInterfaceId and
-        // DataLoggingReadDeviceProperties are not reset and keep their earlier values.
+        // LogVerbosity, FeatureFile, SupportedDevicesFile, WorkflowConfigurationFile, the other
+        // file names, IncludeUniqueIdOfDevice, IsPortListProtocolKnown, HasCommType,
+        // CommunicationInterfaceId and IdentifyOnly are not reset and keep their earlier values.
         ShowHelp = false;
-        HasProtocol = false;
-        HasInterface = false;
         HasFeatureFile = false;
+        HasWorkflowConfigurationFile = false;
+        HasSchedulerFile = false;
         IsInteractive = false;
         SelectedCommType = CommType.Dali;
-        HasAddress = false;
-        HasWorkflowFile = false;
-        HasLabelDataFile = false;
-        IsDefaultCommType = false;
-        ProtocolCommType = CommType.Dali;
+        HasSupportedDevicesFile = false;
+        HasLabelDataLocation = false;
+        HasCityTouchViewmodelsFile = false;
+        IsPortListRequested = false;
+        PortListCommType = CommType.Dali;
         HasCommAddress = false;
         ContinueOnWarnings = false;
         HasCommunicationInterfaceId = false;
         DataLoggingEnabled = false;
         DataLoggingFrequency = DataLoggingFileGenerationFrequency.PerDevice;
-        HasDataLoggingFile = false;
-        HasDataLoggingFileGeneration = false;
-        HasDataLoggingReadDeviceProperties = false;
+        DataLoggingReadDeviceProperties = false;
+        ScheduleOutputToConsole = false;
+        HasIdentifyOnly = false;
         HasArgumentConflicts = false;
         HasDuplicateArgument = false;
         HasParseError = false;
@@ -143,17 +143,17 @@ internal class ArgumentParser
         // Runs a second, separate pairing pass over the same lower-cased array. Its conflicts are
         // only logged as warnings and summarised in HasArgumentConflicts, and they never stop the
         // later steps.
-        ParseWithoutLambda(lowerCasedArguments, logger);
+        CheckDiscouragedCombinations(lowerCasedArguments, logger);
         ParseCommonArguments(parsedArgs, logger);
         // Each step below reads only parsedArgs, except the presence warnings. Those read flags
-        // set by earlier steps, so ParseFeatureFile must run before its /lu check,
-        // ParseWorkflowFile before /identifyonly, and the /dll handling before /dlf and /ctc.
-        ParseReadDeviceProperties(parsedArgs);
-        ParseProtocol(parsedArgs);
+        // set by earlier steps, so ParseSchedulerFile must run before its /lu check,
+        // ParseLabelDataLocation before /identifyonly, and the /dll handling before /dlf and /ctc.
+        ParseIdentifyOnly(parsedArgs);
+        ParseFeatureFile(parsedArgs);
         ParseCommunication(parsedArgs);
-        ParseFeatureFile(parsedArgs, logger);
-        ParseWorkflowFile(parsedArgs, logger);
-        ParseLabelData(parsedArgs);
+        ParseSchedulerFile(parsedArgs, logger);
+        ParseLabelDataLocation(parsedArgs, logger);
+        ParseCityTouchOutputAndInterfaceId(parsedArgs);
         ParseDataLogging(parsedArgs, logger);
 
         return true;
@@ -238,13 +238,13 @@ internal class ArgumentParser
     {
         switch (flag)
         {
-            case FLAG_SCHEDULER:
+            case FLAG_FEATURE_FILE:
                 return CommandOption.Protocol;
 
-            case FLAG_SUPPORTED_DEVICES_FILE:
+            case FLAG_WORKFLOW_CONFIGURATION_FILE:
                 return CommandOption.Interface;
 
-            case PRINT_SCHEDULER_OUTPUT_TO_CONSOLE:
+            case FLAG_SUPPORTED_DEVICES_FILE:
                 return CommandOption.Address;
 
             case FLAG_INTERFACE:
@@ -257,16 +257,16 @@ internal class ArgumentParser
             case FLAG_CONTINUE_ON_WARNINGS:
                 return CommandOption.ContinueOnWarnings;
 
-            case FLAG_FEATURE_FILE:
+            case FLAG_SCHEDULER_FILE:
                 return CommandOption.FeatureFile;
 
-            case FLAG_WORKFLOW_FILE:
+            case FLAG_LABEL_DATA_LOCATION:
                 return CommandOption.WorkflowFile;
 
-            case FLAG_SELECTED_DEVICE_INFO:
+            case FLAG_INCLUDE_UNIQUE_ID_OF_DEVICE_IN_LABEL_DATA:
                 return CommandOption.IdentifyOnly;
 
-            case FLAG_GENERATE_AND_EXPORT_LABEL_DATA:
+            case FLAG_CTC_SERIALIZE_VIEWMODELS:
                 return CommandOption.LabelDataFile;
 
             case FLAG_PROTOCOL:
@@ -284,13 +284,13 @@ internal class ArgumentParser
             case FLAG_DATALOGGING_GENERATION_FREQUENCY:
                 return CommandOption.DataLoggingFrequency;
 
-            case FLAG_CTC_SERIALIZE_VIEWMODELS:
+            case FLAG_DATALOGGING_READ_DEVICE_PROPERTIES:
                 return CommandOption.DataLoggingFileFlag;
 
-            case FLAG_INCLUDE_UNIQUE_ID_OF_DEVICE_IN_LABEL_DATA:
+            case FLAG_SCHEDULE_OUTPUT_TO_CONSOLE:
                 return CommandOption.DataLoggingFileGeneration;
 
-            case FLAG_DATALOGGING_READ_DEVICE_PROPERTIES:
+            case FLAG_IDENTIFY_ONLY:
                 return CommandOption.DataLoggingReadDeviceProperties;
 
             // Any flag not listed, including one that only differs by a missing slash, ends pair
@@ -341,7 +341,7 @@ internal class ArgumentParser
 
     /// <summary>
     /// Returns CommType.None for any unknown value instead of throwing. Callers find out through
-    /// HasCommType or UsesDaliProtocol rather than through HasParseError.
+    /// HasCommType or IsPortListProtocolKnown rather than through HasParseError.
     /// </summary>
     private static CommType ParseProtocol(string selectedProtocol)
     {
@@ -378,25 +378,25 @@ internal class ArgumentParser
         }
     }
 
-    private void ParseWithoutLambda(string[] lowerCasedArguments, ILogging logger)
+    private void CheckDiscouragedCombinations(string[] lowerCasedArguments, ILogging logger)
     {
-        ArgumentPairBuilder parser = new ArgumentPairBuilder(new ArgumentParser2());
-        Dictionary<IArgument, IArgument> duplicatedArguments = new Dictionary<IArgument, IArgument>();
+        ArgumentPairBuilder pairBuilder = new ArgumentPairBuilder(new ArgumentParser2());
+        Dictionary<IArgument, IArgument> discouragedPairs = new Dictionary<IArgument, IArgument>();
         try
         {
-            duplicatedArguments = parser.BuildArgumentPairs(lowerCasedArguments);
-            foreach (KeyValuePair<IArgument, IArgument> duplicatedArgument in duplicatedArguments)
+            discouragedPairs = pairBuilder.BuildArgumentPairs(lowerCasedArguments);
+            foreach (KeyValuePair<IArgument, IArgument> discouragedPair in discouragedPairs)
             {
-                logger.Warning(string.Format(Strings.ResourceText34, duplicatedArgument.Key.Flag, duplicatedArgument.Value.Flag));
+                logger.Warning(string.Format(Strings.ResourceText34, discouragedPair.Key.Flag, discouragedPair.Value.Flag));
             }
         }
         catch (Exception exception)
         {
             logger.Error(exception.Message, null);
         }
-        // When BuildArgumentPairs throws, duplicatedArguments is still the empty dictionary
+        // When BuildArgumentPairs throws, discouragedPairs is still the empty dictionary
         // created above, so this line still runs and gives a value.
-        HasArgumentConflicts = duplicatedArguments.Any();
+        HasArgumentConflicts = discouragedPairs.Any();
     }
 
     private void ParseCommonArguments(Dictionary<CommandOption, string> parsedArgs, ILogging logger)
@@ -444,10 +444,10 @@ internal class ArgumentParser
         switch (parsedArgs.ContainsKey(CommandOption.Interface))
         {
             case true:
-                // Empty values are stored as given here. HasInterface depends only on the flag
-                // being present.
-                Interface = parsedArgs[CommandOption.Interface];
-                HasInterface = true;
+                // Empty values are stored as given here. HasWorkflowConfigurationFile depends only
+                // on the flag being present.
+                WorkflowConfigurationFile = parsedArgs[CommandOption.Interface];
+                HasWorkflowConfigurationFile = true;
                 break;
 
             default:
@@ -460,13 +460,13 @@ internal class ArgumentParser
                 break;
 
             default:
-                Address = parsedArgs[CommandOption.Address];
-                HasAddress = true;
+                SupportedDevicesFile = parsedArgs[CommandOption.Address];
+                HasSupportedDevicesFile = true;
                 break;
         }
     }
 
-    private void ParseProtocol(Dictionary<CommandOption, string> parsedArgs)
+    private void ParseFeatureFile(Dictionary<CommandOption, string> parsedArgs)
     {
         switch (parsedArgs.ContainsKey(CommandOption.Protocol))
         {
@@ -474,8 +474,8 @@ internal class ArgumentParser
                 break;
 
             default:
-                Protocol = parsedArgs[CommandOption.Protocol];
-                HasProtocol = true;
+                FeatureFile = parsedArgs[CommandOption.Protocol];
+                HasFeatureFile = true;
                 break;
         }
     }
@@ -502,10 +502,10 @@ internal class ArgumentParser
                 break;
 
             default:
-                ProtocolCommType = ParseProtocol(parsedArgs[CommandOption.ProtocolCommType]);
-                // Both Dali and Nfc set UsesDaliProtocol. Only CommType.None leaves it false.
-                UsesDaliProtocol = ProtocolCommType == CommType.Dali || ProtocolCommType == CommType.Nfc;
-                IsDefaultCommType = true;
+                PortListCommType = ParseProtocol(parsedArgs[CommandOption.ProtocolCommType]);
+                // Both Dali and Nfc set IsPortListProtocolKnown. Only CommType.None leaves it false.
+                IsPortListProtocolKnown = PortListCommType == CommType.Dali || PortListCommType == CommType.Nfc;
+                IsPortListRequested = true;
                 break;
         }
 
@@ -521,7 +521,7 @@ internal class ArgumentParser
         }
     }
 
-    private void ParseFeatureFile(Dictionary<CommandOption, string> parsedArgs, ILogging logger)
+    private void ParseSchedulerFile(Dictionary<CommandOption, string> parsedArgs, ILogging logger)
     {
         switch (parsedArgs.ContainsKey(CommandOption.FeatureFile))
         {
@@ -529,8 +529,8 @@ internal class ArgumentParser
                 break;
 
             default:
-                FeatureFile = parsedArgs[CommandOption.FeatureFile];
-                HasFeatureFile = true;
+                SchedulerFile = parsedArgs[CommandOption.FeatureFile];
+                HasSchedulerFile = true;
                 break;
         }
 
@@ -543,18 +543,18 @@ internal class ArgumentParser
                 // The value is lower-cased again with the current culture before it is compared
                 // with ParametersStrings.yes. Any other value, including a misspelling, yields
                 // false without an error.
-                HasDataLoggingFileGeneration = parsedArgs[CommandOption.DataLoggingFileGeneration].ToLower(CultureInfo.CurrentCulture).Equals(ParametersStrings.yes);
-                if (!HasFeatureFile)
+                ScheduleOutputToConsole = parsedArgs[CommandOption.DataLoggingFileGeneration].ToLower(CultureInfo.CurrentCulture).Equals(ParametersStrings.yes);
+                if (!HasSchedulerFile)
                 {
-                    // This only warns. The /lu setting is kept even when no feature file was
+                    // This only warns. The /lu setting is kept even when no scheduler file was
                     // given.
-                    logger.Warning(string.Format(Strings.ResourceText35, FLAG_INCLUDE_UNIQUE_ID_OF_DEVICE_IN_LABEL_DATA, FLAG_FEATURE_FILE));
+                    logger.Warning(string.Format(Strings.ResourceText35, FLAG_SCHEDULE_OUTPUT_TO_CONSOLE, FLAG_SCHEDULER_FILE));
                 }
                 break;
         }
     }
 
-    private void ParseWorkflowFile(Dictionary<CommandOption, string> parsedArgs, ILogging logger)
+    private void ParseLabelDataLocation(Dictionary<CommandOption, string> parsedArgs, ILogging logger)
     {
         switch (parsedArgs.ContainsKey(CommandOption.WorkflowFile))
         {
@@ -562,12 +562,12 @@ internal class ArgumentParser
                 break;
 
             default:
-                WorkflowFile = parsedArgs[CommandOption.WorkflowFile];
-                // An empty /w value still stores WorkflowFile, but HasWorkflowFile stays false.
-                // The /identifyonly check below then warns.
-                if (!string.IsNullOrEmpty(WorkflowFile))
+                LabelDataLocation = parsedArgs[CommandOption.WorkflowFile];
+                // An empty /w value still stores LabelDataLocation, but HasLabelDataLocation stays
+                // false. The /identifyonly check below then warns.
+                if (!string.IsNullOrEmpty(LabelDataLocation))
                 {
-                    HasWorkflowFile = true;
+                    HasLabelDataLocation = true;
                 }
                 break;
         }
@@ -578,16 +578,16 @@ internal class ArgumentParser
                 break;
 
             default:
-                IdentifyOnly = parsedArgs[CommandOption.IdentifyOnly].ToLower(CultureInfo.CurrentCulture).Equals(ParametersStrings.yes);
-                if (!HasWorkflowFile)
+                IncludeUniqueIdOfDevice = parsedArgs[CommandOption.IdentifyOnly].ToLower(CultureInfo.CurrentCulture).Equals(ParametersStrings.yes);
+                if (!HasLabelDataLocation)
                 {
-                    logger.Warning(string.Format(Strings.ResourceText35, FLAG_SELECTED_DEVICE_INFO, FLAG_WORKFLOW_FILE));
+                    logger.Warning(string.Format(Strings.ResourceText35, FLAG_INCLUDE_UNIQUE_ID_OF_DEVICE_IN_LABEL_DATA, FLAG_LABEL_DATA_LOCATION));
                 }
                 break;
         }
     }
 
-    private void ParseReadDeviceProperties(Dictionary<CommandOption, string> parsedArgs)
+    private void ParseIdentifyOnly(Dictionary<CommandOption, string> parsedArgs)
     {
         switch (parsedArgs.ContainsKey(CommandOption.DataLoggingReadDeviceProperties))
         {
@@ -597,13 +597,13 @@ internal class ArgumentParser
             default:
                 // Presence is recorded separately from the yes/no value, so a "no" given on
                 // purpose can be told apart from an absent flag.
-                HasDataLoggingReadDeviceProperties = true;
-                DataLoggingReadDeviceProperties = parsedArgs[CommandOption.DataLoggingReadDeviceProperties].ToLower(CultureInfo.CurrentCulture).Equals(ParametersStrings.yes);
+                HasIdentifyOnly = true;
+                IdentifyOnly = parsedArgs[CommandOption.DataLoggingReadDeviceProperties].ToLower(CultureInfo.CurrentCulture).Equals(ParametersStrings.yes);
                 break;
         }
     }
 
-    private void ParseLabelData(Dictionary<CommandOption, string> parsedArgs)
+    private void ParseCityTouchOutputAndInterfaceId(Dictionary<CommandOption, string> parsedArgs)
     {
         switch (parsedArgs.ContainsKey(CommandOption.LabelDataFile))
         {
@@ -611,8 +611,8 @@ internal class ArgumentParser
                 break;
 
             default:
-                LabelDataFile = parsedArgs[CommandOption.LabelDataFile];
-                HasLabelDataFile = true;
+                CityTouchViewmodelsFile = parsedArgs[CommandOption.LabelDataFile];
+                HasCityTouchViewmodelsFile = true;
                 break;
         }
 
@@ -683,10 +683,10 @@ internal class ArgumentParser
                 break;
 
             default:
-                HasDataLoggingFile = parsedArgs[CommandOption.DataLoggingFileFlag].ToLower(CultureInfo.CurrentCulture).Equals(ParametersStrings.yes);
+                DataLoggingReadDeviceProperties = parsedArgs[CommandOption.DataLoggingFileFlag].ToLower(CultureInfo.CurrentCulture).Equals(ParametersStrings.yes);
                 if (!DataLoggingEnabled)
                 {
-                    logger.Warning(string.Format(Strings.ResourceText35, FLAG_CTC_SERIALIZE_VIEWMODELS, FLAG_DATALOGGING_FILE_LOCATION));
+                    logger.Warning(string.Format(Strings.ResourceText35, FLAG_DATALOGGING_READ_DEVICE_PROPERTIES, FLAG_DATALOGGING_FILE_LOCATION));
                 }
                 break;
         }

@@ -157,7 +157,7 @@ namespace MultiOneWorkflow
 
             Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_SetLicenseMatrix());
 
-            if (interpreter.IsDefaultCommType)
+            if (interpreter.IsPortListRequested)
             {
                 // Listing the available devices is a standalone request: the process ends here
                 // whatever the result, and the workflow is never started.
@@ -168,7 +168,7 @@ namespace MultiOneWorkflow
             // pick the workflow file validator, so this step has to come first.
             Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_SetProtocolSettings(interpreter));
 
-            if (interpreter.HasDataLoggingReadDeviceProperties)
+            if (interpreter.HasIdentifyOnly)
             {
                 // Must run before CommandLine_SetFileLocation and CommandLine_SetScheduler,
                 // because both skip their work when IdentifyOnly has been set here.
@@ -298,8 +298,8 @@ namespace MultiOneWorkflow
         }
 
         /// <summary>
-        /// In identify-only mode no file location is needed; otherwise either a protocol file or a
-        /// feature file is required.
+        /// In identify-only mode no file location is needed; otherwise either a feature file or a
+        /// scheduler file is required.
         /// </summary>
         private static ExitCode CommandLine_SetFileLocation(ArgumentParser interpreter)
         {
@@ -310,7 +310,7 @@ namespace MultiOneWorkflow
                 return ExitCode.Ok;
             }
 
-            if (interpreter.HasProtocol == false && interpreter.HasFeatureFile == false)
+            if (interpreter.HasFeatureFile == false && interpreter.HasSchedulerFile == false)
             {
                 _log.Error(Strings.ResourceText30);
                 CommandLine_PrintHelp();
@@ -318,16 +318,16 @@ namespace MultiOneWorkflow
                 return ExitCode.Error;
             }
 
-            // Only the protocol value is stored; when just a feature file was given, this assigns
-            // the parser's Protocol value as it stands.
-            _storage.FileLocation = interpreter.Protocol;
+            // Only the feature file value is stored; when just a scheduler file was given, this
+            // assigns the parser's FeatureFile value as it stands.
+            _storage.FileLocation = interpreter.FeatureFile;
 
             return ExitCode.Ok;
         }
 
         private static ExitCode CommandLine_SetWorkflow(ArgumentParser interpreter)
         {
-            if (interpreter.HasWorkflowFile == false)
+            if (interpreter.HasLabelDataLocation == false)
             {
                 return ExitCode.Ok;
             }
@@ -336,9 +336,9 @@ namespace MultiOneWorkflow
             {
                 WorkflowConfigurator.ConfigureStorageByLabelDataSettings(_storage,
                     true,
-                    interpreter.WorkflowFile,
+                    interpreter.LabelDataLocation,
                     false,
-                    interpreter.IdentifyOnly);
+                    interpreter.IncludeUniqueIdOfDevice);
             }
             catch (WorkflowConfiguratorException exception)
             {
@@ -356,25 +356,25 @@ namespace MultiOneWorkflow
         /// </summary>
         private static ExitCode CommandLine_SetFeatures(ArgumentParser interpreter)
         {
-            if (interpreter.HasInterface == false)
+            if (interpreter.HasWorkflowConfigurationFile == false)
             {
                 return ExitCode.Ok;
             }
 
             // The path is recorded in storage before the existence check, so it is set even when
             // the file is missing.
-            _storage.WorkflowConfigurationFileLocation = interpreter.Interface;
+            _storage.WorkflowConfigurationFileLocation = interpreter.WorkflowConfigurationFile;
 
-            if (File.Exists(interpreter.Interface) == false)
+            if (File.Exists(interpreter.WorkflowConfigurationFile) == false)
             {
-                _log.Error(string.Format(Strings.ResourceText53, interpreter.Interface));
+                _log.Error(string.Format(Strings.ResourceText53, interpreter.WorkflowConfigurationFile));
 
                 return ExitCode.WorkflowFileNotFound;
             }
 
             try
             {
-                WorkflowConfigurator.ConfigureStorageByWorkflowConfigurationFile(_storage, interpreter.Interface);
+                WorkflowConfigurator.ConfigureStorageByWorkflowConfigurationFile(_storage, interpreter.WorkflowConfigurationFile);
 
                 WorkflowDataHandler.WorkflowFileValidatorStrategy.GetWorkflowFileValidator(_storage.CommunicationType).ValidateWorkflowFileForProtocol(_storage.WorkflowConfiguration);
             }
@@ -399,20 +399,20 @@ namespace MultiOneWorkflow
 
         private static ExitCode CommandLine_SetSupportedDevices(ArgumentParser interpreter)
         {
-            if (interpreter.HasAddress == false)
+            if (interpreter.HasSupportedDevicesFile == false)
             {
                 return ExitCode.Ok;
             }
 
-            if (File.Exists(interpreter.Address) == false)
+            if (File.Exists(interpreter.SupportedDevicesFile) == false)
             {
-                _log.Error(string.Format(Strings.ResourceText52, interpreter.Address));
+                _log.Error(string.Format(Strings.ResourceText52, interpreter.SupportedDevicesFile));
                 return ExitCode.SupportedDevicesFileNotFound;
             }
 
             try
             {
-                WorkflowConfigurator.ConfigureStorageBySupportedDevicesFile(_storage, interpreter.Address);
+                WorkflowConfigurator.ConfigureStorageBySupportedDevicesFile(_storage, interpreter.SupportedDevicesFile);
             }
             catch (WorkflowConfiguratorException exception)
             {
@@ -437,7 +437,7 @@ namespace MultiOneWorkflow
                 return ExitCode.Ok;
             }
 
-            if (interpreter.HasFeatureFile == false)
+            if (interpreter.HasSchedulerFile == false)
             {
                 return ExitCode.Ok;
             }
@@ -452,7 +452,7 @@ namespace MultiOneWorkflow
 
             try
             {
-                WorkflowConfigurator.ConfigureStorageBySchedulerFile(_storage, interpreter.FeatureFile, interpreter.HasDataLoggingFileGeneration);
+                WorkflowConfigurator.ConfigureStorageBySchedulerFile(_storage, interpreter.SchedulerFile, interpreter.ScheduleOutputToConsole);
             }
             catch (WorkflowConfiguratorException exception)
             {
@@ -466,9 +466,9 @@ namespace MultiOneWorkflow
 
         private static ExitCode CommandLine_SetDataSettings(ArgumentParser interpreter)
         {
-            if (interpreter.HasLabelDataFile)
+            if (interpreter.HasCityTouchViewmodelsFile)
             {
-                _storage.CityTouchClientSerializedViewmodelsLocation = interpreter.LabelDataFile;
+                _storage.CityTouchClientSerializedViewmodelsLocation = interpreter.CityTouchViewmodelsFile;
             }
 
             if (interpreter.HasCommunicationInterfaceId)
@@ -493,7 +493,7 @@ namespace MultiOneWorkflow
                     true,
                     interpreter.DataLoggingFile,
                     interpreter.DataLoggingFrequency,
-                    interpreter.HasDataLoggingFile,
+                    interpreter.DataLoggingReadDeviceProperties,
                     false);
             }
             catch (WorkflowConfiguratorException exception)
@@ -558,7 +558,7 @@ namespace MultiOneWorkflow
 
         private static ExitCode CommandLine_SetDeviceCollectionCheckSettings(ArgumentParser interpreter)
         {
-            _storage.IdentifyOnly = interpreter.DataLoggingReadDeviceProperties;
+            _storage.IdentifyOnly = interpreter.IdentifyOnly;
             return ExitCode.Ok;
         }
 
@@ -623,7 +623,7 @@ namespace MultiOneWorkflow
         /// </summary>
         private static ExitCode CommandLine_GetAvailableDevices(ArgumentParser interpreter)
         {
-            if (interpreter.UsesDaliProtocol == false)
+            if (interpreter.IsPortListProtocolKnown == false)
             {
                 _log.Error(Strings.ResourceText23);
                 CommandLine_PrintHelp();
@@ -631,7 +631,7 @@ namespace MultiOneWorkflow
                 return ExitCode.MissingProtocol;
             }
 
-            var protocol = CommandLine_GetProtocolOptions(interpreter.ProtocolCommType);
+            var protocol = CommandLine_GetProtocolOptions(interpreter.PortListCommType);
 
             if (protocol.Any())
             {
@@ -643,7 +643,7 @@ namespace MultiOneWorkflow
                 return ExitCode.Ok;
             }
 
-            if (interpreter.ProtocolCommType == CommType.Dali)
+            if (interpreter.PortListCommType == CommType.Dali)
             {
                 _log.Info(Strings.ResourceText29);
             }

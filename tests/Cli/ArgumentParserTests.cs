@@ -30,7 +30,7 @@ namespace Tests.Cli
 
             var valid = Parse("/S", "Feature.XML", "/i", "s", "/addr", "COM3");
             Assert.False(valid.HasParseError || valid.HasDuplicateArgument || valid.HasArgumentConflicts);
-            Assert.Equal("feature.xml", valid.Protocol);
+            Assert.Equal("feature.xml", valid.FeatureFile);
             Assert.Equal(CommType.Nfc, valid.SelectedCommType);
             Assert.True(valid.HasCommType && valid.IsInteractive && valid.HasCommAddress);
         }
@@ -44,8 +44,8 @@ namespace Tests.Cli
             Assert.True(verbose.ShowHelp);
             Assert.Equal(DataLoggingFileGenerationFrequency.PerWeek, verbose.DataLoggingFrequency);
             Assert.True(verbose.DataLoggingEnabled);
-            Assert.True(verbose.HasDataLoggingReadDeviceProperties && verbose.DataLoggingReadDeviceProperties);
-            Assert.False(verbose.HasDataLoggingFile);
+            Assert.True(verbose.HasIdentifyOnly && verbose.IdentifyOnly);
+            Assert.False(verbose.DataLoggingReadDeviceProperties);
             Assert.Empty(_log.Warnings);
 
             Assert.True(Parse("/v", "loud").HasParseError);
