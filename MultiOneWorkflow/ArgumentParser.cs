@@ -380,7 +380,7 @@ internal class ArgumentParser
 
     private void CheckDiscouragedCombinations(string[] lowerCasedArguments, ILogging logger)
     {
-        ArgumentPairBuilder pairBuilder = new ArgumentPairBuilder(new ArgumentParser2());
+        ArgumentPairBuilder pairBuilder = new ArgumentPairBuilder(new ArgumentFactory());
         Dictionary<IArgument, IArgument> discouragedPairs = new Dictionary<IArgument, IArgument>();
         try
         {

@@ -7,7 +7,7 @@ using MultiOneWorkflow.CommandLineArguments;
 /// <summary>
 /// Turns "/flag value" pairs into argument objects by matching each flag to a type's FLAG constant.
 /// </summary>
-internal class ArgumentParser2
+internal class ArgumentFactory
 {
     public IList<IArgument> ParseArguments(string[] args)
     {
@@ -19,7 +19,7 @@ internal class ArgumentParser2
 
         // Scans every loaded assembly once per parse for concrete IArgument types, so switch
         // classes need no registration.
-        IEnumerable<Type> types = AppDomain.CurrentDomain.GetAssemblies().SelectMany(s => s.GetTypes()).Where(p => typeof(IArgument).IsAssignableFrom(p) && (p.IsInterface == false)).ToList();
+        IEnumerable<Type> types = AppDomain.CurrentDomain.GetAssemblies().SelectMany(assembly => assembly.GetTypes()).Where(type => typeof(IArgument).IsAssignableFrom(type) && (type.IsInterface == false)).ToList();
 
         var result = new List<IArgument>();
 
@@ -56,9 +56,9 @@ internal class ArgumentParser2
     {
         foreach (var type in types)
         {
-            var field = (string)type.GetField("FLAG").GetValue(null);
+            var typeFlag = (string)type.GetField("FLAG").GetValue(null);
 
-            if (field == flag)
+            if (typeFlag == flag)
             {
                 return type;
             }
