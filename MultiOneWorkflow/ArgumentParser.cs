@@ -161,10 +161,9 @@ internal class ArgumentParser
 
     private static string[] GenerateLowerCasedArguments(string[] args)
     {
-        string[] lowerCasedArguments = args;
         // ToLowerInvariant makes flag matching independent of the current culture. A null element
         // in args throws NullReferenceException here.
-        return Array.ConvertAll(lowerCasedArguments, input => input.ToLowerInvariant());
+        return Array.ConvertAll(args, input => input.ToLowerInvariant());
     }
 
     #region MethodsRefactor
