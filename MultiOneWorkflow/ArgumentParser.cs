@@ -166,7 +166,7 @@ internal class ArgumentParser
         return Array.ConvertAll(args, input => input.ToLowerInvariant());
     }
 
-    #region MethodsRefactor
+    #region Option parsing
 
     /// <summary>
     /// Throws DuplicateNameException when the option is already present and ArgumentException when
@@ -188,7 +188,7 @@ internal class ArgumentParser
     }
 
     /// <summary>
-    /// ParseLowerCaseArguments.
+    /// Pairs each flag with the value after it, keyed by the option the flag fills.
     /// </summary>
     /// <param name="logger">ILogging</param>
     /// <param name="args">Array with all the input parameters</param>
@@ -690,5 +690,5 @@ internal class ArgumentParser
                 break;
         }
     }
-    #endregion //MethodsRefactor
+    #endregion //Option parsing
 }
