@@ -139,10 +139,10 @@ namespace MultiOneWorkflow
 
             // The argument checks run in this order, so a parse failure is reported before
             // duplicates, parse errors and conflicts, and each failure yields its own exit code.
-            Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_ParseArguments(args, interpreter));
-            Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_CheckDuplicateArguments(interpreter));
-            Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_CheckParseErrors(interpreter));
-            Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_CheckArgumentConflicts(interpreter));
+            ExitUnlessOk(CommandLine_ParseArguments(args, interpreter));
+            ExitUnlessOk(CommandLine_CheckDuplicateArguments(interpreter));
+            ExitUnlessOk(CommandLine_CheckParseErrors(interpreter));
+            ExitUnlessOk(CommandLine_CheckArgumentConflicts(interpreter));
 
             if (interpreter.ShowHelp)
             {
@@ -155,33 +155,33 @@ namespace MultiOneWorkflow
             _log.Info(WorkflowUtility.GetVersion());
             _log.Info(SystemInfo.FullSystemInfo);
 
-            Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_SetLicenseMatrix());
+            ExitUnlessOk(CommandLine_SetLicenseMatrix());
 
             if (interpreter.IsPortListRequested)
             {
                 // Listing the available devices is a standalone request: the process ends here
                 // whatever the result, and the workflow is never started.
-                Exit_On_Non_Succes(CommandLine_GetAvailableDevices(interpreter));
+                ExitWithCode(CommandLine_GetAvailableDevices(interpreter));
             }
 
             // Sets the communication type in storage; CommandLine_SetFeatures later reads it to
             // pick the workflow file validator, so this step has to come first.
-            Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_SetProtocolSettings(interpreter));
+            ExitUnlessOk(CommandLine_SetProtocolSettings(interpreter));
 
             if (interpreter.HasIdentifyOnly)
             {
                 // Must run before CommandLine_SetFileLocation and CommandLine_SetScheduler,
                 // because both skip their work when IdentifyOnly has been set here.
-                Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_SetDeviceCollectionCheckSettings(interpreter));
+                ExitUnlessOk(CommandLine_SetDeviceCollectionCheckSettings(interpreter));
             }
 
-            Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_SetFileLocation(interpreter));
-            Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_SetWorkflow(interpreter));
-            Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_SetFeatures(interpreter));
-            Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_SetDataSettings(interpreter));
-            Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_SetSupportedDevices(interpreter));
-            Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_SetScheduler(interpreter));
-            Exit_On_Non_Succes_Or_Ignore_Warnings(CommandLine_SetDataLoggingSettings(interpreter));
+            ExitUnlessOk(CommandLine_SetFileLocation(interpreter));
+            ExitUnlessOk(CommandLine_SetWorkflow(interpreter));
+            ExitUnlessOk(CommandLine_SetFeatures(interpreter));
+            ExitUnlessOk(CommandLine_SetDataSettings(interpreter));
+            ExitUnlessOk(CommandLine_SetSupportedDevices(interpreter));
+            ExitUnlessOk(CommandLine_SetScheduler(interpreter));
+            ExitUnlessOk(CommandLine_SetDataLoggingSettings(interpreter));
 
             // Applies the continue-on-warnings choice to the workflow configuration and logs the
             // effective settings before execution begins.
@@ -211,7 +211,7 @@ namespace MultiOneWorkflow
         /// Exits unconditionally, including with ExitCode.Ok, so listing the available devices
         /// always ends the process.
         /// </summary>
-        private static void Exit_On_Non_Succes(ExitCode code)
+        private static void ExitWithCode(ExitCode code)
         {
             Environment.Exit((int)code);
         }
@@ -220,7 +220,7 @@ namespace MultiOneWorkflow
         /// Ends the process immediately with the given code for anything other than Ok; returning
         /// Ok lets Main continue to the next step.
         /// </summary>
-        private static void Exit_On_Non_Succes_Or_Ignore_Warnings(ExitCode code)
+        private static void ExitUnlessOk(ExitCode code)
         {
             if (code != ExitCode.Ok)
             {
