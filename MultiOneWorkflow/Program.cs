@@ -568,7 +568,7 @@ namespace MultiOneWorkflow
         /// </summary>
         private static ExitCode CommandLine_SetProtocolSettings(ArgumentParser interpreter)
         {
-            var protocol = CommandLine_GetProtocolOptions(interpreter.SelectedCommType);
+            var portOptions = CommandLine_GetProtocolOptions(interpreter.SelectedCommType);
 
             if (interpreter.IsInteractive)
             {
@@ -580,7 +580,7 @@ namespace MultiOneWorkflow
                     return ExitCode.MissingProtocol;
                 }
 
-                if (protocol.Count > 1 && interpreter.HasCommAddress == false)
+                if (portOptions.Count > 1 && interpreter.HasCommAddress == false)
                 {
                     _log.Error(Strings.ResourceText27);
                     CommandLine_PrintHelp();
@@ -595,7 +595,7 @@ namespace MultiOneWorkflow
             {
                 // The port is matched case-insensitively against the keys of the available
                 // options; a port that is not listed conflicts with the chosen protocol.
-                if (protocol.Any(pair => string.Equals(pair.Key, interpreter.CommAddress, StringComparison.OrdinalIgnoreCase)) == false)
+                if (portOptions.Any(pair => string.Equals(pair.Key, interpreter.CommAddress, StringComparison.OrdinalIgnoreCase)) == false)
                 {
                     _log.Error(Strings.ResourceText43);
                     CommandLine_PrintHelp();
@@ -603,15 +603,15 @@ namespace MultiOneWorkflow
                     return ExitCode.ConflictingArgumentsProtocolAndPort;
                 }
 
-                var portsFound = protocol.First(x => string.Equals(x.Key, interpreter.CommAddress, StringComparison.OrdinalIgnoreCase));
+                var selectedPortOption = portOptions.First(x => string.Equals(x.Key, interpreter.CommAddress, StringComparison.OrdinalIgnoreCase));
 
-                _storage.SelectedInterface = portsFound.Value;
+                _storage.SelectedInterface = selectedPortOption.Value;
                 _storage.SelectedPort = interpreter.CommAddress;
             }
-            else if (protocol != null && protocol.Count == 1)
+            else if (portOptions != null && portOptions.Count == 1)
             {
-                _storage.SelectedInterface = protocol.First().Value;
-                _storage.SelectedPort = protocol.First().Key;
+                _storage.SelectedInterface = portOptions.First().Value;
+                _storage.SelectedPort = portOptions.First().Key;
             }
 
             return ExitCode.Ok;
@@ -631,11 +631,11 @@ namespace MultiOneWorkflow
                 return ExitCode.MissingProtocol;
             }
 
-            var protocol = CommandLine_GetProtocolOptions(interpreter.PortListCommType);
+            var portOptions = CommandLine_GetProtocolOptions(interpreter.PortListCommType);
 
-            if (protocol.Any())
+            if (portOptions.Any())
             {
-                foreach (var pair in protocol)
+                foreach (var pair in portOptions)
                 {
                     Console.WriteLine(pair.Key);
                 }
@@ -785,7 +785,7 @@ namespace MultiOneWorkflow
         /// </summary>
         private static Dictionary<string, string> CommandLine_GetProtocolOptions(CommType communicationType)
         {
-            var responseOptions = new Dictionary<string, string>();
+            var portOptions = new Dictionary<string, string>();
 
             if (communicationType == CommType.Dali)
             {
@@ -802,7 +802,7 @@ namespace MultiOneWorkflow
                         {
                             // Dictionary.Add throws when a name is added twice, so port names must
                             // be unique across both interfaces.
-                            responseOptions.Add(item.Name, setting.Groups[0].Values[0].Items[0].Name);
+                            portOptions.Add(item.Name, setting.Groups[0].Values[0].Items[0].Name);
                         }
                     }
 
@@ -810,7 +810,7 @@ namespace MultiOneWorkflow
                     {
                         foreach (ItemValue item in setting.Groups[0].Values[0].Items[25].Items[0].Items)
                         {
-                            responseOptions.Add(item.Name, setting.Groups[0].Values[0].Items[25].Name);
+                            portOptions.Add(item.Name, setting.Groups[0].Values[0].Items[25].Name);
                         }
                     }
 #pragma warning restore 0618
@@ -833,7 +833,7 @@ namespace MultiOneWorkflow
                             // The operating-mode item is listed under its own name instead of
                             // under its children.
                             case "NORVANIXOperatingMode":
-                                responseOptions.Add(items[i].Name, items[i].Name);
+                                portOptions.Add(items[i].Name, items[i].Name);
                                 break;
                             default:
                                 // Every other item must have at least one child, whose children
@@ -841,7 +841,7 @@ namespace MultiOneWorkflow
                                 var modeItems = items[i].Items[0].Items;
                                 foreach (var modeItem in modeItems)
                                 {
-                                    responseOptions.Add(modeItem.Name, items[i].Name);
+                                    portOptions.Add(modeItem.Name, items[i].Name);
                                 }
                                 break;
                         }
@@ -850,7 +850,7 @@ namespace MultiOneWorkflow
                 }
             }
 
-            return responseOptions;
+            return portOptions;
         }
     }
 }
