@@ -17,15 +17,15 @@ namespace MultiOneWorkflow.Factories
 
         public WorkflowExecutor GetExecutor(WorkflowActivities.Storage.WorkflowStorage workflowStorage, bool startup = false, ActivitiesExecutor.ExecutionDone executionDone = default(ActivitiesExecutor.ExecutionDone))
         {
-            var workflowStateMachine = new CliStateMachineFactory(workflowStorage);
+            var stateMachineFactory = new CliStateMachineFactory(workflowStorage);
             // The IgnoreWarnings setting is read from the storage's configuration, so that
             // configuration must be set before this call.
-            ActivitiesExecutor.StateMachine stateMachine = workflowStateMachine.GetStateMachine(
+            ActivitiesExecutor.StateMachine stateMachine = stateMachineFactory.GetStateMachine(
                 workflowStorage,
                 WAIT_FOR_USER_INPUT,
                 workflowStorage.WorkflowConfiguration.IgnoreWarnings);
 
-            workflowStateMachine.ModifyStateMachine(stateMachine, workflowStorage, WAIT_FOR_USER_INPUT);
+            stateMachineFactory.ModifyStateMachine(stateMachine, workflowStorage, WAIT_FOR_USER_INPUT);
             // The profile is forced to DEFAULT after the state machine is built, whatever the
             // storage held before.
             workflowStorage.ApplicationProfile = WorkflowActivities.Storage.WorkflowProfile.DEFAULT;
