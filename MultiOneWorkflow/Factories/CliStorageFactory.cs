@@ -15,7 +15,7 @@ namespace MultiOneWorkflow.Factories
             // The run starts as valid with an empty error message and a Complete exit code.
             // Configuring several devices, always identifying, write-and-verify and commission-all
             // all start off.
-            var workflowStorage = new WorkflowStorage
+            return new WorkflowStorage
             {
                 CommunicationType = CommType.UIP,
                 FileLocation = null,
@@ -32,8 +32,6 @@ namespace MultiOneWorkflow.Factories
                 UseWorkflowConfigFile = true,
                 UseLocalPreferences = false
             };
-
-            return workflowStorage;
         }
     }
 }
