@@ -40,7 +40,7 @@ internal class ActivityTraceBuilder
             // complete.
             if (_clipped)
             {
-                lines.Add(Strings.MessageEz);
+                lines.Add(Strings.TraceClippedMarker);
             }
 
             lines.AddRange(_activityTrace);
@@ -59,27 +59,27 @@ internal class ActivityTraceBuilder
     {
         // Cancel, Retry, Skip and Unknown all share this default text; only Success, Failure and
         // Terminated get their own.
-        var res = Strings.MessageFd;
+        var res = Strings.TraceResultEnded;
         
         if (result == ActivityResult.Success)
         {
-            res = Strings.MessageFb;
+            res = Strings.TraceResultSuccess;
         }
         else if (result == ActivityResult.Failure)
         {
-            res = Strings.MessageFa;
+            res = Strings.TraceResultFailure;
         }
         else if (result == ActivityResult.Terminated)
         {
-            res = Strings.MessageFc;
+            res = Strings.TraceResultTerminated;
         }
 
-        AddTraceMessage(string.Format(Strings.MessageEx, GetMessageTimestamp(), activityId, res));
+        AddTraceMessage(string.Format(Strings.TraceResultLineFormat, GetMessageTimestamp(), activityId, res));
     }
 
     public void RecordActivityStarted(IActivity activity, string activityId)
     {
-        AddTraceMessage(string.Format(Strings.MessageEy, GetMessageTimestamp(), activityId));
+        AddTraceMessage(string.Format(Strings.TraceStartedLineFormat, GetMessageTimestamp(), activityId));
     }
 
     private void AddTraceMessage(string message)

@@ -48,7 +48,7 @@ namespace ActivitiesExecutor
         {
             if (machineToExecute.StartActivity == null)
             {
-                throw new ArgumentException(Strings.MessageFm);
+                throw new ArgumentException(Strings.NoStartActivityMessage);
             }
 
             _stateMachine = machineToExecute;
@@ -211,7 +211,7 @@ namespace ActivitiesExecutor
             HookToActivityEvents(s);
 
             LogMessage(LoggingPurpose.ActivityStarted,
-                       string.Format(Strings.MessageFl,
+                       string.Format(Strings.ActivityStartedMessage,
                                      CurrentActivity.Name,
                                      _currentActivityMetaData.ActivityId),
                        LoggableEventArgs.Levels.Information);
@@ -306,7 +306,7 @@ namespace ActivitiesExecutor
                     {
                         // An unrecognised purpose type stops the run instead of guessing a
                         // transition.
-                        throw new InvalidOperationException(string.Format(Strings.MessageFt, activityState.Purpose));
+                        throw new InvalidOperationException(string.Format(Strings.UnknownPurposeMessage, activityState.Purpose));
                     }
                 }
             }
@@ -442,7 +442,7 @@ namespace ActivitiesExecutor
                         break;
 
                 default:
-                        throw new ArgumentException(Strings.MessageFn);
+                        throw new ArgumentException(Strings.UnknownLoggingPurposeMessage);
             }
         }
     }

@@ -43,43 +43,43 @@ namespace ActivitiesExecutor {
             }
         }
         
-        internal static string MessageEx {
+        internal static string TraceResultLineFormat {
             get {
                 return ResourceManager.GetString("CurrentRetryCountGreaterThanZero", resourceCulture);
             }
         }
         
-        internal static string MessageEy {
+        internal static string TraceStartedLineFormat {
             get {
                 return ResourceManager.GetString("MaxRetryCountGreaterThanZero", resourceCulture);
             }
         }
         
-        internal static string MessageEz {
+        internal static string TraceClippedMarker {
             get {
                 return ResourceManager.GetString("ShutdownExceptionFailed", resourceCulture);
             }
         }
         
-        internal static string MessageFa {
+        internal static string TraceResultFailure {
             get {
                 return ResourceManager.GetString("ShutdownFailed", resourceCulture);
             }
         }
         
-        internal static string MessageFb {
+        internal static string TraceResultSuccess {
             get {
                 return ResourceManager.GetString("ShutdownFailedWith", resourceCulture);
             }
         }
         
-        internal static string MessageFc {
+        internal static string TraceResultTerminated {
             get {
                 return ResourceManager.GetString("ShutdownNoOperation", resourceCulture);
             }
         }
         
-        internal static string MessageFd {
+        internal static string TraceResultEnded {
             get {
                 return ResourceManager.GetString("ShutdownSuccessful", resourceCulture);
             }
@@ -127,19 +127,19 @@ namespace ActivitiesExecutor {
             }
         }
         
-        internal static string MessageFl {
+        internal static string ActivityStartedMessage {
             get {
                 return ResourceManager.GetString("ErrorNoFailureRecognized", resourceCulture);
             }
         }
         
-        internal static string MessageFm {
+        internal static string NoStartActivityMessage {
             get {
                 return ResourceManager.GetString("ErrorStateInProgress", resourceCulture);
             }
         }
         
-        internal static string MessageFn {
+        internal static string UnknownLoggingPurposeMessage {
             get {
                 return ResourceManager.GetString("ExceptionMessageOnExecute", resourceCulture);
             }
@@ -175,7 +175,7 @@ namespace ActivitiesExecutor {
             }
         }
         
-        internal static string MessageFt {
+        internal static string UnknownPurposeMessage {
             get {
                 return ResourceManager.GetString("ExecutionFailedWithMessage", resourceCulture);
             }
