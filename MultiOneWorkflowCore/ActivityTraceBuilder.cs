@@ -59,22 +59,22 @@ internal class ActivityTraceBuilder
     {
         // Cancel, Retry, Skip and Unknown all share this default text; only Success, Failure and
         // Terminated get their own.
-        var res = Strings.TraceResultEnded;
+        var resultText = Strings.TraceResultEnded;
         
         if (result == ActivityResult.Success)
         {
-            res = Strings.TraceResultSuccess;
+            resultText = Strings.TraceResultSuccess;
         }
         else if (result == ActivityResult.Failure)
         {
-            res = Strings.TraceResultFailure;
+            resultText = Strings.TraceResultFailure;
         }
         else if (result == ActivityResult.Terminated)
         {
-            res = Strings.TraceResultTerminated;
+            resultText = Strings.TraceResultTerminated;
         }
 
-        AddTraceMessage(string.Format(Strings.TraceResultLineFormat, GetMessageTimestamp(), activityId, res));
+        AddTraceMessage(string.Format(Strings.TraceResultLineFormat, GetMessageTimestamp(), activityId, resultText));
     }
 
     public void RecordActivityStarted(IActivity activity, string activityId)

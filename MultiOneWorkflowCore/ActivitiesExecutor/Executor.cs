@@ -204,11 +204,11 @@ namespace ActivitiesExecutor
 
         private void StartActivity()
         {
-            var s = CurrentActivity;
+            var activity = CurrentActivity;
 
             // Handlers must be attached before the thread starts so a quickly finishing activity
             // cannot raise Done unobserved.
-            HookToActivityEvents(s);
+            HookToActivityEvents(activity);
 
             LogMessage(LoggingPurpose.ActivityStarted,
                        string.Format(Strings.ActivityStartedMessage,
@@ -216,25 +216,25 @@ namespace ActivitiesExecutor
                                      _currentActivityMetaData.ActivityId),
                        LoggableEventArgs.Levels.Information);
 
-            var t = new Thread(ActivityImplementationThread) { Name = CurrentActivity.Name };
+            var activityThread = new Thread(ActivityImplementationThread) { Name = CurrentActivity.Name };
 
             // Falls back to the invariant culture when the state machine gives none, so activity
             // threads never inherit the culture of the calling thread.
-            t.CurrentCulture = _stateMachine.CurrentCultureInfo ?? CultureInfo.InvariantCulture;
-            t.CurrentUICulture = _stateMachine.CurrentCultureInfo ?? CultureInfo.InvariantCulture;
+            activityThread.CurrentCulture = _stateMachine.CurrentCultureInfo ?? CultureInfo.InvariantCulture;
+            activityThread.CurrentUICulture = _stateMachine.CurrentCultureInfo ?? CultureInfo.InvariantCulture;
 
             // The apartment state must be set before Start; setting it afterwards throws.
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
+            activityThread.SetApartmentState(ApartmentState.STA);
+            activityThread.Start();
         }
 
         private void TerminateActivity()
         {
-            var s = CurrentActivity;
+            var activity = CurrentActivity;
 
             // After FinishExecutor the current activity is null, so a shutdown or restart after
             // the executor is done does nothing.
-            if (s != null)
+            if (activity != null)
             {
                 _terminating = true;
                 CurrentActivity.Terminate();
@@ -247,15 +247,15 @@ namespace ActivitiesExecutor
         /// </summary>
         private void ImplementationDone(object sender, StateEventArgs activityState)
         {
-            var s = CurrentActivity;
+            var activity = CurrentActivity;
 
             // Detaches first so the same activity instance, if reused later, does not report to
             // this executor twice.
-            UnhookFromActivityEvents(s);
+            UnhookFromActivityEvents(activity);
 
-            var msg = activityState.Purpose;
+            var purpose = activityState.Purpose;
 
-            LogActivityEnded(msg);
+            LogActivityEnded(purpose);
 
             if (_currentActivityMetaData.IsFinalActivity)
             {
@@ -278,27 +278,27 @@ namespace ActivitiesExecutor
                 }
                 else
                 {
-                    if (msg is SuccessPurpose)
+                    if (purpose is SuccessPurpose)
                     {
                         GoToNextActivity(TransitionType.Success);
                     }
-                    else if (msg is BatchSuccessPurpose)
+                    else if (purpose is BatchSuccessPurpose)
                     {
                         GoToNextActivity(TransitionType.BatchSuccess);
                     }
-                    else if (msg is FailurePurpose)
+                    else if (purpose is FailurePurpose)
                     {
                         GoToNextActivity(TransitionType.Failure);
                     }
-                    else if (msg is SkipPurpose)
+                    else if (purpose is SkipPurpose)
                     {
                         GoToNextActivity(TransitionType.Skip);
                     }
-                    else if (msg is RetryPurpose)
+                    else if (purpose is RetryPurpose)
                     {
                         GoToNextActivity(TransitionType.Retry);
                     }
-                    else if (msg is CancelPurpose)
+                    else if (purpose is CancelPurpose)
                     {
                         GoToNextActivity(TransitionType.Cancel);
                     }
@@ -334,9 +334,9 @@ namespace ActivitiesExecutor
         {
             // Starting the shutdown activity does not clear the terminating flag, so if that
             // activity is not final its end leads to the shutdown activity again.
-            var s = _stateMachine.ShutdownActivity;
+            var shutdownActivity = _stateMachine.ShutdownActivity;
 
-            if (s != null)
+            if (shutdownActivity != null)
             {
                 _currentActivityMetaData = _stateMachine.ShutdownActivity;
                 StartActivity();

@@ -268,8 +268,8 @@ namespace ActivitiesExecutor
                 return false;
             }
 
-            var isEquals = new TransitionPairComparer();
-            return _transitions.SequenceEqual(other._transitions, isEquals)
+            var pairComparer = new TransitionPairComparer();
+            return _transitions.SequenceEqual(other._transitions, pairComparer)
                 && this._startActivityId == other._startActivityId
                 && this._finalActivitiesIds.SequenceEqual(other._finalActivitiesIds)
                 && this._shutdownActivityId == other._shutdownActivityId; 
