@@ -306,7 +306,7 @@ namespace ActivitiesExecutor
                     {
                         // An unrecognised purpose type stops the run instead of guessing a
                         // transition.
-                        throw new InvalidOperationException(string.Format(Strings.UnknownPurposeMessage, activityState.Purpose));
+                        throw new InvalidOperationException(string.Format(Strings.UnknownPurposeMessage, purpose));
                     }
                 }
             }
@@ -338,7 +338,7 @@ namespace ActivitiesExecutor
 
             if (shutdownActivity != null)
             {
-                _currentActivityMetaData = _stateMachine.ShutdownActivity;
+                _currentActivityMetaData = shutdownActivity;
                 StartActivity();
             }
             else
