@@ -369,14 +369,14 @@ namespace ActivitiesExecutor
 
         private void UnhookFromActivityEvents(IActivity activity)
         {
-            activity.Done -= new EventHandler<StateEventArgs>(ImplementationDone);
-            activity.LoggableEvent -= new EventHandler<LoggableEventArgs>(OnActivityLoggableEvent);
+            activity.Done -= ImplementationDone;
+            activity.LoggableEvent -= OnActivityLoggableEvent;
         }
 
         private void HookToActivityEvents(IActivity activity)
         {
-            activity.Done += new EventHandler<StateEventArgs>(ImplementationDone);
-            activity.LoggableEvent += new EventHandler<LoggableEventArgs>(OnActivityLoggableEvent);
+            activity.Done += ImplementationDone;
+            activity.LoggableEvent += OnActivityLoggableEvent;
         }
 
         /// <summary>
