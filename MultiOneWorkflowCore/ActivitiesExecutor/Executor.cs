@@ -133,7 +133,7 @@ namespace ActivitiesExecutor
             get 
             {
                 return string.Join(Environment.NewLine,
-                                    _activityTraceBuilder.TraceLines.ToArray());
+                                    _activityTraceBuilder.TraceLines);
             }
         }
 
