@@ -189,7 +189,7 @@ namespace MultiOneWorkflow
 
             // Created only after every setting has been written to storage, because the executor
             // receives that storage here.
-            _executor = new CliExecutorFactory().GetExecutor(_storage, false, default(ExecutionDone));
+            _executor = new CliExecutorFactory().GetExecutor(_storage, false, ExecutionDone.None);
 
             // Handlers are attached before Start so that no Done or log event raised early by the
             // executor is missed.

@@ -15,7 +15,7 @@ namespace MultiOneWorkflow.Factories
         /// </summary>
         private const bool WAIT_FOR_USER_INPUT = false;
 
-        public WorkflowExecutor GetExecutor(WorkflowActivities.Storage.WorkflowStorage workflowStorage, bool startup = false, ActivitiesExecutor.ExecutionDone executionDone = default(ActivitiesExecutor.ExecutionDone))
+        public WorkflowExecutor GetExecutor(WorkflowActivities.Storage.WorkflowStorage workflowStorage, bool startup = false, ActivitiesExecutor.ExecutionDone executionDone = ActivitiesExecutor.ExecutionDone.None)
         {
             var stateMachineFactory = new CliStateMachineFactory(workflowStorage);
             // The IgnoreWarnings setting is read from the storage's configuration, so that

@@ -167,7 +167,7 @@ namespace ActivitiesExecutor
             {
                 _currentActivityMetaData = _stateMachine.StartActivity;
                 _terminating = false;
-                ExecutionDone = default(ExecutionDone);
+                ExecutionDone = ExecutionDone.None;
             }
 
             StartActivity();
