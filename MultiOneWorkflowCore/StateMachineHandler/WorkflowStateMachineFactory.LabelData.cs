@@ -8,7 +8,7 @@ namespace StateMachineHandler
         /// Whether the run asks the user for specific label data: for the labels or for the
         /// data-logging records.
         /// </summary>
-        private static bool ak(WorkflowStorage workflowStorage)
+        private static bool RequiresSpecificLabelData(WorkflowStorage workflowStorage)
         {
             return workflowStorage.LabelPrintingSpecificData || workflowStorage.DataLoggingSpecificData;
         }

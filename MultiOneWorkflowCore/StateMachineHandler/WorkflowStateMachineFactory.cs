@@ -539,8 +539,9 @@ namespace StateMachineHandler
             #endregion
 
             #region Specific label data?
-            // When ak is true, ADD_SPECIFIC_LABEL_DATA is placed after CHECK_SCHEDULE.
-            if (ak(workflowStorage))
+            // When RequiresSpecificLabelData is true, ADD_SPECIFIC_LABEL_DATA is placed after
+            // CHECK_SCHEDULE.
+            if (RequiresSpecificLabelData(workflowStorage))
             {
                 stateMachine.AddTransition(ADD_SPECIFIC_LABEL_DATA,
                     new Transition(new AddSpecificLabelDataActivity(workflowStorage, waitForUserInput))
