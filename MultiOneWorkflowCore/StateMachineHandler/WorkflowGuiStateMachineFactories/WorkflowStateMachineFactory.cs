@@ -35,7 +35,7 @@ namespace StateMachineHandler.WorkflowGuiStateMachineFactories
             {
                 // With no communication only the None factory applies, whatever the run mode or
                 // configuration mode.
-                _currentStateMachineFactory = new WorkflowStateMachineFactory2();
+                _currentStateMachineFactory = new NoCommunicationStateMachineFactory();
             }
             else if (commType == CommType.Dali)
             {

@@ -7,7 +7,7 @@ using WorkflowActivities.Generic;
 using WorkflowActivities.Storage;
 
 // ReSharper disable once CheckNamespace
-class WorkflowStateMachineFactory2 : IAbstractStateMachineFactory
+class NoCommunicationStateMachineFactory : IAbstractStateMachineFactory
 {
     private const string PREPARE_SYSTEM = "PrepareSystem";
     private const string STOP = "Stop";
