@@ -45,7 +45,7 @@ namespace StateMachineHandler {
             }
         }
         
-        internal static string LocalizedText {
+        internal static string UnsupportedCommunicationTypeMessage {
             get {
                 return ResourceManager.GetString("RebootInfo", resourceCulture);
             }

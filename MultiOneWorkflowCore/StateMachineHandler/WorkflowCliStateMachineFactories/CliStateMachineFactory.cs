@@ -48,7 +48,7 @@ namespace StateMachineHandler.WorkflowCliStateMachineFactories
                 default:
                     // Communication types other than Dali and Nfc, None included, are rejected
                     // for command-line use.
-                    throw new InvalidEnumArgumentException(Strings.LocalizedText, (int)(workflowStorage.CommunicationType), typeof(CommType));
+                    throw new InvalidEnumArgumentException(Strings.UnsupportedCommunicationTypeMessage, (int)(workflowStorage.CommunicationType), typeof(CommType));
             }
         }
 

@@ -65,7 +65,7 @@ namespace StateMachineHandler.WorkflowGuiStateMachineFactories
             {
                 // Any CommType other than None, Dali or Nfc fails here, so a new communication
                 // type needs its own branch.
-                throw new ArgumentOutOfRangeException("commType", Strings.LocalizedText);
+                throw new ArgumentOutOfRangeException("commType", Strings.UnsupportedCommunicationTypeMessage);
             }
         }
 
