@@ -37,11 +37,11 @@ namespace WorkflowDataHandler
             if (!string.IsNullOrEmpty(fileLocation))
             {
                 _settings.Clear();
-                // Reading must come first: the comm-type and DALI checks consume entries from the
-                // settings dictionary, and anything still left afterwards is rejected.
+                // Reading must come first: the comm-type check and TakeKnownFields consume entries
+                // from the settings dictionary, and anything still left afterwards is rejected.
                 ParseFileContents(fileLocation);
                 ValidateCommTypeFields(commType);
-                ValidateDaliFields();
+                TakeKnownFields();
             }
         }
 
@@ -49,7 +49,7 @@ namespace WorkflowDataHandler
         /// Moves each known key into its property and removes it, so that only unrecognised keys
         /// remain for ThrowErrorIfExtraFields.
         /// </summary>
-        private void ValidateDaliFields()
+        private void TakeKnownFields()
         {
             // The file version is accepted but not stored; it is removed only so it is not
             // reported as an extra field.
@@ -133,20 +133,20 @@ namespace WorkflowDataHandler
         /// Values are lowercased when read, so "True" and "TRUE" match here, while "yes" or "1"
         /// throw.
         /// </summary>
-        private bool StringToBool(string boolean)
+        private bool StringToBool(string value)
         {
-            if (boolean == TRUE)
+            if (value == TRUE)
             {
                 return true;
             }
 
-            if (boolean == FALSE)
+            if (value == FALSE)
             {
                 return false;
             }
             else
             {
-                throw new ArgumentException(string.Format(Resources.WorkflowFileParser_InvalidArguments, boolean));
+                throw new ArgumentException(string.Format(Resources.WorkflowFileParser_InvalidArguments, value));
             }
         }
 
@@ -154,12 +154,12 @@ namespace WorkflowDataHandler
         {
             // Closed in finally, so the file handle is released even when ParseLine throws
             // ArgumentException, which the catch blocks do not wrap.
-            StreamReader stream = null;
+            StreamReader reader = null;
             try
             {
-                stream = new StreamReader(fileLocation);
+                reader = new StreamReader(fileLocation);
                 string line;
-                while ((line = stream.ReadLine()) != null)
+                while ((line = reader.ReadLine()) != null)
                 {
                     ParseLine(line);
                 }
@@ -178,9 +178,9 @@ namespace WorkflowDataHandler
             }
             finally
             {
-                if (stream != null)
+                if (reader != null)
                 {
-                    stream.Close();
+                    reader.Close();
                 }
             }
         }
@@ -211,14 +211,14 @@ namespace WorkflowDataHandler
 
             // Whitespace around the key and the value is ignored. For example, " dalinfc = true "
             // gives key "dalinfc" and value "true".
-            var CONFIG_PARAMETER = lineSegments[0].Trim();
-            if (!string.IsNullOrEmpty(CONFIG_PARAMETER))
+            var key = lineSegments[0].Trim();
+            if (!string.IsNullOrEmpty(key))
             {
                 value = lineSegments[1].Trim();
             }
 
             //Check that both the config parameter and its value are not empty
-            if ((string.IsNullOrEmpty(CONFIG_PARAMETER)) ||
+            if ((string.IsNullOrEmpty(key)) ||
                 (string.IsNullOrEmpty(value)))
             {
                 throw new ArgumentException(string.Format(Resources.WorkflowFileParser_InvalidParameterInFile, line));
@@ -226,7 +226,7 @@ namespace WorkflowDataHandler
             else
             {
                 // Add parameter into key value pair.
-                _settings.Add(CONFIG_PARAMETER, value);
+                _settings.Add(key, value);
             }
         }
     }
