@@ -46,8 +46,6 @@ namespace WorkflowDataHandler
                 // children are walked recursively instead.
                 if (serializedFeatureItemData.ItemValues.Count <= 0)
                 {
-                    var suffix = string.Empty;
-
                     if (!string.IsNullOrEmpty(prefix))
                     {
                         // With a prefix, the name takes two cells, prefix and item name, so
@@ -62,11 +60,11 @@ namespace WorkflowDataHandler
                     }
 
                     // A missing unit leaves an empty cell, so the columns stay in place.
-                    suffix = string.IsNullOrEmpty(serializedFeatureItemData.ItemUnit)
+                    var unit = string.IsNullOrEmpty(serializedFeatureItemData.ItemUnit)
                         ? string.Empty
                         : serializedFeatureItemData.ItemUnit;
 
-                    _unitHeader.Append(Quote(suffix) + SEPARATOR);
+                    _unitHeader.Append(Quote(unit) + SEPARATOR);
                     _data.Append(Quote(serializedFeatureItemData.ItemValue) + SEPARATOR);
                 }
                 else
