@@ -14,7 +14,7 @@ namespace WorkflowDataHandler
     /// </summary>
     public class SerializedFeatureItemDataXmlExporter : ISerializedFeatureItemDataExporter
     {
-        private XmlDocument _savefile;
+        private XmlDocument _document;
 
         public void Export(List<SerializedFeatureItemData> serializedFeatureItemDatas, string exportFilePath)
         {
@@ -37,17 +37,17 @@ namespace WorkflowDataHandler
         public XmlNodeList Export(List<SerializedFeatureItemData> serializedFeatureItemDatas)
         {
             Initialize();
-            XmlNode root = _savefile.CreateElement("retrievedData");
-            _savefile.AppendChild(root);
+            XmlNode root = _document.CreateElement("retrievedData");
+            _document.AppendChild(root);
 
             XmlNode node = null;
             foreach(SerializedFeatureItemData item in serializedFeatureItemDatas)
             {
-                node = _savefile.CreateElement(CleanName(item.ItemName));
+                node = _document.CreateElement(CleanName(item.ItemName));
                 foreach(var singleItem in item.ItemValues)
                 {
-                    XmlNode childNode = _savefile.CreateElement(CleanName(singleItem.ItemName));
-                    node.AppendChild(CreateXmlFromData(_savefile, childNode, singleItem));
+                    XmlNode childNode = _document.CreateElement(CleanName(singleItem.ItemName));
+                    node.AppendChild(CreateXmlFromData(_document, childNode, singleItem));
                 }
                 root.AppendChild(node);
             }
@@ -57,21 +57,21 @@ namespace WorkflowDataHandler
 
         private void Initialize()
         {
-            _savefile = new XmlDocument();
+            _document = new XmlDocument();
         }
 
         private void AddDataToXmlDocument(List<SerializedFeatureItemData> data)
         {
             XmlNode node = null;
-            var root = _savefile.CreateElement("retrievedData");
-            _savefile.AppendChild(root);
+            var root = _document.CreateElement("retrievedData");
+            _document.AppendChild(root);
             foreach (var item in data)
             {
-                node = _savefile.CreateElement(CleanName(item.ItemName));
+                node = _document.CreateElement(CleanName(item.ItemName));
                 foreach(var singleItem in item.ItemValues)
                 {
-                    XmlNode childNode = _savefile.CreateElement(CleanName(singleItem.ItemName));
-                    node.AppendChild(CreateXmlFromData(_savefile, childNode, singleItem));
+                    XmlNode childNode = _document.CreateElement(CleanName(singleItem.ItemName));
+                    node.AppendChild(CreateXmlFromData(_document, childNode, singleItem));
                 }
                 root.AppendChild(node);
             }
@@ -126,7 +126,7 @@ namespace WorkflowDataHandler
                     Directory.CreateDirectory(directory);
                 }
             }
-            _savefile.Save(exportFilePath);
+            _document.Save(exportFilePath);
         }
         
         /// <summary>
@@ -145,30 +145,30 @@ namespace WorkflowDataHandler
                 name = "is" + name.Remove(0,2);
             }
 
-            string[] splittedWords = name.Split('_');
-            int words = 0;
-            StringBuilder sb = new StringBuilder(string.Empty);
-            while (words < splittedWords.Length)
+            string[] words = name.Split('_');
+            int wordIndex = 0;
+            StringBuilder cleanName = new StringBuilder(string.Empty);
+            while (wordIndex < words.Length)
             {
-                string splittedWord = splittedWords[words];
+                string word = words[wordIndex];
                 // This tests the whole name rather than the word, so an empty word between two
                 // underscores adds nothing.
                 if (!string.IsNullOrEmpty(name))
                 {
                     if (!char.IsDigit(name[0]))
                     {
-                        splittedWord = Utility.String.ToUpperFirstLetter(splittedWord);
+                        word = Utility.String.ToUpperFirstLetter(word);
                     }
-                    sb.Append(splittedWord);
+                    cleanName.Append(word);
                 }
-                words += 1;
+                wordIndex += 1;
             }
 
-            if (sb.Length > 0 && char.IsDigit(sb[0]))
+            if (cleanName.Length > 0 && char.IsDigit(cleanName[0]))
             {
-                return XmlConvert.EncodeName(sb.ToString());
+                return XmlConvert.EncodeName(cleanName.ToString());
             }
-            return sb.ToString();
+            return cleanName.ToString();
         }
 
        
