@@ -85,7 +85,7 @@ internal class LabelPrinter : IPrinter
         try
         {
             // Creating print document
-            using (PrintDocument cpd = new PrintDocument
+            using (PrintDocument printDocument = new PrintDocument
             {
                 PrinterSettings = PrinterConfig,
                 PrintController = new StandardPrintController()
@@ -93,13 +93,13 @@ internal class LabelPrinter : IPrinter
             {
 
                 // Register PrintPage event listener to send print image data
-                cpd.PrintPage += PrintPageListener;
+                printDocument.PrintPage += PrintPageListener;
 
                 // Register EndPrint event listener to check the print status when printing has ended
-                cpd.EndPrint += PrintCompleteListener;
+                printDocument.EndPrint += PrintCompleteListener;
 
                 // Perform print
-                cpd.Print();
+                printDocument.Print();
             }
         }
         catch (InvalidPrinterException e)
@@ -139,10 +139,10 @@ internal class LabelPrinter : IPrinter
     /// This function is triggered at PrintDocument.PrintPage event triggered when calling PrintDocument.Print
     /// </summary>
     /// <param name="sender"></param>
-    /// <param name="ppeArgs"></param>
-    void PrintPageListener(object sender, PrintPageEventArgs ppeArgs)
+    /// <param name="e"></param>
+    void PrintPageListener(object sender, PrintPageEventArgs e)
     {
-        Graphics graphics = ppeArgs.Graphics;
+        Graphics graphics = e.Graphics;
         // Draws the padded bitmap at the page origin; the margin comes from the padding in
         // AddMargin, not from page margins.
         graphics.DrawImage(_labelBitmap, new PointF(0, 0));
@@ -248,22 +248,22 @@ internal class LabelPrinter : IPrinter
     Bitmap AddMargin(Bitmap bitmap)
     {
         // Offsets pad both sides, so 384 on a 1000x600 label gives 1768x1368 pixels.
-        int h = bitmap.Height + 2*VerticalOffset;
-        int w = bitmap.Width + 2*HorizontalOffset;
+        int paddedHeight = bitmap.Height + 2*VerticalOffset;
+        int paddedWidth = bitmap.Width + 2*HorizontalOffset;
 
-        Bitmap newBitmap = new Bitmap(w, h);
+        Bitmap newBitmap = new Bitmap(paddedWidth, paddedHeight);
 
         // At 900 DPI each offset pixel is 1/900 inch, so 384 pixels is about 0.43 inch of margin.
         newBitmap.SetResolution(DPI,DPI);
 
-        using (Graphics gPaint = Graphics.FromImage(newBitmap))
+        using (Graphics graphics = Graphics.FromImage(newBitmap))
         {
-            gPaint.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-            gPaint.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-            gPaint.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
-            gPaint.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
-            gPaint.DrawImage(bitmap, HorizontalOffset, VerticalOffset);
-            gPaint.Flush();
+            graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
+            graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+            graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
+            graphics.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
+            graphics.DrawImage(bitmap, HorizontalOffset, VerticalOffset);
+            graphics.Flush();
         }
 
         return newBitmap;

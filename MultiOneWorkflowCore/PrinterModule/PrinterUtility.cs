@@ -23,19 +23,19 @@ namespace PrinterModule
         /// <returns></returns>
         public static bool PrinterIsConnected(string printerName)
         {
-            using (ManagementObjectSearcher objSearcher = new ManagementObjectSearcher("SELECT * from Win32_Printer"))
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * from Win32_Printer"))
             {
                 // Matching by name is exact and case-sensitive; the first matching printer
                 // decides.
-                foreach (var printers in objSearcher.Get())
+                foreach (var printer in searcher.Get())
                 {
-                    string name = (string)printers.GetPropertyValue("Name");
+                    string name = (string)printer.GetPropertyValue("Name");
                     // Whether the printer is the default has no effect, because both branches
                     // return true.
-                    bool isEnabled = (bool)printers.GetPropertyValue("Default");
+                    bool isDefault = (bool)printer.GetPropertyValue("Default");
                     if (name == printerName)
                     {
-                        if (isEnabled)
+                        if (isDefault)
                         {
                             return true;
                         }
@@ -76,12 +76,12 @@ namespace PrinterModule
         /// <returns></returns>
         public static PrinterType GetPrinterType(string printerName)
         {
-            using (ManagementObjectSearcher objSearcher = new ManagementObjectSearcher("SELECT * from Win32_Printer"))
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * from Win32_Printer"))
             {
-                foreach (var printers in objSearcher.Get())
+                foreach (var printer in searcher.Get())
                 {
-                    string name = (string)printers.GetPropertyValue("Name");
-                    string driverName = (string)printers.GetPropertyValue("DriverName");
+                    string name = (string)printer.GetPropertyValue("Name");
+                    string driverName = (string)printer.GetPropertyValue("DriverName");
 
                     // Only the first printer whose name matches is checked; a driver that is not
                     // listed gives Unknown.
@@ -113,30 +113,30 @@ namespace PrinterModule
         /// <summary>
         /// This function inspects PrintQueue and return status corresponding to the status
         /// </summary>
-        /// <param name="pq"></param>
+        /// <param name="printQueue"></param>
         /// <returns></returns>
-        internal static PrintExitCode GetExitCode(PrintQueue pq)
+        internal static PrintExitCode GetExitCode(PrintQueue printQueue)
         {
             // Define print state as Unknown from case.
             PrintExitCode printState = PrintExitCode.Unknown;
 
             // Get printer state object
-            if ((pq.QueueStatus & PrintQueueStatus.Error) == PrintQueueStatus.Error)
+            if ((printQueue.QueueStatus & PrintQueueStatus.Error) == PrintQueueStatus.Error)
             {
                 // Case: print error occurred
                 printState = PrintExitCode.PrintError;
             }
-            else if (pq.QueueStatus == PrintQueueStatus.Paused)
+            else if (printQueue.QueueStatus == PrintQueueStatus.Paused)
             {
                 // Case: print was paused due to printer busy
                 printState = PrintExitCode.Paused;
             }
-            else if (pq.QueueStatus == PrintQueueStatus.PendingDeletion)
+            else if (printQueue.QueueStatus == PrintQueueStatus.PendingDeletion)
             {
                 // Case: print job is pending deletion
                 printState = PrintExitCode.PendingDeletion;
             }
-            else if (pq.QueueStatus == PrintQueueStatus.None)
+            else if (printQueue.QueueStatus == PrintQueueStatus.None)
             {
                 // Case: print finished without a hitch
                 printState = PrintExitCode.Completed;
