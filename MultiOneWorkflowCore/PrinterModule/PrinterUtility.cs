@@ -9,9 +9,9 @@ namespace PrinterModule
 {
     public static class PrinterUtility
     {
-        private const string DYMO_PRINTER_TYPE = "DYMO LabelWriter 450";
-        private const string DYMO_TURBO_PRINTER_TYPE = "DYMO LabelWriter 450 Turbo";
-        private const string ZEBRA_PRINTER_TYPE = "ZDesigner GX430t";
+        private const string DYMO_450_DRIVER_NAME = "DYMO LabelWriter 450";
+        private const string DYMO_450_TURBO_DRIVER_NAME = "DYMO LabelWriter 450 Turbo";
+        private const string ZEBRA_GX430T_DRIVER_NAME = "ZDesigner GX430t";
 
         public const string NO_DEFAULT_PRINTER = "Default printer is not set.";
 
@@ -88,15 +88,15 @@ namespace PrinterModule
                     if (name != printerName)
                         continue;
 
-                    if (driverName == ZEBRA_PRINTER_TYPE)
+                    if (driverName == ZEBRA_GX430T_DRIVER_NAME)
                     {
                         return PrinterType.Zebra;
                     }
-                    else if (driverName == DYMO_PRINTER_TYPE)
+                    else if (driverName == DYMO_450_DRIVER_NAME)
                     {
                         return PrinterType.LabelWriter450;
                     }
-                    else if (driverName == DYMO_TURBO_PRINTER_TYPE)
+                    else if (driverName == DYMO_450_TURBO_DRIVER_NAME)
                     {
                         return PrinterType.LabelWriter450;
                     }
