@@ -208,11 +208,9 @@ internal class LabelPrinter : IPrinter
         try
         {
             // The PrintQueue is created for a status check only and is not disposed here.
-            PrintQueue printQueue = new PrintQueue(server,
+            return new PrintQueue(server,
             printerName,
             PrintSystemDesiredAccess.UsePrinter);
-
-            return printQueue;
         }
         catch (PrintQueueException e)
         {

@@ -66,8 +66,7 @@ namespace PrinterModule
         public static string DefaultPrinterName()
         {
             // A new PrinterSettings starts with the system default printer's name.
-            PrinterSettings settings = new PrinterSettings();
-            return settings.PrinterName;
+            return new PrinterSettings().PrinterName;
         }
 
         /// <summary>
