@@ -76,7 +76,7 @@ namespace MultiOneWorkflow
         private static WorkflowExecutor _executor;
 
         /// <summary>
-        /// Connection to database to read and save input and output
+        /// The in-memory settings and results this run shares with its workflow
         /// </summary>
         private static WorkflowStorage _storage;
 

@@ -12,8 +12,7 @@ using WorkflowActivities.Storage;
 using WorkflowActivities.Workflow;
 
 /// <summary>
-/// Builds the command-line workflow for wireless programming; the class name does not match its
-/// file name.
+/// Builds the command-line workflow for wireless programming.
 /// </summary>
 class EcoFactorylinkStateMachineFactory : IAbstractStateMachineFactory
 {

@@ -14,9 +14,10 @@ using WorkflowDataHandler;
 namespace MultiOneWorkflowCore
 {
     /// <summary>
-    /// Validates the workflow settings and copies them into a WorkflowStorage. Every method stores
-    /// its inputs before checking them, so the storage holds the given values even when a
-    /// WorkflowConfiguratorException is thrown.
+    /// Validates the workflow settings and copies them into a WorkflowStorage. Most methods store
+    /// their inputs before checking them, so the storage holds the given values even when a
+    /// WorkflowConfiguratorException is thrown; ConfigureStorageBySchedulerFile and
+    /// ConfigureStorageBySupportedDevicesFile store only what passes their checks.
     /// </summary>
     public static class WorkflowConfigurator
     {

@@ -2,9 +2,6 @@ namespace WorkflowDataHandler
 {
     /// <summary>
     /// Steps are used for controlling the processing of commands for a device.
-    /// The steps here which can be executed are based on the value of GoalStep and DisallowedPassage.
-    /// GotoStep defines an end point in the steps. The command processing stops when reaching this step.
-    /// DisallowedPassage defines for each step which steps can be executed before it or by reaching the value GotoStep.
     /// </summary>
     public enum Step
     {

@@ -17,7 +17,7 @@ namespace WorkflowDataHandler
         public bool AllMandatoryFieldsProvided { get; set; }
 
         /// <summary>
-        /// WorkflowConfiguration GenieError Message
+        /// Message of the last failed validation
         /// </summary>
         public string ErrorMessage { get; set; }
 
@@ -42,12 +42,12 @@ namespace WorkflowDataHandler
         public bool WriteAndVerify { get; set; }
 
         /// <summary>
-        /// Ignore warnings after the first write step, default true = is safe to write
+        /// Ignore warnings after the first write step
         /// </summary>
         public bool IgnoreWarnings { get; set; }
 
         /// <summary>
-        /// Commission all devices that are not Commissioned, default true = commission all not commissioned nodes
+        /// Commission all devices that are not Commissioned
         /// </summary>
         public bool CommissionAll { get; set; }
 

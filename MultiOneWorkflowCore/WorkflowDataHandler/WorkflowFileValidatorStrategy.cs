@@ -5,7 +5,7 @@ namespace WorkflowDataHandler
     public static class WorkflowFileValidatorStrategy
     {
         /// <summary>
-        /// OTC and any unlisted comm type get a validator that applies no extra checks.
+        /// OTC and any unlisted comm type get a validator that rejects every configuration.
         /// </summary>
         public static IWorkflowFileValidator GetWorkflowFileValidator(CommType commType)
         {
