@@ -54,7 +54,7 @@ namespace StateMachineHandler.WorkflowCliStateMachineFactories
 
         #endregion
 
-        #region IAbstractStateMachineFactory implementation
+        #region Forwarding to the selected factory
 
         public StateMachine GetStateMachine(WorkflowStorage workflowStorage, bool waitForUserInput, bool ignoreWarnings)
         {

@@ -71,7 +71,7 @@ namespace StateMachineHandler.WorkflowGuiStateMachineFactories
 
         #endregion
 
-        #region IAbstractStateMachineFactory implementation
+        #region Forwarding to the selected factory
 
         public StateMachine GetStateMachine(WorkflowStorage workflowStorage, bool waitForUserInput, bool ignoreWarnings)
         {
