@@ -571,7 +571,6 @@ namespace DraviRix.Dali
                     }
 
                     new Dali_TERMINATE().Write(Dali);
-                    DaliObjectBase.DefaultAddress = oldDefaultAddress;
                 }
             }
             }
