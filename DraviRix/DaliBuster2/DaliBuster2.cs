@@ -1077,20 +1077,24 @@ namespace DraviRix.DaliBuster2
                     repeat = parms.repeat;
                     startDelay = parms.startDelay;
 
-                    // Recall reserves the full 1500-byte buffer. Only the parameter record is read
-                    // back from the device.
+                    // Recall reserves the full 1500-byte buffer and reads the packets back as Save
+                    // wrote them, 50 bytes each, until a short packet.
                     Data = new byte[1500];
                     const int periods = DaliBuster2.MaxFreestylePackets;
                     data = new ObjFreestyleInjectorData_t().Serialize();
                     for (int cnt = 0; cnt < periods; ++cnt)
                     {
-                        result = DaliBuster2CommStack.Instance(device_id).Write(NR_FREESTYLE_INJECTOR, DEF, 0, parms.Serialize());
+                        data[0] = (byte)cnt;
+                        result = DaliBuster2CommStack.Instance(device_id).Read(NR_FREESTYLE_INJECTOR, DEF, 1, ref data);
                         if (!result)
                         {
                             return result;
                         }
+                        ObjFreestyleInjectorData_t packet = Base.Serialization.Deserialize<ObjFreestyleInjectorData_t>(data);
+                        Array.Copy(packet.Data, 0, Data, cnt * 50, packet.NumberOfBytes);
+                        if (packet.NumberOfBytes < 50)
+                            break;
                     }
-                    DaliBuster2CommStack.Instance(device_id).Write(NR_INJECTOR_START, DEF, 1, new ObjInjectorStart_t(0).Serialize());
                   
                     return true;
                 }

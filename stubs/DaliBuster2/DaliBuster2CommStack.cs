@@ -4,6 +4,7 @@
 // The tester drives a simulated DALI bus with two control gear (short addresses 0 and 1): a frame
 // it sends (raw through IDALI, from an injector, the freestyle injector or the waveform generator)
 // becomes edges, is decoded into frames, checked against the triggers and answered by the gear.
+// The freestyle injector's packets are read back by their number.
 // The waveform generator plays its uploaded samples when started (the DALI AWG adaptor) or
 // triggered (the freestyle injector) while its DAC is switched onto the bus, and then reports the
 // output done. The bitscope, framescope and log queues hold what it saw while they are enabled,
@@ -135,7 +136,7 @@ namespace DraviRix.DaliBuster2Driver
             {
                 if (users == 0)
                     return false;
-                buffer = Get(iid, oid, buffer.Length);
+                buffer = iid == Freestyle && oid == 1 ? FreestylePacket(buffer[0]) : Get(iid, oid, buffer.Length);
                 return true;
             }
         }
@@ -476,6 +477,16 @@ namespace DraviRix.DaliBuster2Driver
             AddLog(8, id, at);
             Repeat(levels.ToList(), at + BitConverter.ToUInt32(injector, 2), BitConverter.ToUInt32(injector, 6), BitConverter.ToUInt32(injector, 10));
             AddLog(9, id, bus.Free);
+        }
+
+        /// <summary>
+        /// Packet n of the stored freestyle elements, as Save writes it: its number, how many of
+        /// its 50 bytes the stored length reaches, and the bytes.
+        /// </summary>
+        byte[] FreestylePacket(byte n)
+        {
+            int count = Math.Max(0, Math.Min(50, BitConverter.ToUInt16(Stored(Freestyle, 0, 14), 0) - n * 50));
+            return new[] { n, (byte)count }.Concat(freestyle.Skip(n * 50).Take(50)).Concat(new byte[50]).Take(52).ToArray();
         }
 
         /// <summary>

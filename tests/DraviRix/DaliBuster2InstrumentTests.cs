@@ -80,6 +80,23 @@ namespace Tests.DraviRix
         }
 
         [Fact]
+        public void TheFreestyleInjectorRecallsItsSavedFrameWithoutInjectingIt()
+        {
+            var buster = new DaliBuster2(110);
+            Assert.True(buster.Start());
+            IFreestyleInjector injector = buster.Injectors.FreestyleInjector;
+            injector.Reset();
+            Assert.True(injector.Append(Addressed(new Dali_DAPC(), DaliAddress.SHORT_0, 50)) && injector.Save());
+            byte[] saved = injector.Data.Take(injector.numBytes).ToArray();
+            injector.Reset();
+
+            Assert.True(injector.Recall());
+
+            Assert.Equal(saved, injector.Data.Take(injector.numBytes));
+            Assert.NotEqual(50, Level(buster.Dali, DaliAddress.SHORT_0));
+        }
+
+        [Fact]
         public void ATriggeredActionStartsAnInjector()
         {
             var buster = new DaliBuster2(104);
