@@ -48,8 +48,8 @@ namespace DraviRix.Measurements
             return false;
         }
         /// <summary>
-        /// Created here and not used by the code shown. Number-to-string conversions below use the
-        /// current culture instead.
+        /// Numbers sent to the scope and read from its replies use a decimal point, whatever the
+        /// PC's regional setting.
         /// </summary>
         readonly System.Globalization.CultureInfo EnUsCultureInfo = new System.Globalization.CultureInfo("en-US");
         /// <summary>
@@ -532,9 +532,7 @@ namespace DraviRix.Measurements
             dso.WriteString("vbs? 'app.WaveScan.MeasureProc.LevelType = 0'", true);
             Thread.Sleep(100);
 
-            // voltageLevel is formatted with the current culture. A culture with a decimal comma
-            // would send, for example, "8,5" instead of "8.5".
-            dso.WriteString("vbs? 'app.WaveScan.MeasureProc.AbsLevel = " + voltageLevel.ToString() + "'", true);
+            dso.WriteString("vbs? 'app.WaveScan.MeasureProc.AbsLevel = " + voltageLevel.ToString(EnUsCultureInfo) + "'", true);
             Thread.Sleep(100);
             //slope 'Both' = 2
             dso.WriteString("vbs? 'app.WaveScan.MeasureProc.slope = " + slope.ToString() + "'", true);
@@ -599,7 +597,7 @@ namespace DraviRix.Measurements
                 dso.WriteString("vbs? 'app.Measure.P1.Operator.LevelType = " + levelType.ToString() + "' ", true);
                 Thread.Sleep(100);
 
-                dso.WriteString("vbs? 'app.Measure.P1.Operator.AbsLevel = " + absLevel.ToString() + "' ", true);
+                dso.WriteString("vbs? 'app.Measure.P1.Operator.AbsLevel = " + absLevel.ToString(EnUsCultureInfo) + "' ", true);
                 Thread.Sleep(100);
 
                 dso.WriteString("vbs? 'app.Measure.P1.Operator.Slope = " + Slope.ToString() + "' ", true);
@@ -672,9 +670,7 @@ namespace DraviRix.Measurements
             dso.WriteString("vbs? 'app.PassFail.Q1.Operator.Condition = " + passfail_Q1_Condition.ToString() + "'", true);
             Thread.Sleep(100);
             
-            // The limits are formatted with the current culture, so a decimal-comma culture would
-            // send, for example, "0,0003667".
-            dso.WriteString("vbs? 'app.PassFail.Q1.Operator.Limit = " + passfail_Q1_Limit.ToString() + "'", true);
+            dso.WriteString("vbs? 'app.PassFail.Q1.Operator.Limit = " + passfail_Q1_Limit.ToString(EnUsCultureInfo) + "'", true);
             Thread.Sleep(100);
             dso.WaitForOPC();
 
@@ -694,7 +690,7 @@ namespace DraviRix.Measurements
             dso.WriteString("vbs? 'app.PassFail.Q2.Operator.Condition = " + passfail_Q2_Condition.ToString() + "'", true);
             Thread.Sleep(100);
             
-            dso.WriteString("vbs? 'app.PassFail.Q2.Operator.Limit = " + passfail_Q2_Limit.ToString() + "'", true);
+            dso.WriteString("vbs? 'app.PassFail.Q2.Operator.Limit = " + passfail_Q2_Limit.ToString(EnUsCultureInfo) + "'", true);
             Thread.Sleep(100);
             
             dso.WaitForOPC();
@@ -716,10 +712,10 @@ namespace DraviRix.Measurements
             dso.WriteString("vbs? 'app.PassFail.Q3.Operator.Condition = " + passfail_Q3_Condition.ToString() + "'", true);
             Thread.Sleep(100);
             
-            dso.WriteString("vbs? 'app.PassFail.Q3.Operator.Limit = " + passfail_Q3_Limit.ToString() + "'", true);
+            dso.WriteString("vbs? 'app.PassFail.Q3.Operator.Limit = " + passfail_Q3_Limit.ToString(EnUsCultureInfo) + "'", true);
             Thread.Sleep(100);
 
-            dso.WriteString("vbs? 'app.PassFail.Q3.Operator.Delta = " + passfail_Q3_Delta.ToString() + "'", true);
+            dso.WriteString("vbs? 'app.PassFail.Q3.Operator.Delta = " + passfail_Q3_Delta.ToString(EnUsCultureInfo) + "'", true);
             Thread.Sleep(100);
 
             dso.WaitForOPC();
@@ -834,16 +830,15 @@ namespace DraviRix.Measurements
                 return false;
             }
 
-            // The reply is parsed with the current culture.
-            Vhigh = Convert.ToDouble(PointsValue[0]);
+            Vhigh = Convert.ToDouble(PointsValue[0], EnUsCultureInfo);
             // If the fractional part is 0.9 or more, the value is rounded up. For example, 11.93
             // splits into "93", padded to ".93" and parsed as 0.93, so the result becomes 12. A
             // value of 11.85 stays as it is.
-            String[] integerAndFraction = (Vhigh.ToString() + ".0").Split('.');
+            String[] integerAndFraction = (Vhigh.ToString(EnUsCultureInfo) + ".0").Split('.');
             decimal fraction;
             int fractionDigits = integerAndFraction[1].Length;
             string fractionText = integerAndFraction[1].PadLeft(fractionDigits + 1, '.');
-            Decimal.TryParse(fractionText, out fraction);
+            Decimal.TryParse(fractionText, System.Globalization.NumberStyles.Number, EnUsCultureInfo, out fraction);
             if (fraction >= 0.9m)
             {
                 Vhigh = Math.Ceiling(Vhigh);
@@ -885,7 +880,7 @@ namespace DraviRix.Measurements
             {
                 return false;
             }
-            Vlow = Convert.ToDouble(PointsValue[0]);
+            Vlow = Convert.ToDouble(PointsValue[0], EnUsCultureInfo);
             Generic.Logger.Instance.Log(Severity.Error, this.ToString(), "Measured low voltage is: " + Vlow.ToString("0.00") + "V");
             if (!Disconnect(dso))
             {
@@ -1010,8 +1005,8 @@ namespace DraviRix.Measurements
                 }
             }
 
-            p1Mean = Convert.ToDouble(P1Value[0]);
-            p2Mean = Convert.ToDouble(P2Value[0]);
+            p1Mean = Convert.ToDouble(P1Value[0], EnUsCultureInfo);
+            p2Mean = Convert.ToDouble(P2Value[0], EnUsCultureInfo);
             // The result is the difference of the absolute P1 and P2 means, times 1000. For
             // example, P1 = -0.012 and P2 = 0.045 give |0.045 - 0.012| × 1000 = 33. Both branches
             // produce the same non-negative value.
@@ -1085,36 +1080,36 @@ namespace DraviRix.Measurements
                 switch (startCell[1])
                 {
                     case "ns":
-                        startMs = Convert.ToDouble(startCell[0]) / 1000000;
+                        startMs = Convert.ToDouble(startCell[0], EnUsCultureInfo) / 1000000;
                         break;
                     case "µs":
-                        startMs = Convert.ToDouble(startCell[0]) / 1000;
+                        startMs = Convert.ToDouble(startCell[0], EnUsCultureInfo) / 1000;
                         break;
                     case "ms":
-                        startMs = Convert.ToDouble(startCell[0]);
+                        startMs = Convert.ToDouble(startCell[0], EnUsCultureInfo);
                         break;
                 }
 
                 switch (endCell[1])
                 {
                     case "ns":
-                        endMs = Convert.ToDouble(endCell[0]) / 1000000;
+                        endMs = Convert.ToDouble(endCell[0], EnUsCultureInfo) / 1000000;
                         break;
                     case "µs":
-                        endMs = Convert.ToDouble(endCell[0]) / 1000;
+                        endMs = Convert.ToDouble(endCell[0], EnUsCultureInfo) / 1000;
                         break;
                     case "ms":
-                        endMs = Convert.ToDouble(endCell[0]);
+                        endMs = Convert.ToDouble(endCell[0], EnUsCultureInfo);
                         break;
                 }
                 value = endMs - startMs;
                 // ".0" gives a result with no decimal point an element 1 after the split.
-                String[] integerAndFraction = (value.ToString() + ".0").Split('.');
+                String[] integerAndFraction = (value.ToString(EnUsCultureInfo) + ".0").Split('.');
                 int fractionDigits;
                 fractionDigits = integerAndFraction[1].Length;
                 string fractionText = integerAndFraction[1].PadLeft(fractionDigits + 1, '.');
                 decimal fraction;
-                Decimal.TryParse(fractionText, out fraction);
+                Decimal.TryParse(fractionText, System.Globalization.NumberStyles.Number, EnUsCultureInfo, out fraction);
                 // The value is rounded to 0.1 first. The fraction test further down uses the
                 // digits from before that rounding.
                 value = Math.Round(value, 1);
@@ -1182,26 +1177,26 @@ namespace DraviRix.Measurements
             switch (startCell[1])
             {
                 case "ns":
-                    startUs = Convert.ToDouble(startCell[0]) / 1000;
+                    startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo) / 1000;
                     break;
                 case "µs":
-                    startUs = Convert.ToDouble(startCell[0]);
+                    startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo);
                     break;
                 case "ms":
-                    startUs = Convert.ToDouble(startCell[0]) * 1000;
+                    startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo) * 1000;
                     break;
             }
 
             switch (endCell[1])
             {
                 case "ns":
-                    endUs = Convert.ToDouble(endCell[0]) / 1000;
+                    endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) / 1000;
                     break;
                 case "µs":
-                    endUs = Convert.ToDouble(endCell[0]);
+                    endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo);
                     break;
                 case "ms":
-                    endUs = Convert.ToDouble(endCell[0]) * 1000;
+                    endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) * 1000;
                     break;
             }
             Vrise = endUs - startUs;
@@ -1251,8 +1246,8 @@ namespace DraviRix.Measurements
             // 8 gives YPos1 = 0.8.
             double cursor1Position = Y1 / 10;
             double cursor2Position = Y2 / 10;
-            string cursor1Command = "VBS? 'app.Cursors.YPos1 =" + cursor1Position.ToString() + "'";
-            string cursor2Command = "VBS? 'app.Cursors.YPos2 =" + cursor2Position.ToString() + "'";
+            string cursor1Command = "VBS? 'app.Cursors.YPos1 =" + cursor1Position.ToString(EnUsCultureInfo) + "'";
+            string cursor2Command = "VBS? 'app.Cursors.YPos2 =" + cursor2Position.ToString(EnUsCultureInfo) + "'";
             dso.WriteString(cursor1Command, true);
             dso.WriteString(cursor2Command, true);
 
@@ -1378,25 +1373,25 @@ namespace DraviRix.Measurements
                 switch (startCell[1])
                 {
                     case "ns":
-                        startUs = Convert.ToDouble(startCell[0]) / 1000;
+                        startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo) / 1000;
                         break;
                     case "µs":
-                        startUs = Convert.ToDouble(startCell[0]);
+                        startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo);
                         break;
                     case "ms":
-                        startUs = Convert.ToDouble(startCell[0]) * 1000;
+                        startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo) * 1000;
                         break;
                 }
                 switch (endCell[1])
                 {
                     case "ns":
-                        endUs = Convert.ToDouble(endCell[0]) / 1000;
+                        endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) / 1000;
                         break;
                     case "µs":
-                        endUs = Convert.ToDouble(endCell[0]);
+                        endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo);
                         break;
                     case "ms":
-                        endUs = Convert.ToDouble(endCell[0]) * 1000;
+                        endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) * 1000;
                         break;
 
                 }
@@ -1404,7 +1399,7 @@ namespace DraviRix.Measurements
             }
             else
             {
-                measuredValue = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
+                measuredValue = Convert.ToDouble(endCell[0], EnUsCultureInfo) - Convert.ToDouble(startCell[0], EnUsCultureInfo);
                 measuredValue = measuredValue * 1000;
             }
             Generic.Logger.Instance.Log(Severity.Error, this.ToString(), "Width of pulse number " + pulseNumber.ToString() + " which is a " + sHighLow + " is: " + measuredValue.ToString("0.00") + "usecs");
@@ -1473,25 +1468,25 @@ namespace DraviRix.Measurements
                     switch (startCell[1])
                     {
                         case "ns":
-                            startUs = Convert.ToDouble(startCell[0]) / 1000;
+                            startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo) / 1000;
                             break;
                         case "µs":
-                            startUs = Convert.ToDouble(startCell[0]);
+                            startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo);
                             break;
                         case "ms":
-                            startUs = Convert.ToDouble(startCell[0]) * 1000;
+                            startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo) * 1000;
                             break;
                     }
                     switch (endCell[1])
                     {
                         case "ns":
-                            endUs = Convert.ToDouble(endCell[0]) / 1000;
+                            endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) / 1000;
                             break;
                         case "µs":
-                            endUs = Convert.ToDouble(endCell[0]);
+                            endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo);
                             break;
                         case "ms":
-                            endUs = Convert.ToDouble(endCell[0]) * 1000;
+                            endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) * 1000;
                             break;
 
                     }
@@ -1499,7 +1494,7 @@ namespace DraviRix.Measurements
                 }
                 else
                 {
-                    widthUs = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
+                    widthUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) - Convert.ToDouble(startCell[0], EnUsCultureInfo);
                     widthUs = widthUs * 1000;
                 }
                 if (LowHighPulseArray[i] == 1)
@@ -1603,25 +1598,25 @@ namespace DraviRix.Measurements
                     switch (startCell[1])
                     {
                         case "ns":
-                            startUs = Convert.ToDouble(startCell[0]) / 1000;
+                            startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo) / 1000;
                             break;
                         case "µs":
-                            startUs = Convert.ToDouble(startCell[0]);
+                            startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo);
                             break;
                         case "ms":
-                            startUs = Convert.ToDouble(startCell[0]) * 1000;
+                            startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo) * 1000;
                             break;
                     }
                     switch (endCell[1])
                     {
                         case "ns":
-                            endUs = Convert.ToDouble(endCell[0]) / 1000;
+                            endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) / 1000;
                             break;
                         case "µs":
-                            endUs = Convert.ToDouble(endCell[0]);
+                            endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo);
                             break;
                         case "ms":
-                            endUs = Convert.ToDouble(endCell[0]) * 1000;
+                            endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) * 1000;
                             break;
 
                     }
@@ -1629,7 +1624,7 @@ namespace DraviRix.Measurements
                 }
                 else
                 {
-                    widthUs = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
+                    widthUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) - Convert.ToDouble(startCell[0], EnUsCultureInfo);
                     widthUs = widthUs * 1000;
                 }
                 if (LowHighPulseArray[i] == 1)
@@ -1721,25 +1716,25 @@ namespace DraviRix.Measurements
                 switch (startCell[1])
                 {
                     case "ns":
-                        startUs = Convert.ToDouble(startCell[0]) / 1000;
+                        startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo) / 1000;
                         break;
                     case "µs":
-                        startUs = Convert.ToDouble(startCell[0]);
+                        startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo);
                         break;
                     case "ms":
-                        startUs = Convert.ToDouble(startCell[0]) * 1000;
+                        startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo) * 1000;
                         break;
                 }
                 switch (endCell[1])
                 {
                     case "ns":
-                        endUs = Convert.ToDouble(endCell[0]) / 1000;
+                        endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) / 1000;
                         break;
                     case "µs":
-                        endUs = Convert.ToDouble(endCell[0]);
+                        endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo);
                         break;
                     case "ms":
-                        endUs = Convert.ToDouble(endCell[0]) * 1000;
+                        endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) * 1000;
                         break;
 
                 }
@@ -1747,7 +1742,7 @@ namespace DraviRix.Measurements
             }
             else
             {
-                timeValue = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
+                timeValue = Convert.ToDouble(endCell[0], EnUsCultureInfo) - Convert.ToDouble(startCell[0], EnUsCultureInfo);
                 timeValue = timeValue * 1000;
             }
 
@@ -1802,9 +1797,8 @@ namespace DraviRix.Measurements
             Thread.Sleep(500);
             //time between Vlow and Vhigh is measured
             dso.WriteString("vbs? 'app.WaveScan.MeasureProc.LevelsAre = 0'", true);
-            // The levels are formatted with the current culture.
-            dso.WriteString("vbs 'app.WaveScan.MeasureProc.HighAbs = " + Vhigh.ToString() + "'", true);
-            dso.WriteString("vbs 'app.WaveScan.MeasureProc.LowAbs = " + Vlow.ToString() + "'", true);
+            dso.WriteString("vbs 'app.WaveScan.MeasureProc.HighAbs = " + Vhigh.ToString(EnUsCultureInfo) + "'", true);
+            dso.WriteString("vbs 'app.WaveScan.MeasureProc.LowAbs = " + Vlow.ToString(EnUsCultureInfo) + "'", true);
 
             Thread.Sleep(500);
             if (!ReadFromScope(dso, "vbs? 'return = app.WaveScan.ScanDecode.Out.Result.CellValue(" + edgeNumber.ToString() + ",3)'", ref endCell))
@@ -1823,25 +1817,25 @@ namespace DraviRix.Measurements
                 switch (startCell[1])
                 {
                     case "ns":
-                        startUs = Convert.ToDouble(startCell[0]) / 1000;
+                        startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo) / 1000;
                         break;
                     case "µs":
-                        startUs = Convert.ToDouble(startCell[0]);
+                        startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo);
                         break;
                     case "ms":
-                        startUs = Convert.ToDouble(startCell[0]) * 1000;
+                        startUs = Convert.ToDouble(startCell[0], EnUsCultureInfo) * 1000;
                         break;
                 }
                 switch (endCell[1])
                 {
                     case "ns":
-                        endUs = Convert.ToDouble(endCell[0]) / 1000;
+                        endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) / 1000;
                         break;
                     case "µs":
-                        endUs = Convert.ToDouble(endCell[0]);
+                        endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo);
                         break;
                     case "ms":
-                        endUs = Convert.ToDouble(endCell[0]) * 1000;
+                        endUs = Convert.ToDouble(endCell[0], EnUsCultureInfo) * 1000;
                         break;
 
                 }
@@ -1849,7 +1843,7 @@ namespace DraviRix.Measurements
             }
             else
             {
-                timeValue = Convert.ToDouble(endCell[0]) - Convert.ToDouble(startCell[0]);
+                timeValue = Convert.ToDouble(endCell[0], EnUsCultureInfo) - Convert.ToDouble(startCell[0], EnUsCultureInfo);
                 timeValue = timeValue * 1000;
             }
 

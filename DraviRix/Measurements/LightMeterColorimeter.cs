@@ -368,9 +368,9 @@ namespace DraviRix.Measurements
                             fz = ((kx * Z_Z0 + 16.0) / 116.0);
                         }
 
-                        // 115 rather than 116 is used, so L is not standard CIE L*; Y/Y0 = 1 gives
-                        // L = 99, and LampOnThreshold is compared against this scale.
-                        L = 115.0 * fy - 16.0;
+                        // CIE L*: Y/Y0 = 1 gives L = 100, and LampOnThreshold is compared against
+                        // this scale.
+                        L = 116.0 * fy - 16.0;
                         this.a = 500.0 * (fx - fy);
                         b = 200.0 * (fy - fz);
 

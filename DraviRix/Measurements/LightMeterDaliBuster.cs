@@ -27,8 +27,7 @@ namespace DraviRix.Measurements
         {
             System.Text.RegularExpressions.Regex regex1 = new System.Text.RegularExpressions.Regex(@"(.*)::(.*)::(.*)");
             System.Text.RegularExpressions.Match match = regex1.Match(resourceDescription);
-            // A Regex match always has one group per parenthesis, so this count holds even when
-            // the match failed; success is not checked here.
+            // A failed match has a single group, so this count also tells whether it matched.
             if (match.Groups.Count == 4)
             {
                 device = int.Parse(match.Groups[2].Value);

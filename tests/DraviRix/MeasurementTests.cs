@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
+using System.Threading;
+using ACTIVEDSOLib;
 using DraviRix.Dali;
 using DraviRix.DaliBuster2;
 using DraviRix.Measurements;
@@ -99,12 +102,12 @@ namespace Tests.DraviRix
         {
             ILightMeter meter = LightMeterFactory.Instance.GetILightMeter("COLORIMETER");
             bool lit = false, dark = true;
-            double x = 0, y = 0, Y = 0;
+            double x = 0, y = 0, Y = 0, L = 0, a = 0, b = 0;
             Assert.True(meter.Start());
             try
             {
                 Environment.SetEnvironmentVariable("COLORIMETER_LIGHT", "1000 1000 1000");
-                Assert.True(meter.GetLampState(ref lit) && meter.GetXyYValues(ref x, ref y, ref Y));
+                Assert.True(meter.GetLampState(ref lit) && meter.GetXyYValues(ref x, ref y, ref Y) && meter.GetLabValues(ref L, ref a, ref b));
                 Environment.SetEnvironmentVariable("COLORIMETER_LIGHT", null);
                 Assert.True(meter.GetLampState(ref dark));
             }
@@ -117,6 +120,35 @@ namespace Tests.DraviRix
             Assert.Equal(new object[] { true, false }, new object[] { lit, dark });
             // X, Y, Z from the default calibration: 967.75, 837.00, 2439.43.
             Assert.Equal(new[] { 0.228, 0.1972, 837.0 }, new[] { Math.Round(x, 4), Math.Round(y, 4), Math.Round(Y, 1) });
+            // CIE lightness of Y/Y0 = 8.37: 116 * 8.37^(1/3) - 16.
+            Assert.Equal(219.5, Math.Round(L, 1));
+        }
+
+        [Fact]
+        public void TheScopeGetsAndGivesNumbersWithADecimalPointOnADecimalCommaPc()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            using (var scope = new LeCroyScope())
+            {
+                IElectricalMeter meter = ElectricalMeterFactory.Instance.getIElectricalMeter("LeCroyWaveRunner::" + scope.Address);
+                var dso = new ActiveDSO();
+                Assert.True(dso.MakeConnection("IP: " + scope.Address));
+                dso.WriteString("vbs 'app.Measure.P1.mean.Result.Value = 11.5'", true);
+                double vhigh = 0;
+                try
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                    Assert.True(meter.Start() && meter.scopeWaveScanPreparations(8.5) && meter.GetVhigh(ref vhigh));
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                    meter.Stop();
+                }
+
+                dso.WriteString("vbs? 'return = app.WaveScan.MeasureProc.AbsLevel'", true);
+                Assert.Equal(new object[] { "8.5", 11.5 }, new object[] { dso.ReadString(100), vhigh });
+            }
         }
 
         [Fact]
