@@ -51,23 +51,23 @@ namespace DraviRix.Dali
                 , commandInfo
                 , (int)obj.ReadResult
                 , obj.Value
-                , DaliUtils.CommandToString(obj)
+                , 16 == obj.NumberBitForwardFrame ? (object)obj.Command : obj.Command103
                   , (DaliUtils.ToString(obj) + addressIdentifier + response));
 
         }
 
         /// <summary>
-        /// Reads only the five leading numeric fields and ignores the comment. Group 4 holds the
-        /// stored value and is put back into Value; group 5 is a command number used only to find
-        /// the device type.
+        /// Reads only the leading numeric fields and ignores the comment. Group 4 holds the stored
+        /// value and is put back into Value; group 5 is a command number used only to find the
+        /// device type. A 24 bit frame's instance field follows the address.
         /// </summary>
         public static IDaliObject FromString(string s)
         {
             IDaliObject result = null;
 
-            // The groups accept digits and '-' only, so a line with an instance field puts the
-            // opcode into group 3 and the parse does not match the layout written by ToString.
-            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"([0-9-]*),([0-9-]*),([0-9-]*),([0-9-]*),([0-9-]*)(.*)");
+            // The groups accept digits and '-' only. The named instance group is numbered after
+            // the others, so groups 1 to 5 keep their meaning with or without it.
+            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"([0-9-]*),(?:(?<instance>[0-9-]*),)?([0-9-]*),([0-9-]*),([0-9-]*),([0-9-]*)(.*)");
             System.Text.RegularExpressions.Match m = regex.Match(s);
             if (m.Success)
             {
@@ -80,7 +80,8 @@ namespace DraviRix.Dali
                 byte address = byte.Parse(m.Groups[1].Value);
                 byte data = byte.Parse(m.Groups[2].Value);
 
-                result = DaliUtils.Convert(address, data, DaliUtils.GetDeviceType(command), true);
+                result = m.Groups["instance"].Success ? DaliUtils.Convert(address, byte.Parse(m.Groups["instance"].Value), data)
+                    : DaliUtils.Convert(address, data, DaliUtils.GetDeviceType(command), true);
                 if (null != result)
                 {
                     result.ReadResult = readResult;

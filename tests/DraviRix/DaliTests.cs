@@ -35,6 +35,22 @@ namespace Tests.DraviRix
         }
 
         [Fact]
+        public void ASnifferLogLineGivesBackTheFrameItWasWrittenFor()
+        {
+            IDaliObject query = DaliUtils.Convert(0x07, 0xA0);                  // QUERY_ACTUAL_LEVEL to gear 3
+            query.ReadResult = DaliResults.Success;
+            query.Value = 200;
+            IDaliObject instanceQuery = DaliUtils.Convert(0x07, 0x05, 0x89);    // a 24 bit frame to device 3, instance 5
+
+            IDaliObject[] read = new[] { query, instanceQuery }.Select(o => DaliSnifferUtils.FromString(DaliSnifferUtils.ToString(o))).ToArray();
+
+            Assert.Equal(new object[] { "QUERY_ACTUAL_LEVEL", (byte)0x07, (byte)0xA0, DaliResults.Success, (byte)200 },
+                new object[] { DaliUtils.CommandToString(read[0]), read[0].Address, read[0].Opcode, read[0].ReadResult, read[0].Value });
+            Assert.Equal(new object[] { "QUERY_INSTANCE_GROUP_1", (byte)0x07, (byte)0x05, (byte)0x89 },
+                new object[] { DaliUtils.CommandToString(read[1]), read[1].Address, read[1].Instance, read[1].Opcode });
+        }
+
+        [Fact]
         public void AStubBusAnswersQueriesFromItsExpectedAnswers()
         {
             var func = new DaliFunctional(StubBus(254, -1, -2));
