@@ -1161,14 +1161,11 @@ namespace DraviRix.UI_Elements
   
                     String userEntry = "";
                     double userValue = 0;
-                    if (DialogResult.OK != UserInput.InputBox("MeasureCurrent", "please enter the current as show in the mulitimeter with atleast 2 decimal points", ref userEntry))
+                    // An empty or non-numeric entry ends the calibration as a cancel does.
+                    if (DialogResult.OK != UserInput.InputBox("MeasureCurrent", "please enter the current as show in the mulitimeter with atleast 2 decimal points", ref userEntry) || !double.TryParse(userEntry, out userValue))
                     {
                         return false;
                     }
-                    // double.Parse uses the current culture and throws FormatException on an empty
-                    // or non-numeric entry. Nothing in this method catches it, so it propagates to
-                    // the combo-box handler.
-                    userValue = double.Parse(userEntry);
                     // For reversed-polarity points, the operator's reading is forced negative,
                     // because the multimeter sign may not follow the relay. A value typed as
                     // negative is kept; a positive one is multiplied by −1.
@@ -1275,11 +1272,10 @@ namespace DraviRix.UI_Elements
                 {
                     PowerSupplyCurrentMeasurementCalibrationDataAndResults lowcurrent_0_12mA = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
                     this.SetVoltage(LowCurrent[i], out DACcodeoutput);
-                    if (DialogResult.OK != UserInput.InputBox("MeasureCurrent", "please enter the current as show in the mulitimeter with atleast 2 decimal points", ref lowCurrentEntry))
+                    if (DialogResult.OK != UserInput.InputBox("MeasureCurrent", "please enter the current as show in the mulitimeter with atleast 2 decimal points", ref lowCurrentEntry) || !double.TryParse(lowCurrentEntry, out lowCurrentValue))
                     {
                         return false;
                     }
-                    lowCurrentValue = double.Parse(lowCurrentEntry);
                     // Abs gives the same result as the if test, since it leaves values ≥ 0
                     // unchanged.
                     if(lowCurrentValue < 0)
@@ -1319,11 +1315,10 @@ namespace DraviRix.UI_Elements
                 {
                     PowerSupplyCurrentMeasurementCalibrationDataAndResults lowcurrent_120uA = new PowerSupplyCurrentMeasurementCalibrationDataAndResults();
                     this.SetVoltage(LowCurrent[i], out DACcodeoutput);
-                    if (DialogResult.OK != UserInput.InputBox("MeasureCurrent", "please enter the current as show in the mulitimeter with atleast 2 decimal points", ref lowCurrentEntry))
+                    if (DialogResult.OK != UserInput.InputBox("MeasureCurrent", "please enter the current as show in the mulitimeter with atleast 2 decimal points", ref lowCurrentEntry) || !double.TryParse(lowCurrentEntry, out lowCurrentValue))
                     {
                         return false;
                     }
-                    lowCurrentValue = double.Parse(lowCurrentEntry);
                     if (lowCurrentValue < 0)
                     {
                         lowCurrentValue = Math.Abs(lowCurrentValue);
@@ -1546,12 +1541,11 @@ namespace DraviRix.UI_Elements
                     point.VoltageMeasuredbyFastADC = VoltageMeasuredbyFastADC;
                     point.AdcCodeForDaliVoltage = ADCValueToBeReportedBack;
                     // The operator's reading is parsed with the current culture. A non-numeric
-                    // entry throws out of this method.
-                    if (DialogResult.OK != UserInput.InputBox("MeasureVoltage", "please enter the voltage as show in the mulitimeter with atleast 2 decimal points", ref userEntry))
+                    // entry ends the calibration as a cancel does.
+                    if (DialogResult.OK != UserInput.InputBox("MeasureVoltage", "please enter the voltage as show in the mulitimeter with atleast 2 decimal points", ref userEntry) || !double.TryParse(userEntry, out userValue))
                     {
                         return false;
                     }
-                    userValue = double.Parse(userEntry);
                     point.VoltageMeasuredbyUser = userValue;
                     
                     if (point.IsPolarityRelay == true)
