@@ -23,6 +23,9 @@ using Resources = MultiOneWorkflowGUI.Properties.Resources;
 
 internal class MainViewModel : ViewModel
 {
+    [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+    private static extern bool DeleteObject(IntPtr hObject);
+
     #region Member Variables
 
     private readonly IFileSystemService _fileSystemService;
@@ -433,6 +436,7 @@ internal class MainViewModel : ViewModel
         ConnectionStatus status = Storage.CommunicationManager.GetCommunicationHandler(Storage.CommunicationType).GetConnectionStatus();
 
         BitmapSource connectionIcon;
+        IntPtr hBitmap;
         string connectionStatusToolTip;
         string connectedInterface = status.ConnectedInterface;
         string connectedPort = status.ConnectedPort;
@@ -446,7 +450,7 @@ internal class MainViewModel : ViewModel
             )
         {
             connectionIcon = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                            Resources.ConnectedIcon.GetHbitmap(),
+                            hBitmap = Resources.ConnectedIcon.GetHbitmap(),
                             IntPtr.Zero,
                             Int32Rect.Empty,
                             BitmapSizeOptions.FromEmptyOptions());
@@ -455,12 +459,14 @@ internal class MainViewModel : ViewModel
         else
         {
             connectionIcon = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                            Resources.NotConnectedIcon.GetHbitmap(),
+                            hBitmap = Resources.NotConnectedIcon.GetHbitmap(),
                             IntPtr.Zero,
                             Int32Rect.Empty,
                             BitmapSizeOptions.FromEmptyOptions());
             connectionStatusToolTip = WorkflowStrings.MainViewModel_NotConnected;
         }
+        // The bitmap source holds its own copy, so the GDI bitmap is released here.
+        DeleteObject(hBitmap);
         // Appends interface and port, e.g. interface "USB" and port "COM3" give " (USB, COM3)". An
         // empty port leaves the parenthesis unclosed, and an empty interface with a port gives ",
         // COM3)".
@@ -587,12 +593,12 @@ internal class MainViewModel : ViewModel
                 break;
         }
         // Menu flags are computed from the current step, so they must be re-raised after every
-        // step change or bound menus keep stale enabled states. AboutMenuEnabled is not re-raised
-        // here.
+        // step change or bound menus keep stale enabled states.
         InvokePropertyChanged("CurrentStep");
         InvokePropertyChanged("OpenFileMenuEnabled");
         InvokePropertyChanged("ConnectionSettingsMenuEnabled");
         InvokePropertyChanged("PreferencesMenuEnabled");
+        InvokePropertyChanged("AboutMenuEnabled");
     }
 
     #region View Switching Routines

@@ -47,8 +47,8 @@ internal class WizardPageViewModel : ViewModel
         this.FileLocationVisible = pageBuilder.FileLocationVisible;
         this.SchedulerFileLocationVisible = pageBuilder.SchedulerFileLocationVisible;
         this.FeatureStepVisible = pageBuilder.ProgressVisible;
-        // Batch configuring is shown only when writing devices.
-        this.BatchConfiguring = storage.ConfigurationMode == DeviceConfigurationMode.WriteDevice;
+        // Batch configuring is shown only in the batch-size configuration mode.
+        this.BatchConfiguring = storage.ConfigurationMode == DeviceConfigurationMode.Batch;
         // Device info is shown only for an encrypted file that carries device info, and not on the
         // no-file, invalid-file or already-written steps.
         this.DeviceInfoInFile = !(!storage.DeviceInfoInFile
